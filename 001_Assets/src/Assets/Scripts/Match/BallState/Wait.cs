@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class Wait : BallState
+{
+	
+	 static BallState s_instance;
+
+	public virtual void  enter ( BallStateMachine p_stateMachine  )
+	{
+		Ball m_ball = p_stateMachine.ball;
+		m_ball.verticalVelocity = ( m_ball.lastHeight - m_ball.height ) / m_ball.lastAlpha;
+	}
+	
+	public virtual void  execute ( BallStateMachine p_stateMachine, double p_alpha  )
+	{
+		p_stateMachine.ball.updateGravity ( p_alpha );
+	}
+	
+	public virtual void  exit ( BallStateMachine p_stateMachine  )
+	{
+	}
+	
+	public static BallState instance (  )
+	{
+		if (null == s_instance) {
+			s_instance = new Wait ();
+		}
+		return s_instance;
+	}
+	
+	public static void  releaseInstance (  )
+	{
+		if (null != s_instance) {
+			s_instance = null;
+		}
+	}
+}

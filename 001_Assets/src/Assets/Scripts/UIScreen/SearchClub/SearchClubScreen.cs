@@ -1,0 +1,172 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+[Serializable]
+public class SearchClubScreen : UIContainer
+{
+	private UIButton m_searchBtn;
+	private UITextInput m_clubNameInput;
+	private UISwipeListVertical m_pageTable;
+	private c m_game;	
+	private float m_orgWidth;
+	private float m_orgHeight;
+	private UISwipeArea m_swipArea;
+	private bool m_callFinished;
+	private HttpRequest m_call;
+	private UIContainer m_notice;
+
+	public SearchClubScreen(c p_game) : base(true)
+	{
+		m_game = p_game;		
+		parseFile("UIData/SearchClubScreen");
+		name = "searchClubScreen";
+		_setupLocal();
+		_addListener();
+	}
+	
+	private void _setupLocal()
+	{
+		m_pageTable = getView("pageTable") as UISwipeListVertical;	
+		m_pageTable.callback = new Action<System.Object, int, int>(drawItem);
+
+		m_notice = getView("notice") as UIContainer;	
+
+		m_searchBtn = getView("searchBtn") as UIButton;
+		m_clubNameInput = getView("clubNameInput") as UITextInput;
+		
+		m_clubNameInput.text = string.Empty;
+
+		m_swipArea = m_pageTable.getView("swipearea") as UISwipeArea;
+		m_orgWidth = m_swipArea.width;
+		m_orgHeight = m_swipArea.height;
+		show(new UnityScript.Lang.Array());
+
+		//確保不重複接到訊息
+		m_game.user.club.searchKey = string.Empty;
+
+		m_notice.visible = false;
+
+	}
+	
+	private void _addListener()
+	{
+		m_searchBtn.addClickCallback(search);
+		//隊伍按鈕
+		for(int i = 0; i<m_pageTable.numHitTargets; i++){		
+			for(int j=0; j < m_pageTable.numItems; j++)
+			{		
+				UIButton detailBtn = m_pageTable.getView("listBackground."+i+","+j) as UIButton;
+				UIButton joinInBtn = m_pageTable.getView("partin."+i+","+j) as UIButton;
+
+				detailBtn.addClickCallback(detail);		
+				joinInBtn.enabled = false;
+			}
+		}
+	}
+
+	public virtual void show(UnityScript.Lang.Array p_data)
+	{
+		m_pageTable.data = p_data;
+		m_pageTable.draw();
+	}
+
+	public virtual void show()
+	{
+		m_swipArea.width = m_orgWidth;
+		m_swipArea.height = m_orgHeight;
+
+		m_pageTable.visible = true;
+		m_pageTable.enabled = true;
+
+		visible = true;
+
+
+		//
+		// - Check Result
+		//
+
+		UnityScript.Lang.Array arr = m_pageTable.data;
+
+		if(arr == null || (arr != null && arr.length == 0))
+			showNotice();
+		else
+			m_notice.visible = false;
+
+	} 
+
+	public virtual void showNotice()
+	{
+		m_notice.visible = true;
+	}
+
+	private void drawItem(System.Object p_data, int p_index, int p_draw)
+	{
+		string realIndex = "."+p_index+","+p_draw;
+
+		System.Collections.Hashtable data = p_data as System.Collections.Hashtable;
+
+		UIImage icon			=	m_pageTable.getView("iconImage"+realIndex) as UIImage;
+		UILabel clubNameLabel	=	m_pageTable.getView("culbName"+realIndex) as UILabel;
+		UILabel infoLevelLabel	=	m_pageTable.getView("level"+realIndex) as UILabel;
+		UILabel TeamNumLabel	=	m_pageTable.getView("TeamNum"+realIndex) as UILabel;				
+		
+		clubNameLabel.text	= data["clubName"].ToString();
+		infoLevelLabel.text = "Level" + data["clubLevel"].ToString();
+		TeamNumLabel.text	= Localization.getString("TXT_LABEL_TEAM_NUM")+"<color=#4d4d4d>"+ data["clubCurrentTeamNum"].ToString()+"/"+data["clubMaxTeamNum"].ToString() + "</color>";
+		icon.image			= "Club/Logo/logo-"+data["logoId"];
+
+		
+	}
+
+	private void search(UIButton p_btn)
+	{
+		string clubName = m_clubNameInput.text.Trim();
+
+		if(clubName == string.Empty)
+			return;		
+
+		BaseService.apiData.Clear();
+		BaseService.apiData["clubName"] = clubName;
+		m_game.handleMessage(0, GameState.SEARCH_CLUB);
+	}
+
+	public virtual void hiddenResult()
+	{
+		m_swipArea.width = 0;
+		m_swipArea.height = 0;
+
+		m_pageTable.visible = false;
+		m_pageTable.enabled = false;
+	}
+
+	public virtual void hidden()
+	{
+		hiddenResult();
+		visible = false;
+	}
+
+	private void joinIn(UIButton p_btn)
+	{
+		string btnId = p_btn.name.Substring(p_btn.name.Length-3);
+
+		UIButton lbk = m_pageTable.getView("listBackground."+btnId) as UIButton;
+		int index = m_pageTable.getIndex(lbk);
+		System.Collections.Hashtable data = m_pageTable.getDataByIndex(index) as System.Collections.Hashtable;
+
+		BaseService.apiData.Clear();
+		BaseService.apiData["clubId"] = int.Parse(data["clubId"].ToString());
+		m_game.handleMessage(0, GameState.JOIN_CLUB);
+	}
+
+	private void detail(UIButton p_btn)
+	{
+		string btnId = p_btn.name.Substring(p_btn.name.Length-3);
+		int index = m_pageTable.getIndex(p_btn);
+		System.Collections.Hashtable data = m_pageTable.getDataByIndex(index) as System.Collections.Hashtable;		
+		
+		BaseService.apiData.Clear();
+		BaseService.apiData["clubId"] = int.Parse(data["clubId"].ToString());
+		m_game.handleMessage(0, GameState.CLUB_DETAIL);
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+public class CallbackAdapter : Boo.Lang.ICallable
+{
+	private Delegate m_target;
+
+	public CallbackAdapter(Action p_target)
+	{
+		m_target = p_target;
+	}
+
+	public CallbackAdapter(Action<UIButton> p_target)
+	{
+		m_target = p_target;
+	}
+
+	public CallbackAdapter(Action<object, int, int> p_target)
+	{
+		m_target = p_target;
+	}
+
+	public object Call(object[] args)
+	{
+		int count = m_target.Method.GetParameters().Length;
+		object[] passed = new object[count];
+		for (int i = 0; i < count && args != null && i < args.Length; i++)
+		{
+			passed[i] = args[i];
+		}
+		return m_target.DynamicInvoke(passed);
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+[Serializable]
+public class ErrorPopup2 : BasePopup
+{
+    protected override void _setupLocal()
+	{
+		base._setupLocal();
+		m_contentLabel.image = "Popup/warning";
+	}
+
+	public override void dispose()
+	{
+		base.dispose();
+	}
+
+	public ErrorPopup2(c p_game) : base(p_game)
+	{
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+[Serializable]
+public class FullScreenPopup : UIWindowWithBar
+{
+	protected override void  toLanding()
+	{
+		dispose();
+	}
+
+	public override void  update()
+	{
+		base.update();
+	}
+
+	public override void  dispose()
+	{
+		base.dispose();
+	}
+
+	public FullScreenPopup(c p_game) : base(p_game)
+	{
+	}
+}

@@ -1,0 +1,34 @@
+using System;
+
+[Serializable]
+public class ChampionshipScreenState : GameState
+{
+    public ChampionshipScreenState()
+    {
+    }
+
+    public override void enter(GameController p_gameController)
+    {
+        base.enter(p_gameController);
+        UILayer uI = p_gameController.game.getUI();
+        uI.wipeCurrent();
+        uI.wipeOver();
+        uI.resetAlpha();
+        uI.showScreen(70);
+    }
+
+    public override void update(GameController p_gameController, int p_time)
+    {
+        base.update(p_gameController, p_time);
+        string str = p_gameController.takeState(GameState.SCREEN_CHAMPIONSHIP);
+        if (null != str)
+        {
+            p_gameController.changeState(str);
+        }
+    }
+
+    public override void exit(GameController p_gameController)
+    {
+        base.exit(p_gameController);
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+
+[Serializable]
+public class CreateTeamScreenState : GameState
+{
+    public CreateTeamScreenState()
+    {
+    }
+
+    public override void enter(GameController p_gameController)
+    {
+        base.enter(p_gameController);
+        UILayer uI = p_gameController.game.getUI();
+        uI.wipeCurrent();
+        uI.showScreen(3);
+    }
+
+    public override void update(GameController p_gameController, int p_time)
+    {
+        base.update(p_gameController, p_time);
+        string str = p_gameController.takeState(GameState.SCREEN_CREATETEAM);
+        if (null != str)
+        {
+            p_gameController.changeState(str);
+        }
+    }
+
+    public override void exit(GameController p_gameController)
+    {
+        base.exit(p_gameController);
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+
+[Serializable]
+public class MatchIntroScreenState : GameState
+{
+    public MatchIntroScreenState()
+    {
+    }
+
+    public override void enter(GameController p_gameController)
+    {
+        base.enter(p_gameController);
+        UILayer uI = p_gameController.game.getUI();
+        p_gameController.game.startMatch();
+    }
+
+    public override void update(GameController p_gameController, int p_time)
+    {
+        base.update(p_gameController, p_time);
+    }
+
+    public override void exit(GameController p_gameController)
+    {
+        base.exit(p_gameController);
+    }
+}

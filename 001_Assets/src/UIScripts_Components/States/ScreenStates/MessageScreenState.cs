@@ -1,0 +1,35 @@
+using System;
+
+[Serializable]
+public class MessageScreenState : GameState
+{
+    public MessageScreenState()
+    {
+    }
+
+    public override void enter(GameController p_gameController)
+    {
+        base.enter(p_gameController);
+        UILayer uI = p_gameController.game.getUI();
+        uI.wipeCurrent();
+        uI.wipeOver();
+        uI.showScreen(20);
+        UIContainer uIContainer = uI.currentLayer;
+        MessageScreen messageScreen = uIContainer.getChildBy("messageScreen") as MessageScreen;
+    }
+
+    public override void update(GameController p_gameController, int p_time)
+    {
+        base.update(p_gameController, p_time);
+        string str = p_gameController.takeState(GameState.SCREEN_MESSAGE);
+        if (null != str)
+        {
+            p_gameController.changeState(str);
+        }
+    }
+
+    public override void exit(GameController p_gameController)
+    {
+        base.exit(p_gameController);
+    }
+}

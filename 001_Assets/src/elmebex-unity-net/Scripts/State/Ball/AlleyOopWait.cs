@@ -1,0 +1,25 @@
+using System;
+
+[Serializable]
+public class AlleyOopWait: BallState {
+    [NonSerialized]
+    private static BallState s_instance;
+    
+    public virtual void enter(BallStateMachine p_stateMachine) {
+    }
+
+    public virtual void execute(BallStateMachine p_stateMachine, double p_alpha) {
+    }
+
+    public virtual void exit(BallStateMachine p_stateMachine) {
+    }
+    
+    public static BallState instance() {
+        if (null == s_instance) s_instance = new AlleyOopWait();
+        return s_instance;
+    }
+
+    public static void releaseInstance() {
+        if (null != s_instance) s_instance = null;
+    }
+}

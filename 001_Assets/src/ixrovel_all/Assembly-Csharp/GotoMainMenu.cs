@@ -1,0 +1,26 @@
+using System;
+
+[Serializable]
+public class GotoMainMenu : GameState
+{
+	public override void enter(GameController p_gameController)
+	{
+		base.enter(p_gameController);
+		p_gameController.connectState(GameState.GOTO_MAINMENU, GameState.FADE_OUT_STATE);
+		p_gameController.connectState(GameState.FADE_OUT_STATE, GameState.INSTALL_LANDING);
+		p_gameController.connectState(GameState.INSTALL_LANDING, GameState.FADE_IN_STATE);
+	}
+	public override void update(GameController p_gameController, int p_time)
+	{
+		base.update(p_gameController, p_time);
+		string text = p_gameController.takeState(GameState.GOTO_MAINMENU);
+		if (null != text)
+		{
+			p_gameController.changeState(text);
+		}
+	}
+	public override void exit(GameController p_gameController)
+	{
+		base.exit(p_gameController);
+	}
+}

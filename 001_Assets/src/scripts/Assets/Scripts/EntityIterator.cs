@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface EntityIterator
+{
+	bool onEntity(GameEntity p_entity);
+}

@@ -1,0 +1,15 @@
+using System;
+
+
+
+[System.Serializable]
+public enum ChatMessageType
+{
+	MESSAGE_ANNOUNCEMENT = 1,
+	MESSAGE_CHAT,
+	MESSAGE_APPLICATION,
+	MESSAGE_REQUEST,
+	MESSAGE_MATCHRESULT,
+	MESSAGE_SPEAK,
+	MESSAGE_GIFT
+}

@@ -1,0 +1,13 @@
+using System;
+
+
+[System.Serializable]
+public enum CheckBuyItemInfo 
+{
+	canBuy,
+	otoTimeout,
+	otoLimitPassed,
+	lowLevel,
+	buyLimitPassed,
+	
+}

@@ -1,0 +1,10 @@
+using System;
+
+[System.Serializable]
+public enum DeckSortType 
+{
+	Strongest,
+	Weakest,
+	Newest,
+	Evolvable
+}

@@ -1,0 +1,10 @@
+using System;
+
+
+[System.Serializable]
+public enum FromScreen 
+{
+	EnhancePlayerScreenV2,
+	AssistantScreen,
+	BuyEnergyPopup
+}

@@ -1,0 +1,11 @@
+using System;
+
+
+[System.Serializable]
+public enum GearType
+{
+	Unknown = 0,
+	Head,
+	Arm,
+	Feet
+}

@@ -1,0 +1,11 @@
+using System;
+
+[System.Serializable]
+public enum GestureType
+{
+	None = 0,
+	Swipe,
+	Tap,
+	Pinch,
+	Zoom
+}

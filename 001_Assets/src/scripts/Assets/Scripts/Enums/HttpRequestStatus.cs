@@ -1,0 +1,11 @@
+using System;
+
+
+[System.Serializable]
+public enum HttpRequestStatus
+{
+	InProgress,
+	Finished,
+	Error,
+	Timeout
+}

@@ -1,0 +1,11 @@
+using System;
+
+
+[System.Serializable]
+public enum OperationEventType 
+{
+	BUYENERGY = 1,
+	HIREPLAYER,
+	ONEFREEGOLD,
+	ONEFREEDIAMOND
+}

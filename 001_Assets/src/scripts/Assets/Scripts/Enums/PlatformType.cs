@@ -1,0 +1,9 @@
+using System;
+
+[System.Serializable]
+public enum PlatformType
+{
+	Mobage,
+	GamePortal,
+	LocalMock
+}

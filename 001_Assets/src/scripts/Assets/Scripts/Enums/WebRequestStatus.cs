@@ -1,0 +1,10 @@
+using System;
+
+[System.Serializable]
+public enum WebRequestStatus
+{
+	InProgress,
+	Finished,
+	Error,
+	Timeout
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IRequirement
+{
+	bool isMet(Player p_player);
+}

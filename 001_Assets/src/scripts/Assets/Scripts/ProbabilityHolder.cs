@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ProbabilityHolder : MonoBehaviour
+{
+	public virtual void Start ()
+	{
+	}
+	
+	public virtual void Update ()
+	{
+	}
+	
+	public virtual void Main ()
+	{
+	}
+}

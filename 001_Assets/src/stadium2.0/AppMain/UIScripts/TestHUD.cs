@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TestHUD : MonoBehaviour {
+	public override void Main() {
+	}
+}

@@ -1,0 +1,33 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using Boo.Lang;
+
+[System.Serializable]
+public class ScoutScreenState : GameState
+{
+  public ScoutScreenState()
+  {
+  }
+
+  public override void enter(GameController p_gameController)
+  {
+    base.enter(p_gameController);
+    UILayer ui = p_gameController.game.getUI();
+    ui.wipeCurrent();
+    ui.showScreen(76);
+  }
+
+  public override void update(GameController p_gameController, int p_time)
+  {
+    base.update(p_gameController, p_time);
+    string nextState = p_gameController.takeState(GameState.SCREEN_SCOUT);
+    if ((string)null != nextState)
+      p_gameController.changeState(nextState);
+  }
+
+  public override void exit(GameController p_gameController)
+  {
+    base.exit(p_gameController);
+  }
+}
