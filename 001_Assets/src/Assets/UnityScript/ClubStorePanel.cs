@@ -44,7 +44,7 @@ public class ClubStorePanel : UIContainer
 
     private int m_categoryId;
 
-    private global::c m_game;
+    private GameMain m_game;
 
     public virtual ClubContributionItemVo selectItemVo
     {
@@ -62,7 +62,7 @@ public class ClubStorePanel : UIContainer
         }
     }
 
-    public ClubStorePanel(global::c p_game)
+    public ClubStorePanel(GameMain p_game)
         : base(true)
     {
         m_game = p_game;

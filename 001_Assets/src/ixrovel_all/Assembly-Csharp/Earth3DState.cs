@@ -6,7 +6,7 @@ public class Earth3DState : GameState
 	public override void enter(GameController p_gameController)
 	{
 		base.enter(p_gameController);
-		global::c game = p_gameController.game;
+		GameMain game = p_gameController.game;
 		UILayer uI = game.getUI();
 		Match match = game.getMatch();
 		PvpMatchStats matchStats = PvpProxy.matchStats;
@@ -29,7 +29,7 @@ public class Earth3DState : GameState
 			string text = p_gameController.takeState(GameState.ENTER_MATCH_STATE);
 			if (null != text)
 			{
-				global::c game = p_gameController.game;
+				GameMain game = p_gameController.game;
 				UILayer uI = game.getUI();
 			}
 		}

@@ -6,7 +6,7 @@ public class EnterDrillState : GameState
 	public override void enter(GameController p_gameController)
 	{
 		base.enter(p_gameController);
-		global::c game = p_gameController.game;
+		GameMain game = p_gameController.game;
 		UILayer uI = game.getUI();
 		uI.showScreen(28);
 		game.getRoot3D().load3D(game.getMatch().humanTeam);
@@ -19,7 +19,7 @@ public class EnterDrillState : GameState
 			string text = p_gameController.takeState(GameState.ENTER_DRILL_STATE);
 			if (null != text)
 			{
-				global::c game = p_gameController.game;
+				GameMain game = p_gameController.game;
 				UILayer uI = game.getUI();
 				uI.fadeInMatchUI();
 				uI.showTrainingUI();

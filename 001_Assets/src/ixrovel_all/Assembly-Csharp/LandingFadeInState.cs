@@ -7,7 +7,7 @@ public class LandingFadeInState : GameState
 	public override void enter(GameController p_gameController)
 	{
 		base.enter(p_gameController);
-		global::c game = p_gameController.game;
+		GameMain game = p_gameController.game;
 		UILayer uI = game.getUI();
 		uI.installLandingUI();
 		uI.fadeIn();

@@ -3,7 +3,7 @@ using System;
 [Serializable]
 public class MatchBuyBoostsState : GameState
 {
-	private global::c m_game;
+	private GameMain m_game;
 	public override void enter(GameController p_gameController)
 	{
 		base.enter(p_gameController);

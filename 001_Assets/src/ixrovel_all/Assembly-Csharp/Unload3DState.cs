@@ -6,7 +6,7 @@ public class Unload3DState : GameState
 	public override void enter( GameController p_gameController )
 	{
 		base.enter( p_gameController );
-		global::c game = p_gameController.game;
+		GameMain game = p_gameController.game;
 		UILayer uI = game.getUI();
 		uI.fadeOutMatchUI();
 		uI.showScreen( 28 );

@@ -34,7 +34,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	private bool m_fte2;
 	private bool m_fte3;
 
-	public EquipmentScreenV2(global::c p_game)
+	public EquipmentScreenV2(GameMain p_game)
 		: base(p_game)
 	{
 		m_canClick = true;

@@ -26,9 +26,9 @@ public class MyProfileScreen : UIWindow
 	
 	private string userId;
 	private string userName;
-	private global::game m_game;
+	private GameMain m_game;
 	
-	public MyProfileScreen( global::game p_game ) : base() {
+	public MyProfileScreen( GameMain p_game ) : base() {
 		m_game = p_game;
 		this.parseFile( "UIData/MyProfileScreen" );
 		this.name = "myProfileScreen";

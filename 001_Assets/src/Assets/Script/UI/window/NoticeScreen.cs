@@ -6,9 +6,9 @@ using System.Collections;
 [System.Serializable]
 public class NoticeScreen : UIWindow
 {
-	private global::game m_game;
+	private GameMain m_game;
 	
-	public NoticeScreen( global::game p_game ) : base() {
+	public NoticeScreen( GameMain p_game ) : base() {
 		m_game = p_game;
 		this.parseFile( "UIData/NoticeScreen" );
 		this.name = "NoticeScreen";

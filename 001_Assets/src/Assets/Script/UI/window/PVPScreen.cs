@@ -6,7 +6,7 @@ public class PVPScreen : UIHonorBarWindow
 	[System.NonSerialized]
 	public static UnityScript.Lang.Array SEARCH_EXPENSE = new int[]{ 100, 180, 200, 280, 300, 320, 380, 400, 420, 480, 500, 520 };
 	private bool m_fte = false;
-	public PVPScreen(global::game p_game) : base( p_game )	{
+	public PVPScreen(GameMain p_game) : base( p_game )	{
 		this.parseFile( "UIData/PVPScreen" );
 		this.name = "pvpScreen";
 		_setupLocal();

@@ -10,7 +10,7 @@ public class PVPScreenStart : UIWindowWithBar
 	private Match m_match;
 	private bool m_fte  = false;
 	
-	public PVPScreenStart( global::game p_game )
+	public PVPScreenStart( GameMain p_game )
 		: base( p_game )
 	{
 		this.parseFile( "UIData/ScreenPVPStart" );
