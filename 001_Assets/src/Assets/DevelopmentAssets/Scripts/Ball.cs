@@ -132,7 +132,7 @@ public class Ball : GameEntity {
 		INTERCEPT_HEIGHT = ((int) (l_defaultIntercept));
 	}
 
-	public override void construct(Match p_match) {
+	public virtual void construct(Match p_match) {
 		base.construct(GameEntity.getNextID());
 		m_match = p_match;
 		m_owner = null;
@@ -160,7 +160,7 @@ public class Ball : GameEntity {
 		m_reboundPlayerQueue = new System.Collections.Generic.List<Player> (10);
 	}
 
-	public override void shoot(bool p_successful, int p_type) {
+	public virtual void shoot(bool p_successful, int p_type) {
 		Ball self_ = this;
 		BallState l_state = null;
 		m_boostedDunk = false;
@@ -329,11 +329,11 @@ public class Ball : GameEntity {
 		m_lastHeight = m_startHeight;
 	}
 
-	public override void startShot() {
+	public virtual void startShot() {
 		startShot(((double) (0)));
 	}
 
-	public override void startShot(double p_targetHeightOffset) {
+	public virtual void startShot(double p_targetHeightOffset) {
 		Ball self_ = this;
 		if(m_owner == null) {
 			return ;
@@ -405,7 +405,7 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override void startDunk() {
+	public virtual void startDunk() {
 		Ball self_ = this;
 		Basket l_teamBasket = m_owner.team.opposingBasket;
 		m_target.copy(l_teamBasket.location);
@@ -426,7 +426,7 @@ public class Ball : GameEntity {
 		shotStart.copy(location);
 	}
 
-	public override void startBackboardMiss() {
+	public virtual void startBackboardMiss() {
 		Ball self_ = this;
 		Basket l_teamBasket = m_owner.team.opposingBasket;
 		m_target.copy(l_teamBasket.location);
@@ -480,7 +480,7 @@ public class Ball : GameEntity {
 		calculateInitialVelocity();
 	}
 
-	public override void startAirBall() {
+	public virtual void startAirBall() {
 		Ball self_ = this;
 		UnityEngine.Time.timeScale = ((float) (1));
 		Basket l_teamBasket = m_owner.team.opposingBasket;
@@ -512,7 +512,7 @@ public class Ball : GameEntity {
 		calculateInitialVelocity();
 	}
 
-	public override void setBallArc(double p_time,Vector2D p_endPoint,double p_endHeight) {
+	public virtual void setBallArc(double p_time,Vector2D p_endPoint,double p_endHeight) {
 		m_start.copy(m_location);
 		m_target.copy(p_endPoint);
 		m_targetHeight = p_endHeight;
@@ -522,14 +522,14 @@ public class Ball : GameEntity {
 		m_percentageMove = ((float) (0));
 	}
 
-	public override void calculateInitialVelocity() {
+	public virtual void calculateInitialVelocity() {
 		double l_factor = 1f/m_moveSpeed;
 		double l_g = GameSettings.instance().getGravity();
 		double l_time = l_factor;
 		m_initialVelocity = (((m_targetHeight - l_g*l_time*l_time*0.5)-m_startHeight)/l_time);
 	}
 
-	public override bool reboundToPlayer() {
+	public virtual bool reboundToPlayer() {
 		Ball self_ = this;
 		UnityEngine.Time.timeScale = ((float) (1));
 		Player l_player = null;
@@ -548,7 +548,7 @@ public class Ball : GameEntity {
 		return false;
 	}
 
-	public override bool rebounderChosen {
+	public virtual bool rebounderChosen {
 		get {
 			return m_rebounderChosen;
 		}
@@ -615,7 +615,7 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override void pass(bool p_successful,int p_type,Vector2D p_target) {
+	public virtual void pass(bool p_successful,int p_type,Vector2D p_target) {
 		m_target.copy(p_target);
 		m_moveType = p_type;
 		if(p_type == TIP_PASS) {
@@ -643,7 +643,7 @@ public class Ball : GameEntity {
 		m_percentageMove = ((float) (0));
 	}
 
-	public override void startMissedPass() {
+	public virtual void startMissedPass() {
 		Ball self_ = this;
 		m_targetHeight = PASS_HEIGHT;
 		m_start.copy(m_location);
@@ -674,7 +674,7 @@ public class Ball : GameEntity {
 		calculateInitialVelocity();
 	}
 
-	public override void startTipPass() {
+	public virtual void startTipPass() {
 		Ball self_ = this;
 		m_targetHeight = PASS_HEIGHT;
 		m_start.copy(m_lastLocation);
@@ -688,7 +688,7 @@ public class Ball : GameEntity {
 		calculateInitialVelocity();
 	}
 
-	public override void startPass() {
+	public virtual void startPass() {
 		Ball self_ = this;
 		m_targetHeight = PASS_HEIGHT;
 		m_start.copy(m_location);
@@ -709,7 +709,7 @@ public class Ball : GameEntity {
 		m_inbounds = true;
 	}
 
-	public override void startBehindTheBackPass() {
+	public virtual void startBehindTheBackPass() {
 		Ball self_ = this;
 		m_targetHeight = PASS_HEIGHT;
 		m_start.copy(m_location);
@@ -739,7 +739,7 @@ public class Ball : GameEntity {
 		m_inbounds = true;
 	}
 
-	public override void startReboundPass() {
+	public virtual void startReboundPass() {
 		double l_xDist;
 		l_xDist = default(double);
 		double l_speedBoost;
@@ -781,7 +781,7 @@ public class Ball : GameEntity {
 		m_inbounds = true;
 	}
 
-	public override void testOutOfBounds(BallStateMachine p_stateMachine) {
+	public virtual void testOutOfBounds(BallStateMachine p_stateMachine) {
 		bool l_isOutOfBounds;
 		l_isOutOfBounds = default(bool);
 		if(m_match.isTraining()) l_isOutOfBounds = Court.isOutOfBoundsTraining(m_location); else l_isOutOfBounds = Court.isOutOfBounds(m_location);
@@ -811,7 +811,7 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override void looseUpdate(BallStateMachine p_stateMachine,double p_alpha) {
+	public virtual void looseUpdate(BallStateMachine p_stateMachine,double p_alpha) {
 		Ball l_ball = p_stateMachine.ball;
 		Vector2D l_location = l_ball.location;
 		Vector2D l_howFarAreWeGoingToGo = m_vector;
@@ -822,7 +822,7 @@ public class Ball : GameEntity {
 		l_ball.updateGravity(p_alpha);
 	}
 
-	public override int moveType {
+	public virtual int moveType {
 		get {
 			return m_moveType;
 		}
@@ -870,16 +870,16 @@ public class Ball : GameEntity {
 		return l_modifier;
 	}
 
-	public override double timeLeftInFlight() {
+	public virtual double timeLeftInFlight() {
 		double percentLeftToTravel = 1-m_percentageMove;
 		return percentLeftToTravel/m_moveSpeed;
 	}
 
-	public override void letLoose() {
+	public virtual void letLoose() {
 		letLoose(false);
 	}
 
-	public override void letLoose(bool p_maxSpeed) {
+	public virtual void letLoose(bool p_maxSpeed) {
 		if(m_lastAlpha > 0) {
 			m_velocity.copy(m_location);
 			m_velocity.decrementBy(m_lastLocation);
@@ -905,14 +905,14 @@ public class Ball : GameEntity {
 		m_controller.changeState(((BallState) (Loose.instance())));
 	}
 
-	public override double setExpectedHeight(int p_shotType,double p_percentage) {
+	public virtual double setExpectedHeight(int p_shotType,double p_percentage) {
 		double l_factor = 1f/m_moveSpeed;
 		double l_time = ((float) ((m_percentageMove*l_factor)));
 		double l_g = GameSettings.instance().getGravity();
 		return ((0.5*l_g*l_time*l_time +m_initialVelocity*l_time+m_startHeight));
 	}
 
-	public override void setExpectedLocation(int p_shotType,double p_percentage) {
+	public virtual void setExpectedLocation(int p_shotType,double p_percentage) {
 		Vector2D l_newLocation = m_vector;
 		l_newLocation.copy(m_target);
 		l_newLocation.decrementBy(m_start);
@@ -923,7 +923,7 @@ public class Ball : GameEntity {
 		m_location.copy(l_newLocation);
 	}
 
-	public override Player owner {
+	public virtual Player owner {
 		get {
 			return m_owner;
 		}
@@ -941,7 +941,7 @@ public class Ball : GameEntity {
 			}
 		}
 	}
-	public override Vector2D target {
+	public virtual Vector2D target {
 		get {
 			return m_target;
 		}
@@ -949,7 +949,7 @@ public class Ball : GameEntity {
 			m_target.copy(value);
 		}
 	}
-	public override double height {
+	public virtual double height {
 		get {
 			return m_height;
 		}
@@ -957,24 +957,24 @@ public class Ball : GameEntity {
 			m_height = value;
 		}
 	}
-	public override bool isWaiting() {
+	public virtual bool isWaiting() {
 		return Wait.instance().Equals(((object) (controller.state)));
 	}
 
-	public override bool isAlleyOop() {
+	public virtual bool isAlleyOop() {
 		return m_controller.state.Equals(((object) (AlleyOopPass.instance())));
 	}
 
-	public override bool isAlleyOopWait() {
+	public virtual bool isAlleyOopWait() {
 		return m_controller.state.Equals(((object) (AlleyOopWait.instance())));
 	}
 
-	public override BallStateMachine controller {
+	public virtual BallStateMachine controller {
 		get {
 			return m_controller;
 		}
 	}
-	public override void wait() {
+	public virtual void wait() {
 		if(m_controller.state.Equals(((object) (AlleyOopPass.instance())))) {
 			m_controller.changeState(((BallState) (AlleyOopWait.instance())));
 		}else {
@@ -982,15 +982,15 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override bool isOwned() {
+	public virtual bool isOwned() {
 		return m_controller.state.Equals(((object) (Owned.instance())));
 	}
 
-	public override bool isClaimable() {
+	public virtual bool isClaimable() {
 		return m_looseTime > 10;
 	}
 
-	public override void setReboundPlayerTeam(Player p_player) {
+	public virtual void setReboundPlayerTeam(Player p_player) {
 		if(m_reboundPlayer == null || p_player == null) {
 			m_reboundPlayer = p_player;
 		}else {
@@ -1000,12 +1000,12 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override Player reboundPlayer {
+	public virtual Player reboundPlayer {
 		get {
 			return m_reboundPlayer;
 		}
 	}
-	public override void registerGoal() {
+	public virtual void registerGoal() {
 		Ball self_ = this;
 		Team l_team = m_owner.team;
 		TeamStatistics l_stats = l_team.statistics;
@@ -1064,7 +1064,7 @@ public class Ball : GameEntity {
 		return m_controller.state.Equals(((object) (DunkBall.instance())));
 	}
 
-	public override void followRail(double p_alpha) {
+	public virtual void followRail(double p_alpha) {
 		m_percentageMove += m_moveSpeed*p_alpha;
 		if(m_percentageMove > m_maxPercent) {
 			if(m_succesful) {
@@ -1076,7 +1076,7 @@ public class Ball : GameEntity {
 		height = setExpectedHeight(m_moveType,m_percentageMove);
 	}
 
-	public override void reflectOffBackboard() {
+	public virtual void reflectOffBackboard() {
 		SoundManager.getInstance().play("shot_miss_rim_clank");
 		m_velocity.x = ((float) (m_velocity.x*-1));
 	}
@@ -1100,22 +1100,22 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override Match match {
+	public virtual Match match {
 		get {
 			return m_match;
 		}
 	}
-	public override Vector2D location {
+	public virtual Vector2D location {
 		get {
 			return m_location;
 		}
 	}
-	public override Vector2D velocity {
+	public virtual Vector2D velocity {
 		get {
 			return m_velocity;
 		}
 	}
-	public override bool successful {
+	public virtual bool successful {
 		get {
 			return m_succesful;
 		}
@@ -1123,12 +1123,12 @@ public class Ball : GameEntity {
 			m_succesful = value;
 		}
 	}
-	public override double percentageMove {
+	public virtual double percentageMove {
 		get {
 			return m_percentageMove;
 		}
 	}
-	public override void setupForPeriod() {
+	public virtual void setupForPeriod() {
 		controller.changeState(((BallState) (Wait.instance())));
 		m_inbounds = false;
 		if(m_match.period <= Match.FIRST_PERIOD || m_match.period >= Match.OVERTIME_PERIOD) {
@@ -1148,7 +1148,7 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override Player lastTouch {
+	public virtual Player lastTouch {
 		get {
 			return m_lastTouch;
 		}
@@ -1156,12 +1156,12 @@ public class Ball : GameEntity {
 			m_lastTouch = value;
 		}
 	}
-	public override Vector2D throwInLocation {
+	public virtual Vector2D throwInLocation {
 		get {
 			return m_throwInLocation;
 		}
 	}
-	public override double finishedPercent {
+	public virtual double finishedPercent {
 		get {
 			return m_maxPercent;
 		}
@@ -1176,7 +1176,7 @@ public class Ball : GameEntity {
 		m_match = null;
 	}
 
-	public override void center() {
+	public virtual void center() {
 		m_location.x = ((float) (47));
 		m_location.y = ((float) (25));
 		m_owner = null;
@@ -1184,7 +1184,7 @@ public class Ball : GameEntity {
 		m_verticalVelocity = 0f;
 	}
 
-	public override void calculateThrowInPoint() {
+	public virtual void calculateThrowInPoint() {
 		int COST_LINE_BUFFER = 20;
 		int COST_HEIGHT_BUFFER = 4;
 		if(m_location.x < 0 || m_location.x > Court.COURT_WIDTH) {
@@ -1196,7 +1196,7 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override double verticalVelocity {
+	public virtual double verticalVelocity {
 		get {
 			return m_verticalVelocity;
 		}
@@ -1204,7 +1204,7 @@ public class Ball : GameEntity {
 			m_verticalVelocity = value;
 		}
 	}
-	public override void updateGravity(double p_alpha) {
+	public virtual void updateGravity(double p_alpha) {
 		double l_gravity = GameSettings.instance().getGravity()*p_alpha;
 		m_verticalVelocity += l_gravity;
 		m_height += m_verticalVelocity*p_alpha;
@@ -1223,7 +1223,7 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override void updateShot(double p_alpha) {
+	public virtual void updateShot(double p_alpha) {
 		followRail(p_alpha);
 		if(m_percentageMove >= 1) {
 			finishShot();
@@ -1231,7 +1231,7 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override void awardFreeThrows() {
+	public virtual void awardFreeThrows() {
 		Team l_shootingTeam = freeThrowTeam();
 		if(l_shootingTeam != null) {
 			l_shootingTeam.changeToFreeThrowOffense();
@@ -1240,7 +1240,7 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override Team freeThrowTeam() {
+	public virtual Team freeThrowTeam() {
 		Team l_shootingTeam = m_match.homeTeam;
 		Team retval;
 		if(l_shootingTeam.freeThrowsLeft > 0) {
@@ -1253,7 +1253,7 @@ public class Ball : GameEntity {
 		return retval;
 	}
 
-	public override void finishShot() {
+	public virtual void finishShot() {
 		UnityEngine.Time.timeScale = ((float) (1));
 		if(m_succesful) {
 			SoundManager.getInstance().play("shot_swish_01");
@@ -1267,14 +1267,14 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override void reflectOffHand(Player l_player) {
+	public virtual void reflectOffHand(Player l_player) {
 		m_velocity.copy(l_player.position2D);
 		m_velocity.decrementBy(m_start);
 		m_velocity.normalize();
 		m_velocity.scaleBy(((float) (-0.5)));
 	}
 
-	public override void block(Player l_player) {
+	public virtual void block(Player l_player) {
 		UnityEngine.Time.timeScale = ((float) (1));
 		letLoose();
 		reflectOffHand(l_player);
@@ -1287,11 +1287,11 @@ public class Ball : GameEntity {
 		velocity.rotate(((float) (0.4363323129985824*UnityEngine.Random.value)));
 	}
 
-	public override bool isShot() {
+	public virtual bool isShot() {
 		return controller.state.Equals(((object) (Shot.instance())));
 	}
 
-	public override bool isFieldGoalAttemptActive() {
+	public virtual bool isFieldGoalAttemptActive() {
 		BallState l_state = controller.state;
 		bool l_isShotAction = l_state.Equals((object)(Shot.instance()));
 		if(!l_isShotAction){
@@ -1321,7 +1321,7 @@ public class Ball : GameEntity {
 		return l_isShotAction;
 	}
 
-	public override bool shouldDelayEndOfPeriod() {
+	public virtual bool shouldDelayEndOfPeriod() {
 		bool l_delayPeriod = false;
 		BallState l_state = controller.state;
 		if(l_state.Equals(((object) (ReboundPass.instance()))) && m_percentageMove < 0.5) {
@@ -1331,21 +1331,21 @@ public class Ball : GameEntity {
 		return l_delayPeriod;
 	}
 
-	public override void tipoff(double p_delay) {
+	public virtual void tipoff(double p_delay) {
 		if(! Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((object) (m_controller.state)),((object) (JumpBall.instance())))) {
 			m_tipoffTime = p_delay;
 			m_controller.changeState(((BallState) (JumpBall.instance())));
 		}
 	}
 
-	public override void updateRebound(double p_alpha) {
+	public virtual void updateRebound(double p_alpha) {
 		followRail(p_alpha);
 		if(m_percentageMove >= m_maxPercent) {
 			finishShot();
 		}
 	}
 
-	public override void updatePass(double p_alpha) {
+	public virtual void updatePass(double p_alpha) {
 		if(null != owner) {
 			Team l_team = owner.team;
 			Player l_receiver = l_team.receiver;
@@ -1363,7 +1363,7 @@ public class Ball : GameEntity {
 		}
 	}
 
-	public override void startAlleyOopPass() {
+	public virtual void startAlleyOopPass() {
 		Ball self_ = this;
 		m_targetHeight = ((m_owner.team.opposingBasket.height)+2);
 		m_start.copy(m_location);
@@ -1382,7 +1382,7 @@ public class Ball : GameEntity {
 		calculateInitialVelocity();
 	}
 
-	public override bool passing() {
+	public virtual bool passing() {
 		BallState l_state = controller.state;
 		return l_state.Equals((object)(BehindTheBackPass.instance())) ||
 				l_state.Equals((object)(PassBall.instance())) ||
@@ -1392,7 +1392,7 @@ public class Ball : GameEntity {
 				l_state.Equals((object)(Tip.instance()));
 	}
 
-	public override bool isPassState() {
+	public virtual bool isPassState() {
 		BallState l_state = controller.state;
 		bool retval = l_state.Equals(((object) (PassBall.instance())));
 		if(! retval) retval = l_state.Equals(((object) (BehindTheBackPass.instance())));
@@ -1404,7 +1404,7 @@ public class Ball : GameEntity {
 		return retval;
 	}
 
-	public override bool isShooting() {
+	public virtual bool isShooting() {
 		var l_state = m_controller.state;
 		var l_shot = Shot.instance();
 		var l_airBall = AirballShot.instance();
@@ -1425,13 +1425,13 @@ public class Ball : GameEntity {
 			  	l_state.Equals((object)(l_shotBounceFail)));
 	}
 
-	public override void updateTarget(Vector2D p_position2D) {
+	public virtual void updateTarget(Vector2D p_position2D) {
 		if(m_succesful && !(m_target.equals(p_position2D))) {
 			m_target.copy(p_position2D);
 		}
 	}
 
-	public override bool isOwnedBy(Player l_player) {
+	public virtual bool isOwnedBy(Player l_player) {
 		bool owned = isOwned();
 		if(owned) {
 			owned = System.Object.ReferenceEquals(l_player,this.owner);
@@ -1439,25 +1439,25 @@ public class Ball : GameEntity {
 		return owned;
 	}
 
-	public override double distanceHeurToHoop(Basket teamBasket) {
+	public virtual double distanceHeurToHoop(Basket teamBasket) {
 		//X distance only
 		float xDistance = teamBasket.location.x - location.x;
 		return Mathf.Abs(xDistance);
 	}
 
-	public override bool isFalling() {
+	public virtual bool isFalling() {
 		return m_controller.state.Equals(((object) (FallFromGoal.instance())));
 	}
 
-	public override bool isOutOfBounds() {
+	public virtual bool isOutOfBounds() {
 		return controller.state.Equals(((object) (OutOfBounds.instance())));
 	}
 
-	public override bool isLayup() {
+	public virtual bool isLayup() {
 		return m_isLayupShot;
 	}
 
-	public override bool isRolling() {
+	public virtual bool isRolling() {
 		BallState l_state = controller.state;
 		bool retval = l_state.Equals(((object) (RollOnRim.instance())));
 		if(! retval) {
@@ -1467,29 +1467,29 @@ public class Ball : GameEntity {
 		return retval;
 	}
 
-	public override bool isFallingFromGoal() {
+	public virtual bool isFallingFromGoal() {
 		return m_controller.state.Equals(((object) (FallFromGoal.instance())));
 	}
 
-	public override bool isLoose() {
+	public virtual bool isLoose() {
 		return m_controller.state.Equals(((object) (Loose.instance())));
 	}
 
-	public override bool isDunking() {
+	public virtual bool isDunking() {
 		return m_controller.state.Equals(((object) (DunkBall.instance())));
 	}
 
-	public override object inBounds {
+	public virtual object inBounds {
 		set {
 			m_inbounds = Boo.Lang.Runtime.RuntimeServices.UnboxBoolean(value);
 		}
 	}
-	public override Vector2D shotStart {
+	public virtual Vector2D shotStart {
 		get {
 			return m_shotStart;
 		}
 	}
-	public override double moveSpeed {
+	public virtual double moveSpeed {
 		get {
 			return m_moveSpeed;
 		}
@@ -1497,28 +1497,28 @@ public class Ball : GameEntity {
 			m_moveSpeed = value;
 		}
 	}
-	public override Vector2D lastLocation {
+	public virtual Vector2D lastLocation {
 		get {
 			return m_lastLocation;
 		}
 	}
-	public override double tipOffDelayTime {
+	public virtual double tipOffDelayTime {
 		get {
 			return m_tipoffTime;
 		}
 	}
-	public override object startHeight {
+	public virtual object startHeight {
 		set {
 			m_startHeight = Boo.Lang.Runtime.RuntimeServices.UnboxDouble(value);
 		}
 	}
-	public override object start {
+	public virtual object start {
 		set {
 			Vector2D l_vect = (Vector2D) value;
 			m_start.copy(l_vect);
 		}
 	}
-	public override double targetHeight {
+	public virtual double targetHeight {
 		get {
 			return m_targetHeight;
 		}
@@ -1526,12 +1526,12 @@ public class Ball : GameEntity {
 			m_targetHeight = value;
 		}
 	}
-	public override object lastPasser {
+	public virtual object lastPasser {
 		set {
 			m_lastPass = ((Player) (value));
 		}
 	}
-	public override bool rebound {
+	public virtual bool rebound {
 		get {
 			return m_rebound;
 		}
@@ -1539,17 +1539,17 @@ public class Ball : GameEntity {
 			m_rebound = value;
 		}
 	}
-	public override double lastHeight {
+	public virtual double lastHeight {
 		get {
 			return m_lastHeight;
 		}
 	}
-	public override double lastAlpha {
+	public virtual double lastAlpha {
 		get {
 			return m_lastAlpha;
 		}
 	}
-	public override int shotPhase {
+	public virtual int shotPhase {
 		get {
 			return m_shotPhase;
 		}
@@ -1557,7 +1557,7 @@ public class Ball : GameEntity {
 			m_shotPhase = value;
 		}
 	}
-	public override bool boostedDunk {
+	public virtual bool boostedDunk {
 		get {
 			return m_boostedDunk;
 		}
@@ -1565,7 +1565,7 @@ public class Ball : GameEntity {
 			m_boostedDunk = value;
 		}
 	}
-	public override double looseTime {
+	public virtual double looseTime {
 		get {
 			return m_looseTime;
 		}
@@ -1573,7 +1573,7 @@ public class Ball : GameEntity {
 			m_looseTime = value;
 		}
 	}
-	public override object shootLocation {
+	public virtual object shootLocation {
 		set {
 			Ball ball = this;
 			object value_ = value;

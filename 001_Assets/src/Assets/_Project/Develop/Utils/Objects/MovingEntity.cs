@@ -61,7 +61,7 @@ public class MovingEntity : GameEntity
 	[NonSerialized]
 	protected static double FACING_ANGLE_THRESHOLD = 0.00001f;
 
-	public override void construct(Vector2D p_position, Vector2D p_heading, Vector2D p_velocity, double p_mass, double p_boundingRadius, Vector2D p_scale, double p_maxSpeed, double p_maxForce, double p_maxTurnRate)
+	public virtual void construct(Vector2D p_position, Vector2D p_heading, Vector2D p_velocity, double p_mass, double p_boundingRadius, Vector2D p_scale, double p_maxSpeed, double p_maxForce, double p_maxTurnRate)
 	{
 		base.construct(getNextID());
 
@@ -99,49 +99,49 @@ public class MovingEntity : GameEntity
 		m_targetVectorCache = null;
 	}
 
-	public override Vector2D velocity
+	public virtual Vector2D velocity
 	{
 		get { return m_velocity; }
 		set { m_velocity = value; }
 	}
 
-	public override double mass
+	public virtual double mass
 	{
 		get { return m_mass; }
 	}
 
-	public override Vector2D perpendicularAxis
+	public virtual Vector2D perpendicularAxis
 	{
 		get { return m_perpendicularAxis; }
 	}
 
-	public override double maxForce
+	public virtual double maxForce
 	{
 		get { return m_maxForce; }
 		set { m_maxForce = value; }
 	}
 
-	public override double maxSpeed
+	public virtual double maxSpeed
 	{
 		get { return m_maxSpeed; }
 	}
 
-	public override double getSpeed()
+	public virtual double getSpeed()
 	{
 		return m_velocity.length;
 	}
 
-	public override double getSpeedSquared()
+	public virtual double getSpeedSquared()
 	{
 		return m_velocity.lengthSquared;
 	}
 
-	public override Vector2D heading
+	public virtual Vector2D heading
 	{
 		get { return m_heading; }
 	}
 
-	public override void setHeading(Vector2D p_heading)
+	public virtual void setHeading(Vector2D p_heading)
 	{
 		if (p_heading.lengthSquared > 0)
 		{
@@ -154,7 +154,7 @@ public class MovingEntity : GameEntity
 	}
 
 	// 이 엔티티의 헤딩을 p_target 방향을 향하도록 회전한다.
-	public override bool rotateHeadingTowardsTarget(Vector2D p_target, double p_alpha)
+	public virtual bool rotateHeadingTowardsTarget(Vector2D p_target, double p_alpha)
 	{
 		m_targetVectorCache.copy(p_target);
 
@@ -200,7 +200,7 @@ public class MovingEntity : GameEntity
 		return true;
 	}
 
-	public override double maxTurnRate
+	public virtual double maxTurnRate
 	{
 		get { return m_maxTurnRate; }
 		set { m_maxTurnRate = value; }

@@ -25,37 +25,37 @@ public class MyGroup : GameEntity
 		m_rankings = p_rankings;
 	}
 
-	public override int pvpGroup
+	public virtual int pvpGroup
 	{
 		get { return m_pvpGroup; }
 	}
 
-	public override int expiredDays
+	public virtual int expiredDays
 	{
 		get { return m_expiredDays; }
 	}
 
-	public override int expiredHours
+	public virtual int expiredHours
 	{
 		get { return m_expiredHours; }
 	}
 
-	public override UnityScript.Lang.Array rankings
+	public virtual UnityScript.Lang.Array rankings
 	{
 		get { return m_rankings; }
 	}
 
-	public override UnityScript.Lang.Array passedGroups
+	public virtual UnityScript.Lang.Array passedGroups
 	{
 		get { return m_passedGroups; }
 	}
 
-	public override Hashtable curGroup
+	public virtual Hashtable curGroup
 	{
 		get { return m_curGroup;}
 	}
 
-	public override Hashtable nextGroup
+	public virtual Hashtable nextGroup
 	{
 		get { return m_nextGroup;}
 	}

@@ -52,7 +52,7 @@ public class GameEntity : ScriptableObject {
 		return s_nextID++;
 	}
 
-	override public void construct( int p_id ) 
+	virtual public void construct( int p_id ) 
    	{
 		m_entityType = UNDEFINED_VALUE;
 		m_isTagged = false;
@@ -64,13 +64,13 @@ public class GameEntity : ScriptableObject {
 		m_id = p_id;
 	}
 
-	override public void release()
+	virtual public void release()
 	{
 		position2D = null;
 		m_scale = null;
 	}
 
-	override public int id
+	virtual public int id
 	{
 		get
 		{
@@ -82,7 +82,7 @@ public class GameEntity : ScriptableObject {
 		}
 	}
 
-	override public Vector2D scale
+	virtual public Vector2D scale
 	{
 		get
 		{
@@ -90,7 +90,7 @@ public class GameEntity : ScriptableObject {
 		}
 	}
 
-	override public void scaleByScalar ( double p_scale  )
+	virtual public void scaleByScalar ( double p_scale  )
 	{
 		boundingRadius *= p_scale / Mathf.Max (m_scale.x, m_scale.y) ;
 		boundingRadiusSquared = boundingRadius * boundingRadius ;
@@ -99,7 +99,7 @@ public class GameEntity : ScriptableObject {
 		m_scale.y = ((float)(p_scale));
 	}
 
-	override public void scaleByVector ( Vector2D p_vector  )
+	virtual public void scaleByVector ( Vector2D p_vector  )
 	{
 		boundingRadius *= Mathf.Max (p_vector.x, p_vector.y) / Mathf.Max (m_scale.x, m_scale.y) ;
 		boundingRadiusSquared = boundingRadius * boundingRadius ;
@@ -108,7 +108,7 @@ public class GameEntity : ScriptableObject {
 		m_scale.y = p_vector.y;
 	}
 
-	override public bool isTagged
+	virtual public bool isTagged
 	{
 		get
 		{
@@ -120,7 +120,7 @@ public class GameEntity : ScriptableObject {
 		}
 	}
 
-	override public int entityType
+	virtual public int entityType
 	{
 		get
 		{
@@ -132,10 +132,10 @@ public class GameEntity : ScriptableObject {
 		}
 	}
 
-	override public bool handleMessage ( GameMessage p_msg  ){
+	virtual public bool handleMessage ( GameMessage p_msg  ){
 		return false;
 	}
 
-	override public void update ( double p_alpha ,   double p_gameTime  ){
+	virtual public void update ( double p_alpha ,   double p_gameTime  ){
 	}
 }
