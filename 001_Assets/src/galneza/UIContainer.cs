@@ -603,7 +603,7 @@ public class UIContainer : UIElement
 		dispose(false);
 	}
 	
-	override public void dispose(bool p_deep, bool p_isTop)
+	virtual public void dispose(bool p_deep, bool p_isTop)
 	{
 		base.dispose();
 		
@@ -644,7 +644,7 @@ public class UIContainer : UIElement
 		}
 	}
 	
-	override public void dispose(bool p_deep)
+	virtual public void dispose(bool p_deep)
 	{
 		dispose(p_deep, false);
 	}

@@ -48,7 +48,7 @@ public class ActionButton : UIImage
 	{
 	}
 
-	public override void update( Button p_button, int p_percent, Player p_player, Vector2D p_rect, float p_angle )
+	public virtual void update( Button p_button, int p_percent, Player p_player, Vector2D p_rect, float p_angle )
 	{
 		var rect = m_cacheRect;
 		rect.x = p_rect.x;
@@ -91,7 +91,7 @@ public class ActionButton : UIImage
 		}
 	}
 
-	public override void render( Button p_button, int p_percent, Player p_player, Vector2D p_rect, float p_angle )
+	public virtual void render( Button p_button, int p_percent, Player p_player, Vector2D p_rect, float p_angle )
 	{
 		var rect = m_cacheRect;
 		rect.x = p_rect.x;

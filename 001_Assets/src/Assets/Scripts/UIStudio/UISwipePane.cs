@@ -60,7 +60,7 @@ public class UISwipePane : UIContainer
 		}
 	}
 
-	public override void addElement(UIElement p_element, bool p_normal)
+	public virtual void addElement(UIElement p_element, bool p_normal)
 	{
 		if (p_normal)
 		{

@@ -2,6 +2,6 @@ using UnityEngine;
 
 [System.Serializable]
 public class TestHUD : MonoBehaviour {
-	public override void Main() {
+	public virtual void Main() {
 	}
 }

@@ -53,7 +53,7 @@ public class MatchHeader : MatchHUD
 //  Constructor
 //==============================
 	public MatchHeader(c p_game) : base(true) { m_game = p_game; return; }
-	public override void init(string p_file)
+	public virtual void init(string p_file)
 	{
 		parseFile(p_file);
 		base.init();
