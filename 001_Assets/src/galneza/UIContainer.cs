@@ -1088,6 +1088,10 @@ public class UIContainer : UIElement
 	public virtual float realWidth
 	{
 		// method is for resizing an existing container. if you create a new UI, use scale to set the width.
+		get
+		{
+			return m_size.x;
+		}
 		set
 		{
 			m_size.x = value;
@@ -1097,6 +1101,10 @@ public class UIContainer : UIElement
 	
 	public virtual float realHeight
 	{
+		get
+		{
+			return m_size.y;
+		}
 		set
 		{
 			// method is for resizing an existing container. if you create a new UI, use scale to set the height.

@@ -298,7 +298,7 @@ public class ChatRoomScreen : UIWindowWithBar
 		}, dispose);
 	}
 
-	public override void toLanding() { close(); }
+	protected override void toLanding() { close(); }
 
 	public virtual void sendFinish(bool p_result)
 	{

@@ -61,12 +61,12 @@ public class UILoopSwipeList : UISwipeList
 		tweenItem(m_separation, new CompilerGenerated.bv(this.moveRightFinish));
 	}
 	
-	public override void moveLeftFinish()
+	protected override void moveLeftFinish()
 	{
 		bounceBack();
 	}
 	
-	public override void moveRightFinish()
+	protected override void moveRightFinish()
 	{
 		bounceBack();
 	}
@@ -170,7 +170,7 @@ public class UILoopSwipeList : UISwipeList
 		}
 	}
 	
-	public override void drag(Vector2 p_delta)
+	protected override void drag(Vector2 p_delta)
 	{
 		if (!(m_isMoveOneTween))
 		{
@@ -183,7 +183,7 @@ public class UILoopSwipeList : UISwipeList
 		}
 	}
 	
-	public override void bounceBack()
+	protected override void bounceBack()
 	{
 		m_canBounce = false;
 		UIContainer left = null;
@@ -234,7 +234,7 @@ public class UILoopSwipeList : UISwipeList
 		}
 	}
 	
-	public override void fling(float p_distance)
+	protected override void fling(float p_distance)
 	{
 		if (m_isDragTween)
 		{
@@ -253,7 +253,7 @@ public class UILoopSwipeList : UISwipeList
 		}
 	}
 	
-	public override bool isOverEdges()
+	protected override bool isOverEdges()
 	{
 		return false;
 	}
@@ -309,7 +309,7 @@ public class UILoopSwipeList : UISwipeList
 		}
 	}
 	
-	public override void draw(UIContainer p_container, int p_drawPoint, int p_direction)
+	protected override void draw(UIContainer p_container, int p_drawPoint, int p_direction)
 	{
 		int index = 0;
 		if ((p_direction == 1))

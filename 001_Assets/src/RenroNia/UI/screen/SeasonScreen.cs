@@ -192,7 +192,7 @@ public class SeasonScreen:UIWindowWithBar
 		}
 	}
 
-	public override void toLanding()
+	protected override void toLanding()
 	{
 		WorldMapScreen.s_selectLeagueId = 0;
 		base.toLanding();

@@ -577,7 +577,7 @@ public class BuyEnergyPopup : UIEADBarWindow
 		this.dispose();
 	}
 
-	public override void toLanding ()
+	protected override void toLanding ()
 	{
 		if (this.isToLanding)
 		{

@@ -195,7 +195,7 @@ public class PVPScreenStart : UIWindowWithBar
 		popup.isToLanding = true;
 	}
 	
-	public override void toLanding()
+	protected override void toLanding()
 	{
 		base.toLanding();
 	}

@@ -182,7 +182,7 @@ public class SystemMessageScreen : UIWindowWithBar
 		m_contentWrap.tweenTo(0.04f, 0.04f, new Boo.Lang.Hash[]{new Boo.Lang.Hash{{"target", TargetVar.alpha}, {"value", 0.001f}}}, dispose);
 	}
 
-	public override void toLanding()
+	protected override void toLanding()
 	{
 		close();
 	}
