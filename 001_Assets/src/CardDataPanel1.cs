@@ -1,12 +1,6 @@
 namespace Assets.Scripts.Com.Talverel.Fanta.Card.UI
 {
 	using System;
-	using Assets.Scripts.Com.Talverel.Fanta.Standard.UI;
-	using Assets.Scripts.Com.Talverel.Fanta.Standard.Common;
-	using Assets.Scripts.Com.Talverel.Fanta.Standard.Button;
-	using Assets.Scripts.Com.Talverel.Fanta.Standard.UI.Components;
-	using Assets.Scripts.Com.Talverel.Fanta.Standard.Components;
-	using Assets.Scripts.Com.Talverel.Fanta.Common;
 	using UnityScript.Lang;
 	using Boo.Lang;
 	

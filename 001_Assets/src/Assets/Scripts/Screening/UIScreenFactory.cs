@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Scripts.Com.Talverel.Fanta.Card.UI;
 [System.Serializable]
 public class UIScreenFactory
 {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Assets.Scripts.Com.Talverel.Fanta.Card.UI;
 
 [Serializable]
 public class CardDetailPopup : UIWindow

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityScript.Lang;
+using Assets.Scripts.Com.Talverel.Fanta.Card.UI;
 
 [Serializable]
 public class GetMysteriousCardState : GameAPIState
