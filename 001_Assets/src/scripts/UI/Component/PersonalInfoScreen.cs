@@ -601,22 +601,6 @@ public class BuyEnergyPopup : UIEADBarWindow
 
 }
 
-internal class CallableAction : ICallable
-{
-	private readonly Action m_action;
-
-	public CallableAction (Action p_action)
-	{
-		this.m_action = p_action;
-	}
-
-	public object Call (object[] args)
-	{
-		this.m_action();
-		return null;
-	}
-}
-
 internal class CallableButtonAction : ICallable
 {
 	private readonly Action<UIButton> m_action;

@@ -1,16 +1,3 @@
-internal class ActionCallable : Boo.Lang.ICallable {
-private System.Action m_action;
-
-public ActionCallable(System.Action p_action) {
-m_action = p_action;
-}
-
-public object Call(object[] p_args) {
-m_action();
-return null;
-}
-}
-
 internal class ActionCallable<T> : Boo.Lang.ICallable {
 private System.Action<T> m_action;
 

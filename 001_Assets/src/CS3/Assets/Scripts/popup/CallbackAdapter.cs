@@ -1,5 +1,5 @@
 using System;
-public class CallbackAdapter : Boo.Lang.ICallable
+public partial class CallbackAdapter : Boo.Lang.ICallable
 {
 	private Delegate m_target;
 
@@ -18,7 +18,7 @@ public class CallbackAdapter : Boo.Lang.ICallable
 		m_target = p_target;
 	}
 
-	public object Call(object[] args)
+	private object callTarget(object[] args)
 	{
 		int count = m_target.Method.GetParameters().Length;
 		object[] passed = new object[count];

@@ -1,6 +1,6 @@
 using System;
 
-internal class CallbackAdapter : Boo.Lang.ICallable
+public partial class CallbackAdapter : Boo.Lang.ICallable
 {
 	private readonly Func<object[], object> m_function;
 	
@@ -11,6 +11,6 @@ internal class CallbackAdapter : Boo.Lang.ICallable
 	
 	public object Call( object[] p_args )
 	{
-		return m_function( p_args );
+		return null != m_function ? m_function( p_args ) : callTarget( p_args );
 	}
 }
