@@ -8,235 +8,235 @@ public class UIScreenFactory
 		UIContainer v_screen = null;
 		switch(p_screen)
 		{
-		case UIScreenType.SPLASH_SCREEN:
+		case (int)UIScreen.SplashScreen:
 			v_screen = new SplashScreen (p_game);
 			break;
-		case UIScreenType.CARD_VIEW:
+		case (int)UIScreen.CardView:
 			v_screen = new CardView (p_game);
 			break;
-		case UIScreenType.CREATE_TEAM:
+		case (int)UIScreen.CreateTeamScreen:
 			v_screen = new CreateTeamScreen (p_game);
 			break;
-		case UIScreenType.CHOOSE_TEAM_LOGO:
+		case (int)UIScreen.ChooseTeamLogoPopup:
 			v_screen = new ChooseTeamLogoPopup (p_game);
 			break;
-		case UIScreenType.DISCOUNT_OFFER:
+		case (int)UIScreen.DiscountOfferScreen:
 			v_screen= new DiscountOfferScreen(p_game);
 			break;
-		case UIScreenType.ENERGY_REFILL:
+		case (int)UIScreen.EnergyRefillPopup:
 			v_screen = new EnergyRefillPopup (p_game);
 			break;
-		case UIScreenType.ENHANCE_ERROR:
+		case (int)UIScreen.EnhanceErrorPopup:
 			v_screen = new EnhanceErrorPopup (p_game);
 			break;
-		case UIScreenType.CONFIRM_POPUP:
+		case (int)UIScreen.ConfirmPopup:
 			v_screen = new ConfirmPopup (p_game);
 			break;
-		case UIScreenType.STADIUM_SCREEN:
+		case (int)UIScreen.StadiumScreen:
 			v_screen = new StadiumScreen (p_game);
 			break;
-		case UIScreenType.SEASON_SCREEN:
+		case (int)UIScreen.SeasonScreen:
 			v_screen = new SeasonScreen (p_game);
 			break;
-		case UIScreenType.PVP_START_POPUP:
+		case (int)UIScreen.PVPScreenStart:
 			v_screen = new PVPScreenStart (p_game);
 			break;
-		case UIScreenType.LINE_UP_SCREEN:
+		case (int)UIScreen.LineupScreen:
 			v_screen = new LineupScreen (p_game);
 			break;
-		case UIScreenType.MATCH_BUY_BOOST_SCREEN:
+		case (int)UIScreen.MatchBuyBoostScreen:
 			v_screen = new MatchBuyBoostScreen (p_game);
 			break;
-		case UIScreenType.MATCH_ANIMATION_HALF_TIME_SCREEN:
+		case (int)UIScreen.MatchHalftimeWindow:
 			v_screen = new MatchHalfTimeWindow (p_game);
 			break;
-		case UIScreenType.MATCH_OVERTIME_WINDOW:
+		case (int)UIScreen.MatchOvertimeWindow:
 			v_screen = new MatchOvertimeWindow (p_game);
 			break;
-		case UIScreenType.MATCH_RESULTS_WINDOW:
+		case (int)UIScreen.MatchResultsWindow:
 			v_screen = new MatchResultsWindow (p_game);
 			break;
-		case UIScreenType.MATCH_REWARD_SCREEN:
+		case (int)UIScreen.MatchRewardScreen:
 			v_screen = new MatchRewardScreen (p_game);
 			break;
-		case UIScreenType.MATCH_OPTION_SCREEN:
+		case (int)UIScreen.MatchOptionWindow:
 			v_screen = new MatchOptionWindow(p_game);
 			break;
-		case UIScreenType.STORE_SCREEN:
+		case (int)UIScreen.StoreScreen:
 			v_screen = new StoreScreen (p_game);
 			break;
-		case UIScreenType.SEASON_INFO_WINDOW:
+		case (int)UIScreen.SeasonInfoWindow:
 			v_screen = new SeasonInfoWindow(p_game);
 			break;
-		case UIScreenType.LOAD_SPINNER:
+		case (int)UIScreen.LoadSpinner:
 			v_screen = new LoadSpinner(p_game);
 			break;
-		case UIScreenType.MESSAGE_SCREEN:
+		case (int)UIScreen.MessageScreen:
 			v_screen = new MessageScreen(p_game);
 			break;
-		case UIScreenType.MESSAGE_DETAIL:
+		case (int)UIScreen.MessageDetailPopup:
 			v_screen = new MessageDetailPopup(p_game);
 			break;
-		case UIScreenType.RANKING_SCREEN:
+		case (int)UIScreen.RankingScreen:
 			v_screen = new RankingScreen(p_game);
 			break;
-		case UIScreenType.STRATEGY_SCREEN:
+		case (int)UIScreen.StrategyScreen:
 			v_screen = new StrategyScreen(p_game);
 			break;
-		case UIScreenType.WORLD_MAP_SCREEN:
+		case (int)UIScreen.WorldMapScreen:
 			v_screen = new WorldMapScreen(p_game);
 			break;
-		case UIScreenType.PVP_SCREEN:
+		case (int)UIScreen.PVPScreen:
 			v_screen = new PVPScreen(p_game);
 			break;
-		case UIScreenType.LEAGUE_INFO_POPUP:
+		case (int)UIScreen.LeagueInfoPopup:
 			v_screen = new LeagueInfoPopup(p_game);
 			break;
-		case UIScreenType.BUY_ENERGY:
+		case (int)UIScreen.BuyEnergyPopup:
 			v_screen =new BuyEnergyPopup(p_game);
 			break;
-		case UIScreenType.PERSONAL_INFO:
+		case (int)UIScreen.PersonalInfoScreen:
 			v_screen = new PersonalInfoScreen(p_game);
 			break;
-		case UIScreenType.ASSISTANT_SCREEN:
+		case (int)UIScreen.AssistantScreen:
 			v_screen=new AssistantScreen(p_game);
 			break;
-		case UIScreenType.LEAGUE_INFO_START:
+		case (int)UIScreen.LeagueInfoStartPopup:
 			v_screen = new LeagueInfoStartPopup(p_game);
 			break;
-		case UIScreenType.REGULAR_SEASON:
+		case (int)UIScreen.RegularSeasonPopup:
 			v_screen = new RegularSeasonPopup(p_game);
 			break;
-		case UIScreenType.PLAYOFF_LEAGUE:
+		case (int)UIScreen.PlayoffLeaguePopup:
 			v_screen = new PlayoffLeaguePopup(p_game);
 			break;
-		case UIScreenType.COMPARE_TEAM:
+		case (int)UIScreen.CompareTeamScreen:
 			v_screen = new CompareTeamScreen(p_game);
 			break;
-		case UIScreenType.INFO_POPUP:
+		case (int)UIScreen.InfoPopup:
 			v_screen = new InfoPopup(p_game);
 			break;
-		case UIScreenType.ERROR_POPUP:
+		case (int)UIScreen.ErrorPopup2:
 			v_screen = new ErrorPopup2(p_game);
 			break;
-		case UIScreenType.NOTICE_SCREEN:
+		case (int)UIScreen.NoticeScreen:
 			v_screen = new NoticeScreen(p_game);
 			break;
-		case UIScreenType.COMING_SOON_POPUP:
+		case (int)UIScreen.ComingSoonPopup:
 			v_screen = new ComingSoonPopup(p_game);
 			break;
-		case UIScreenType.CARD_CONTROL_PANEL:
+		case (int)UIScreen.CardContorlPanelScreen:
 			v_screen = new CardContorlPanelScreen(p_game);
 			break;
-		case UIScreenType.SELL_CARD_SCREEN:
+		case (int)UIScreen.SellCardScreenV2:
 			v_screen =new SellCardScreenV2(p_game);
 			break;
-		case UIScreenType.ALL_CARD_SCREEN:
+		case (int)UIScreen.AllCardScreen:
 			v_screen = new AllCardScreen(p_game);
 			break;
-		case UIScreenType.CHOOSE_CARD_SCREEN:
+		case (int)UIScreen.ChooseCardPopup:
 			v_screen = new ChooseCardPopup(p_game);
 			break;
-		case UIScreenType.EVOLVE_PLAYER:
+		case (int)UIScreen.EvolvePlayerScreenV2:
 			v_screen = new EvolvePlayerScreenV2(p_game);
 			break;
-		case UIScreenType.EQUIPMENT_SCREEN:
+		case (int)UIScreen.EquipmentScreenV2:
 			v_screen = new EquipmentScreenV2(p_game);
 			break;
-		case UIScreenType.ENHANCE_PLAYER:
+		case (int)UIScreen.EnhancePlayerScreenV2:
 			v_screen = new EnhancePlayerScreenV2(p_game);
 			break;
-		case UIScreenType.TRAIN_PLAYER:
+		case (int)UIScreen.TrainPlayerScreenV2:
 			v_screen = new TrainPlayerScreenV2(p_game);
 			break;
-		case UIScreenType.CARD_DETAIL_POPUP:
+		case (int)UIScreen.CardDetailPopup:
 			v_screen = new CardDetailPopup(p_game);
 			break;
-		case UIScreenType.CHANGE_LINEUP_SCREEN:
+		case (int)UIScreen.ChangeLineUpScreen:
 			v_screen = new ChangeLineUpScreen(p_game);
 			break;
-		case UIScreenType.FANS_INFO:
+		case (int)UIScreen.FansInfoScreen:
 			v_screen = new FansInfoScreen(p_game);
 			break;
-		case UIScreenType.CHOOSE_MULTIPLE_CARD_POPUP:
+		case (int)UIScreen.ChooseMultipleCardPopup:
 			v_screen = new ChooseMultipleCardPopup(p_game);
 			break;
 		
-		case UIScreenType.GOLD_CUP_SCREEN:
+		case (int)UIScreen.GoldCupScreen:
 			v_screen = new GoldCupScreen(p_game);
 			break;
-		case UIScreenType.APPRAISE_SCREEN:
+		case (int)UIScreen.CardAppraiseScreen:
 			v_screen = new CardAppraiseScreen(p_game);
 			break;	
-		case UIScreenType.ANIMATION_WORDS_POPUP:
+		case (int)UIScreen.AnimationWordsPopup:
 			v_screen = new AnimationWordsPopup(p_game);
 			break;
 			
-		case UIScreenType.STRATEGY_PANEL:
+		case (int)UIScreen.StrategyPanel:
 			v_screen = new StrategyPanel(p_game);
 			break;
 			
-		case UIScreenType.FTE_POPUP:
+		case (int)UIScreen.FTEPopup:
 			v_screen = new FTEPopup(p_game);
 			break;
-		case UIScreenType.FTE_REWARD:
+		case (int)UIScreen.FTERewardScreen:
 			v_screen = new FTERewardScreen(p_game);
 			break;
 		
-		case UIScreenType.LOADING_POPUP_V2:
+		case (int)UIScreen.LoadingPopupV2:
 			v_screen = new LoadingPopupV2(p_game);
 			break;		
-		case UIScreenType.BEFORE_IN_CLUB_SCREEN:
+		case (int)UIScreen.BeforeInClubScreen:
 			v_screen = new BeforeInClubScreen(p_game);
 			break;
-		case UIScreenType.CLUB_SCREEN:
+		case (int)UIScreen.ClubScreen:
 			v_screen = new ClubScreen(p_game);
 			break;
-		case UIScreenType.CLUB_SELL_CARD:
+		case (int)UIScreen.ChooseClubSellCardPopup:
 			v_screen = new ChooseClubSellCardPopup(p_game);
 			break;
 		
-		case UIScreenType.CHAT_ROOM:
+		case (int)UIScreen.ChatRoomScreen:
 			v_screen = new ChatRoomScreen(p_game);
 			break;
-		case UIScreenType.RECO_GIFT_INFO_POPUP:
+		case (int)UIScreen.RecommendGiftInfoPopup:
 			v_screen = new RecommendGiftInfoPopup(p_game);
 			break;	
-		case UIScreenType.SYSTEM_MESSAGE:
+		case (int)UIScreen.SystemMessageScreen:
 			v_screen = new SystemMessageScreen(p_game);
 			break;
-		case UIScreenType.CHAMPIONSHIP_SCREEN:
+		case (int)UIScreen.ChampionshipScreen:
 			v_screen = new ChampionshipScreen(p_game);
 			break;
-		case UIScreenType.TIME_LIMIT_SCREEN:
+		case (int)UIScreen.TimeLimitScreen:
 			v_screen = new TimeLimitScreen(p_game);
 			break;
-		case UIScreenType.PERSONAL_PROFILE:
+		case (int)UIScreen.MyProfileScreen:
 			v_screen = new MyProfileScreen(p_game);
 			break;
-		case UIScreenType.ABOUT_US:
+		case (int)UIScreen.AboutUsScreen:
 			v_screen= new AboutUsScreen(p_game);
 			break;
-		case UIScreenType.SYSTEM_SETTING:
+		case (int)UIScreen.SystemSettingScreen:
 			v_screen= new SystemSettingScreen(p_game);
 			break;
 		
-		case UIScreenType.VIP_SCREEN:
+		case (int)UIScreen.VIPScreen:
 			v_screen = new VIPScreen(p_game);
 			break;
 		
-		case UIScreenType.SEARCH_PLAYER:
+		case (int)UIScreen.SearchPlayerScreen:
 			v_screen = new SearchPlayerScreen(p_game);
 			break;
 		
-		case UIScreenType.VIP_BANNER_POPUP:
+		case (int)UIScreen.VIPBannerPopup:
 			v_screen = new VIPBannerPopup(p_game);
 			break;	
-		case UIScreenType.CONFIRM_POPUP_V2:
+		case (int)UIScreen.ConfirmPopupV2:
 			v_screen = new ConfirmPopupV2(p_game);
 			break;
 		
-		case UIScreenType.USER_REWARD:
+		case (int)UIScreen.UserRewardScreen:
 			v_screen = new UserRewardScreen(p_game);
 			break;
 		
