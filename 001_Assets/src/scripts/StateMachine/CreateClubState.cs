@@ -80,28 +80,28 @@ public class CreateClubState : GameAPIState
 
         if (l_statusCode == 13000)
         {
-            errorPopup = m_game.getUI().showScreenOver(UIScreen.INFO_POPUP) as InfoPopup;
+            errorPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_LABEL_HAS_CLUB_TEXT"));
             m_callFinished = true;
         }
         if (l_statusCode == 13031)
         {
-            errorPopup = m_game.getUI().showScreenOver(UIScreen.INFO_POPUP) as InfoPopup;
+            errorPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_LABEL_SAME_CLUB_NAME"));
             m_callFinished = true;
         }
         if (l_statusCode == 13032)
         {
-            errorPopup = m_game.getUI().showScreenOver(UIScreen.INFO_POPUP) as InfoPopup;
+            errorPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_LABEL_NOT_ENOUGH_VIP"));
             m_callFinished = true;
         }
         if (l_statusCode == 13033)
         {
-            errorPopup = m_game.getUI().showScreenOver(UIScreen.INFO_POPUP) as InfoPopup;
+            errorPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_LABEL_SAME_CLUB_NAME"));
             m_callFinished = true;

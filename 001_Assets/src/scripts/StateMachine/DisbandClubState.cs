@@ -52,7 +52,7 @@ public class DisbandClubState : GameState
             {
                 user.hasInClub = false;
                 user.club = new ClubVo();
-                ErrorPopup2 popup = m_game.getUI().showScreenOver(UIScreen.ERROR_POPUP2) as ErrorPopup2;
+                ErrorPopup2 popup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
                 popup.setContent(Localization.getString("TXT_DISBAND_CLUB_SUCCESS"));
                 popup.addCallback(delegate()
                 {
@@ -61,7 +61,7 @@ public class DisbandClubState : GameState
             }
             else
             {
-                ErrorPopup2 popup = m_game.getUI().showScreenOver(UIScreen.ERROR_POPUP2) as ErrorPopup2;
+                ErrorPopup2 popup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
                 popup.showIcon(false);
                 popup.setContent(Localization.getString("TXT_DISBAND_CLUB_FAILD"));
                 popup.addCallback(delegate()

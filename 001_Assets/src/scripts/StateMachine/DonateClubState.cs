@@ -77,7 +77,7 @@ public class DonateClubState : GameAPIState
                 screen.updateRemainDonateTimes();
                 screen.updateCoins(tmpOldCoin);
             }
-            InfoPopup screenPopup = m_game.getUI().showScreenOver(UIScreen.INFO_POPUP) as InfoPopup;
+            InfoPopup screenPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             screenPopup.setContent("您获得" + retCon + "个贡献");
             m_callFinished = true;
 
@@ -86,7 +86,7 @@ public class DonateClubState : GameAPIState
 
         if (l_statusCode == 13014)
         {
-            errorPopup = m_game.getUI().showScreenOver(UIScreen.INFO_POPUP) as InfoPopup;
+            errorPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_LABEL_MAX_DONTE"));
             m_callFinished = true;
@@ -94,7 +94,7 @@ public class DonateClubState : GameAPIState
 
         if (l_statusCode == 13019)
         {
-            errorPopup = m_game.getUI().showScreenOver(UIScreen.INFO_POPUP) as InfoPopup;
+            errorPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("您已被踢出球会"));
             errorPopup.addCallback(delegate(){

@@ -57,7 +57,7 @@ public class EndMatchState : GameAPIState
             m_game.getMatch().endMatchVo = response;
             m_game.handleMessage(0,GameState.GOTO_MATCHREWARD);
         }else{
-            ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(UIScreen.ERROR_POPUP2) as ErrorPopup2;
+            ErrorPopup2 errorPopup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
             errorPopup.setContent(Localization.getString("TXT_LABEL_ENDMATCHERROR"));
             errorPopup.addCallback(gotoPrev);
         }

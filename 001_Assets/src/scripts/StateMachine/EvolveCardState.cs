@@ -138,7 +138,7 @@ public class EvolveCardState : GameAPIState
         else
         {
             Debug.Log("Evolve faild!");
-            ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(UIScreen.ERROR_POPUP2) as ErrorPopup2;
+            ErrorPopup2 errorPopup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
             errorPopup.setContent(Localization.getString("TXT_CARD_EVOLVEFAILD"));
         }
     }

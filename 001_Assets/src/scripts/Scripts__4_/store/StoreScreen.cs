@@ -173,12 +173,12 @@ public class StoreScreen : UIEADBarWindow
         {
             case FromScreen.EnhancePlayerScreenV2:
                 fadeOut(dispose);
-                m_game.getUI().showScreen(Screen.ENHANCE_PLAYER_V2);
+                m_game.getUI().showScreen((int)UIScreen.EnhancePlayerScreenV2);
                 break;
             case FromScreen.AssistantScreen:
                 fadeOut(dispose);
                 AssistantScreen.s_showVip = true;
-                m_game.getUI().showScreen(Screen.ASSISTANTSCREEN);
+                m_game.getUI().showScreen((int)UIScreen.AssistantScreen);
                 break;
             case FromScreen.BuyEnergyPopup:
                 fadeOut(dispose);
@@ -523,7 +523,7 @@ public class StoreScreen : UIEADBarWindow
         {
             if (((User)m_game.user).storageCount >= ((User)m_game.user).maxStorage)
             {
-                confirmPopup = (m_game.getUI().showScreenOver(Screen.YES_NO_POPUP) as ConfirmPopup);
+                confirmPopup = (m_game.getUI().showScreenOver((int)UIScreen.ConfirmPopup) as ConfirmPopup);
                 confirmPopup.setText(Localization.getString("TXT_LABEL_TIPS"), Localization.getString("TXT_LABLE_FULLCARD"));
                 confirmPopup.setButtonText(Localization.getString("TXT_BUTTON_GODESK"),Localization.getString("TXT_BUTTON_CANCEL"));
                 confirmPopup.addCallback(toCardControl);
@@ -534,7 +534,7 @@ public class StoreScreen : UIEADBarWindow
         string text = string.Empty + m_itemData.currencyType;
         if (text == "1" || text == "3")
         {
-            confirmPopup = (m_game.getUI().showScreenOver(Screen.YES_NO_POPUP) as ConfirmPopup);
+            confirmPopup = (m_game.getUI().showScreenOver((int)UIScreen.ConfirmPopup) as ConfirmPopup);
             string text2 = string.Empty;
             if (text == "1")
             {
@@ -582,7 +582,7 @@ public class StoreScreen : UIEADBarWindow
         {
             if (!Environment.RMB_PURCHASE)
             {
-                InfoPopup infoPopup = (m_game.getUI().showScreenOver(Screen.INFO_POPUP) as InfoPopup);
+                InfoPopup infoPopup = (m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup);
                 infoPopup.showIcon(false);
                 infoPopup.setContent(Localization.getString("TXT_POPUP_CANNOTBUY"));
             }
@@ -632,7 +632,7 @@ public class StoreScreen : UIEADBarWindow
         long num = m_itemData.storeItemId;
         if (num == 113L || num == 114L || num == 115L || num == 128L || num == 129L)
         {
-            InfoPopup infoPopup = (m_game.getUI().showScreenOver(Screen.INFO_POPUP) as InfoPopup);
+            InfoPopup infoPopup = (m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup);
             string @string = Localization.getString("TXT_LABEL_ONEFREETITLE");
             infoPopup.setContent(@string);
             infoPopup.addCallback(runFTE);

@@ -206,7 +206,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
     private void popupChooseFirstCard()
     {
         m_canClickFirst = true;
-        ChooseCardPopup popup = m_game.getUI().showScreenOver((int)eScreens.ChooseCard) as ChooseCardPopup;
+        ChooseCardPopup popup = m_game.getUI().showScreenOver((int)UIScreen.ChooseCardPopup) as ChooseCardPopup;
         Hashtable selectCards = new Hashtable();
         if(null != m_selectCard)
             selectCards[m_selectCard] = true;
@@ -236,7 +236,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
         InfoPopup infoPopup = null;
         if(cards.length <= 0)
         {
-            ConfirmPopup popup = m_game.getUI().showScreenOver((int)eScreens.Confirm) as ConfirmPopup;
+            ConfirmPopup popup = m_game.getUI().showScreenOver((int)UIScreen.ConfirmPopup) as ConfirmPopup;
             popup.setText(Localization.getString("TXT_CARD_NOTRAINCARD"));
             popup.setButtonText(Localization.getString("TXT_STORE_PURCHASE"), Localization.getString("TXT_BUTTON_CANCEL"));
             popup.addCallback(toCallable(toStore));
@@ -248,7 +248,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
         PlayerCard selectPlayerCard = m_selectCard as PlayerCard;
         if(null != selectPlayerCard && selectPlayerCard.level >= selectPlayerCard.maxLevel)
         {
-            infoPopup = m_game.getUI().showScreenOver((int)eScreens.Info) as InfoPopup;
+            infoPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             infoPopup.showIcon(false);
             infoPopup.setContent(Localization.getString("TXT_CARD_CANNOTTRAIN"));
             return;
@@ -256,7 +256,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
         
         cards = m_game.user.deck.sortDeck(cards, 1);
         
-        ChooseMultipleCardPopup popup_ = m_game.getUI().showScreenOver((int)eScreens.ChooseMultipleCard) as ChooseMultipleCardPopup;
+        ChooseMultipleCardPopup popup_ = m_game.getUI().showScreenOver((int)UIScreen.ChooseMultipleCardPopup) as ChooseMultipleCardPopup;
         popup_.addCloseCallback(toCallable<Hashtable>(chooseFeedCardFinished));
         popup_.populateData(cards, tmpSelectCards, 6, true);
     }
@@ -270,7 +270,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
         InfoPopup infoPopup = null;
         if(null == m_selectCard)
         {
-            infoPopup = m_game.getUI().showScreenOver((int)eScreens.Info) as InfoPopup;
+            infoPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             infoPopup.showIcon(false);
             infoPopup.setContent(Localization.getString("TXT_CARD_CHOOSETRIANCARD"));
             return;
@@ -288,7 +288,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
 
         if(cards.length <= 0)
         {
-            ConfirmPopup popup = m_game.getUI().showScreenOver((int)eScreens.Confirm) as ConfirmPopup;
+            ConfirmPopup popup = m_game.getUI().showScreenOver((int)UIScreen.ConfirmPopup) as ConfirmPopup;
             popup.setText(Localization.getString("TXT_CARD_NOTRAINCARD"));
             popup.setButtonText(Localization.getString("TXT_STORE_PURCHASE"), Localization.getString("TXT_BUTTON_CANCEL"));
             popup.addCallback(toCallable(toStore));
@@ -300,7 +300,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
         PlayerCard selectPlayerCard = m_selectCard as PlayerCard;
         if(null != selectPlayerCard && selectPlayerCard.level >= selectPlayerCard.maxLevel)
         {
-            infoPopup = m_game.getUI().showScreenOver((int)eScreens.Info) as InfoPopup;
+            infoPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             infoPopup.showIcon(false);
             infoPopup.setContent(Localization.getString("TXT_CARD_CANNOTTRAIN"));
             return;
@@ -363,7 +363,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
             m_checkBoxYes.visible = m_withWish;
             
         }else{
-            InfoPopup _popup = m_game.getUI().showScreenOver((int)eScreens.Info) as InfoPopup;
+            InfoPopup _popup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             _popup.showIcon(false);
             _popup.setContent(Localization.getString("TXT_CARD_NOWISH"));
         }
@@ -378,19 +378,19 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
         InfoPopup infoPopup = null;
         if(null == m_selectCard)
         {
-            infoPopup = m_game.getUI().showScreenOver((int)eScreens.Info) as InfoPopup;
+            infoPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             infoPopup.showIcon(false);
             infoPopup.setContent(Localization.getString("TXT_CARD_CHOOSETRIANCARD"));
         }
         else if(null == m_selectFeedCardMap || m_selectFeedCardMap.Count <= 0)
         {
-            infoPopup = m_game.getUI().showScreenOver((int)eScreens.Info) as InfoPopup;
+            infoPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             infoPopup.showIcon(false);
             infoPopup.setContent(Localization.getString("TXT_CARD_CHOOSEFEEDCARD"));
         }
         else if(m_game.user.wallet.igc < m_moneyCost)
         {
-            infoPopup = m_game.getUI().showScreenOver((int)eScreens.Info) as InfoPopup;
+            infoPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             infoPopup.showIcon(false);
             infoPopup.setContent(Localization.getString("TXT_ERROR_NOCOINS"));
         }

@@ -64,7 +64,7 @@ public class StadiumScreen : UIWindow
 		
 		if(s_showBuyEnergy == true)
 		{
-			BuyEnergyPopup popup = m_game.getUI().showScreenOver(UIWindow.BUYENEEGYPOPUP) as BuyEnergyPopup;
+			BuyEnergyPopup popup = m_game.getUI().showScreenOver((int)UIScreen.BuyEnergyPopup) as BuyEnergyPopup;
 			s_showBuyEnergy = false;
 		}
 	}

@@ -104,7 +104,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 		}
 		
 		if(sellTier) {
-			ConfirmPopup popup = m_game.getUI().showScreenOver(ScreenNumber.SCREEN_CONFIRM) as ConfirmPopup;
+			ConfirmPopup popup = m_game.getUI().showScreenOver((int)UIScreen.ConfirmPopup) as ConfirmPopup;
 			popup.setText(Localization.getString ("TXT_LABEL_HASHIGHTIER"));
 			popup.addCallback(new Callback(args => { sellCards(); return null; }));
 			return ;
@@ -184,7 +184,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 		int coin = m_game.user.wallet.igc;
 		int maxCoins = m_game.user.wallet.maxCoins;
 		if(coin +totalSellValue >maxCoins) {
-			ErrorPopup2 popup = m_game.getUI().showScreenOver(ScreenNumber.SCREEN_ERR) as ErrorPopup2;
+			ErrorPopup2 popup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
 			popup.showIcon(false);
 			popup.setContent(Localization.getString ("TXT_POPUP_MAXGOLD"));
 			if(null!=m_selected[card])
@@ -287,7 +287,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 		if(!m_afterSell) return ;
 		m_afterSell=false;
 		
-		InfoPopup ip = m_game.getUI().showScreenOver(ScreenNumber.SCREEN_INFO) as InfoPopup;
+		InfoPopup ip = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
 		string message ="";
 		if(exsistPlayerCard)
 			message = Localization.getString("TXT_LABEL_SELLSUCCESS");

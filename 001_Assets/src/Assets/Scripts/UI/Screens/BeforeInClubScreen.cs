@@ -169,14 +169,14 @@ public class BeforeInClubScreen : UIWindowWithBar
 		}
 		else if(GPS.status == 1)
 		{
-			_popup = m_game.getUI().showScreenOver( ScreenId.INFO_POPUP ) as InfoPopup;
+			_popup = m_game.getUI().showScreenOver( (int)UIScreen.InfoPopup ) as InfoPopup;
 			_popup.showIcon( false );
 			_popup.setContent(Localization.getString("TXT_GPS_NOTICE2"));
                
 		}
 		else
 		{
-			_popup = m_game.getUI().showScreenOver( ScreenId.INFO_POPUP ) as InfoPopup;
+			_popup = m_game.getUI().showScreenOver( (int)UIScreen.InfoPopup ) as InfoPopup;
 			_popup.showIcon( false );
 			_popup.setContent(Localization.getString("TXT_GPS_NOTICE"));
 		}

@@ -83,38 +83,38 @@ public class JoinClubResponseState : GameState
 		}
 		else if(statusCode == ServiceLayer.CLUB_MESSAGE_NOT_FOUND)
 		{
-			errorpopup = m_game.getUI().showScreenOver(Popups.ERROR2) as ErrorPopup2;
+			errorpopup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
 			errorpopup.showIcon(false);
 			errorpopup.setContent(Localization.getString("TXT_CLUB_POPUP_NOEXSIT"));	
 		}
 		else if(statusCode == ServiceLayer.CLUB_LOW_PERMISSION)
 		{
-			errorpopup = m_game.getUI().showScreenOver(Popups.ERROR2) as ErrorPopup2;
+			errorpopup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
 			errorpopup.showIcon(false);
 			errorpopup.setContent(Localization.getString("TXT_CLUB_JOINFAILD1"));	
 		}
 		else if(statusCode == ServiceLayer.CLUB_BAD_CLUBID)
 		{
-			errorpopup = m_game.getUI().showScreenOver(Popups.ERROR2) as ErrorPopup2;
+			errorpopup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
 			errorpopup.showIcon(false);
 			errorpopup.setContent(Localization.getString("TXT_CLUB_JOINFAILD"));	
 		}
 		else if(statusCode == ServiceLayer.CLUB_AREADYIN)
 		{
-			errorpopup = m_game.getUI().showScreenOver(Popups.ERROR2) as ErrorPopup2;
+			errorpopup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
 			errorpopup.showIcon(false);
 			errorpopup.setContent(Localization.getString("TXT_CLUB_JOINFAILD2"));	
 		}
 		else if(statusCode == ServiceLayer.CLUB_FULLMEMBER)
 		{
-			errorpopup = m_game.getUI().showScreenOver(Popups.ERROR2) as ErrorPopup2;
+			errorpopup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
 			errorpopup.showIcon(false);
 			errorpopup.setContent(Localization.getString("TXT_CLUB_FULLMENBER"));	
 		}
 		else
 		{
 
-			errorpopup = m_game.getUI().showScreenOver(Popups.ERROR2) as ErrorPopup2;
+			errorpopup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
 			errorpopup.setContent("失败！ Error Code" + statusCode);
 		}
 	}

@@ -105,7 +105,7 @@ public class MemberSettingState : GameAPIState
 		}
 		if (statusCode == 13026)
 		{
-			information = m_game.getUI().showScreenOver(Popups.INFO) as InfoPopup;
+			information = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
 			information.showIcon(false);
 			information.setContent(Localization.getString("TXT_CLUB_MAX_MAIN"));
 			m_callFinished = true;

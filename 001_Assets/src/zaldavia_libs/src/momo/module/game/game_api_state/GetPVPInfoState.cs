@@ -90,14 +90,14 @@ public class GetPVPInfoState : GameAPIState
 			}
 			else if( _statusCode == 11011 )
 			{
-				ErrorPopup2 _popup = m_game.getUI().showScreenOver( UILayer.POPUPERROR ) as ErrorPopup2;
+				ErrorPopup2 _popup = m_game.getUI().showScreenOver( (int)UIScreen.ErrorPopup2 ) as ErrorPopup2;
 	             _popup.setContent( Localization.getString("TXT_LABEL_NO_OPONENT") );
 	             _popup.addCallback(new ActionCallback(quit)); 
 	             m_status = ERROR;
 			}
 			else if( _statusCode  == 11012)
 			{
-				ErrorPopup2 _popup2 = m_game.getUI().showScreenOver( UILayer.POPUPERROR ) as ErrorPopup2;
+				ErrorPopup2 _popup2 = m_game.getUI().showScreenOver( (int)UIScreen.ErrorPopup2 ) as ErrorPopup2;
 	             _popup2.setContent( Localization.getString("TXT_LABEL_PVP_SHUTDOWN") );
 	             _popup2.addCallback(new ActionCallback(quit)); 
 	             m_status = ERROR;
