@@ -64,7 +64,7 @@ public class UIContainer : UIElement
 	protected Hashtable m_subViews;
 	protected float m_rotation;
 	
-	protected UnityScript.Lang.Array m_children;
+	protected internal UnityScript.Lang.Array m_children;
 	protected string m_dock;
 	private double m_now;
 	

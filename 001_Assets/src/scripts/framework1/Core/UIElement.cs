@@ -13,7 +13,7 @@ public class UIElement
 
 	private Vector2 m_position;
 
-	protected Vector2 m_size;
+	protected internal Vector2 m_size;
 
 	protected Rect m_rect;
 
@@ -36,9 +36,9 @@ public class UIElement
 
 	protected bool m_stretch;
 
-	protected bool m_stretchX;
+	protected internal bool m_stretchX;
 
-	protected bool m_stretchXPos;
+	protected internal bool m_stretchXPos;
 
 	protected bool m_stretchXPosCenter;
 
