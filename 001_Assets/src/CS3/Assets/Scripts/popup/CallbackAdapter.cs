@@ -6,16 +6,19 @@ public partial class CallbackAdapter : Boo.Lang.ICallable
 	public CallbackAdapter(Action p_target)
 	{
 		m_target = p_target;
+		m_function = callTarget;
 	}
 
 	public CallbackAdapter(Action<UIButton> p_target)
 	{
 		m_target = p_target;
+		m_function = callTarget;
 	}
 
 	public CallbackAdapter(Action<object, int, int> p_target)
 	{
 		m_target = p_target;
+		m_function = callTarget;
 	}
 
 	private object callTarget(object[] args)

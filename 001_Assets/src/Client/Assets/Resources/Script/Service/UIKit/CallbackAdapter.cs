@@ -11,6 +11,6 @@ public partial class CallbackAdapter : Boo.Lang.ICallable
 	
 	public object Call( object[] p_args )
 	{
-		return null != m_function ? m_function( p_args ) : callTarget( p_args );
+		return m_function( p_args );
 	}
 }
