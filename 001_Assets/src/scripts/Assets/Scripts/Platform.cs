@@ -1,0 +1,13 @@
+// The share sheet's targets (SeAgent._presentSnsIconSheetView): the social networks' platform names.
+[System.Serializable]
+public class Platform
+{
+	[System.NonSerialized]
+	public static string SNS_SINA_WEIBO_PLATFORM = "sina";
+	[System.NonSerialized]
+	public static string SNS_QZONE_PLATFORM = "qzone";
+	[System.NonSerialized]
+	public static string SNS_WECHAT_FRIEND_PLATFORM = "wxsession";
+	[System.NonSerialized]
+	public static string SNS_WECHAT_FRIEND_CIRCLE_PLATFORM = "wxtimeline";
+}
