@@ -1,0 +1,5 @@
+// The shape of the swipe a GestureArrow asks for.
+public enum Gesture
+{
+	CIRCLE_COUNTERCLOCK
+}
