@@ -17,6 +17,16 @@ namespace Boo.Lang
 	[Serializable]
 	public class Hash : Hashtable
 	{
+		public Hash()
+		{
+		}
+
+		// A hash literal compiled to its keys and values, one after the other.
+		public Hash(object[] keysAndValues)
+		{
+			for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
+				this[keysAndValues[i]] = keysAndValues[i + 1];
+		}
 	}
 
 	public static class Builtins
@@ -84,6 +94,21 @@ namespace Boo.Lang.Runtime
 			if (lhs is Enum && isNumber(rhs) || rhs is Enum && isNumber(lhs))
 				return Convert.ToInt64(lhs) == Convert.ToInt64(rhs);
 			return lhs.Equals(rhs);
+		}
+
+		public static string op_Addition(string lhs, string rhs)
+		{
+			return lhs + rhs;
+		}
+
+		public static string op_Addition(string lhs, object rhs)
+		{
+			return lhs + rhs;
+		}
+
+		public static string op_Addition(object lhs, string rhs)
+		{
+			return lhs + rhs;
 		}
 
 		public static object op_Addition(object lhs, object rhs)

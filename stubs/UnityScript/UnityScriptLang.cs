@@ -68,6 +68,16 @@ namespace UnityScript.Lang
 			InnerList.Remove(value);
 		}
 
+		public void remove(object value)
+		{
+			InnerList.Remove(value);
+		}
+
+		public void clear()
+		{
+			InnerList.Clear();
+		}
+
 		public void Insert(int index, object value)
 		{
 			InnerList.Insert(index, value);
