@@ -52,4 +52,12 @@ public class BaseTutorialScene
 			Debug.Log("AE Exception in FTE:" + v_exception);			
 		}
 	}
+
+	// A step method taking nothing, handed to the popup as a click callback.
+	public class ButtonCallback : ActionCallback
+	{
+		public ButtonCallback(Action p_action) : base(p_action)
+		{
+		}
+	}
 }

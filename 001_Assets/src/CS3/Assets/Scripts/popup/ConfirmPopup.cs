@@ -1,6 +1,6 @@
 using System;
 [Serializable]
-public class ConfirmPopup : UIWindow
+public class ConfirmPopup : UIWindow, BasePopupBase
 {
 	public virtual void  doNothing()
 	{
