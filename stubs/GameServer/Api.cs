@@ -25,7 +25,7 @@ namespace GameServer
 			m_server = server;
 			RegisterLogin();
 			RegisterCards();
-			//RegisterStore();
+			RegisterStore();
 			//RegisterMatch();
 			//RegisterSocial();
 			//RegisterClub();
@@ -49,7 +49,9 @@ namespace GameServer
 		}
 
 		static Reply Ok(object response) { return new Reply(OK, response ?? new Dictionary<string, object>()); }
-		static Reply Err(int code) { return new Reply(code, null); }
+		static Reply Err(int code) { return new Reply(code, new Dictionary<string, object>()); }
+		// an error whose response the client reads as it is (a string, a number, or null)
+		static Reply Err(int code, object response) { return new Reply(code, response); }
 		static Dictionary<string, object> D(params object[] kv)
 		{
 			Dictionary<string, object> d = new Dictionary<string, object>();

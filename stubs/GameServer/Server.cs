@@ -118,7 +118,7 @@ namespace GameServer
 				Reply reply = m_api.Dispatch(req);
 				Dictionary<string, object> inner = new Dictionary<string, object>();
 				inner["statusCode"] = reply.Code;
-				inner["response"] = reply.Response ?? new Dictionary<string, object>();
+				inner["response"] = reply.Response;
 				if (reply.Code != 0) inner["additionalInfo"] = "error " + reply.Code + " at " + req.Path;
 				text = Json.Write(new Dictionary<string, object> { { "jsonResponse", inner } });
 			}
