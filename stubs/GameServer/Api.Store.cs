@@ -118,12 +118,11 @@ namespace GameServer
 			List<Card> got = new List<Card>();
 			if (r.Has("type"))
 			{
-				if (u.Boosts <= 0 && r.Str("type") == "22") return Err(8004);
 				got.Add(S.AddCard(u, S.RandomCard(r.Str("type") == "22", 1), 3));
 			}
 			else
 			{
-				Message m = u.Messages.FirstOrDefault(x => x.Id == r.Int("recordId"));
+				Message m = u.Messages.FirstOrDefault(x => x.Id == r.Int("recordId", r.Int("giftRecordId")));
 				if (m == null || m.Picked || m.RewardCoins + m.RewardDiamonds == 0) return Err(8004);
 				m.Picked = true; m.Read = true;
 				u.Coin += m.RewardCoins; u.Diamond += m.RewardDiamonds;

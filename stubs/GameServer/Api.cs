@@ -26,7 +26,7 @@ namespace GameServer
 			RegisterLogin();
 			RegisterCards();
 			RegisterStore();
-			//RegisterMatch();
+			RegisterMatch();
 			//RegisterSocial();
 			//RegisterClub();
 			//RegisterAssistant();

@@ -1,0 +1,226 @@
+// Stand-in for the game's server: leagues (world map, league info, regular season, playoffs), league matches,
+// PVP, training drills, boosts. The client plays the match; the server keeps the result and pays the reward.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public partial class Api
+	{
+		static readonly string[] LeagueNames = { "Rookie League", "City League", "State League", "National League", "Gold Cup", "Championship" };
+		const int LEAGUE_GAMES = 6, NO_ENERGY = 1002, NO_OPPONENT = 11011;
+		static readonly int[] SearchExpense = { 100, 180, 200, 280, 300, 320, 380, 400, 420, 480, 500, 520 };
+
+		void RegisterMatch()
+		{
+			On("/v2/leagueMap", r => Ok(D("leagueInfoVo", L(Enumerable.Range(1, LeagueNames.Length).Select(id => (object)LeagueVo(r.User, id))), "pvpGroup", r.User?.PvpGroup ?? 1)));
+			On("/v2/leagueInfo", LeagueInfo);
+			On("/v2/startLeague", StartLeague);
+			On("/v2/leagueProgress", r => Ok(Standings(r.User, r.Int("leagueId", r.User?.LeagueId ?? 1), false)));
+			On("/v2/playoffProgress", r => Ok(Standings(r.User, r.Int("leagueId", r.User?.LeagueId ?? 1), true)));
+			On("/v2/league-match", NpcInfo);
+			On("/v2/league-match/start", StartMatch);
+			On("/league-match/start", StartMatch);
+			On("/v2/league-match/end", EndMatch);
+			On("/league-match/end", EndMatch);
+			On("/v2/league-match/reward", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("diamond", r.User.Diamond, "coin", r.User.Coin, "userId", r.User.Id, "matchRewardType", r.Int("rewardType"))));
+			On("/v2/closeLeague", r => { if (r.User != null) { r.User.LeagueStarted = false; r.User.LeagueGame = 0; } return Ok(true); });
+			On("/v2/useBoosts", UseBoost);
+			On("/resetGameTime", r => { User u = r.User; if (u == null || u.ClockResets <= 0) return Err(NO_ENERGY); u.ClockResets--; return Ok(D("resetGameTimeItems", u.ClockResets, "remainMatchCD", u.ClockResets)); });
+			On("/training/start", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("matchTime", State.Now.ToString(), "userId", r.User.Id)));
+			On("/training/end", r => { User u = r.User; if (u == null) return Err(SERVER_ERROR); u.Exp += 10; return Ok(D("exp", 10, "coins", 0, "coin", u.Coin, "level", u.Level)); });
+			On("/v2/pvp/search", PvpSearch);
+			On("/v2/pvp/start", PvpStart);
+			On("/v2/pvp/end", PvpEnd);
+		}
+
+		int Stars(User u, int leagueId) { return u == null ? 0 : leagueId < u.LeagueId ? 3 : 0; }
+
+		Dictionary<string, object> LeagueVo(User u, int id)
+		{
+			int status = u == null ? 0 : id < u.LeagueId ? 2 : id == u.LeagueId ? (u.LeagueStarted ? 1 : 0) : 3;   // 0 open, 1 playing, 2 passed, 3 locked
+			return D("leagueId", id, "leagueName", LeagueNames[id - 1], "leagueType", id == LeagueNames.Length ? 2 : 1, "leagueStatus", status, "cupStar", Stars(u, id),
+				"bestPassRecord", Stars(u, id), "unlockLevel", (id - 1) * 5, "leagueLevel", id, "leagueRound", id == u?.LeagueId ? u.LeagueGame : 0, "leagueTotalRound", LEAGUE_GAMES,
+				"matchCoins", 200 * id, "matchExp", 50 * id, "diamond", id == 1 ? 0 : 5 * id, "rating", 40 + 5 * id);
+		}
+
+		Reply LeagueInfo(Request r)
+		{
+			int id = Math.Clamp(r.Int("leagueId", 1), 1, LeagueNames.Length);
+			Card reward = S.PlayerCatalog[(id * 7) % S.PlayerCatalog.Count];
+			return Ok(D("leagueInfoVo", LeagueVo(r.User, id), "openConditionVo", D("diamond", id == 1 ? 0 : 5 * id, "passLeagueName", id == 1 ? "" : LeagueNames[id - 2], "rating", 40 + 5 * id),
+				"passRewardVo", D("rewardCardVo", CardVo(reward, null), "coins", 1000 * id), "matchRewardCardVo", CardVo(S.GearCatalog[id % S.GearCatalog.Count], null)));
+		}
+
+		Reply StartLeague(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			int id = r.Int("leagueId", 1), cost = id == 1 ? 0 : 5 * id;
+			if (u.LeagueStarted && u.LeagueId != id) return Err(IN_OTHER_LEAGUE);
+			if (id > u.LeagueId) return Err(11001);
+			if (u.Diamond < cost) return Err(LACK_DIAMOND);
+			u.Diamond -= cost; u.LeagueId = id; u.LeagueStarted = true; u.LeagueGame = 0;
+			return Ok(D("diamond", u.Diamond, "leagueInfoVo", LeagueVo(u, id)));
+		}
+
+		// The league's table: the player's team and the other teams, by wins.
+		Dictionary<string, object> Standings(User u, int id, bool playoff)
+		{
+			List<User> teams = new[] { u }.Where(x => x != null).Concat(Teams.Where(t => t != u).Take(5)).ToList();
+			List<Dictionary<string, object>> rows = teams.OrderByDescending(t => t.Wins).Select((t, i) => D("teamId", t.Id, "teamName", t.TeamName, "logoId", t.LogoId,
+				"win", t.Wins, "lose", t.Losses, "rank", i + 1, "star", Stars(u, id), "vsTimes", t == u ? 0 : 1)).ToList();
+			Dictionary<string, object> d = D("leagueInfoVo", LeagueVo(u, id), "leagueTeamVos", L(rows), "star", Stars(u, id));
+			if (playoff)
+			{
+				List<object> sets = new List<object>();
+				for (int i = 0; i + 1 < rows.Count; i += 2)
+					sets.Add(D("homeTeamId", rows[i]["teamId"], "homeTeamName", rows[i]["teamName"], "homeTeamLogoId", rows[i]["logoId"], "homeTeamScore", 0,
+						"awayTeamId", rows[i + 1]["teamId"], "awayTeamName", rows[i + 1]["teamName"], "awayTeamLogoId", rows[i + 1]["logoId"], "awayTeamScore", 0));
+				d["playoffStandingsVos"] = sets;
+			}
+			return d;
+		}
+
+		User Opponent(User u, int salt)
+		{
+			List<User> others = Teams.Where(t => t != u).ToList();
+			return others.Count == 0 ? null : others[Math.Abs(salt) % others.Count];
+		}
+
+		Dictionary<string, object> OpponentTeamVo(User o)
+		{
+			Dictionary<string, object> d = ShortTeam(o);
+			d["logo"] = o.LogoId; d["opponentId"] = o.Id; d["tacticOffenseId"] = o.Offense; d["tacticDefenseId"] = o.Defense;
+			d["players"] = L(o.Cards.Where(c => c.Type == 4 && c.State == 1).Select(c => (object)CardVo(c, o)));
+			d["pvpOpponentVo"] = D("pvpWin", o.PvpWins, "pvpLoss", o.PvpLosses);
+			return d;
+		}
+
+		Reply NpcInfo(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			User o = Opponent(u, u.LeagueGame + u.LeagueId);
+			if (o == null) return Err(NO_OPPONENT);
+			u.PendingOpponent = o.Id;
+			return Ok(D("leagueBaseInfo", D("leagueName", LeagueNames[u.LeagueId - 1], "leagueLevel", u.LeagueId, "leagueType", u.LeagueId == LeagueNames.Length ? 2 : 1,
+					"leagueRound", u.LeagueGame + 1, "leagueTotalRound", LEAGUE_GAMES, "leagueMatchId", u.LeagueGame + 1, "homeMatch", u.LeagueGame % 2 == 0,
+					"championDiamond", 10 * u.LeagueId, "leagueDiamond", 5 * u.LeagueId),
+				"leagueTeam", OpponentTeamVo(o), "npcTeamStanding", 2, "npcTeamWin", o.Wins, "npcTeamLoss", o.Losses,
+				"userTeamStanding", 1, "userTeamWin", u.Wins, "userTeamLoss", u.Losses));
+		}
+
+		Reply StartMatch(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			if (u.Energy <= 0) return Err(NO_ENERGY);
+			u.Energy--; u.LastEnergy = State.Now;
+			Dictionary<string, object> d = EnergyVo(u);
+			d["matchTime"] = State.Now.ToString();
+			return Ok(d);
+		}
+
+		// The result the client played: wins pay more; the league moves on a round; the last round passes the league.
+		Reply EndMatch(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			Dictionary<string, object> ms = r.Obj("matchState") ?? new Dictionary<string, object>();
+			int mine = ToInt(ms, "userTeamScore"), theirs = ToInt(ms, "npcTeamScore");
+			bool win = mine > theirs && !(ms.TryGetValue("quit", out object q) && q is bool b && b);
+			int coins = win ? 200 * u.LeagueId : 50 * u.LeagueId, exp = win ? 50 : 20, fans = win ? 10 : 2;
+			if (win) u.Wins++; else u.Losses++;
+			int level = u.Level;
+			Pay(u, coins, exp, fans);
+			if (ms.TryGetValue("playerMatchStatsVos", out object stats) && stats is List<object> sl)
+				foreach (Dictionary<string, object> s in sl.OfType<Dictionary<string, object>>())
+					if (s.ContainsKey("mvp")) { Card c = u.Find(ToInt(s, "userCardId")); if (c != null) c.Mvp++; }
+			User o = S.Get(u.PendingOpponent);
+			u.Reports.Insert(0, new Report { Id = S.NextId(), Type = 1, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now });
+			u.LeagueGame++;
+			Dictionary<string, object> d = D("matchReward", D("coins", coins, "bonusCoins", 0, "exp", exp, "fans", fans, "bonusFans", 0, "index", 0, "secondIndex", 0),
+				"star", win ? 3 : 1, "mysteriousCard", false, "coin", u.Coin, "exp", u.Exp, "level", u.Level, "isWin", win);
+			if (u.Level > level) d["levelUpReward"] = D("coins", 500 * u.Level, "teamLv", u.Level, "level", u.Level);
+			if (u.LeagueGame >= LEAGUE_GAMES)
+			{
+				d["championReward"] = D("coins", 1000 * u.LeagueId, "diamond", 10 * u.LeagueId);
+				u.Coin += 1000 * u.LeagueId; u.Diamond += 10 * u.LeagueId;
+				u.LeagueStarted = false; u.LeagueGame = 0;
+				if (u.LeagueId < LeagueNames.Length) u.LeagueId++;
+			}
+			return Ok(d);
+		}
+
+		void Pay(User u, int coins, int exp, int fans)
+		{
+			u.Coin += coins; u.Exp += exp; u.Fans = Math.Min(u.MaxFans, u.Fans + fans);
+			while (u.Exp >= u.Level * 1000) { u.Exp -= u.Level * 1000; u.Level++; u.Coin += 500 * u.Level; }
+		}
+
+		static int ToInt(Dictionary<string, object> d, string k)
+		{
+			if (d == null || !d.TryGetValue(k, out object v) || v == null) return 0;
+			return int.TryParse(Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture), out int i) ? i : (int)Convert.ToDouble(v, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		Reply UseBoost(Request r)
+		{
+			User u = r.User;
+			int n = r.Int("boosts", 1);
+			if (u == null) return Err(SERVER_ERROR);
+			if (u.Boosts < n) return Err(NO_COINS);
+			u.Boosts -= n;
+			return Ok(D("boosts", u.Boosts, "remainBoosts", u.Boosts));
+		}
+
+		Reply PvpSearch(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			int cost = SearchExpense[Math.Clamp(u.PvpGroup - 1, 0, SearchExpense.Length - 1)];
+			if (u.Coin < cost) return Err(NO_COINS);
+			User o = r.Has("revengeMatchId") ? S.Get(u.Reports.FirstOrDefault(x => x.Id == r.Int("revengeMatchId"))?.OpponentId ?? 0) : null;
+			o = o ?? Opponent(u, S.Random.Next(1000));
+			if (o == null) return Err(NO_OPPONENT);
+			u.Coin -= cost;
+			u.PendingOpponent = o.Id;
+			Dictionary<string, object> d = OpponentTeamVo(o);
+			d["searchCost"] = cost; d["coin"] = u.Coin;
+			return Ok(d);
+		}
+
+		Reply PvpStart(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			if (S.Get(r.Int("opponentId", u.PendingOpponent)) == null) return Err(NO_OPPONENT);
+			u.PendingOpponent = r.Int("opponentId", u.PendingOpponent);
+			Dictionary<string, object> d = EnergyVo(u);
+			d["diamond"] = u.Diamond; d["matchTime"] = State.Now.ToString();
+			return Ok(d);
+		}
+
+		Reply PvpEnd(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			Dictionary<string, object> ms = r.Obj("matchState") ?? new Dictionary<string, object>();
+			int mine = ToInt(ms, "offenseScore"), theirs = ToInt(ms, "defenseScore");
+			bool win = mine > theirs;
+			User o = S.Get(ToInt(ms, "defenseUserId")) ?? S.Get(u.PendingOpponent);
+			int cups = win ? 10 : -5, coins = win ? 300 : 50, fans = win ? 15 : 3;
+			if (win) { u.PvpWins++; if (o != null) o.PvpLosses++; } else { u.PvpLosses++; if (o != null) o.PvpWins++; }
+			u.Honor = Math.Max(0, u.Honor + cups);
+			u.PvpGroup = Math.Clamp(1 + u.Honor / 100, 1, 12);
+			Pay(u, coins, win ? 30 : 10, fans);
+			Report rep = new Report { Id = S.NextId(), Type = 2, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now };
+			u.Reports.Insert(0, rep);
+			if (o != null) o.Reports.Insert(0, new Report { Id = rep.Id, Type = 3, OpponentId = u.Id, OpponentName = u.TeamName, MyScore = theirs, OpScore = mine, Date = rep.Date });
+			return Ok(D("coins", coins, "bonusCoins", 0, "fans", fans, "bonusFans", 0, "cups", cups, "exp", win ? 30 : 10, "pvpGroup", u.PvpGroup,
+				"honor", u.Honor, "coin", u.Coin, "isWin", win, "star", win ? 3 : 1, "opponentId", o?.Id ?? 0, "matchStatus", win ? 1 : 0));
+		}
+	}
+}
