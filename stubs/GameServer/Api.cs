@@ -27,7 +27,7 @@ namespace GameServer
 			RegisterCards();
 			RegisterStore();
 			RegisterMatch();
-			//RegisterSocial();
+			RegisterSocial();
 			//RegisterClub();
 			//RegisterAssistant();
 		}

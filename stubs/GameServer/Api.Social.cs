@@ -1,0 +1,142 @@
+// Stand-in for the game's server: messages, battle reports, rankings, profiles, fans, chat room and system messages.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public partial class Api
+	{
+		void RegisterSocial()
+		{
+			On("/v2/messageList", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("messageList", L(r.User.Messages.Select(m => (object)MessageVo(m))),
+				"fans", r.User.Fans, "cups", r.User.Honor, "pvpGroup", r.User.PvpGroup)));
+			On("/v2/messageDetail", MessageDetail);
+			On("/v2/battleReport", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("matchRecordList", L(r.User.Reports.Where(x => r.Int("type") == 0 || x.Type == r.Int("type") || (r.Int("type") == 2 && x.Type == 3))
+				.Select(x => (object)ReportVo(r.User, x))), "fans", r.User.Fans, "cups", r.User.Honor, "pvpGroup", r.User.PvpGroup)));
+			On("/v2/groupTeamRanking", r => Ok(D("rankings", Ranking(t => t.Honor, r.User), "pvpGroup", r.User?.PvpGroup ?? 1, "expiredDays", 3, "expiredHours", 12,
+				"rewardConfigs", D("items", new List<object>()), "userRankingVo", UserRank(r.User, t => t.Honor))));
+			On("/v2/topTeamRanking", r => Ok(D("rankings", Ranking(t => t.Rating * 100 + t.Level, r.User), "userRankingVo", UserRank(r.User, t => t.Rating * 100 + t.Level))));
+			On("/v2/topPlayerRanking", r => Ok(D("rankings", PlayerRanking(r.Int("type")))));
+			On("/v2/topPlayerSeasonRanking", r => Ok(D("rankings", PlayerRanking(r.Int("type")))));
+			On("/v2/personalInfo", r => r.User == null ? Err(SERVER_ERROR) : Ok(PersonalInfo(r.User)));
+			On("/v2/user/teamDetail", r => { User t = S.Get(r.Int("userId")) ?? r.User; return t == null ? Err(SERVER_ERROR) : Ok(TeamDetail(t)); });
+			On("/v2/personalClubInfo", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("vipVo", VipVo(r.User), "personalClubInfoVo", ProfileClub(r.User))));
+			On("/v2/pvpSeasonSummary", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("currFans", r.User.Fans, "maxFans", r.User.MaxFans, "fans", r.User.Fans, "cups", r.User.Honor,
+				"pvpGroup", r.User.PvpGroup, "pvpWin", r.User.PvpWins, "pvpLoss", r.User.PvpLosses, "lastLeagueFans", 0, "rank", 1)));
+			On("/v2/doSharingTask", r => { if (r.User != null) r.User.Diamond += 0; return Ok(D("diamond", r.User?.Diamond ?? 0, "coin", r.User?.Coin ?? 0)); });
+			On("/publish", r => Ok(null));
+			On("/publish/img", r => Ok(null));
+			On("/accounts", r => Ok(new List<object>()));
+			On("/v2/chatroom/join", r => Ok(D("chatMessageVos", ChatVos(S.WorldChat, 0), "speaker", r.User?.Speaker ?? 0, "speakCostDiamond", 2)));
+			On("/v2/chatroom/message", r => Ok(D("chatMessageVos", ChatVos(S.WorldChat, ParseLong(r.Str("lastDate"))))));
+			On("/v2/chatroom/send", SendChat);
+			On("/v2/speakerMessage/get", r => Ok(ChatVos(S.WorldChat.Where(c => c.Speaker), 0)));
+			On("/v2/message/get", r => Ok(D("messageVos", L((r.User?.Messages ?? new List<Message>()).Where(m => m.Type == 1).Select(m => (object)MessageVo(m))), "speakerMessageVos", ChatVos(S.WorldChat.Where(c => c.Speaker), 0))));
+		}
+
+		static long ParseLong(string s) { return long.TryParse(s, out long l) ? l : 0; }
+
+		Dictionary<string, object> MessageVo(Message m)
+		{
+			return D("messageId", m.Id, "title", m.Title, "summary", m.Content.Length > 30 ? m.Content.Substring(0, 30) : m.Content, "sendDate", m.Date, "sender", m.FromName,
+				"messageType", m.Type, "isRead", m.Read, "giftRecordId", m.RewardCoins + m.RewardDiamonds > 0 && !m.Picked ? m.Id : 0, "coin", m.RewardCoins, "diamond", m.RewardDiamonds);
+		}
+
+		Reply MessageDetail(Request r)
+		{
+			Message m = r.User?.Messages.FirstOrDefault(x => x.Id == r.Int("messageId"));
+			if (m == null) return Err(CLUB_MESSAGE_NOT_FOUND);
+			m.Read = true;
+			return Ok(D("content", m.Content, "sender", m.FromName, "title", m.Title, "sendDate", m.Date));
+		}
+		const int CLUB_MESSAGE_NOT_FOUND = 13017;
+
+		Dictionary<string, object> ReportVo(User u, Report x)
+		{
+			User o = S.Get(x.OpponentId);
+			bool attacker = x.Type != 3;
+			return D("matchId", x.Id, "battleReportType", x.Type, "offenseUserId", attacker ? u.Id : x.OpponentId, "defenseUserId", attacker ? x.OpponentId : u.Id,
+				"offenseScore", attacker ? x.MyScore : x.OpScore, "defenseScore", attacker ? x.OpScore : x.MyScore, "isWin", x.MyScore > x.OpScore, "canRevenge", x.Type == 3 && x.MyScore < x.OpScore,
+				"opponentTeamName", x.OpponentName, "opponentLogoId", o?.LogoId ?? 0, "opponentRating", o?.Rating ?? 0, "opponentTeamLevel", o?.Level ?? 1,
+				"coins", 0, "fans", 0, "bonusFans", 0, "cups", 0, "defenseCups", 0, "useBoost", false, "createDate", x.Date);
+		}
+
+		List<object> Ranking(Func<User, int> score, User me)
+		{
+			return L(Teams.OrderByDescending(score).Select((t, i) => { Dictionary<string, object> d = ShortTeam(t); d["rank"] = i + 1; d["ranking"] = i + 1; d["score"] = score(t); d["isMe"] = t == me; return (object)d; }));
+		}
+
+		Dictionary<string, object> UserRank(User me, Func<User, int> score)
+		{
+			if (me == null) return D();
+			int rank = Teams.OrderByDescending(score).ToList().IndexOf(me) + 1;
+			Dictionary<string, object> d = ShortTeam(me); d["rank"] = rank; d["ranking"] = rank; d["score"] = score(me);
+			return d;
+		}
+
+		List<object> PlayerRanking(int type)
+		{
+			return L(Teams.SelectMany(t => t.Cards.Where(c => c.Type == 4 && c.State == 1).Select(c => new { t, c }))
+				.OrderByDescending(x => x.c.Skills[Math.Clamp(type, 0, 6)] + x.c.Mvp).Take(20)
+				.Select((x, i) => (object)D("rank", i + 1, "userCardId", x.c.Id, "name", x.c.Name, "playerName", x.c.Name, "teamName", x.t.TeamName, "userId", x.t.Id,
+					"value", x.c.Skills[Math.Clamp(type, 0, 6)], "rating", x.c.Rating, "tier", x.c.Tier, "potrait", (1 + (x.c.BaseId - 100) % 80).ToString(), "position", x.c.SubType)));
+		}
+
+		Dictionary<string, object> VipVo(User u) { return D("vipLevel", u.VipLv, "level", u.VipLv, "experience", 0, "requiredExperience", 100 * (u.VipLv + 1), "nextVipDiamond", 100 * (u.VipLv + 1)); }
+
+		Dictionary<string, object> ProfileClub(User u)
+		{
+			Club c = S.ClubOf(u);
+			return c == null ? null : D("clubId", c.Id, "clubName", c.Name, "clubLevel", c.Level, "userClubRole", c.Find(u.Id)?.Role ?? 3);
+		}
+
+		Dictionary<string, object> PersonalInfo(User u)
+		{
+			Dictionary<string, object> d = ShortTeam(u);
+			foreach (KeyValuePair<string, object> kv in UserVo(u)) d[kv.Key] = kv.Value;
+			d["pvpWin"] = u.PvpWins; d["pvpLoss"] = u.PvpLosses; d["leagueWin"] = u.Wins; d["leagueLoss"] = u.Losses; d["vipVo"] = VipVo(u);
+			d["playerCount"] = u.Cards.Count(c => c.Type == 4); d["gearCount"] = u.Cards.Count(c => c.IsGear); d["clubName"] = S.ClubOf(u)?.Name ?? "";
+			return d;
+		}
+
+		Dictionary<string, object> TeamDetail(User t)
+		{
+			Dictionary<string, object> d = ShortTeam(t);
+			d["teamVo"] = TeamVo(t);
+			d["players"] = L(t.Cards.Where(c => c.Type == 4 && c.State == 1).Select(c => (object)CardVo(c, t)));
+			d["playerCardVos"] = d["players"];
+			d["clubName"] = S.ClubOf(t)?.Name ?? "";
+			return d;
+		}
+
+		List<object> ChatVos(IEnumerable<ChatLine> lines, long after)
+		{
+			return L(lines.Where(c => c.Date > after).Select(c =>
+			{
+				User u = S.Get(c.UserId);
+				Club club = S.ClubOf(u);
+				return (object)D("messageId", c.Id, "userId", c.UserId, "teamName", c.Name, "content", c.Content, "createdDate", c.Date, "messageType", c.Speaker ? 2 : 1,
+					"interactionType", 0, "teamLogo", u?.LogoId ?? 0, "vipLevel", u?.VipLv ?? 0, "clubRole", club?.Find(c.UserId)?.Role ?? 0);
+			}));
+		}
+
+		// Speaking with the loudspeaker uses one speaker item, or diamonds when none are left.
+		Reply SendChat(Request r)
+		{
+			User u = r.User;
+			string text = r.Str("content");
+			if (u == null || string.IsNullOrWhiteSpace(text)) return Err(14001);
+			bool speaker = r.Bool("withSpeaker");
+			if (speaker)
+			{
+				if (u.Speaker > 0) u.Speaker--;
+				else if (u.Diamond >= 2) u.Diamond -= 2;
+				else return Err(LACK_DIAMOND);
+			}
+			ChatLine line = new ChatLine { Id = S.NextId(), UserId = u.Id, Name = u.TeamName, Content = text, Date = State.Now, Speaker = speaker };
+			S.WorldChat.Add(line);
+			return Ok(D("chatMessageVos", ChatVos(new[] { line }, 0), "speaker", u.Speaker, "diamond", u.Diamond));
+		}
+	}
+}
