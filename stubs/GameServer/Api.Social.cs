@@ -28,11 +28,12 @@ namespace GameServer
 			On("/publish", r => Ok(null));
 			On("/publish/img", r => Ok(null));
 			On("/accounts", r => Ok(new List<object>()));
-			On("/v2/chatroom/join", r => Ok(D("chatMessageVos", ChatVos(S.WorldChat, 0), "speaker", r.User?.Speaker ?? 0, "speakCostDiamond", 2)));
-			On("/v2/chatroom/message", r => Ok(D("chatMessageVos", ChatVos(S.WorldChat, ParseLong(r.Str("lastDate"))))));
+			On("/v2/chatroom/join", r => Ok(D("cost", 2, "speaker", r.User?.Speaker ?? 0, "userClubRole", S.ClubOf(r.User)?.Find(r.User.Id)?.Role ?? 0,
+				"messageList", ChatVos(S.WorldChat, 0), "date", State.Now)));
+			On("/v2/chatroom/message", r => Ok(D("messageList", ChatVos(S.WorldChat, ParseLong(r.Str("lastDate"))), "date", State.Now)));
 			On("/v2/chatroom/send", SendChat);
 			On("/v2/speakerMessage/get", r => Ok(ChatVos(S.WorldChat.Where(c => c.Speaker), 0)));
-			On("/v2/message/get", r => Ok(D("messageVos", L((r.User?.Messages ?? new List<Message>()).Where(m => m.Type == 1).Select(m => (object)MessageVo(m))), "speakerMessageVos", ChatVos(S.WorldChat.Where(c => c.Speaker), 0))));
+			On("/v2/message/get", r => Ok(D("consumeMessage", L(S.WorldChat.Where(c => c.Speaker && c.Date > ParseLong(r.Str("lastDate"))).Select(c => (object)D("id", c.Id, "message", c.Name + ": " + c.Content))), "date", State.Now)));
 		}
 
 		static long ParseLong(string s) { return long.TryParse(s, out long l) ? l : 0; }
@@ -136,7 +137,7 @@ namespace GameServer
 			}
 			ChatLine line = new ChatLine { Id = S.NextId(), UserId = u.Id, Name = u.TeamName, Content = text, Date = State.Now, Speaker = speaker };
 			S.WorldChat.Add(line);
-			return Ok(D("chatMessageVos", ChatVos(new[] { line }, 0), "speaker", u.Speaker, "diamond", u.Diamond));
+			return Ok(D("messageList", ChatVos(new[] { line }, 0), "speaker", u.Speaker, "diamond", u.Diamond, "date", line.Date));
 		}
 	}
 }

@@ -28,8 +28,8 @@ namespace GameServer
 			RegisterStore();
 			RegisterMatch();
 			RegisterSocial();
-			//RegisterClub();
-			//RegisterAssistant();
+			RegisterClub();
+			RegisterAssistant();
 		}
 
 		void On(string path, Func<Request, Reply> handler) { m_routes[path.TrimEnd('/')] = handler; }

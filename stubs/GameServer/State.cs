@@ -206,6 +206,8 @@ namespace GameServer
 			Club c = new Club { Id = m_nextClub++, Name = name, OwnerId = owner.Id, Lat = lat, Lng = lng, Notice = "Welcome to " + name };
 			Clubs[c.Id] = c;
 			Join(c, owner).Role = 1;
+			c.Gifts.Add(new Gift { Id = NextId(), FromUserId = owner.Id, Total = 5000, Left = 5000 });
+			c.Chat.Add(new ChatLine { Id = NextId(), UserId = owner.Id, Name = owner.TeamName, Content = "Welcome to " + name + "!", Date = Now });
 			return c;
 		}
 

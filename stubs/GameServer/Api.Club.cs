@@ -1,0 +1,276 @@
+// Stand-in for the game's server: clubs (create, search, nearby, recommended, join, members, sign-in, donate,
+// upgrade, notice, store and card market, gifts, club chat, club match, quit, disband).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+	public partial class Api
+	{
+		const int CLUB_CREATE_DIAMOND = 20, CLUB_CREATE_LEVEL = 1;
+
+		void RegisterClub()
+		{
+			On("/v2/club/create", CreateClub);
+			On("/v2/club/recommend", r => Ok(D("clubVos", L(S.Clubs.Values.Select(c => (object)ClubShort(c))), "clubInfoVo", D("diamond", CLUB_CREATE_DIAMOND,
+				"vipLevel", 0, "recommendSeconds", 600, "teamLevel", CLUB_CREATE_LEVEL, "joinClub", r.User?.ClubId > 0), "userLocationVo", LocationVo(r.User), "clubId", r.User?.ClubId ?? 0)));
+			On("/v2/club/search", r => Ok(L(S.Clubs.Values.Where(c => c.Name.IndexOf(r.Str("clubName", ""), StringComparison.OrdinalIgnoreCase) >= 0).Select(c => (object)ClubShort(c)))));
+			On("/v2/club/nearby", r => Ok(L(S.Clubs.Values.OrderBy(c => Math.Abs(c.Lat - (r.User?.Lat ?? 0)) + Math.Abs(c.Lng - (r.User?.Lng ?? 0))).Select(c => (object)ClubShort(c)))));
+			On("/v2/club/detail", r => { Club c = ClubById(r.Int("clubId")); return c == null ? Err(CLUB_BAD_ID) : Ok(ClubFull(c, r.User)); });
+			On("/v2/club/user", r => { Club c = S.ClubOf(r.User); return c == null ? Ok(D("clubId", 0, "clubVos", L(S.Clubs.Values.Select(x => (object)ClubShort(x))))) : Ok(ClubFull(c, r.User)); });
+			On("/v2/club/member", r => { Club c = ClubById(r.Int("clubId")) ?? S.ClubOf(r.User); return c == null ? Err(CLUB_BAD_ID) : Ok(Members(c)); });
+			On("/v2/club/requestJoin", JoinClub);
+			On("/v2/club/responseJoin", r => Ok(null));
+			On("/v2/club/quit", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); S.Leave(c, r.User); return Ok(D("clubId", 0)); });
+			On("/v2/club/disband", Disband);
+			On("/v2/club/notice/update", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); if (c.Find(r.User.Id).Role > 2) return Err(CLUB_LOW_PERMISSION); c.Notice = r.Str("content", ""); return Ok(D("notice", c.Notice)); });
+			On("/v2/club/member/setting", MemberSetting);
+			On("/v2/club/signIn", ClubSignIn);
+			On("/v2/club/donate", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("donateVos", L(new[] { 1000, 5000, 20000 }.Select((v, i) => (object)D("donateId", i + 1, "coin", v, "contribution", v / 100))), "userContribution", c.Find(r.User.Id).Contribution)); });
+			On("/v2/club/user/donate", Donate);
+			On("/v2/club/upgradeCondition", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("needCoin", UpgradeCost(c), "addTeamMum", 5, "clubLevel", c.Level, "canUpgrade", c.Funds >= UpgradeCost(c))); });
+			On("/v2/club/upgrade", UpgradeClub);
+			On("/v2/club/request", ClubInteraction);
+			On("/v2/club/resetCooldown", r => { User u = r.User; if (u == null || u.Diamond < 5) return Err(LACK_DIAMOND); u.Diamond -= 5; return Ok(D("diamond", u.Diamond, "coolDownSeconds", 0)); });
+			On("/v2/club/response", r => Ok(D("messageId", r.Int("messageId"))));
+			On("/v2/club/message", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("messageList", ChatVos(c.Chat, ParseLong(r.Str("lastDate"))), "date", State.Now)); });
+			On("/v2/club/chat", r =>
+			{
+				Club c = S.ClubOf(r.User);
+				if (c == null) return Err(OUT_OF_CLUB);
+				if (string.IsNullOrWhiteSpace(r.Str("content"))) return Err(14001);
+				ChatLine line = new ChatLine { Id = S.NextId(), UserId = r.User.Id, Name = r.User.TeamName, Content = r.Str("content"), Date = State.Now };
+				c.Chat.Add(line);
+				return Ok(D("messageList", ChatVos(new[] { line }, 0), "date", line.Date));
+			});
+			On("/v2/club/contributionMarket", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("contributionMarketVos", L(ClubItems(c).Select(i => (object)i)), "speaker", r.User.Speaker, "userContribution", c.Find(r.User.Id).Contribution)); });
+			On("/v2/club/contribution", BuyClubItem);
+			On("/v2/club/cardMarket", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("cardMarketVos", L(c.Market.Select(m => (object)MarketVo(m))), "buyCardLevel", 1, "openPersonalBoothLevel", 1,
+				"userCardMarketVo", c.Market.Where(m => m.SellerId == r.User.Id).Select(m => (object)MarketVo(m)).FirstOrDefault())); });
+			On("/v2/club/sellCard", SellAtClub);
+			On("/v2/club/buyCard", BuyClubCard);
+			On("/v2/club/grab/gift", GrabGift);
+			On("/v2/club/startMatch", r =>
+			{
+				User o = S.Get(r.Int("opponentId")) ?? Opponent(r.User, r.Int("messageId"));
+				if (r.User == null || o == null) return Err(NO_OPPONENT);
+				r.User.PendingOpponent = o.Id;
+				return Ok(D("matchInfo", OpponentTeamVo(o), "matchTime", State.Now.ToString()));
+			});
+			On("/v2/club/endMatch", PvpEnd);
+			On("/v2/user/location", r => { if (r.User != null) { r.User.Lat = ParseDouble(r.Str("latitude", r.Str("lat"))); r.User.Lng = ParseDouble(r.Str("longitude", r.Str("lng"))); } return Ok(LocationVo(r.User)); });
+		}
+
+		static double ParseDouble(string s) { return double.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double d) ? d : 0; }
+
+		Club ClubById(int id) { return S.Clubs.TryGetValue(id, out Club c) ? c : null; }
+		static int UpgradeCost(Club c) { return 10000 * c.Level; }
+
+		Dictionary<string, object> LocationVo(User u) { return D("admCode", "0", "admName", "Downtown", "street", "Main St", "latitude", u?.Lat ?? 0, "longitude", u?.Lng ?? 0); }
+
+		Dictionary<string, object> ClubShort(Club c)
+		{
+			User p = S.Get(c.OwnerId);
+			return D("clubId", c.Id, "clubName", c.Name, "logoId", c.Logo, "clubLevel", c.Level, "clubCurrentTeamNum", c.Members.Count, "clubMaxTeamNum", c.MaxMembers,
+				"clubPresidentName", p?.TeamName ?? "", "presidentUserId", c.OwnerId, "popularity", c.Exp, "notice", c.Notice, "admName", "Downtown", "street", "Main St", "distance", 1);
+		}
+
+		List<object> Members(Club c)
+		{
+			return L(c.Members.Select(m => { User u = S.Get(m.UserId); return (object)D("userId", m.UserId, "teamName", u?.TeamName ?? "", "teamLevel", u?.Level ?? 1,
+				"teamLogoId", u?.LogoId ?? 0, "teamRating", u?.Rating ?? 0, "userClubRole", m.Role, "userClubStatus", 1, "userContribution", m.Contribution, "vipLevel", u?.VipLv ?? 0); }));
+		}
+
+		Dictionary<string, object> ClubFull(Club c, User me)
+		{
+			Dictionary<string, object> d = ClubShort(c);
+			Member m = me == null ? null : c.Find(me.Id);
+			bool signed = m != null && DateTimeOffset.FromUnixTimeMilliseconds(m.LastSignIn).UtcDateTime.Date == DateTime.UtcNow.Date;
+			d["isSignIn"] = signed; d["userClubRole"] = m?.Role ?? 0; d["userContribution"] = m?.Contribution ?? 0; d["clubCoin"] = c.Funds;
+			d["userClubInfoVos"] = Members(c); d["userSignInVos"] = L(c.Members.Where(x => x.LastSignIn > 0).Select(x => (object)D("userId", x.UserId, "signIn", true)));
+			d["clubInteractiveVos"] = L(new[] { 1, 2, 3 }.Select(t => (object)D("interactionType", t, "remainTimes", 3)));
+			d["clubRecourseVos"] = L(c.JoinRequests.Select(id => (object)D("userId", id, "teamName", S.Get(id)?.TeamName ?? "", "content", "")));
+			d["userLocationVo"] = LocationVo(me); d["buyCardLevel"] = 1; d["openPersonalBoothLevel"] = 1; d["canUpgrade"] = c.Funds >= UpgradeCost(c);
+			d["signInNum"] = c.Members.Count(x => x.LastSignIn > 0); d["repairSignInDiamond"] = 5; d["coolDownSeconds"] = 0; d["repairSeconds"] = 0; d["repairDiamond"] = 5;
+			d["haveRequest"] = c.JoinRequests.Count > 0;
+			return d;
+		}
+
+		Reply CreateClub(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			if (u.ClubId != 0) return Err(CLUB_ALREADY_IN);
+			string name = r.Str("clubName");
+			if (string.IsNullOrWhiteSpace(name) || S.Clubs.Values.Any(c => c.Name == name)) return Err(15001);
+			if (u.Diamond < CLUB_CREATE_DIAMOND) return Err(LACK_DIAMOND);
+			u.Diamond -= CLUB_CREATE_DIAMOND;
+			Club club = S.NewClub(u, name, u.Lat, u.Lng);
+			club.Logo = r.Int("logoId", 1);
+			Dictionary<string, object> d = ClubFull(club, u);
+			d["diamond"] = u.Diamond;
+			return Ok(d);
+		}
+
+		Reply JoinClub(Request r)
+		{
+			User u = r.User;
+			Club c = ClubById(r.Int("clubId"));
+			if (u == null) return Err(SERVER_ERROR);
+			if (c == null) return Err(CLUB_BAD_ID);
+			if (u.ClubId != 0) return Err(CLUB_ALREADY_IN);
+			if (c.Members.Count >= c.MaxMembers) return Err(CLUB_FULL);
+			S.Join(c, u);
+			return Ok(ClubFull(c, u));
+		}
+
+		Reply Disband(Request r)
+		{
+			Club c = S.ClubOf(r.User) ?? ClubById(r.Int("clubId"));
+			if (c == null) return Err(CLUB_BAD_ID);
+			if (c.OwnerId != r.User?.Id) return Err(CLUB_LOW_PERMISSION);
+			foreach (Member m in c.Members.ToList()) { User x = S.Get(m.UserId); if (x != null) x.ClubId = 0; }
+			S.Clubs.Remove(c.Id);
+			return Ok(true);
+		}
+
+		// settingType: 1 make director, 2 cancel director, 3 make president, 4 cancel, 5 fire (the client's constants order).
+		Reply MemberSetting(Request r)
+		{
+			Club c = S.ClubOf(r.User);
+			if (c == null) return Err(OUT_OF_CLUB);
+			Member me = c.Find(r.User.Id), to = c.Find(r.Int("toUserId"));
+			if (to == null) return Err(OUT_OF_CLUB);
+			if (me.Role >= to.Role && me.Role != 1) return Err(CLUB_LOW_PERMISSION);
+			switch (r.Int("settingType"))
+			{
+				case 1: to.Role = 2; break;
+				case 2: to.Role = 3; break;
+				case 3: to.Role = 1; me.Role = 3; c.OwnerId = to.UserId; break;
+				case 4: to.Role = 3; break;
+				default: S.Leave(c, S.Get(to.UserId)); break;
+			}
+			return Ok(Members(c));
+		}
+
+		Reply ClubSignIn(Request r)
+		{
+			User u = r.User;
+			Club c = S.ClubOf(u);
+			if (c == null) return Err(OUT_OF_CLUB);
+			Member m = c.Find(u.Id);
+			if (DateTimeOffset.FromUnixTimeMilliseconds(m.LastSignIn).UtcDateTime.Date == DateTime.UtcNow.Date) return Err(CHAT_ALREADY_GOT);
+			m.LastSignIn = State.Now; m.Contribution += 10; u.Coin += 500; c.Exp += 5;
+			return Ok(D("userCoin", u.Coin, "userContribution", m.Contribution, "diamond", 0, "nextDiamond", 5, "playerCardVos", new List<object>(), "gearCardVos", new List<object>()));
+		}
+
+		Reply Donate(Request r)
+		{
+			User u = r.User;
+			Club c = S.ClubOf(u);
+			if (c == null) return Err(OUT_OF_CLUB);
+			int coins = new[] { 1000, 5000, 20000 }[Math.Clamp(r.Int("donateId", 1) - 1, 0, 2)];
+			if (u.Coin < coins) return Err(NO_COINS);
+			u.Coin -= coins; c.Funds += coins;
+			Member m = c.Find(u.Id); m.Contribution += coins / 100;
+			return Ok(D("coin", u.Coin, "contribution", m.Contribution, "userContribution", m.Contribution, "clubCoin", c.Funds));
+		}
+
+		Reply UpgradeClub(Request r)
+		{
+			Club c = S.ClubOf(r.User);
+			if (c == null) return Err(OUT_OF_CLUB);
+			if (c.Find(r.User.Id).Role != 1) return Err(CLUB_LOW_PERMISSION);
+			if (c.Funds < UpgradeCost(c)) return Err(NO_COINS);
+			c.Funds -= UpgradeCost(c); c.Level++; c.MaxMembers += 5;
+			return Ok(D("clubLevel", c.Level, "clubCoin", c.Funds, "clubMaxTeamNum", c.MaxMembers, "upgrade", true));
+		}
+
+		Reply ClubInteraction(Request r)
+		{
+			Club c = S.ClubOf(r.User);
+			if (c == null) return Err(OUT_OF_CLUB);
+			c.Exp += 1; c.Find(r.User.Id).Contribution += 1;
+			return Ok(D("interactionType", r.Int("interactionType"), "remainTimes", 2, "popularity", c.Exp, "coolDownSeconds", 0));
+		}
+
+		List<Dictionary<string, object>> ClubItems(Club c)
+		{
+			return new List<Dictionary<string, object>> {
+				D("clubMarketId", 1, "clubId", c.Id, "clubLevel", 1, "contribution", 20, "itemName", "Boost", "description", "One match boost", "itemType", 1, "tier", 1, "remainNum", 99, "sellNum", 0, "locked", false),
+				D("clubMarketId", 2, "clubId", c.Id, "clubLevel", 1, "contribution", 30, "itemName", "Loudspeaker", "description", "Speak to everyone", "itemType", 2, "tier", 1, "remainNum", 99, "sellNum", 0, "locked", false),
+				D("clubMarketId", 3, "clubId", c.Id, "clubLevel", 2, "contribution", 100, "itemName", "Player card", "description", "A blue player card", "itemType", 3, "tier", 2, "remainNum", 10, "sellNum", 0, "locked", c.Level < 2) };
+		}
+
+		Reply BuyClubItem(Request r)
+		{
+			User u = r.User;
+			Club c = S.ClubOf(u);
+			if (c == null) return Err(OUT_OF_CLUB);
+			Dictionary<string, object> item = ClubItems(c).FirstOrDefault(i => (int)i["clubMarketId"] == r.Int("clubMarketId"));
+			if (item == null || (bool)item["locked"]) return Err(NO_CLUB_ITEM);
+			Member m = c.Find(u.Id);
+			if (m.Contribution < (int)item["contribution"]) return Err(CLUB_NOT_ENOUGH_CONTRIBUTION);
+			m.Contribution -= (int)item["contribution"];
+			List<Card> got = new List<Card>();
+			switch ((int)item["itemType"]) { case 1: u.Boosts++; break; case 2: u.Speaker++; break; default: got.Add(S.AddCard(u, S.RandomCard(false, 2), 3)); break; }
+			Dictionary<string, object> d = WalletVo(u, got);
+			d["userContribution"] = m.Contribution; d["remainNum"] = (int)item["remainNum"];
+			return Ok(d);
+		}
+
+		Dictionary<string, object> MarketVo(MarketCard m)
+		{
+			User s = S.Get(m.SellerId);
+			return D("clubMarketId", m.Id, "userId", m.SellerId, "sellCoin", m.Price, "startDate", m.Until - 86400000L, "endDate", m.Until, "state", 1, "empty", false,
+				"userCardVo", CardVo(m.Card, s), "playerCardVos", m.Card.IsGear ? new List<object>() : new List<object> { CardVo(m.Card, s) },
+				"gearCardVos", m.Card.IsGear ? new List<object> { CardVo(m.Card, s) } : new List<object>());
+		}
+
+		// Puts a card of the user's on the club's market: it leaves the user's cards until someone buys it.
+		Reply SellAtClub(Request r)
+		{
+			User u = r.User;
+			Club c = S.ClubOf(u);
+			if (c == null) return Err(OUT_OF_CLUB);
+			Card card = u.Find(r.Int("userCardId"));
+			if (card == null) return Err(LOST_CARD);
+			if (card.State == 1 || card.OwnerId != 0) return Err(CARD_USED);
+			u.Cards.Remove(card);
+			MarketCard m = new MarketCard { Id = S.NextId(), SellerId = u.Id, Price = Math.Max(1, r.Int("sellCoins", 1000)), Card = card, Until = State.Now + Math.Max(3600, r.Int("seconds", 86400)) * 1000L };
+			c.Market.Add(m);
+			return Ok(D("coin", u.Coin, "userCardMarketVo", MarketVo(m)));
+		}
+
+		Reply BuyClubCard(Request r)
+		{
+			User u = r.User;
+			Club c = S.ClubOf(u);
+			if (c == null) return Err(OUT_OF_CLUB);
+			MarketCard m = c.Market.FirstOrDefault(x => x.Id == r.Int("clubMarketId"));
+			if (m == null) return Err(NO_CLUB_ITEM);
+			if (m.SellerId != u.Id && u.Coin < m.Price) return Err(NO_COINS);
+			if (m.SellerId != u.Id) { u.Coin -= m.Price; User s = S.Get(m.SellerId); if (s != null) s.Coin += m.Price; }
+			c.Market.Remove(m);
+			m.Card.State = 3; m.Card.OwnerId = 0;
+			u.Cards.Add(m.Card);
+			Dictionary<string, object> d = CardsVo(u, new[] { m.Card });
+			d["userCoin"] = u.Coin;
+			return Ok(d);
+		}
+
+		Reply GrabGift(Request r)
+		{
+			User u = r.User;
+			Club c = S.ClubOf(u);
+			if (c == null) return Err(OUT_OF_CLUB);
+			Gift g = c.Gifts.FirstOrDefault(x => x.Id == r.Int("messageId")) ?? c.Gifts.LastOrDefault();
+			if (g == null || g.Left <= 0) return Err(CHAT_ALL_GONE);
+			if (g.Takers.Contains(u.Id)) return Err(CHAT_ALREADY_GOT);
+			int coins = Math.Max(1, g.Left / Math.Max(1, c.Members.Count));
+			g.Left -= coins; g.Takers.Add(u.Id); u.Coin += coins;
+			return Ok(D("coins", coins, "diamond", 0, "popularity", c.Exp));
+		}
+	}
+}
