@@ -50,6 +50,12 @@ public class HttpRequest
 		}
 	}
 	
+	public HttpRequest(RemoteService p_server, string p_call, Hashtable p_postData, Boo.Lang.ICallable p_callback, int p_type):this(p_server, p_call, p_postData, p_callback)
+	{
+		m_type = p_type;
+		m_postData = p_postData;
+	}
+	
 	public HttpRequest(RemoteService p_server, string p_call, Boo.Lang.ICallable p_callback)
 	{
 		m_type = 0;

@@ -19,6 +19,8 @@ public class Card
 	}
 	[NonSerialized] 
 	public static Hashtable TypeName;
+	public const int PLAYERCARD = (int)CardType.Player;
+	public const int GEARCARD = (int)CardType.Gear;
 	/// <summary>
 	/// The cards' name
 	/// </summary>

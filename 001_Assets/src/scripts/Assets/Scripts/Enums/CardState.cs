@@ -8,5 +8,7 @@ public enum CardState
 	Deck = 2,
 	Storage = 3,
 	LineupPlusDeck = 4,
-	DeckPlusStorage = 5
+	DeckPlusStorage = 5,
+	ENCYCLOPEDIA = 6,
+	UnUsable = 7
 }

@@ -7,5 +7,10 @@ public enum CardType
 	Management = 1,
 	SkillBoost = 2,
 	Gear = 3,
-	Player = 4
+	Player = 4,
+	MANAGEMENT = 1,
+	SKILLBOOST = 2,
+	GEAR = 3,
+	PLAYER = 4,
+	SKILLITEM = 5
 }

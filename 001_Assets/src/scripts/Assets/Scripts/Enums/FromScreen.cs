@@ -4,6 +4,7 @@ using System;
 [System.Serializable]
 public enum FromScreen 
 {
+	NONE,
 	EnhancePlayerScreenV2,
 	AssistantScreen,
 	BuyEnergyPopup

@@ -243,7 +243,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 			for(int j=0 ; j< cards.Count; j++)
 			{
 				Card card_j = (Card)cards[j];
-				if(card_i != card_j && card_i.baseId == card_j.baseId && card_i.generation == card_j.generation && card_j.cardState != (int)CardStates.UnUsable) cardsDeckNum++;	
+				if(card_i != card_j && card_i.baseId == card_j.baseId && card_i.generation == card_j.generation && card_j.cardState != (int)CardState.UnUsable) cardsDeckNum++;	
 				PlayerCard playerCard = null;
 				GearCard gearCard = null;
 				if(card_i.type == (int)CardType.Player && card_j.type == (int)CardType.Gear){

@@ -1,0 +1,9 @@
+using System;
+
+
+[System.Serializable]
+public enum Sides
+{
+	HOME,
+	AWAY
+}
