@@ -4,6 +4,8 @@ using UnityEngine;
 	[Serializable]
 	public class GameState
 	{
+		// The message type handed to GameMain.handleMessage with a state to change to.
+		public const int CONSTANTS_CHANGE = 0;
 		[NonSerialized]
 		public static string GAME_LOADED = "GAME_LOADED";
 		[NonSerialized]

@@ -8,6 +8,8 @@ using UnityScript.Lang;
 [System.Serializable]
 public class GameMain : UnityEngine.MonoBehaviour
 {
+	// The message types handleMessage takes (STATE: change to the named state).
+	public enum eInternalMessages { STATE }
 	private GameController m_gameController;
 	private CameraManager m_cameraManager;
 	private UILayer m_uiLayer;

@@ -105,10 +105,10 @@ public class BuyClubItemState : GameAPIState
 				int num3 = ((int)UnityScript.Lang.UnityBuiltins.parseInt(p_obj["loudSpeaker"].ToString()));
 				if (num3 > this.m_game.user.speaker)
 				{
-					int x = num3 - ((User)this.m_game.user).speaker;
+					int x = num3 - ((UserV2)this.m_game.user).speaker;
 					InfoPopup infoPopup = this.m_game.getUI().showScreenOver(41) as InfoPopup;
 					((BasePopup)infoPopup).setContent(Localization.getString("TXT_STORE_SPEAKER").Replace("{number}", RuntimeServices.op_Addition((object)x, string.Empty)));
-					((User)this.m_game.user).speaker = num3;
+					((UserV2)this.m_game.user).speaker = num3;
 				}
 			}
 			if (RuntimeServices.EqualityOperator(p_obj["boosts"], null) == false)

@@ -59,15 +59,15 @@ public class BuyEnergyState : GameAPIState
 			}
 			if (RuntimeServices.EqualityOperator(null, p_obj["nextRecoverEnergy"]) == false)
 			{
-				((User)user).recoverEnergy = ((int)UnityScript.Lang.UnityBuiltins.parseInt(p_obj["nextRecoverEnergy"].ToString()));
+				((UserV2)user).recoverEnergy = ((int)UnityScript.Lang.UnityBuiltins.parseInt(p_obj["nextRecoverEnergy"].ToString()));
 			}
 			if (RuntimeServices.EqualityOperator(null, p_obj["nextEnergyPrice"]) == false)
 			{
-				((User)user).energyPrice = ((int)UnityScript.Lang.UnityBuiltins.parseInt(p_obj["nextEnergyPrice"].ToString()));
+				((UserV2)user).energyPrice = ((int)UnityScript.Lang.UnityBuiltins.parseInt(p_obj["nextEnergyPrice"].ToString()));
 			}
 			if (RuntimeServices.EqualityOperator(null, p_obj["canPurchaseEnergy"]) == false)
 			{
-				((User)user).canPurchaseEnergy = ((int)UnityScript.Lang.UnityBuiltins.parseInt(p_obj["canPurchaseEnergy"].ToString()));
+				((UserV2)user).canPurchaseEnergy = ((int)UnityScript.Lang.UnityBuiltins.parseInt(p_obj["canPurchaseEnergy"].ToString()));
 			}
 			BuyEnergyPopup buyEnergyPopup = this.m_game.getUI().findOverScreenByName("BuyEnergyPopup") as BuyEnergyPopup;
 			if (RuntimeServices.EqualityOperator(null, buyEnergyPopup) == false)

@@ -239,10 +239,10 @@ public class BuyItemState : GameAPIState
 				int num5 = ((int)UnityScript.Lang.UnityBuiltins.parseInt(p_obj["loudSpeaker"].ToString()));
 				if (num5 > this.m_game.user.speaker)
 				{
-					int x = num5 - ((User)this.m_game.user).speaker;
+					int x = num5 - ((UserV2)this.m_game.user).speaker;
 					InfoPopup infoPopup = this.m_game.getUI().showScreenOver(41) as InfoPopup;
 					((BasePopup)infoPopup).setContent(Localization.getString("TXT_STORE_SPEAKER").Replace("{number}", RuntimeServices.op_Addition((object)x, string.Empty)));
-					((User)this.m_game.user).speaker = num5;
+					((UserV2)this.m_game.user).speaker = num5;
 				}
 			}
 			try

@@ -6,6 +6,13 @@ using Array = UnityScript.Lang.Array;
 // used and the rest in the stack are no-ops
 [Serializable]
 public class Bodysection {
+	// The section ids, as Bodyitem's items name them (sectionId): hair and sweatrag share the head section.
+	public const int SKIN = -1;
+	public const int JERSEY = -2;
+	public const int HAIR = 1;
+	public const int HEADGEAR = 2;
+	public const int ARMGEAR = 3;
+	public const int FEETGEAR = 4;
 	private int m_id;
 	// The active item at anytime
 	private Bodyitem m_item;

@@ -382,6 +382,11 @@ public class BasePopup : UIWindow
 		this.m_closeLabel.text = buttonText;
 	}
 
+	public virtual void setButtonText (string text)
+	{
+		this.setButton(text);
+	}
+
 	public virtual void addCallback (ICallable p_callback)
 	{
 		this.m_closeButton.wipeCallbacks();

@@ -74,7 +74,7 @@ public class StadiumScreen : UIWindow
 		// 显示公告
 		if(NoticeScreen.s_isFirstShow)
 		{
-			NoticeScreen screen = m_game.getUI().showScreenOver( UIWindow.ANNOUNCEMENT ) as NoticeScreen;
+			NoticeScreen screen = m_game.getUI().showScreenOver( (int)UIScreen.NoticeScreen ) as NoticeScreen;
 		}
 	}
 	

@@ -7,11 +7,6 @@ public class ErrorPopup : BasePopup
 		(this.getView("background") as UIButton).wipeCallbacks();
 	}
 
-	public virtual void  setButtonText(string text)
-	{
-		setButton(text);
-	}
-
 	public virtual void  setButtonDock(string p_dock)
 	{
 	}

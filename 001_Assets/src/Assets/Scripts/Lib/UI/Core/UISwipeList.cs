@@ -442,7 +442,7 @@ public class UISwipeList : UIContainer
 			if (!(num <= 0f) && m_currMoveOnePage > 0 && !m_isMoveOneTween)
 			{
 				m_isMoveOneTween = true;
-				((UIElement)m_pane).tweenTo(0.5f, 0f, (UnityScript.Lang.Array)new Boo.Lang.Hash[1]
+				m_pane.tweenTo(0.5f, 0f, (UnityScript.Lang.Array)new Boo.Lang.Hash[1]
 				{
 					new Boo.Lang.Hash
 					{
@@ -460,7 +460,7 @@ public class UISwipeList : UIContainer
 			else if (!(num >= 0f) && m_currMoveOnePage < m_maxPage - 1 && !m_isMoveOneTween)
 			{
 				m_isMoveOneTween = true;
-				((UIElement)m_pane).tweenTo(0.5f, 0f, (UnityScript.Lang.Array)new Boo.Lang.Hash[1]
+				m_pane.tweenTo(0.5f, 0f, (UnityScript.Lang.Array)new Boo.Lang.Hash[1]
 				{
 					new Boo.Lang.Hash
 					{
@@ -486,7 +486,7 @@ public class UISwipeList : UIContainer
 	{
 		m_isMoveOneTween = true;
 		m_deltaX = (int)((float)(-p_index) * m_separation + m_originalX - ((UIElement)m_pane).x);
-		((UIElement)m_pane).tweenTo(0.5f, 0f, (UnityScript.Lang.Array)new Boo.Lang.Hash[1]
+		m_pane.tweenTo(0.5f, 0f, (UnityScript.Lang.Array)new Boo.Lang.Hash[1]
 		{
 			new Boo.Lang.Hash
 			{
@@ -554,7 +554,7 @@ public class UISwipeList : UIContainer
 				num = 0;
 			}
 			m_canSlide = false;
-			((UIElement)m_pane).tweenTo(0.5f, 0f, (UnityScript.Lang.Array)new Boo.Lang.Hash[1]
+			m_pane.tweenTo(0.5f, 0f, (UnityScript.Lang.Array)new Boo.Lang.Hash[1]
 			{
 				new Boo.Lang.Hash
 				{

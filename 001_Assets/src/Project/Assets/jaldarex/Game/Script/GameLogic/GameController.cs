@@ -268,6 +268,11 @@ m_states[GameState.CREATE_TEAM] = new CreateTeamState();
 		get{ return m_game; }
 	}
 	
+	public virtual UserV2 user
+	{
+		get{ return m_game.user; }
+	}
+	
 	public virtual void connectState( string p_stateName, string p_nextState )
 	{
 		m_connectStates[p_stateName] = p_nextState;
