@@ -24,7 +24,7 @@ namespace UnityScript.Lang
 			AddRange(items);
 		}
 
-		public static explicit operator Array(System.Array items)
+		public static implicit operator Array(System.Array items)
 		{
 			return new Array((IEnumerable)items);
 		}
