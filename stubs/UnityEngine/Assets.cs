@@ -266,6 +266,7 @@ namespace UnityEngine
 		}
 
 		public void SetPixels(Color[] colors) { SetPixels(0, 0, m_width, m_height, colors); }
+		public void SetPixels(Color[] colors, int miplevel) { SetPixels(colors); }
 
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
 		{

@@ -509,6 +509,7 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -527,6 +528,12 @@ namespace UnityEngine
 			if (m_gameObject != null) m_gameObject.m_components.Remove(this);
 			return true;
 		}
+	}
+
+	// A text drawn on the screen by the scene (none is added here, so guiText is null).
+	public class GUIText : Behaviour
+	{
+		public string text;
 	}
 
 	public class Behaviour : Component

@@ -172,6 +172,25 @@ namespace UnityScript.Lang
 			InnerList.Sort();
 		}
 
+		public void sort(Comparison<object> comparison)
+		{
+			object[] items = InnerList.ToArray();
+			System.Array.Sort(items, comparison);
+			InnerList.Clear();
+			InnerList.AddRange(items);
+		}
+
+		// Sorts by a UnityScript function that compares two items.
+		public void sort(Boo.Lang.ICallable comparer)
+		{
+			sort((a, b) => Convert.ToInt32(comparer.Call(new object[] { a, b })));
+		}
+
+		public int Length
+		{
+			get { return InnerList.Count; }
+		}
+
 		public void Reverse()
 		{
 			InnerList.Reverse();
@@ -249,12 +268,12 @@ namespace UnityScript.Lang
 
 	public static class Extensions
 	{
-		public static int get_length(System.Array array)
+		public static int get_length(this System.Array array)
 		{
 			return array.Length;
 		}
 
-		public static int get_length(string text)
+		public static int get_length(this string text)
 		{
 			return text.Length;
 		}

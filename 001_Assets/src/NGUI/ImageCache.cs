@@ -22,7 +22,7 @@ public class ImageCache
 	public static void saveCacheImage(string p_url, Texture2D p_image, string p_imageID)
 	{
 		string path = cacheFile(p_url, p_imageID);
-		Directory.CreateDirectory(Path.GetDirectoryName(path));
+		Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
 		File.WriteAllBytes(path, p_image.EncodeToPNG());
 	}
 }

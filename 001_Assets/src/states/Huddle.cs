@@ -11,7 +11,7 @@ public class Huddle : PlayerStateBase {
   public override sealed void enter (PlayerStateMachine p_stateMachine) {
     Player player = p_stateMachine.player;
 
-    if (player.actionController.state.isInteruptable) {
+    if ((bool)player.actionController.state.isInteruptable) {
       ActionState state = player.actionController.state;
       if (state == IdleAction.instance()) {
         Vector2D target = player.getProperty (PlayerProperties.LOOK_AT_TARGET) as Vector2D;

@@ -29,7 +29,7 @@ public class GetOpen : PlayerStateBase {
     
     ActionState state = p_stateMachine.player.actionController.state;
     if ( state != Receive.instance () 
-      && state.isInteruptable )
+      && (bool)state.isInteruptable )
       chooseNewAction (p_stateMachine);
   }
 
@@ -49,7 +49,7 @@ public class GetOpen : PlayerStateBase {
       if (m_assessTime > 20 
         && player.actionController.state != Receive.instance ()
         && player.team.controller.state != Rebound.instance ()
-        && player.actionController.state.isInteruptable) {
+        && (bool)player.actionController.state.isInteruptable) {
           assignMaxMoves ();
           m_moves = 0;
           m_assessing = false;

@@ -38,7 +38,7 @@ public class InboundA : PlayerStateBase {
     Player player = p_stateMachine.player;
     m_alphaWaiting += p_alpha;
     
-    if (m_firstAction && player.actionController.state.isInteruptable) {
+    if (m_firstAction && (bool)player.actionController.state.isInteruptable) {
       chooseNewAction (p_stateMachine);
       m_firstAction = false;
     }
@@ -66,7 +66,7 @@ public class InboundA : PlayerStateBase {
         }
         
         Player open = player.team.courtPlayers[0];
-        if (open.actionController.state.isInteruptable && m_alphaWaiting > DRIBBLE_IDLE_ALPHA) {
+        if ((bool)open.actionController.state.isInteruptable && m_alphaWaiting > DRIBBLE_IDLE_ALPHA) {
           player.team.receiver = open;
           player.actionController.changeState(Pass.instance());
         }

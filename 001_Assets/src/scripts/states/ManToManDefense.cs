@@ -19,7 +19,7 @@ public class ManToManDefense : PlayerStateBase {
     Player player = p_stateMachine.player;
     ActionState animState = player.actionController.state;
     
-    if (animState.isInteruptable && !player.isPassTarget() 
+    if ((bool)animState.isInteruptable && !player.isPassTarget() 
       && !player.isStealing() && !player.isIntercepting()) {
       chooseNewAction (p_stateMachine);
     }

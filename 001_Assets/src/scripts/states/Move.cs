@@ -24,7 +24,7 @@ public class Move : PlayerStateBase {
     
     if (m_firstAction 
       && player.actionController.state != Receive.instance () 
-      && player.actionController.state.isInteruptable 
+      && (bool)player.actionController.state.isInteruptable 
       && !_this.isKickoutPlayer (player) && notLooseBall (player, ball)
       || (player.isBenched () && !player.isDunking () && m_firstAction) ) {
         

@@ -20,7 +20,7 @@ public class Pick : PlayerStateBase {
     Player l_player = p_stateMachine.player;
     ActionState l_state = l_player.actionController.state;
     
-    if (l_state.isInteruptable && l_state != Receive.instance()) {
+    if ((bool)l_state.isInteruptable && l_state != Receive.instance()) {
       if (l_state != SetPick.instance())
         l_player.actionTargetPlayer = null;
       
@@ -41,7 +41,7 @@ public class Pick : PlayerStateBase {
     if (actionTarget 
       && l_player.secondActionTargetPlayer 
       && l_player.actionController.state != SetPick.instance ()
-      && l_player.actionController.state.isInteruptable
+      && (bool)l_player.actionController.state.isInteruptable
       && l_player.actionController.state != Receive.instance ()) {
       _this.updatePickPosition (l_player);
     }
@@ -50,7 +50,7 @@ public class Pick : PlayerStateBase {
       && l_player.secondActionTargetPlayer 
       && l_player.actionController.state != SetPick.instance () 
       && l_player.atTarget (l_player.boundingRadius)
-      && l_player.actionController.state.isInteruptable
+      && (bool)l_player.actionController.state.isInteruptable
       && l_player.actionController.state != Receive.instance ()
       && l_player.actionController.state != ReboundJostle.instance()) {
       Vector2D toDef = _this.getVectorToTarget (l_player, l_player.actionTargetPlayer);

@@ -5,6 +5,9 @@ using System;
 [System.Serializable]
 public class GameMessage : IPriorityQueueElement
 {
+	// The message type of a state change that names no type.
+	public const int NONE = 0;
+
 	public GameMessage( double p_dispatchTime, int p_sender, int p_receiver, int p_type, object p_extraInfo )
 	{
 		m_dispatchTime = p_dispatchTime;

@@ -86,7 +86,7 @@ public class ResultResolver {
 	}
 
 	private double applyFTEBoost(double p_successRate, Team p_offense) {
-		GameController gameController;
+		GameMain gameController;
 		Match match = p_offense.match;
 		gameController = match.game;
 		User user = gameController.user;
@@ -115,7 +115,7 @@ public class ResultResolver {
 	}
 	
 	private double applyOTBoost(double p_successRate, Team p_offense) {
-		GameController gameController;
+		GameMain gameController;
 		Match match = p_offense.match;
 		gameController = match.game;
 		int period = match.period;

@@ -613,7 +613,7 @@ public class Match : UnityEngine.ScriptableObject
                     Button ib = buttons[j];
                     if (ib.visible && pl.team.isHuman)
                     {
-                        int rate = Mathf.RoundToInt(ib.successRate * 100);
+                        int rate = Mathf.RoundToInt((float)(ib.successRate * 100));
                         if (rate < 100)
                         {
                             return false;

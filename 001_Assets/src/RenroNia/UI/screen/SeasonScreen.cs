@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 [System.Serializable]
-public class SeasonScreen:UIWindowWithBar
+public class SeasonScreen:UIEADBarWindow
 {
 	private UIButton m_gameButton;
 	private Match m_match=null;

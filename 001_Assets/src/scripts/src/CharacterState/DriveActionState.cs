@@ -228,7 +228,7 @@ public class DriveAction : ActionState
         if (player.match.isSingleTraining() && !player.driveSuccess)
         {
           player.match.drillTracker.useShot();
-          player.team.controller.changeState((ActionState) SingleDrillInbound.instance());
+          player.team.controller.changeState((TeamState) SingleDrillInbound.instance());
           return;
         }
       }

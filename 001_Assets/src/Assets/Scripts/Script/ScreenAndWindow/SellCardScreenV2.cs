@@ -131,7 +131,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 			exsistPlayerCard=false;
 		}
 		
-		m_game.handleMessage((int)Message.QUERY,(int)GameState.SELL_CARD);
+		m_game.handleMessage((int)Message.QUERY,GameState.SELL_CARD);
 	}
 	
 	
@@ -220,7 +220,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 	
 	private void toCardContorl()
 	{
-		m_game.handleMessage((int)Message.QUERY,(int)GameState.GOTO_CARDCONTROL);
+		m_game.handleMessage((int)Message.QUERY,GameState.GOTO_CARDCONTROL);
 		dispose();
 	}
 	

@@ -472,7 +472,7 @@ public class MatchRewardScreen : UIWindow
 			leagueInfoLabel.text = string.Empty;
 			ChampionPopup championPopup = new ChampionPopup(this.m_game);
 			championPopup.fixPos();
-			((BasePopup)championPopup).setContent(Localization.getString("TXT_ERS_2"));
+			championPopup.setContent(Localization.getString("TXT_ERS_2"));
 			this.m_game.getUI().overLayer.addElement(championPopup);
 		}
 		else if (this.matchStatus == 5)
@@ -481,7 +481,7 @@ public class MatchRewardScreen : UIWindow
 			leagueInfoLabel.text = string.Empty;
 			ChampionPopup championPopup = new ChampionPopup(this.m_game);
 			championPopup.fixPos();
-			((BasePopup)championPopup).setContent(Localization.getString("TXT_ERS_3"));
+			championPopup.setContent(Localization.getString("TXT_ERS_3"));
 			this.m_game.getUI().overLayer.addElement(championPopup);
 		}
 		else if (this.matchStatus == 6)
@@ -494,7 +494,7 @@ public class MatchRewardScreen : UIWindow
 			this.m_shareText = championShareText;
 			ChampionPopup championPopup = new ChampionPopup(this.m_game);
 			championPopup.fixPos();
-			((BasePopup)championPopup).setContent(Localization.getString("TXT_GET_CHAMPIN").Replace("{matchName}", ((User)this.user).currentLeagueInfo.leagueName));
+			championPopup.setContent(Localization.getString("TXT_GET_CHAMPIN").Replace("{matchName}", ((User)this.user).currentLeagueInfo.leagueName));
 			this.m_game.getUI().overLayer.addElement(championPopup);
 		}
 		backgroundButton.addClickCallback(new Action(clickScreen));

@@ -16,10 +16,16 @@ public class UIEADBarWindow : UIWindowWithBar
 	{
 	}
 
+	// The bottom bar's container, once the layout is read
+	public override void fromJSON (Hashtable p_obj, bool p_isChild)
+	{
+		base.fromJSON( p_obj, p_isChild );
+		m_container = this.getView( "barContainer" ) as UIContainer;
+	}
+
 	// Adds the coins and diamonds to the bottom bar
 	public virtual void addCoinsAndDiamonds ()
 	{
-		m_container = this.getView( "barContainer" ) as UIContainer;
 		Hashtable barInfo = UIContainer.loadFile( "UIData/CoinsAndDiamondsBar" );
 		m_barWrap = UIContainer.createUI( barInfo, true, false );
 		m_container.addElement( m_barWrap );

@@ -1947,7 +1947,7 @@ public class Player : MovingEntity
 	{
 		
 		var distanceBetween = distanceSquaredToBall();
-		foreach(Player x in m_team.opposingTeam)
+		foreach(Player x in m_team.opposingTeam.courtPlayers)
 		{
 			if( x.distanceSquaredToBall() < distanceBetween )
 				return false;

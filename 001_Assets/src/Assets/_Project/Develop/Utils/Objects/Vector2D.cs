@@ -113,6 +113,12 @@ public class Vector2D
 		x = newX;
 	}
 
+	// This vector's perpendicular (a quarter turn counterclockwise), as a new vector.
+	public virtual Vector2D perpendicular()
+	{
+		return new Vector2D(-y, x);
+	}
+
 	// Turns this vector into its perpendicular (rotated a quarter turn counterclockwise).
 	public virtual void orthogonalize()
 	{

@@ -1,5 +1,5 @@
 // The shape of the swipe a GestureArrow asks for.
-public enum Gesture
+public class Gesture
 {
-	CIRCLE_COUNTERCLOCK
+	public static readonly Gesture CIRCLE_COUNTERCLOCK = new Gesture();
 }
