@@ -82,9 +82,9 @@ namespace Assets.Scripts.Com.Talverel.Fanta.Card.UI
 			m_card = getView("card") as UICardV2;
 			m_shareButton = getView("shareButton") as UIButton;
 			setPageElement();
-			m_appraiseBtn.addClickCallback(new CompilerGenerated.ca(this.clickAppraise));
-			m_shareButton.addClickCallback(new CompilerGenerated.ca(this.onShare));
-			addReturnCallback(new CompilerGenerated.bv(this.toCardContorl));
+			m_appraiseBtn.addClickCallback(new ButtonCallable(this.clickAppraise));
+			m_shareButton.addClickCallback(new ButtonCallable(this.onShare));
+			addReturnCallback(new ActionCallback(this.toCardContorl));
 		}
 		
 		private void setPageElement()
@@ -95,7 +95,7 @@ namespace Assets.Scripts.Com.Talverel.Fanta.Card.UI
 			}
 			m_checkBoxYes.visible = m_withWish;
 			m_wishBtn.wipeCallbacks();
-			m_wishBtn.addClickCallback(new CompilerGenerated.ca(this.clickWish));
+			m_wishBtn.addClickCallback(new ButtonCallable(this.clickWish));
 			m_cardBtn.visible = !m_isAppraiseFinish;
 			m_appraiseBtn.visible = !m_isAppraiseFinish;
 			m_wishBtn.visible = !m_isAppraiseFinish;
@@ -106,7 +106,7 @@ namespace Assets.Scripts.Com.Talverel.Fanta.Card.UI
 			if (m_isAppraiseFinish)
 			{
 				m_contentBG.wipeCallbacks();
-				m_contentBG.addClickCallback(new CompilerGenerated.ca(this.clickSure));
+				m_contentBG.addClickCallback(new ButtonCallable(this.clickSure));
 			}
 			else
 			{
@@ -147,7 +147,7 @@ namespace Assets.Scripts.Com.Talverel.Fanta.Card.UI
 				parameters["userId"] = m_game.user.userId;
 				parameters["isBlessing"] = m_withWish.ToString();
 				showLoadingSpinner();
-				ServiceLayer.getService().openMysteriousCard(parameters, new CompilerGenerated.bz(this.onCallOpenFinish));
+				ServiceLayer.getService().openMysteriousCard(parameters, new StringCallback(this.onCallOpenFinish));
 			}
 		}
 		

@@ -41,21 +41,21 @@ namespace Assets.Scripts.Com.Talverel.Fanta.Card.UI
 		private void _setupLocal()
 		{
 			m_editButton = getView("editButton") as UIButton;
-			m_editButton.addClickCallback(new CompilerGenerated.ca(this.toEdit));
+			m_editButton.addClickCallback(new ButtonCallable(this.toEdit));
 			m_lineupButton = getView("lineupButton") as UIButton;
-			m_lineupButton.addClickCallback(new CompilerGenerated.ca(this.toLineup));
+			m_lineupButton.addClickCallback(new ButtonCallable(this.toLineup));
 			m_appraiseButton = getView("appraiseButton") as UIButton;
-			m_appraiseButton.addClickCallback(new CompilerGenerated.ca(this.toAppraise));
+			m_appraiseButton.addClickCallback(new ButtonCallable(this.toAppraise));
 			m_evolveButton = getView("evolveButton") as UIButton;
-			m_evolveButton.addClickCallback(new CompilerGenerated.ca(this.toEvolve));
+			m_evolveButton.addClickCallback(new ButtonCallable(this.toEvolve));
 			m_trainButton = getView("trainButton") as UIButton;
-			m_trainButton.addClickCallback(new CompilerGenerated.ca(this.toTrain));
+			m_trainButton.addClickCallback(new ButtonCallable(this.toTrain));
 			m_equipButton = getView("equipButton") as UIButton;
-			m_equipButton.addClickCallback(new CompilerGenerated.ca(this.toEquip));
+			m_equipButton.addClickCallback(new ButtonCallable(this.toEquip));
 			m_sellButton = getView("sellButton") as UIButton;
-			m_sellButton.addClickCallback(new CompilerGenerated.ca(this.toSell));
+			m_sellButton.addClickCallback(new ButtonCallable(this.toSell));
 			m_infoButton = getView("allCardsButton") as UIButton;
-			m_infoButton.addClickCallback(new CompilerGenerated.ca(this.toAllCards));
+			m_infoButton.addClickCallback(new ButtonCallable(this.toAllCards));
 			UserV2 useInfo = m_game.user;
 			UIImage teamLogo = getView("teamLogo") as UIImage;
 			teamLogo.image = "Logo/a" + useInfo.teamVo.logoId;

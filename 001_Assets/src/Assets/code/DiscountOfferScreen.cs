@@ -152,9 +152,9 @@ public class DiscountOfferScreen : UIContainer
 	private void _addListener()
 	{
 		UIButton uIButton = this.getView("button") as UIButton;
-		uIButton.addClickCallback(new AnonymousDelegate2(this.dispose));
+		uIButton.addClickCallback(new ActionCallback(this.dispose));
 		UIButton uIButton2 = this.getView("purchaseButton") as UIButton;
-		uIButton2.addClickCallback(new AnonymousDelegate8(this.purchase));
+		uIButton2.addClickCallback(new ButtonCallable(this.purchase));
 	}
 
 	private void _spawnDummy()
@@ -275,7 +275,7 @@ public class DiscountOfferScreen : UIContainer
 			}
 			i++;
 		}
-		ServiceLayer.getService().purchaseItem(text, new AnonymousDelegate6(this.onPurchaseFinished), text2, (int)this.m_oto.otoId);
+		ServiceLayer.getService().purchaseItem(text, new CallableAdapter(this.onPurchaseFinished), text2, (int)this.m_oto.otoId);
 	}
 
 	private void onPurchaseFinished(string itemId, bool isSuccess, string receipt)
@@ -288,7 +288,7 @@ public class DiscountOfferScreen : UIContainer
 			hashtable["storeItemId"] = UnityBuiltins.parseInt(itemId);
 			hashtable["type"] = "server";
 			hashtable["receipt"] = receipt;
-			ServiceLayer.getService().buyItem(hashtable, new AnonymousDelegate7(this.onCallFinishString));
+			ServiceLayer.getService().buyItem(hashtable, new StringCallback(this.onCallFinishString));
 		}
 		else
 		{

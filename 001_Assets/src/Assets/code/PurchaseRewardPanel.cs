@@ -38,8 +38,8 @@ public class PurchaseRewardPanel : UIContainer
 		this.m_pageTable = (this.getView("swipelist") as UISwipeList);
 		this.m_currentLbl = (this.getView("currentLbl") as UILabel);
 		this.m_toStoreButton = (this.getView("toStoreButton") as UIButton);
-		this.m_pageTable.callback = new AnonymousDelegate13(this.drawDeck);
-		this.m_toStoreButton.addClickCallback(new AnonymousDelegate8(this.toStore));
+		this.m_pageTable.callback = new CallbackAdapter(this.drawDeck);
+		this.m_toStoreButton.addClickCallback(new ButtonCallable(this.toStore));
 	}
 
 	public virtual void parseData(Hashtable p_data)
@@ -88,7 +88,7 @@ public class PurchaseRewardPanel : UIContainer
 		UILabel uILabel = this.m_pageTable.getView("giftNameLbl" + p_string) as UILabel;
 		uILabel.text = text;
 		uIButton.wipeCallbacks();
-		uIButton.addClickCallback(new AnonymousDelegate8(this.popupGiftInfo));
+		uIButton.addClickCallback(new ButtonCallable(this.popupGiftInfo));
 		switch (num2)
 		{
 		case 1:

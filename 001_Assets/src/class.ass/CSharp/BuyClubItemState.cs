@@ -25,7 +25,7 @@ public class BuyClubItemState : GameAPIState
 		{
 			hashtable["clubMarketId"] = int.Parse(p_value.ToString());
 		}
-		ServiceLayer.getService().buyClubItem(hashtable, new CompilerGenerated.bz(this.onCallFinish));
+		ServiceLayer.getService().buyClubItem(hashtable, new StringCallback(this.onCallFinish));
 	}
 	public override void update(GameController p_gameController, int p_time)
 	{
@@ -186,7 +186,7 @@ public class BuyClubItemState : GameAPIState
 			m_rewardScreen = new StoreRevealAnimation(m_game);
 			m_game.getUI().overLayer.addElement(m_rewardScreen);
 			m_rewardScreen.startAnimation(p_cards, p_boosts, p_clocks, p_energyUnlock, p_hasBoosts, p_hasClocks, p_hasEnergyUnlock);
-			m_rewardScreen.addDisposeFunction(new CompilerGenerated.bv(this.popupWindow));
+			m_rewardScreen.addDisposeFunction(new ActionCallback(this.popupWindow));
 		}
 	}
 	public override void exit(GameController p_gameController)

@@ -18,7 +18,7 @@ public class BuyEnergyState : GameAPIState
 		m_game = p_gameController.game;
 		System.Collections.Hashtable hashtable = new System.Collections.Hashtable();
 		hashtable["userId"] = ((BaseUser)m_game.user).userId;
-		ServiceLayer.getService().buyEnergy(hashtable, new CompilerGenerated.bz(this.onCallFinish));
+		ServiceLayer.getService().buyEnergy(hashtable, new StringCallback(this.onCallFinish));
 	}
 	public override void update(GameController p_gameController, int p_time)
 	{
@@ -98,7 +98,7 @@ public class BuyEnergyState : GameAPIState
 				confirmPopup = (this.m_game.getUI().showScreenOver(8) as ConfirmPopup);
 				((ConfirmPopup)confirmPopup).setText(Localization.getString("TXT_LABEL_LACK_VIP_LEVEL"));
 				((ConfirmPopup)confirmPopup).setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
-				((BasePopupBase)confirmPopup).addCallback(new CompilerGenerated.bv(this.toBuyDiamond));
+				((BasePopupBase)confirmPopup).addCallback(new ActionCallback(this.toBuyDiamond));
 			}
 			else
 			{
@@ -107,7 +107,7 @@ public class BuyEnergyState : GameAPIState
 					confirmPopup = (this.m_game.getUI().showScreenOver(8) as ConfirmPopup);
 					((ConfirmPopup)confirmPopup).setText(Localization.getString("TXT_LABEL_LACKDIAMOND"));
 					((ConfirmPopup)confirmPopup).setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
-					((BasePopupBase)confirmPopup).addCallback(new CompilerGenerated.bv(this.toBuyDiamond));
+					((BasePopupBase)confirmPopup).addCallback(new ActionCallback(this.toBuyDiamond));
 				}
 				else
 				{
@@ -124,7 +124,7 @@ public class BuyEnergyState : GameAPIState
 							confirmPopup = (this.m_game.getUI().showScreenOver(8) as ConfirmPopup);
 							((ConfirmPopup)confirmPopup).setText(Localization.getString("TXT_LABEL_NO_BUY_ENERGY_TIME"));
 							((ConfirmPopup)confirmPopup).setButtonText(Localization.getString("TXT_BUTTON_BUYDIAMOND"), Localization.getString("TXT_BUTTON_CANCEL"));
-							((BasePopupBase)confirmPopup).addCallback(new CompilerGenerated.bv(this.toBuyDiamond));
+							((BasePopupBase)confirmPopup).addCallback(new ActionCallback(this.toBuyDiamond));
 						}
 					}
 					else

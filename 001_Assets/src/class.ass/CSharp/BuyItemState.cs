@@ -92,7 +92,7 @@ public class BuyItemState : GameAPIState
 		{
 			hashtable["otoId"] = BaseService.apiData["otoId"];
 		}
-		ServiceLayer.getService().buyItem(hashtable, new CompilerGenerated.bz(this.onCallFinish));
+		ServiceLayer.getService().buyItem(hashtable, new StringCallback(this.onCallFinish));
 	}
 	public override void update(GameController p_gameController, int p_time)
 	{
@@ -357,7 +357,7 @@ public class BuyItemState : GameAPIState
 				m_rewardScreen = new StoreRevealAnimation(m_game);
 				m_game.getUI().overLayer.addElement(m_rewardScreen);
 				m_rewardScreen.startAnimation(p_cards, p_boosts, p_clocks, p_energyUnlock, p_hasBoosts, p_hasClocks, p_hasEnergyUnlock);
-				m_rewardScreen.addDisposeFunction(new CompilerGenerated.bv(this.popupWindow));
+				m_rewardScreen.addDisposeFunction(new ActionCallback(this.popupWindow));
 			}
 		}
 	}

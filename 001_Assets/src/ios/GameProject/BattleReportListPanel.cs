@@ -31,7 +31,7 @@ public class BattleReportListPanel : UIContainer
 			for (int j = 0; j < this.m_swipeList.numItems; j++)
 			{
 				UIButton uibutton = this.m_swipeList.getView(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("viewBtn.", i), ","), j)) as UIButton;
-				uibutton.addClickCallback(new CompilerGenerated.ca(this.onView));
+				uibutton.addClickCallback(new ButtonCallable(this.onView));
 			}
 		}
 	}
@@ -42,7 +42,7 @@ public class BattleReportListPanel : UIContainer
 		{
 			this.m_swipeList.reset();
 			this.m_swipeList.data = p_reports;
-			this.m_swipeList.callback = new CompilerGenerated.cw(this.dataBack);
+			this.m_swipeList.callback = new CallableAdapter(this.dataBack);
 			this.m_swipeList.draw();
 		}
 	}
@@ -101,7 +101,7 @@ public class BattleReportListPanel : UIContainer
 		revengeBtn.wipeCallbacks();
 		revengeBtn.visible = (userId == num5);
 		revengeBtn.enabled = (value == 1);
-		revengeBtn.addClickCallback(new CompilerGenerated.ca(p_button =>
+		revengeBtn.addClickCallback(new ButtonCallable(p_button =>
 		{
 			revengeBtn.enabled = false;
 			this.onRevengeBtnClicked(p_object);

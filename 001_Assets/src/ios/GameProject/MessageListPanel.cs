@@ -32,7 +32,7 @@ public class MessageListPanel : UIContainer
 		{
 			this.m_swipeList.reset();
 			this.m_swipeList.data = p_messages;
-			this.m_swipeList.callback = new CompilerGenerated.cw(this.dataBack);
+			this.m_swipeList.callback = new CallableAdapter(this.dataBack);
 			this.m_swipeList.draw();
 		}
 	}
@@ -85,9 +85,9 @@ public class MessageListPanel : UIContainer
 			obtainedBtn.visible = (num == -1);
 		}
 		uibutton.wipeCallbacks();
-		uibutton.addClickCallback(new CompilerGenerated.ca(p_button => this.onViewMessageDetailClicked(p_object)));
+		uibutton.addClickCallback(new ButtonCallable(p_button => this.onViewMessageDetailClicked(p_object)));
 		obtainBtn.wipeCallbacks();
-		obtainBtn.addClickCallback(new CompilerGenerated.ca(p_button => this.onViewGiftObtainedClicked(p_object, obtainBtn, obtainedBtn)));
+		obtainBtn.addClickCallback(new ButtonCallable(p_button => this.onViewGiftObtainedClicked(p_object, obtainBtn, obtainedBtn)));
 	}
 
 	private void onViewMessageDetailClicked(Hashtable p_entry)
@@ -114,7 +114,7 @@ public class MessageListPanel : UIContainer
 		p_entry["giftRecordId"] = -1;
 		hashtable["userId"] = this.m_game.user.userId;
 		hashtable["giftRecordId"] = num;
-		ServiceLayer.getService().pickItem(hashtable, new CompilerGenerated.bz(this._onGiftObtainedCallBack));
+		ServiceLayer.getService().pickItem(hashtable, new StringCallback(this._onGiftObtainedCallBack));
 	}
 
 	private void _onGiftObtainedCallBack(string p_data)
@@ -168,7 +168,7 @@ public class MessageListPanel : UIContainer
 			this.m_game.user.currEnergy = num7;
 			hashtable4[RewardType.RewardEnergy] = value6;
 			hashtable4[RewardType.Contribution] = 0;
-			AnimationUtil.showRewardPopup(this.m_game, false, new CompilerGenerated.ca(p_button => messageScreen.stimulateTabClicked(0)), hashtable4);
+			AnimationUtil.showRewardPopup(this.m_game, false, new ButtonCallable(p_button => messageScreen.stimulateTabClicked(0)), hashtable4);
 		}
 		else
 		{

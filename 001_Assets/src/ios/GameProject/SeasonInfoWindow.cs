@@ -37,7 +37,7 @@ public class SeasonInfoWindow : UIContainer
 
 	private void _addListener()
 	{
-		(this.getView("continueButton") as UIButton).addClickCallback(new CompilerGenerated.ca(this._continueButtonClick));
+		(this.getView("continueButton") as UIButton).addClickCallback(new ButtonCallable(this._continueButtonClick));
 	}
 
 	private void _continueButtonClick(UIButton p_button)

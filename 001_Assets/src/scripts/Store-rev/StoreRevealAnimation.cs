@@ -4,13 +4,12 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 using Boo.Lang;
 using UnityScript.Lang;
-using CompilerGenerated;
 using Array = UnityScript.Lang.Array;
 
 [Serializable]
 public class StoreRevealAnimation : UIContainer
 {
-    private ICallable m_disposeFunc = new bv(() =>
+    private ICallable m_disposeFunc = new ActionCallback(() =>
     {
     });
     private UIPageTable m_particleTable;
@@ -48,7 +47,7 @@ public class StoreRevealAnimation : UIContainer
         object obj = MiniJSON.MiniJSON.jsonDecode(((Resources.Load("MockData/storeAnimateTiming") as TextAsset)).text);
         this.m_timingData = !(obj is Hashtable) ? (Hashtable)RuntimeServices.Coerce(obj, typeof(Hashtable)) : (Hashtable)obj;
         UIButton uiButton = this.getView("darkener") as UIButton;
-        uiButton.addClickCallback((ICallable)new bv(((StoreRevealAnimation)this).dispose));
+        uiButton.addClickCallback((ICallable)new ActionCallback(((StoreRevealAnimation)this).dispose));
         this.m_cardBack = this.getView("cardBack") as UIImage;
         this.m_cardLayer = this.getView("cardLayer") as UIContainer;
         this.m_particleTable = this.getView("particles") as UIPageTable;
@@ -61,7 +60,7 @@ public class StoreRevealAnimation : UIContainer
             1,
             1
         };
-        this.m_particleTable.callback = (object)new co(drawParticles);
+        this.m_particleTable.callback = (object)new CallableAction(drawParticles);
         this.m_bottomCards = new Array();
         this.m_spinner = this.getView("spinner") as UISpinner;
         UISprite uiSprite = this.getView("explosion") as UISprite;
@@ -152,7 +151,7 @@ public class StoreRevealAnimation : UIContainer
         {
             this.m_particleTable.draw();
             float num = this.startShine();
-            this.tweenTo(0.01f, num * 0.85f, (Array)new object[0], (ICallable)new bv(showNextReward), 0);
+            this.tweenTo(0.01f, num * 0.85f, (Array)new object[0], (ICallable)new ActionCallback(showNextReward), 0);
         }
     }
 
@@ -207,7 +206,7 @@ public class StoreRevealAnimation : UIContainer
         uiImage1.image = (object)"Store/Store_Icon_Boost_Medium";
         UILabel uiLabel = ((UIContainer)uiImage).getChildAt(1) as UILabel;
         uiLabel.text = RuntimeServices.op_Addition("+", (object)this.m_boostNum);
-        bv bvVar = new bv(sortBottom);
+        ActionCallback bvVar = new ActionCallback(sortBottom);
         this.tweenTo(0.75f, 0.0f, (Array)new object[0], (ICallable)bvVar, 0);
     }
 
@@ -227,7 +226,7 @@ public class StoreRevealAnimation : UIContainer
         uiImage1.image = (object)"Store/Store_Icon_ClockReset_Small";
         UILabel uiLabel = ((UIContainer)uiImage).getChildAt(1) as UILabel;
         uiLabel.text = RuntimeServices.op_Addition("+", (object)this.m_clockNum);
-        bv bvVar = new bv(sortBottom);
+        ActionCallback bvVar = new ActionCallback(sortBottom);
         this.tweenTo(0.75f, 0.0f, (Array)new object[0], (ICallable)bvVar, 0);
     }
 
@@ -247,7 +246,7 @@ public class StoreRevealAnimation : UIContainer
         uiImage1.image = (object)"Store/Store_Icon_AddEnergy";
         UILabel uiLabel = ((UIContainer)uiImage).getChildAt(1) as UILabel;
         uiLabel.text = RuntimeServices.op_Addition("+", (object)this.m_energyNum);
-        bv bvVar = new bv(sortBottom);
+        ActionCallback bvVar = new ActionCallback(sortBottom);
         this.tweenTo(0.75f, 0.0f, (Array)new object[0], (ICallable)bvVar, 0);
     }
 
@@ -265,8 +264,8 @@ public class StoreRevealAnimation : UIContainer
         ((UIElement)uiRotateContainer).width = this.m_cardBack.width;
         ((UIElement)uiRotateContainer).height = this.m_cardBack.height;
         this.m_uiCard.assignCard(card);
-        this.m_uiCard.addClickCallback((ICallable)new bv(((StoreRevealAnimation)this).dispose));
-        bv bvVar = new bv(sortBottom);
+        this.m_uiCard.addClickCallback((ICallable)new ActionCallback(((StoreRevealAnimation)this).dispose));
+        ActionCallback bvVar = new ActionCallback(sortBottom);
         this.tweenTo(0.75f, 0.0f, (Array)new object[0], (ICallable)bvVar, 0);
     }
 
@@ -540,7 +539,7 @@ public class StoreRevealAnimation : UIContainer
         ((UIContainer)uiRotateContainer3).tweenTo(time4, delay4, (Array)args4, (ICallable)null, 2);
         uiRotateContainer1.scale = burstStartScale;
         ((UIContainer)uiRotateContainer1).alpha = burstStartAlpha;
-        this.tweenTo(0.0f, burstStartDelay + burstAnimateTime, (Array)new object[0], (ICallable)new bv(playSprite), 0);
+        this.tweenTo(0.0f, burstStartDelay + burstAnimateTime, (Array)new object[0], (ICallable)new ActionCallback(playSprite), 0);
         return spinnerStartDelay + spinnerAnimateTime;
     }
 

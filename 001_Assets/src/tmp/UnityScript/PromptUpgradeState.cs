@@ -56,7 +56,7 @@ public class PromptUpgradeState : GameState
       upgradeData["guestAccountId"] = m_gameController.game.platform.platformUser.uid;
       upgradeData["normalAccountId"] = userId;
       upgradeData["normalAccountName"] = userName;
-      p_gameController.game.platform.upgradeAccount(new CompilerGenerated.bz(((PromptUpgradeState)this).upgradeCallback), new CompilerGenerated.bv(((PromptUpgradeState)this).noUpgradeCallback), upgradeData);
+      p_gameController.game.platform.upgradeAccount(new StringCallback(((PromptUpgradeState)this).upgradeCallback), new ActionCallback(((PromptUpgradeState)this).noUpgradeCallback), upgradeData);
     }
   }
 

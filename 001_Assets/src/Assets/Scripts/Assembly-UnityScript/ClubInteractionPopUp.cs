@@ -63,7 +63,7 @@ public class ClubInteractionPopUp : UIContainer
 		m_remainTimesLabel_1 = ((UIContainer)this).getView("remainTimesLabel_1") as UILabel;
 		m_remainTimesLabel_2 = ((UIContainer)this).getView("remainTimesLabel_2") as UILabel;
 		m_remainTimesLabel_3 = ((UIContainer)this).getView("remainTimesLabel_3") as UILabel;
-		(((UIContainer)this).getView("background") as UIButton).addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.bv(onBackgroundClick));
+		(((UIContainer)this).getView("background") as UIButton).addClickCallback((Boo.Lang.ICallable)new ActionCallback(onBackgroundClick));
 		initData(m_game.user.club.clubRecourseVos);
 		m_now = DateTime.Now;
 		m_retimeFill = ((UIContainer)this).getView("timeFill") as UIMeterFill;
@@ -145,10 +145,10 @@ public class ClubInteractionPopUp : UIContainer
 
 	private void _addListener()
 	{
-		m_resetBtn.addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.ca(reset));
-		m_reqHapplyBtn.addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.ca(reqHapply));
-		m_reqProwerBtn.addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.ca(reqPrower));
-		m_reqSMBtn.addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.ca(reqSM));
+		m_resetBtn.addClickCallback((Boo.Lang.ICallable)new ButtonCallable(reset));
+		m_reqHapplyBtn.addClickCallback((Boo.Lang.ICallable)new ButtonCallable(reqHapply));
+		m_reqProwerBtn.addClickCallback((Boo.Lang.ICallable)new ButtonCallable(reqPrower));
+		m_reqSMBtn.addClickCallback((Boo.Lang.ICallable)new ButtonCallable(reqSM));
 	}
 
 	public virtual void enabledBtn(bool p_need)

@@ -145,10 +145,10 @@ public class UISwipeListVertical : UIContainer
 		}
 		this.m_swipeArea = new UISwipeArea();
 		this.m_swipeArea.fromJSON(swipeAreaData, true);
-		this.m_swipeArea.addDragCallback(new CompilerGenerated.cm(self.drag));
-		this.m_swipeArea.addSwipeCallback(new CompilerGenerated.cm(self.swipe));
-		this.m_swipeArea.addFailCallback(new CompilerGenerated.cm(self.bounceBack));
-		this.m_swipeArea.addFlingCallback(new CompilerGenerated.cn(self.fling));
+		this.m_swipeArea.addDragCallback(new ActionCallable<Vector2>(self.drag));
+		this.m_swipeArea.addSwipeCallback(new ActionCallable<Vector2>(self.swipe));
+		this.m_swipeArea.addFailCallback(new ActionCallable<Vector2>(self.bounceBack));
+		this.m_swipeArea.addFlingCallback(new ActionCallable<float>(self.fling));
 		this.m_swipeArea.isVertical = true;
 		base.addElement(this.m_swipeArea);
 		base.fromJSON(p_obj, false);

@@ -39,9 +39,9 @@ public class UISwipePane : UIContainer
 		}
 		this.m_swipeArea = new UISwipeArea();
 		this.m_swipeArea.fromJSON(swipeAreaData, true);
-		this.m_swipeArea.addDragCallback(new CompilerGenerated.cm(this.drag));
-		this.m_swipeArea.addFailCallback(new CompilerGenerated.cm(this.bounceBack));
-		this.m_swipeArea.addFlingCallback(new CompilerGenerated.cn(this.fling));
+		this.m_swipeArea.addDragCallback(new ActionCallable<Vector2>(this.drag));
+		this.m_swipeArea.addFailCallback(new ActionCallable<Vector2>(this.bounceBack));
+		this.m_swipeArea.addFlingCallback(new ActionCallable<float>(this.fling));
 		this.m_swipeArea.isVertical = true;
 		this.addElement(this.m_swipeArea, true);
 		if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator((object) null, (object) scrollbarData))

@@ -48,7 +48,7 @@ public class UILoopSwipeList : UISwipeList
 			return;
 		}
 		m_isMoveOneTween = true;
-		tweenItem(-m_separation, new CompilerGenerated.bv(this.moveLeftFinish));
+		tweenItem(-m_separation, new ActionCallback(this.moveLeftFinish));
 	}
 	
 	public override void moveRight()
@@ -58,7 +58,7 @@ public class UILoopSwipeList : UISwipeList
 			return;
 		}
 		m_isMoveOneTween = true;
-		tweenItem(m_separation, new CompilerGenerated.bv(this.moveRightFinish));
+		tweenItem(m_separation, new ActionCallback(this.moveRightFinish));
 	}
 	
 	protected override void moveLeftFinish()
@@ -209,7 +209,7 @@ public class UILoopSwipeList : UISwipeList
 			{
 				if ((0 != distToRight))
 				{
-					tweenItem(-distToRight, new CompilerGenerated.bv(this.resetItem));
+					tweenItem(-distToRight, new ActionCallback(this.resetItem));
 				}
 				else
 				{
@@ -220,7 +220,7 @@ public class UILoopSwipeList : UISwipeList
 			{
 				if ((0 != distToRight))
 				{
-					tweenItem(distToLeft, new CompilerGenerated.bv(this.resetItem));
+					tweenItem(distToLeft, new ActionCallback(this.resetItem));
 				}
 				else
 				{
@@ -386,7 +386,7 @@ public class UILoopSwipeList : UISwipeList
 			tween.Add("value", (item.x + move));
 			if ((i != (m_hitTargets.length - 1)))
 			{
-				item.tweenTo(0.3f, 0, new Array(new Object[] { tween }), new CompilerGenerated.bv(this.correctPosition));
+				item.tweenTo(0.3f, 0, new Array(new Object[] { tween }), new ActionCallback(this.correctPosition));
 				p_onFinish = null;
 			}
 			else

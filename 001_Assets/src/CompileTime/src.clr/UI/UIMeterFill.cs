@@ -175,7 +175,7 @@ public class UIMeterFill : UIImage
 		args.targetValue = value;
 		args.duration = p_duration;
 		args.onFinish = p_function;
-		tweenTo(0, p_delay, new Array(), new CompilerGenerated.bv(new UIMeterFill.TweenFillCall(this, args).Invoke), 0);
+		tweenTo(0, p_delay, new Array(), new ActionCallback(new UIMeterFill.TweenFillCall(this, args).Invoke), 0);
 	}
 	
 	public virtual void tweenFillTo(float value, float p_duration, Boo.Lang.ICallable p_function)

@@ -25,7 +25,7 @@ public class UIRadioButtonList : UIContainer
 			if (null != button)
 			{
 				m_buttonList.push(button);
-				button.addClickCallback(new CompilerGenerated.cl(this.selectButton));
+				button.addClickCallback(new ActionCallable<UIRadioButton>(this.selectButton));
 				if ((i == 0))
 				{
 					button.selected = true;

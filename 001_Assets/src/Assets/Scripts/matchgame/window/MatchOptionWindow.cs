@@ -18,13 +18,13 @@ public class MatchOptionWindow : UIWindow
         ((UIElement)this).name = "MatchOptionWindow";
         matchOptionWindow._addListener();
         matchOptionWindow.pause();
-        ((UIWindow)this).fadeIn((Boo.Lang.ICallable)new CompilerGenerated.bv(pause));
+        ((UIWindow)this).fadeIn((Boo.Lang.ICallable)new ActionCallback(pause));
     }
 
     private void _addListener()
     {
-        ((object)((UIContainer)this).getView("forfeitButton") as UIButton).addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.ca(forfeitButtonClick));
-        ((object)((UIContainer)this).getView("resumeButton") as UIButton).addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.ca(resumeButtonClick));
+        ((object)((UIContainer)this).getView("forfeitButton") as UIButton).addClickCallback((Boo.Lang.ICallable)new ButtonCallable(forfeitButtonClick));
+        ((object)((UIContainer)this).getView("resumeButton") as UIButton).addClickCallback((Boo.Lang.ICallable)new ButtonCallable(resumeButtonClick));
     }
 
     private void pause()
@@ -214,7 +214,7 @@ public class MatchOptionWindow : UIWindow
             m_game.getUI().unhideMatchUI();
         }
 
-        ((UIWindow)this).fadeOut((Boo.Lang.ICallable)new CompilerGenerated.bv(((MatchOptionWindow)this).dispose));
+        ((UIWindow)this).fadeOut((Boo.Lang.ICallable)new ActionCallback(((MatchOptionWindow)this).dispose));
     }
 
     public override void dispose()

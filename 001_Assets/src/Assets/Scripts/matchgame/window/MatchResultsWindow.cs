@@ -40,17 +40,17 @@ public class MatchResultsWindow : MatchHalfTimeWindow
         uIButton.wipeCallbacks();
         if (m_game.getMatch().isPvp)
         {
-            uIButton.addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.bv(sendPVPEnd));
+            uIButton.addClickCallback((Boo.Lang.ICallable)new ActionCallback(sendPVPEnd));
             return;
         }
 
         if (m_game.getMatch().isClubPvp)
         {
-            uIButton.addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.bv(sendClubPVPEnd));
+            uIButton.addClickCallback((Boo.Lang.ICallable)new ActionCallback(sendClubPVPEnd));
             return;
         }
 
-        uIButton.addClickCallback((Boo.Lang.ICallable)new CompilerGenerated.bv(endMatch));
+        uIButton.addClickCallback((Boo.Lang.ICallable)new ActionCallback(endMatch));
     }
 
     private void _setupResults()
@@ -392,7 +392,7 @@ public class MatchResultsWindow : MatchHalfTimeWindow
     {
         UIButton uIButton = ((UIContainer)this).getView("continueButton") as UIButton;
         uIButton.wipeCallbacks();
-        ((UIWindow)this).swipeOut((Boo.Lang.ICallable)new CompilerGenerated.bv(((MatchResultsWindow)this).dispose));
+        ((UIWindow)this).swipeOut((Boo.Lang.ICallable)new ActionCallback(((MatchResultsWindow)this).dispose));
     }
 
     public override void update()

@@ -58,7 +58,7 @@ public class ClubSignInPopUp : UIContainer
         this.m_sigInTimesLab = ((object)this.getView("numLabel")) as UILabel;
         this.m_sigInTimesLab.text = Localization.getString("TXT_LABEL_COUNT_SIGNIN_MOUTH") + "<color=#45CD26>" + m_game.user.club.signInTimes + "</color>";
         this.m_signInTimes = m_game.user.club.signInTimes;
-        m_pageTable.callback = new CompilerGenerated.cs(this.drawItem);
+        m_pageTable.callback = new CallableAdapter(this.drawItem);
         m_pageTable.data = m_game.user.club.signInVos;
         m_pageTable.draw();
         if (m_game.user.club.isSignIn)
@@ -80,17 +80,17 @@ public class ClubSignInPopUp : UIContainer
 
     private void _addListener()
     {
-        ((UIButton)this.getView("background")).addClickCallback(new CompilerGenerated.bv(() => ((UIContainer)this).dispose()));
-        m_signInBtn.addClickCallback(new CompilerGenerated.ca(this.signIn));
+        ((UIButton)this.getView("background")).addClickCallback(new ActionCallback(() => ((UIContainer)this).dispose()));
+        m_signInBtn.addClickCallback(new ButtonCallable(this.signIn));
         if (m_game.user.club.repairSignInDiamond == 0)
         {
             m_reSignInBtn.wipeCallbacks();
-            m_reSignInBtn.addClickCallback(new CompilerGenerated.ca(this.onNotice));
+            m_reSignInBtn.addClickCallback(new ButtonCallable(this.onNotice));
         }
         else
         {
             m_reSignInBtn.wipeCallbacks();
-            m_reSignInBtn.addClickCallback(new CompilerGenerated.ca(this.onReSignIn));
+            m_reSignInBtn.addClickCallback(new ButtonCallable(this.onReSignIn));
         }
     }
 
@@ -125,7 +125,7 @@ public class ClubSignInPopUp : UIContainer
         ConfirmPopup popup;
         popup = ((ConfirmPopup)(m_game.getUI().showScreenOver(8)));
         popup.setContent("本次钻石签到将会扣除 " + m_game.user.club.repairSignInDiamond + " 钻石");
-        popup.addCallback(new CompilerGenerated.bv(delegate()
+        popup.addCallback(new ActionCallback(delegate()
         {
             this.reSignIn(p_btn);
         }));
@@ -186,7 +186,7 @@ public class ClubSignInPopUp : UIContainer
         if (p_nextDiamond == 0)
         {
             m_reSignInBtn.wipeCallbacks();
-            m_reSignInBtn.addClickCallback(new CompilerGenerated.ca(this.onNotice));
+            m_reSignInBtn.addClickCallback(new ButtonCallable(this.onNotice));
         }
     }
 

@@ -138,7 +138,7 @@ public class PhotoFlash : UIWindow
 		}
 		else if (!inProcess)
 		{
-			alpha(flash, 1f, new CompilerGenerated.bv(() => alpha(flash, 0f, new CompilerGenerated.bv(() =>
+			alpha(flash, 1f, new ActionCallback(() => alpha(flash, 0f, new ActionCallback(() =>
 			{
 				m_flashProcess[index] = false;
 				m_flashFinish[index] = true;
@@ -149,12 +149,12 @@ public class PhotoFlash : UIWindow
 
 	private void doSingleFlash(UIImage p_flash)
 	{
-		alpha(p_flash, 1f, new CompilerGenerated.bv(() => alpha(p_flash, 0f, new CompilerGenerated.bx(() => m_singleFinish = true))));
+		alpha(p_flash, 1f, new ActionCallback(() => alpha(p_flash, 0f, new ActionCallback(() => m_singleFinish = true))));
 	}
 
 	private void doFlash(UIImage p_flash)
 	{
-		alpha(p_flash, 1f, new CompilerGenerated.bv(() => alpha(p_flash, 0f, null)));
+		alpha(p_flash, 1f, new ActionCallback(() => alpha(p_flash, 0f, null)));
 	}
 
 	public override void update()

@@ -100,7 +100,7 @@ public class RewardCoinExplosion : UIContainer
 						}
 					}
 				};
-				container.tweenTo(p_tweenTime, tweenDelay, p_from, new CompilerGenerated.ck(disposeContainer), 2);
+				container.tweenTo(p_tweenTime, tweenDelay, p_from, new ActionCallable<UIContainer>(disposeContainer), 2);
 				container.tweenTo(time * 0.18f, time * 0.5f + delay, new Hash[1]
 				{
 					new Hash

@@ -115,7 +115,7 @@ public class RewardCoinWaterfall : UIContainer
 						}
 					}
 				};
-				container.tweenTo(p_tweenTime, tweenDelay, p_from, new CompilerGenerated.ck(disposeContainer), 2);
+				container.tweenTo(p_tweenTime, tweenDelay, p_from, new ActionCallable<UIContainer>(disposeContainer), 2);
 				container.tweenTo(time * 0.4f, time * 0.5f + delay, new Hash[1]
 				{
 					new Hash

@@ -111,7 +111,7 @@ public class LevelUpBark : UIRotateContainer
 				}
 			}
 		};
-		tweenTo(p_tweenTime2, delay2, p_from2, new CompilerGenerated.bv(dispose), 0);
+		tweenTo(p_tweenTime2, delay2, p_from2, new ActionCallback(dispose), 0);
 		base.y += (float)offset;
 		base.scale = startScale;
 		visible = true;
