@@ -146,7 +146,7 @@ public class HttpRequest
 					
 					m_server.game.getUI().errorLayer.addElement(p);
 					m_errorMessage = p;
-					p.addCloseFunction(retry);
+					p.addCloseFunction(new ActionCallback(retry));
 				}
 				else
 					m_time = 0;
@@ -172,7 +172,7 @@ public class HttpRequest
 			p = new ErrorPopup(m_server.game, title, content, true);
 			
 			m_errorMessage = p;
-			p.addCloseFunction(retry);
+			p.addCloseFunction(new ActionCallback(retry));
 			
 			m_server.game.getUI().errorLayer.addElement(p);
 			
@@ -205,7 +205,7 @@ public class HttpRequest
 						p = new ErrorPopup(m_server.game, title, Localization.getString("TXT_LABEL_SERVERERROR"), true);
 						
 						m_server.game.getUI().errorLayer.addElement(p);
-						p.addCloseFunction(resetGame);
+						p.addCloseFunction(new ButtonCallable(resetGame));
 						m_errorPopup = p;
 						Debug.Log("server error: "+additionalInfo);
 						return true;
@@ -319,8 +319,8 @@ public class HttpRequest
 		p = new ErrorPopup(m_server.game, title, content, true);
 		m_server.game.getUI().errorLayer.addElement(p);
 		
-		p.addCloseFunction(()=>{
+		p.addCloseFunction(new ActionCallback(()=>{
 			Application.LoadLevel(0);
-		}); 
+		})); 
 	}
 }

@@ -85,10 +85,10 @@ public class PvpMatchRecordPopup : UIContainer
 		m_selfExp = (getView("selfExp") as UILabel);
 		m_adversaryExp = (getView("adversaryExp") as UILabel);
 		m_useBoost = (getView("useBoosts") as UILabel);
-		(getView("background") as UIButton).addClickCallback(delegate
+		(getView("background") as UIButton).addClickCallback(new ActionCallback(delegate
 		{
 			dispose();
-		});
+		}));
 		m_selfLogo = (getView("selfLogo") as UIImage);
 		m_adversaryLogo = (getView("adversaryLogo") as UIImage);
 		m_shareText = string.Empty;
@@ -291,7 +291,7 @@ public class PvpMatchRecordPopup : UIContainer
 
 	private void _addListener()
 	{
-		m_shareBtn.addClickCallback(toShare);
+		m_shareBtn.addClickCallback(new ButtonCallable(toShare));
 	}
 
 	private void toShare(UIButton btn)

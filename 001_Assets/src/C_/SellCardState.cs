@@ -40,7 +40,7 @@ public class SellCardState : GameAPIState
 		Hashtable reqHash = new Hashtable();
 		reqHash["userId"] = m_game.user.userId;
 		reqHash["cardIds"] = cardIds;
-		ServiceLayer.getService().sellCards(reqHash, parseResponse);
+		ServiceLayer.getService().sellCards(reqHash, new StringCallback(parseResponse));
 
 	}
 	public override void update(GameController p_gameController, int p_time)

@@ -24,7 +24,7 @@ public class SendClubMessageState : GameState
 		hash["userId"] = m_game.user.userId;
 		hash["content"] = BaseService.apiData["messageContent"];
 
-		ServiceLayer.getService().sendClubMessage(hash, onCallFinish);
+		ServiceLayer.getService().sendClubMessage(hash, new StringCallback(onCallFinish));
 
 	}
 	public override void update(GameController p_gameController, int p_time)

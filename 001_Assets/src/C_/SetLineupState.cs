@@ -16,7 +16,7 @@ public class SetLineupState : GameAPIState
 		base.enter(p_gameController);
 		m_game = p_gameController.game;
 		Hashtable apiData = BaseService.apiData;
-		ServiceLayer.getService().setLineup(apiData, onCallFinish);
+		ServiceLayer.getService().setLineup(apiData, new StringCallback(onCallFinish));
 
 	}
 

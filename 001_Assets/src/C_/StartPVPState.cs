@@ -46,7 +46,7 @@ public class StartPVPState : GameAPIState
 		}
 
 		EndPVPState.setOldBoost((m_game.user as User).boosts);
-		ServiceLayer.getService().startPvp(hash, onCallFinish);
+		ServiceLayer.getService().startPvp(hash, new StringCallback(onCallFinish));
 
 	}
 	public override void update(GameController p_gameController, int p_time)
@@ -102,7 +102,7 @@ public class StartPVPState : GameAPIState
 			ErrorPopup2 errorPopup = (object)m_game.getUI().showScreenOver(42) as ErrorPopup2;
 
 			errorPopup.setContent(Localization.getString("TXT_LABEL_STARTMATCHERROR"));
-			errorPopup.addCallback(toPrev);
+			errorPopup.addCallback(new ButtonCallable(toPrev));
 		}
 
 		if (null != m_loadScreen)

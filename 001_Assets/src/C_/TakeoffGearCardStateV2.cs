@@ -50,7 +50,7 @@ public class TakeoffGearCardStateV2 : GameAPIState
 
 		hash["userId"] = m_game.user.userId;
 
-		ServiceLayer.getService().takeoffGearCards(hash, onCallFinish);
+		ServiceLayer.getService().takeoffGearCards(hash, new StringCallback(onCallFinish));
 
 
 	}

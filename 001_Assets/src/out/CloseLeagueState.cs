@@ -33,7 +33,7 @@ public class CloseLeagueState : GameAPIState
 				"leagueId",
 				BaseService.apiData["leagueId"]
 			}
-		}, (Hashtable _0) => onCallFinish(_0[0] as string));
+		}, new StringCallback(onCallFinish));
 	}
 
 	public override void update(GameController p_gameController, int p_time)

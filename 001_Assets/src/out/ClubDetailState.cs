@@ -34,11 +34,11 @@ public class ClubDetailState : GameAPIState
 		hashtable["clubId"] = RuntimeServices.op_Addition(string.Empty, BaseService.apiData["clubId"]);
 		if (m_game.user.hasInClub)
 		{
-			m_call = ServiceLayer.getService().getClubDetail(hashtable, (Hashtable _0) => onCallFinish2(_0[0] as string));
+			m_call = ServiceLayer.getService().getClubDetail(hashtable, new StringCallback(onCallFinish2));
 		}
 		else
 		{
-			m_call = ServiceLayer.getService().getClubDetail(hashtable, (Hashtable _1) => onCallFinish(_1[0] as string));
+			m_call = ServiceLayer.getService().getClubDetail(hashtable, new StringCallback(onCallFinish));
 		}
 	}
 

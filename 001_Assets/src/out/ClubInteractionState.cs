@@ -38,14 +38,14 @@ public class ClubInteractionState : GameAPIState
 		Hashtable hashtable = new Hashtable();
 		hashtable["userId"] = ((BaseUser)m_game.user).userId;
 		hashtable["interactionType"] = RuntimeServices.op_Addition(string.Empty, BaseService.apiData["interactionType"]);
-		m_call = ServiceLayer.getService().requestInteraction(hashtable, (Hashtable _0) => onCallFinish(_0[0] as string));
+		m_call = ServiceLayer.getService().requestInteraction(hashtable, new StringCallback(onCallFinish));
 	}
 
 	private void resetInteraction()
 	{
 		Hashtable hashtable = new Hashtable();
 		hashtable["userId"] = ((BaseUser)m_game.user).userId;
-		m_call = ServiceLayer.getService().resetCooldown(hashtable, (Hashtable _0) => onResetFinish(_0[0] as string));
+		m_call = ServiceLayer.getService().resetCooldown(hashtable, new StringCallback(onResetFinish));
 	}
 
 	public override void update(GameController p_gameController, int p_time)
@@ -116,7 +116,7 @@ public class ClubInteractionState : GameAPIState
 			infoPopup = (m_game.getUI().showScreenOver(41) as InfoPopup);
 			((BasePopup)infoPopup).showIcon(false);
 			((BasePopup)infoPopup).setContent(Localization.getString("您已被踢出球会"));
-			((BasePopup)infoPopup).addCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM));
+			((BasePopup)infoPopup).addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
 			m_callFinished = true;
 		}
 	}

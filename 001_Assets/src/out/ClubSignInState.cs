@@ -40,7 +40,7 @@ public class ClubSignInState : GameAPIState
 		hashtable["userId"] = ((BaseUser)m_game.user).userId;
 		hashtable["type"] = 1;
 		hashtable["clubSignInId"] = RuntimeServices.op_Addition(string.Empty, BaseService.apiData["clubSignInId"]);
-		m_call = ServiceLayer.getService().clubSignIn(hashtable, (Hashtable _0) => onSingInFinish(_0[0] as string));
+		m_call = ServiceLayer.getService().clubSignIn(hashtable, new StringCallback(onSingInFinish));
 	}
 
 	private void reSignIn()
@@ -49,7 +49,7 @@ public class ClubSignInState : GameAPIState
 		hashtable["userId"] = ((BaseUser)m_game.user).userId;
 		hashtable["type"] = 2;
 		hashtable["clubSignInId"] = RuntimeServices.op_Addition(string.Empty, BaseService.apiData["clubSignInId"]);
-		m_call = ServiceLayer.getService().clubSignIn(hashtable, (Hashtable _0) => onSingInFinish(_0[0] as string));
+		m_call = ServiceLayer.getService().clubSignIn(hashtable, new StringCallback(onSingInFinish));
 	}
 
 	public override void update(GameController p_gameController, int p_time)

@@ -32,7 +32,7 @@ public class ScoutTutorialScene : BaseTutorialScene
                 initPopup();
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_SCOUT_1"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 2:
                 m_dialog.visible = true;
@@ -42,7 +42,7 @@ public class ScoutTutorialScene : BaseTutorialScene
                 UIButton assistantButton = (bottomContainer.getChildBy("assistantButton") as UIButton);
                 bottomContainer.removeElement(assistantButton);
                 assistantButton.setAlwayShake(true);
-                assistantButton.addClickCallback(assistantCallback, p_top: true);
+                assistantButton.addClickCallback(new ButtonCallable(assistantCallback), p_top: true);
                 m_dialog.addFocusElement(assistantButton);
                 m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_SCOUT_5"));
                 break;
@@ -56,7 +56,7 @@ public class ScoutTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         searchRoot.removeElement(searchButton);
-                        searchButton.addClickCallback(searchCallback, p_top: true);
+                        searchButton.addClickCallback(new ButtonCallable(searchCallback), p_top: true);
                         m_dialog.addFocusElement(searchButton);
                         m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_SCOUT_6"));
                     }
@@ -65,14 +65,14 @@ public class ScoutTutorialScene : BaseTutorialScene
             case 4:
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_SCOUT_2"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 5:
                 TutorialController.autoFlipCard = true;
                 break;
             case 6:
                 sendAE("点击卡牌");
-                m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_SCOUT_3"), toNextStep);
+                m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_SCOUT_3"), new ButtonCallable(toNextStep));
                 break;
             case 7:
                 {
@@ -83,7 +83,7 @@ public class ScoutTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         signContainer.removeElement(signingButton);
-                        signingButton.addClickCallback(signCallback, p_top: true);
+                        signingButton.addClickCallback(new ButtonCallable(signCallback), p_top: true);
                         m_dialog.addFocusElement(signingButton);
                     }
                     break;
@@ -99,7 +99,7 @@ public class ScoutTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         returnContainer.removeElement(cancelButton);
-                        cancelButton.addClickCallback(returnCallback, p_top: true);
+                        cancelButton.addClickCallback(new ButtonCallable(returnCallback), p_top: true);
                         m_dialog.addFocusElement(cancelButton);
                     }
                     break;
@@ -107,7 +107,7 @@ public class ScoutTutorialScene : BaseTutorialScene
             case 9:
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_SCOUT_4"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 10:
                 barContainer = (screen.getView("barContainer") as UIContainer);
@@ -118,7 +118,7 @@ public class ScoutTutorialScene : BaseTutorialScene
                     m_dialog.showFocus();
                     barContainer.removeElement(closeButton);
                     closeButton.setAlwayShake(true);
-                    closeButton.addClickCallback(homeCallback, p_top: true);
+                    closeButton.addClickCallback(new ButtonCallable(homeCallback), p_top: true);
                     m_dialog.addFocusElement(closeButton);
                     m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_HOME"));
                 }

@@ -38,7 +38,7 @@ public class SecondMatchTutorialScene : BaseTutorialScene
                     UIButton gameButton = (bottomContainer.getChildBy("gameButton") as UIButton);
                     bottomContainer.removeElement(gameButton);
                     gameButton.setAlwayShake(true);
-                    gameButton.addClickCallback(leagueCallback, p_top: true);
+                    gameButton.addClickCallback(new ButtonCallable(leagueCallback), p_top: true);
                     m_dialog.addFocusElement(gameButton);
                     m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_VS"));
                     break;
@@ -54,7 +54,7 @@ public class SecondMatchTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         barContainer.removeElement(quickStartButton);
-                        quickStartButton.addClickCallback(quickCallback, p_top: true);
+                        quickStartButton.addClickCallback(new ButtonCallable(quickCallback), p_top: true);
                         m_dialog.addFocusElement(quickStartButton);
                         m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_QUICKSTART"));
                     }
@@ -71,7 +71,7 @@ public class SecondMatchTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         gameContainer.removeElement(gameButton);
-                        gameButton.addClickCallback(gameCallback, p_top: true);
+                        gameButton.addClickCallback(new ButtonCallable(gameCallback), p_top: true);
                         m_dialog.addFocusElement(gameButton);
                     }
                     break;
@@ -80,7 +80,7 @@ public class SecondMatchTutorialScene : BaseTutorialScene
                 initPopup();
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_SECONDMATCH_1"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 5:
                 hideFTEPopup();
@@ -100,7 +100,7 @@ public class SecondMatchTutorialScene : BaseTutorialScene
                     break;
                 }
             case 7:
-                m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_SECONDMATCH_2"), toNextStep);
+                m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_SECONDMATCH_2"), new ButtonCallable(toNextStep));
                 break;
             case 8:
                 if (rewardContainer != null)
@@ -114,7 +114,7 @@ public class SecondMatchTutorialScene : BaseTutorialScene
             case 9:
                 {
                     sendAE("点击一张卡牌");
-                    m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_SECONDMATCH_3"), toNextStep);
+                    m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_SECONDMATCH_3"), new ButtonCallable(toNextStep));
                     TutorialController.updateFTEProgressToNext();
                     break;
                 }
@@ -126,7 +126,7 @@ public class SecondMatchTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         rewardScreen.removeElement(cancelButton);
-                        cancelButton.addClickCallback(cancelCallback, p_top: true);
+                        cancelButton.addClickCallback(new ButtonCallable(cancelCallback), p_top: true);
                         m_dialog.addFocusElement(cancelButton);
                     }
                     break;

@@ -32,7 +32,7 @@ public class CreateClubState : GameAPIState
         hashData["userId"] = m_game.user.userId;
         hashData["logoId"] = BaseService.apiData["logoId"].ToString();
         hashData["clubName"] = BaseService.apiData["clubName"].ToString();
-        m_call = ServiceLayer.getService().createClub(hashData, onCallFinish);
+        m_call = ServiceLayer.getService().createClub(hashData, new StringCallback(onCallFinish));
     }
 	
 	public override void update(GameController p_gameController, int p_time)

@@ -24,7 +24,7 @@ public class EndMatchState : GameAPIState
             Hashtable matchState = hashData["matchState"] as Hashtable;
             Match l_match = m_game.getMatch();
             matchState["matchTime"] = MD5Util.GetSign(l_match.matchTime);
-            ServiceLayer.getService().endLeagueMatch(hashData, confirmEnd);
+            ServiceLayer.getService().endLeagueMatch(hashData, new StringCallback(confirmEnd));
             m_waitTime = 0;
             ((User)m_game.user).welcomeRewards = null;
             ((User)m_game.user).boxRewards     = null;
@@ -59,7 +59,7 @@ public class EndMatchState : GameAPIState
         }else{
             ErrorPopup2 errorPopup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
             errorPopup.setContent(Localization.getString("TXT_LABEL_ENDMATCHERROR"));
-            errorPopup.addCallback(gotoPrev);
+            errorPopup.addCallback(new ButtonCallable(gotoPrev));
         }
     }
 

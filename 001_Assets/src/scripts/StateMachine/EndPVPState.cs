@@ -33,7 +33,7 @@ public class EndPVPState : GameAPIState
             if (useBoost < 0)
                 useBoost = 0;
             matchState["useBoost"] = string.Empty + useBoost;
-            ServiceLayer.getService().endPvp(hashData, confirmEnd);
+            ServiceLayer.getService().endPvp(hashData, new StringCallback(confirmEnd));
         }
         catch (System.Exception e1)
         {

@@ -38,7 +38,7 @@ public class EvolveCardState : GameAPIState
         else
             custom["isBlessing"] = 0;
 
-        ServiceLayer.getService().evolveCard(custom, onCallFinish);
+        ServiceLayer.getService().evolveCard(custom, new StringCallback(onCallFinish));
     }
 
     public override void update(GameController p_gameController, int p_time)

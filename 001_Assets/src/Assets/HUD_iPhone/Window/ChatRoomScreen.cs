@@ -87,12 +87,12 @@ public class ChatRoomScreen : UIWindowWithBar
 		m_pageTable.callback = drawMessageItem;
 		m_pageTable.draw();
 
-		m_sendMessageButton.addClickCallback(sendMessage);
-		m_sendSpeakerMessageButton.addClickCallback(sendSpeakerMessage);
-		tab3Button.addClickCallback(toSystemMessage);
+		m_sendMessageButton.addClickCallback(new ButtonCallable(sendMessage));
+		m_sendSpeakerMessageButton.addClickCallback(new ButtonCallable(sendSpeakerMessage));
+		tab3Button.addClickCallback(new ButtonCallable(toSystemMessage));
 
-		addReturnCallback(close);
-		addCloseCallback(toLanding);
+		addReturnCallback(new ActionCallback(close));
+		addCloseCallback(new ActionCallback(toLanding));
 		clickScreenReturn = true;
 		showPolish = false;
 		m_contentWrap.tweenTo(0.04f, 0.04f, new Hashtable[] {
@@ -100,7 +100,7 @@ public class ChatRoomScreen : UIWindowWithBar
 				{"target",TargetVar.alpha},
 				{"value",1f}
 			}
-		}, getMessage);
+		}, new ActionCallback(getMessage));
 	}
 
 	private void drawMessageItem(object p_data, int p_index, int p_draw)
@@ -172,7 +172,7 @@ public class ChatRoomScreen : UIWindowWithBar
 	private void sendChatMessage(UIButton p_button, bool p_withSpeaker)
 	{
 		m_withSpeaker = p_withSpeaker;
-		m_messageInput.addDoneCallback(inputDoneCallback);
+		m_messageInput.addDoneCallback(new ActionCallback(inputDoneCallback));
 		m_messageInput.openKeyBoard(p_button);
 	}
 
@@ -295,7 +295,7 @@ public class ChatRoomScreen : UIWindowWithBar
 				{"target",TargetVar.alpha},
 				{"value",0.001f}
 			}
-		}, dispose);
+		}, new ActionCallback(dispose));
 	}
 
 	protected override void toLanding() { close(); }

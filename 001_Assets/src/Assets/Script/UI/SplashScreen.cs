@@ -111,7 +111,7 @@ public class SplashScreen : UIContainer {
                 m_game.socialError = false;														// reset the flag
                 var error = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_LOGINERROR"), Localization.getString("TXT_LABEL_TOKENTIMEOUT"));		// prepare the error popup
                 error.setButtonText(Localization.getString("TXT_LABEL_RELOGIN"));
-                error.addCloseFunction(reLogin);
+                error.addCloseFunction(new ActionCallback(reLogin));
                 this.m_game.getUI().overLayer.addElement(error);							// show the error popup
             }
 
@@ -120,7 +120,7 @@ public class SplashScreen : UIContainer {
                 m_game.connError = false;														// reset the flag
                 var error = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_CONNERROR"), Localization.getString("TXT_LABEL_SERVEROFF"));		// prepare the error popup
                 error.setButtonText(Localization.getString("TXT_BUTTON_CLOSE"));
-                error.addCloseFunction(changeToCurrView);
+                error.addCloseFunction(new ActionCallback(changeToCurrView));
                 this.m_game.getUI().overLayer.addElement(error);							// show the error popup
             }
 
@@ -210,7 +210,7 @@ public class SplashScreen : UIContainer {
         m_currentServerView.visible = false;
 
         m_loginBtn = this.getView("loginBtn") as UIButton;
-        m_loginBtn.addClickCallback(loginAppServer);
+        m_loginBtn.addClickCallback(new ActionCallback(loginAppServer));
         m_loginLbl = this.getView("loginLbl") as UILabel;
 
         m_serverListView = this.getView("serverListView") as UIContainer;
@@ -224,10 +224,10 @@ public class SplashScreen : UIContainer {
 
         m_logoutBtn = this.getView("logoutBtn") as UIButton;
         m_logoutBtn.visible = false;
-        m_logoutBtn.addClickCallback(logoutGamePortal);
+        m_logoutBtn.addClickCallback(new ActionCallback(logoutGamePortal));
 
         m_gpBtn = this.getView("gpBtn") as UIButton;
-        m_gpBtn.addClickCallback(openWebView);
+        m_gpBtn.addClickCallback(new ActionCallback(openWebView));
         m_gpBtn.visible = false;
 
         if (File.Exists(m_game.account_file_path))
@@ -249,7 +249,7 @@ public class SplashScreen : UIContainer {
         }
 
         m_serverListBack = this.getView("serverlistBack") as UIButton;
-        m_serverListBack.addClickCallback(closeServerList);
+        m_serverListBack.addClickCallback(new ActionCallback(closeServerList));
         m_serverListBack.visible = false;
         m_serverListBack.tweenTo(0, 0, new UnityScript.Lang.Array(new Hash[] { new Hash { { "target", TargetVar.alpha }, { "value", 0.75f } } }));
     }
@@ -399,7 +399,7 @@ public class SplashScreen : UIContainer {
                 message = this.m_game.getUI().showScreenOver(41) as InfoPopup;
                 message.setContent(Localization.getString("TXT_VERSION_LOW"));
                 message.showIcon(false);
-                message.addCallback(delegate { });
+                message.addCallback(new ActionCallback(delegate { }));
                 return false;
             }
 
@@ -409,7 +409,7 @@ public class SplashScreen : UIContainer {
                 message = this.m_game.getUI().showScreenOver(41) as InfoPopup;
                 message.setContent(Localization.getString("TXT_VERSION_HIGH"));
                 message.showIcon(false);
-                message.addCallback(changeServer);
+                message.addCallback(new ActionCallback(changeServer));
                 return false;
             }
         }
@@ -421,7 +421,7 @@ public class SplashScreen : UIContainer {
 	{
 		var paramsHash = new Hashtable();
         paramsHash["device"] = Environment.getDeviceType();
-		ServiceLayer.getService().getBmTestServer(paramsHash, bmTestserverCallback);
+		ServiceLayer.getService().getBmTestServer(paramsHash, new StringCallback(bmTestserverCallback));
 	}
 
     public virtual void bmTestserverCallback(string jsonCode)
@@ -429,7 +429,7 @@ public class SplashScreen : UIContainer {
         if (jsonCode == null || jsonCode == string.Empty)
         {
             ErrorPopup error = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_BADNETWORK"), Localization.getString("TXT_LABEL_CANNOTCONECT"));		// prepare the error popup
-            error.addCloseFunction(getServerList);
+            error.addCloseFunction(new ActionCallback(getServerList));
             this.m_game.getUI().overLayer.addElement(error);							// show the error popup
         }
         else
@@ -540,7 +540,7 @@ public class SplashScreen : UIContainer {
 	{
 		var paramsHash = new Hashtable();
         paramsHash["device"] = Environment.getDeviceType();
-		ServiceLayer.getService().getServerList(paramsHash, serverCallback);
+		ServiceLayer.getService().getServerList(paramsHash, new StringCallback(serverCallback));
 	}
 	
 	private void serverCallback(string jsonCode)
@@ -548,7 +548,7 @@ public class SplashScreen : UIContainer {
         if (jsonCode == null || jsonCode == string.Empty)
         {
             ErrorPopup error = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_BADNETWORK"), Localization.getString("TXT_LABEL_CANNOTCONECT"));		// prepare the error popup
-            error.addCloseFunction(getServerList);
+            error.addCloseFunction(new ActionCallback(getServerList));
             this.m_game.getUI().overLayer.addElement(error);							// show the error popup
         }
 		else
@@ -634,7 +634,7 @@ public class SplashScreen : UIContainer {
 		
 		//server button
         this.m_currentServerBtn = this.getView("currentServerBtn") as UIButton;
-        this.m_currentServerBtn.addClickCallback(selectServer);
+        this.m_currentServerBtn.addClickCallback(new ActionCallback(selectServer));
 		
         //server info
         this.m_currentServerLabel = this.getView("currentServerLbl") as UILabel;
@@ -677,7 +677,7 @@ public class SplashScreen : UIContainer {
 				ErrorPopup warning = new ErrorPopup(m_game, Localization.getString("TXT_LABEL_NEWVERSION"), Localization.getString("TXT_LABEL_CLIENTCANUPDATE"), true);
 				warning.setButtonText(Localization.getString("TXT_LABEL_UPDATENOW"));					// prepare the error popup
 				warning.showIcon(false);
-				warning.addCloseFunction(updateCallBack);
+				warning.addCloseFunction(new ActionCallback(updateCallBack));
 				this.m_game.getUI().errorLayer.addElement(warning);							// show the error popup
 			}
 		}
@@ -752,7 +752,7 @@ public class SplashScreen : UIContainer {
         }
         else if (status == 1)
         {
-            serverNameButton.addClickCallback(serverClick);
+            serverNameButton.addClickCallback(new ButtonCallable(serverClick));
             serverNoLabel.color = ColorUtility.HexToRGB("0x00e646");
             serverNameLabel.color = ColorUtility.HexToRGB("0x00e646");
             serverStatusLabel.color = ColorUtility.HexToRGB("0x00e646");
@@ -760,7 +760,7 @@ public class SplashScreen : UIContainer {
         }
         else if (status == 2)
         {
-            serverNameButton.addClickCallback(serverClick);
+            serverNameButton.addClickCallback(new ButtonCallable(serverClick));
             serverNoLabel.color = ColorUtility.HexToRGB("0xe50012");
             serverNameLabel.color = ColorUtility.HexToRGB("0xe50012");
             serverStatusLabel.color = ColorUtility.HexToRGB("0xe50012");

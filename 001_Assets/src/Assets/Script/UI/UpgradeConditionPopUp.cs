@@ -43,7 +43,7 @@ public class UpgradeConditionPopUp : UIContainer
         m_newBoothNum = this.getView("newBoothNum") as UILabel;
         m_upgradeCoin = this.getView("upgradeCoin") as UILabel;
         m_upgradePopularity = this.getView("upgradePopularity") as UILabel;
-        (this.getView("background") as UIButton).addClickCallback(closePopup);
+        (this.getView("background") as UIButton).addClickCallback(new ActionCallback(closePopup));
         UIImage iconImage = this.getView("iconImage") as UIImage;
         iconImage.image = (("Club/Logo/logo-") + m_game.user.club.logoId);
         UIColorImage bgColor = this.getView("BGColor") as UIColorImage;
@@ -88,7 +88,7 @@ public class UpgradeConditionPopUp : UIContainer
 
     private void _addListener()
     {
-        m_levelUpBtn.addClickCallback(levelUp);
+        m_levelUpBtn.addClickCallback(new ButtonCallable(levelUp));
     }
 
     private void levelUp(UIButton p_btn)
@@ -97,7 +97,7 @@ public class UpgradeConditionPopUp : UIContainer
         {
             ConfirmPopup confirmPopup = m_game.getUI().showScreenOver(8) as ConfirmPopup;
             confirmPopup.setContent(("球会将从" + m_game.user.club.clubLevel + "级上升至" + (m_game.user.club.clubLevel + 1) + "级，花费金币" + (m_upgradeCoinNum / 10000) + Localization.getString("TXT_LABEL_CLUB_WAN") + "。"));
-            confirmPopup.addCallback(confirmUpgrade);
+            confirmPopup.addCallback(new ActionCallback(confirmUpgrade));
         }
     }
 

@@ -27,7 +27,7 @@ public class TimeUtil{
 	public static void getServerTime()
 	{
 		Hashtable hash = new Hashtable();
-		ServiceLayer.getService().getServerTime( hash, onCallFinish );
+		ServiceLayer.getService().getServerTime( hash, new StringCallback(onCallFinish) );
 	}
 
 	private static void onCallFinish(string p_string)

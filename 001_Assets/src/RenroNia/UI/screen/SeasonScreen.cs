@@ -18,7 +18,7 @@ public class SeasonScreen:UIWindowWithBar
 	
 	private void _setupLocals()
 	{
-		addReturnCallback(toPrev);
+		addReturnCallback(new ActionCallback(toPrev));
 		m_game.user.usePvpOpponent(false);
 
 		m_match = m_game.getMatch();
@@ -30,7 +30,7 @@ public class SeasonScreen:UIWindowWithBar
 		string awayTName = oppVo.teamName;
 
 		m_gameButton = m_container.getView("gameButton")as UIButton;
-		m_gameButton.addClickCallback(toGame);
+		m_gameButton.addClickCallback(new ButtonCallable(toGame));
 
 		string userLogo = "Logo/a"+tUser.vo.logoId.ToString();
 		(m_container.getView("userLogo")as UIImage).image = userLogo;
@@ -51,8 +51,8 @@ public class SeasonScreen:UIWindowWithBar
 		UILabel energyLabel = m_container.getView("energyLabel")as UILabel;
 		energyLabel.text = ""+m_game.user.energySpend;
 
-		(m_container.getView("compareButton1")as UIButton).addClickCallback(compareTeam);
-		(m_container.getView("compareButton2")as UIButton).addClickCallback(compareTeam);
+		(m_container.getView("compareButton1")as UIButton).addClickCallback(new ButtonCallable(compareTeam));
+		(m_container.getView("compareButton2")as UIButton).addClickCallback(new ButtonCallable(compareTeam));
 		
 		m_match.difficult = MatchDifficult.Normal;
 		

@@ -172,16 +172,16 @@ public class StoreScreen : UIEADBarWindow
         switch (s_fromScreen)
         {
             case FromScreen.EnhancePlayerScreenV2:
-                fadeOut(dispose);
+                fadeOut(new ActionCallback(dispose));
                 m_game.getUI().showScreen((int)UIScreen.EnhancePlayerScreenV2);
                 break;
             case FromScreen.AssistantScreen:
-                fadeOut(dispose);
+                fadeOut(new ActionCallback(dispose));
                 AssistantScreen.s_showVip = true;
                 m_game.getUI().showScreen((int)UIScreen.AssistantScreen);
                 break;
             case FromScreen.BuyEnergyPopup:
-                fadeOut(dispose);
+                fadeOut(new ActionCallback(dispose));
                 StadiumScreen.s_showBuyEnergy = true;
                 m_game.handleMessage(0, GameState.GOTO_STADIUM);
                 break;
@@ -198,7 +198,7 @@ public class StoreScreen : UIEADBarWindow
         _setupLocal();
         _setupItemList();
         _spawnDummy();
-        addReturnCallback(backCallback);
+        addReturnCallback(new ButtonCallable(backCallback));
     }
 
     private void _spawnDummy()
@@ -334,12 +334,12 @@ public class StoreScreen : UIEADBarWindow
             for (int j = 0; j < m_pageTable.numItems; j++)
             {
                 uIButton = (m_pageTable.getView("itemRoot." + i + "," + j) as UIButton);
-                uIButton.addClickCallback(onStoreItemClicked);
+                uIButton.addClickCallback(new ButtonCallable(onStoreItemClicked));
             }
         }
         m_numCoins = (getView("numCoins") as UILabel);
         m_description = (getView("itemDescription") as UILabel);
-        (getView("panelButton") as UIButton).addClickCallback(onPurchaseItem);
+        (getView("panelButton") as UIButton).addClickCallback(new ButtonCallable(onPurchaseItem));
         m_category = (m_categoryTable.getView("categoryBtn.0") as UIRadioButton);
         selectCategory(m_category);
     }
@@ -358,7 +358,7 @@ public class StoreScreen : UIEADBarWindow
         for (int i = 0; i < m_categoryTable.numElements; i++)
         {
             UIButton uIButton = m_categoryTable.getView("categoryBtn." + i) as UIButton;
-            uIButton.addClickCallback(onCategroyClicked);
+            uIButton.addClickCallback(new ActionCallable<UIRadioButton>(onCategroyClicked));
         }
     }
 
@@ -526,7 +526,7 @@ public class StoreScreen : UIEADBarWindow
                 confirmPopup = (m_game.getUI().showScreenOver((int)UIScreen.ConfirmPopup) as ConfirmPopup);
                 confirmPopup.setText(Localization.getString("TXT_LABEL_TIPS"), Localization.getString("TXT_LABLE_FULLCARD"));
                 confirmPopup.setButtonText(Localization.getString("TXT_BUTTON_GODESK"),Localization.getString("TXT_BUTTON_CANCEL"));
-                confirmPopup.addCallback(toCardControl);
+                confirmPopup.addCallback(new ActionCallback(toCardControl));
                 return;
             }
         }
@@ -566,7 +566,7 @@ public class StoreScreen : UIEADBarWindow
                 }
             }
             confirmPopup.setText(Localization.getString("TXT_LABEL_PURCHASECONFIRM"), text2);
-            confirmPopup.addCallback(openPopup);
+            confirmPopup.addCallback(new ActionCallback(openPopup));
             if (!m_fteConfirmCard && TutorialController.isStatus(Tutorial.BuyCards))
             {
                 m_fteConfirmCard = true;
@@ -635,7 +635,7 @@ public class StoreScreen : UIEADBarWindow
             InfoPopup infoPopup = (m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup);
             string @string = Localization.getString("TXT_LABEL_ONEFREETITLE");
             infoPopup.setContent(@string);
-            infoPopup.addCallback(runFTE);
+            infoPopup.addCallback(new ButtonCallable(runFTE));
         }
         if (num == 128L)
         {
@@ -715,11 +715,11 @@ public class StoreScreen : UIEADBarWindow
         }
         if (Environment.getChannelType() == "cps")
         {
-            ServiceLayer.getService().purchaseItem(text,onPurchaseFinishedForAndroid,userId,num2);
+            ServiceLayer.getService().purchaseItem(text,new CallableAdapter(onPurchaseFinishedForAndroid),userId,num2);
         }
         else if (Environment.getChannelType() == "lianyun")
         {
-            ServiceLayer.getService().purchaseItem(text,onPurchaseFinishedForPayAug,userId,num2);
+            ServiceLayer.getService().purchaseItem(text,new StringCallback(onPurchaseFinishedForPayAug),userId,num2);
         }
     }
 

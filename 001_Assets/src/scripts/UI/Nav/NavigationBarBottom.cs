@@ -100,8 +100,8 @@ public class NavigationBarBottom : UIContainer
     }
 	private void _addListener()
 	{
-		m_energyButton.addClickCallback(toEnergy);
-		m_fansButton.addClickCallback(toFans);
+		m_energyButton.addClickCallback(new ButtonCallable(toEnergy));
+		m_fansButton.addClickCallback(new ButtonCallable(toFans));
 	}
 	
     public override void dispose()
@@ -184,9 +184,9 @@ public class NavigationBarBottom : UIContainer
 		
 		if (!p_selected) {
 			p_setButton.addClickCallback(
-		    	delegate(UIButton p_button) {
+		    	new ButtonCallable(delegate(UIButton p_button) {
 					gotoScreen(p_screen);
-				}
+				})
 			);
 		}
 	}
@@ -198,9 +198,9 @@ public class NavigationBarBottom : UIContainer
 		
 		if (!p_selected) {
 			p_setButton.addClickCallback(
-		    	delegate(UIButton p_button) {
+		    	new ButtonCallable(delegate(UIButton p_button) {
 		            m_game.handleMessage(0, p_screen);
-				}
+				})
 			);
 		}
 	}
@@ -324,7 +324,7 @@ public class NavigationBarBottom : UIContainer
 				{ "target", TargetVar.Y },
 				{ "value", UIElement.simulatedScreenHeight - m_bottomRoot.height }
 			}
-		}, onSlideIn, 2);
+		}, new ActionCallback(onSlideIn), 2);
 	}
 	
 	public virtual void slideOut()
@@ -340,7 +340,7 @@ public class NavigationBarBottom : UIContainer
 				{ "target", TargetVar.Y },
 				{ "value", UIElement.simulatedScreenHeight * 2 - m_bottomRoot.height}
 			}
-		}, onSlideOut, 1);
+		}, new ActionCallback(onSlideOut), 1);
 	}
 	
 	private void toEnergy(UIButton p_button)

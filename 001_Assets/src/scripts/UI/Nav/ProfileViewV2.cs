@@ -80,16 +80,16 @@ public class ProfileViewV2 : UIContainer
     private void _addListener()
     {
         UIButton levelBtn = getView("levelBtn") as UIButton;
-        levelBtn.addClickCallback(toUserInfo);
+        levelBtn.addClickCallback(new ButtonCallable(toUserInfo));
 
 		UIButton honorBtn = getView("honorBtn") as UIButton;
-		honorBtn.addClickCallback(toHonor);
+		honorBtn.addClickCallback(new ButtonCallable(toHonor));
 		
 		UIButton coinBtn = getView("coinBtn") as UIButton;
-		coinBtn.addClickCallback(toCurrency);
+		coinBtn.addClickCallback(new ButtonCallable(toCurrency));
 
 		UIButton diamondBtn = getView("diamondBtn") as UIButton;
-		diamondBtn.addClickCallback(toDiamond);
+		diamondBtn.addClickCallback(new ButtonCallable(toDiamond));
     }
 	
 
@@ -122,7 +122,7 @@ public class ProfileViewV2 : UIContainer
 	{
 		Hashtable hash = new Hashtable();
         hash["userId"] = m_game.user.userId;
-        ServiceLayer.getService().refreshEnergy(hash, refreshEnergy);
+        ServiceLayer.getService().refreshEnergy(hash, new StringCallback(refreshEnergy));
 	}
 
 	private void refreshEnergy(string jsonString)

@@ -40,7 +40,7 @@ public class SlideButton : UIWindow
     private void _setup(bool p_isOff)
     {
         m_slider = getView("switchSlider") as UISliderBar;
-        m_slider.addSnapCallback(changeAggression);
+        m_slider.addSnapCallback(new ActionCallable<UISliderBar>(changeAggression));
         m_slider.snapToDrawPoint(!p_isOff ? SlideButton.ON_INDEX : SlideButton.OFF_INDEX);
         m_slider.image = (!p_isOff ? "HUD/V2/Switch_On" : "HUD/V2/Switch_Off");
         refreshPosition();

@@ -25,7 +25,7 @@ public class LineupScreen : UIWindowWithBar  {
 	}
 	
 	private void _setupLocal() {
-		((UIWindowWithBar)this).addReturnCallback (onReturnClick);
+		((UIWindowWithBar)this).addReturnCallback (new ButtonCallable(onReturnClick));
 		
 		((User)m_game.user).deck.collectDoubles (false);
 		m_pageTable = ((((UIContainer)this).getView("pageTable")) as UIPageTable);
@@ -41,14 +41,14 @@ public class LineupScreen : UIWindowWithBar  {
 			barC.addElement(m_shareButton);
 			((UIContainer)m_shareButton).refreshPosition();
 			
-			m_shareButton.addClickCallback(onShare);
+			m_shareButton.addClickCallback(new ButtonCallable(onShare));
 		}
 	}
 	
 	private void _addListener()	{
 		for (int i = 0; i < m_pageTable.numElements; i++) {
 			UIButton card = (((UIContainer)m_pageTable).getView ("cardBackground." + i)) as UIButton;
-			card.addClickCallback (viewCard);
+			card.addClickCallback (new ButtonCallable(viewCard));
 		}		
 	}
 	

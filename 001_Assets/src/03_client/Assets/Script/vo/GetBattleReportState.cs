@@ -16,7 +16,7 @@ public class GetBattleReportState : GameAPIState
         Hashtable parameters = new Hashtable();
         parameters["userId"] = m_game.user.userId;
         parameters["type"] = type;
-        ServiceLayer.getService().getBattleReportList(parameters, onCallFinish);
+        ServiceLayer.getService().getBattleReportList(parameters, new StringCallback(onCallFinish));
     }
 
     public override void update (GameController p_gameController, int p_time)

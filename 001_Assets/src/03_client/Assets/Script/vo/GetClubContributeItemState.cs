@@ -13,7 +13,7 @@ public class GetClubContributeItemState : GameAPIState
         m_game = p_gameController.game;
         Hashtable parameters = new Hashtable();
         parameters["userId"] = m_game.user.userId;
-        ServiceLayer.getService().getClubMarket(parameters, onCallFinish);
+        ServiceLayer.getService().getClubMarket(parameters, new StringCallback(onCallFinish));
     }
 
     public override void update (GameController p_gameController, int p_time)
@@ -78,7 +78,7 @@ public class GetClubContributeItemState : GameAPIState
             ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(42) as ErrorPopup2;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_OUTOF_CLUB"));
-            errorPopup.addCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM));
+            errorPopup.addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
         }
     }
 }

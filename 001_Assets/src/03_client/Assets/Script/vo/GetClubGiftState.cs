@@ -16,7 +16,7 @@ public class GetClubGiftState : GameState
         Hashtable parameters = new Hashtable();
         parameters["userId"] = m_game.user.userId + string.Empty;
         parameters["messageId"] = BaseService.apiData["messageId"] + string.Empty;
-        ServiceLayer.getService().getClubGift(parameters, onCallFinish);
+        ServiceLayer.getService().getClubGift(parameters, new StringCallback(onCallFinish));
     }
 
     public override void update (GameController p_gameController, int p_time)

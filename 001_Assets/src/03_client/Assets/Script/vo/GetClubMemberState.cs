@@ -19,7 +19,7 @@ public class GetClubMemberState : GameAPIState
     {
         Hashtable parameters = new Hashtable();
         parameters["clubId"] = m_game.user.club.clubId;
-        m_call = ServiceLayer.getService().getClubMember(parameters, onCallFinish);
+        m_call = ServiceLayer.getService().getClubMember(parameters, new StringCallback(onCallFinish));
     }
 
     public override void update (GameController p_gameController, int p_time)
@@ -80,7 +80,7 @@ public class GetClubMemberState : GameAPIState
             ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(42) as ErrorPopup2;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_OUTOF_CLUB"));
-            errorPopup.addCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM));
+            errorPopup.addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
         }
         else
         {

@@ -36,7 +36,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                 UIButton manageButton = bottomContainer.getChildBy("teamButton") as UIButton;
                 bottomContainer.removeElement(manageButton);
                 manageButton.setAlwayShake(true);
-                manageButton.addClickCallback(manageCallback, true);
+                manageButton.addClickCallback(new ButtonCallable(manageCallback), true);
                 m_dialog.addFocusElement(manageButton);
                 m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_TEAM"));
                 break;
@@ -44,7 +44,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                 initPopup();
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_VIEWLINEUP_1"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 3:
                 m_game.handleMessage(0, GameState.GET_DECK);
@@ -56,7 +56,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                     m_dialog.visible = true;
                     m_dialog.showFocus();
                     lineupContainer.removeElement(t_lineupButton);
-                    t_lineupButton.addClickCallback(lineupCallback, true);
+                    t_lineupButton.addClickCallback(new ButtonCallable(lineupCallback), true);
                     m_dialog.addFocusElement(t_lineupButton);
                     
                     lineupContainer.removeElement(ballContainer);
@@ -67,7 +67,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                 initPopup();
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_VIEWLINEUP_2"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 5:
                 UIContainer t_lineupScreen = m_game.getUI().findScreenByName("LineupScreen") as UIContainer;
@@ -77,7 +77,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                     m_dialog.visible = true;
                     m_dialog.showFocus();
                     cardContainer.removeElement(t_cardBackground);
-                    t_cardBackground.addClickCallback(cardCallback, true);
+                    t_cardBackground.addClickCallback(new ButtonCallable(cardCallback), true);
                     m_dialog.addFocusElement(t_cardBackground);
                 }
                 break;
@@ -91,7 +91,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                     m_dialog.visible = true;
                     m_dialog.showFocus();
                     changeContainer.removeElement(t_changeButton);
-                    t_changeButton.addClickCallback(changeCallback, true);
+                    t_changeButton.addClickCallback(new ButtonCallable(changeCallback), true);
                     m_dialog.addFocusElement(t_changeButton);
                     m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_CHANGE"));
                 }
@@ -100,7 +100,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                 initPopup();
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_VIEWLINEUP_3"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 8:
                 changeScreen = m_game.getUI().findScreenByName("ChangeLineUpScreen") as UIContainer;
@@ -110,7 +110,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                     m_dialog.visible = true;
                     m_dialog.showFocus();
                     swipeContainer.removeElement(swipeContainer);
-                    t_swipeContainer.addClickCallback(targetCallback, true);
+                    t_swipeContainer.addClickCallback(new ButtonCallable(targetCallback), true);
                     m_dialog.addFocusElement(swipeContainer);
                 }
                 break;
@@ -122,7 +122,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                     m_dialog.showFocus();
                     changeScreen.removeElement(t_submit);
                     t_submit.setAlwayShake(true);
-                    t_submit.addClickCallback(submitCallback, true);
+                    t_submit.addClickCallback(new ButtonCallable(submitCallback), true);
                     m_dialog.addFocusElement(t_submit);
                     
                     changeScreen.removeElement(compareContainer);
@@ -139,7 +139,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                     m_dialog.showFocus();
                     barContainer.removeElement(t_closeBtn);
                     t_closeBtn.setAlwayShake(true);
-                    t_closeBtn.addClickCallback(homeCallback, true);
+                    t_closeBtn.addClickCallback(new ButtonCallable(homeCallback), true);
                     m_dialog.addFocusElement(t_closeBtn);
                     m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_HOME"));
                 }

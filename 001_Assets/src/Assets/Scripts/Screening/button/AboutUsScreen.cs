@@ -15,7 +15,7 @@ public class AboutUsScreen : UIContainer{
 		UIButton btnBack = getView ("screenBG") as UIButton;
 		UIImage bg =getView("BGColor") as UIImage;
 		bg.alpha =0.3f;
-		btnBack.addClickCallback(dispose);
+		btnBack.addClickCallback(new ActionCallback(dispose));
 	}
 	
 	

@@ -49,7 +49,7 @@ public class UIWindowWithBar : UIWindow
 		if( null != m_BGColor )
 			m_BGColor.alpha = m_BGAlpha;
 		if( null != m_overLayer )
-			m_overLayer.addClickCallback( doNothing );
+			m_overLayer.addClickCallback( new ButtonCallable(doNothing) );
 
         if (s_backScreenId != 0)
         {
@@ -62,8 +62,8 @@ public class UIWindowWithBar : UIWindow
             s_backState = string.Empty;
         }
 
-		m_returnBtn.addClickCallback( clickReturn );
-		m_closeBtn.addClickCallback( clickClose );
+		m_returnBtn.addClickCallback( new ButtonCallable(clickReturn) );
+		m_closeBtn.addClickCallback( new ButtonCallable(clickClose) );
 	}
 
 	// Invoked when configuring the ui to be displayed.

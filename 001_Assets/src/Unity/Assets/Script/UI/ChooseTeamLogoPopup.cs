@@ -70,7 +70,7 @@ public class ChooseTeamLogoPopup : UIWindow
             while (j < m_pageTable.numItems)
             {
                 var _temp_logoBtn = m_pageTable.getView("logoBtnBackground." + i + "," + j) as UIRadioButton;
-                _temp_logoBtn.addClickCallback(selectTeamLogo);
+                _temp_logoBtn.addClickCallback(new ActionCallable<UIRadioButton>(selectTeamLogo));
                 {
                     ++j;
                 }

@@ -36,10 +36,10 @@ public class GetSystemMessageState : GameState
 			para[ "lastDate" ] = lastDate + "";
 		
 		
-		ServiceLayer.getService().getSystemMessage(para, delegate(string p_string)
+		ServiceLayer.getService().getSystemMessage(para, new StringCallback(delegate(string p_string)
 			{
 				onCallFinish(p_string);
-			});
+			}));
 		
 	}
 	

@@ -42,10 +42,10 @@ public class GetUserTeamState : GameAPIState
 		para[ "userId" ] = ""
 			+ BaseService.apiData[ "userId" ];
 		
-		m_call = ServiceLayer.getService().getTeamInfo(para, delegate(string p_string)
+		m_call = ServiceLayer.getService().getTeamInfo(para, new StringCallback(delegate(string p_string)
 			{
 				onCallFinish(p_string);
-			});
+			}));
 	}
 	
 	public override void update(GameController p_gameController, int p_time)

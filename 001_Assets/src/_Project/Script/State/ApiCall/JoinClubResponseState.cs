@@ -38,10 +38,10 @@ public class JoinClubResponseState : GameState
 
 		
 		
-		ServiceLayer.getService().joinResponse(para, delegate(string p_string)
+		ServiceLayer.getService().joinResponse(para, new StringCallback(delegate(string p_string)
 			{
 				onCallFinish(p_string);
-			});
+			}));
 	}
 	
 	

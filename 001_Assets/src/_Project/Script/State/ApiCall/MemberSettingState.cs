@@ -47,10 +47,10 @@ public class MemberSettingState : GameAPIState
 		m_settingType = UnityBuiltins.parseInt(BaseService.apiData[ "settingType" ].ToString());
 
 		
-		m_call = ServiceLayer.getService().settingClubMember(para, delegate(string p_string)
+		m_call = ServiceLayer.getService().settingClubMember(para, new StringCallback(delegate(string p_string)
 			{
 				onCallFinish(p_string);
-			});
+			}));
 	}
 	
 	public override void update(GameController p_gameController, int p_time)

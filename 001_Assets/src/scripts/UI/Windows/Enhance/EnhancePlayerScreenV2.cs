@@ -70,7 +70,7 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow {
         t.setButtonImage("equipmentBackground"  + m_selectedEquipType, "Card/Equipment/SelectLight");
         UILabel emptyText = ((((UIContainer)this).getView ("emptyText") as UILabel));
         ((UIContainer)emptyText).visible = ((m_equipmentsTables[m_selectedEquipType - 1] as UISwipeList).data.length == 0) ? true : false;
-        (((UIContainer)this).getView("storeButton") as UIButton).addClickCallback((toStore));
+        (((UIContainer)this).getView("storeButton") as UIButton).addClickCallback((new ActionCallback(toStore)));
     }
     
     private void showStoreButton() {
@@ -217,11 +217,11 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow {
         
         for (i = 1; i <= EQUIP_TYPE_COUNT; i++) {
             UIButton equipment = (((UIContainer)this).getView ("equipmentBackground" + i) as UIButton);
-            equipment.addClickCallback ( onEquipmentTypeItemClicked);
+            equipment.addClickCallback ( new ButtonCallable(onEquipmentTypeItemClicked));
         }
         
-        ((UIWindowWithBar)this).addReturnCallback (toEquipmentScreen);
-        ((UIWindowWithBar)this).addCloseCallback (toHome);
+        ((UIWindowWithBar)this).addReturnCallback (new ActionCallback(toEquipmentScreen));
+        ((UIWindowWithBar)this).addCloseCallback (new ActionCallback(toHome));
     }
 
     private void _addListenerToSwipeList(UISwipeList p_swipeList) {
@@ -232,7 +232,7 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow {
         for ( i = 0; i < p_swipeList.numHitTargets; i++) {
             for ( j = 0; j < p_swipeList.numItems; j++) {
                 CardFlip color = (((UIContainer)p_swipeList).getView ("cardBackground." + i + "," + j) as CardFlip);
-                color.addClickCallback (selectCard);
+                color.addClickCallback (new ButtonCallable(selectCard));
             }
         }
     }

@@ -39,7 +39,7 @@ public class LoadingScreen : UIWindow
 	{
 		UIButton back = this.getView( "background" ) as UIButton;
 		back.sound = null;
-		back.addClickCallback( doNothing );
+		back.addClickCallback( new ButtonCallable(doNothing) );
 	}
 
 	private void doNothing( UIButton p_button )

@@ -57,7 +57,7 @@ public class RankingScreen : UIWindowWithBar
 		var name = "rankingTabs";
 		var tabUIData = "UIData/RankingTabs";
 		System.Action<UIButton> callBack = tabClicked;
-		m_tabs = new UITabWidget(m_game, name, tabUIData, callBack);
+		m_tabs = new UITabWidget(m_game, name, tabUIData, new ButtonCallable(callBack));
 		m_tabs.activeFirstTab();
 		m_tabContainer.addElement(m_tabs);
 	}
