@@ -84,7 +84,7 @@ public class ChatRoomScreen : UIWindowWithBar
 		refreshSpeaker();
 
 		m_pageTable.data = s_messageList.ToArray();
-		m_pageTable.callback = drawMessageItem;
+		m_pageTable.callback = new CallbackAdapter(drawMessageItem);
 		m_pageTable.draw();
 
 		m_sendMessageButton.addClickCallback(new ButtonCallable(sendMessage));

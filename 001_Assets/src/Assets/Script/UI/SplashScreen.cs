@@ -450,7 +450,7 @@ public class SplashScreen : UIContainer {
             m_serverListData = content["gameServerList"];
             m_serverList = this.getView("serverList") as UISwipeListVertical;
             m_serverList.data = m_serverListData as UnityScript.Lang.Array;
-            m_serverList.callback = serverListCallback;
+            m_serverList.callback = new CallbackAdapter(serverListCallback);
             m_serverList.reset();
             m_serverList.draw();
 
@@ -606,7 +606,7 @@ public class SplashScreen : UIContainer {
 			//apply data to list
 			m_serverList = this.getView("serverList") as UISwipeListVertical;
 			m_serverList.data = m_serverListData as UnityScript.Lang.Array;
-			m_serverList.callback = serverListCallback;
+			m_serverList.callback = new CallbackAdapter(serverListCallback);
 			m_serverList.draw();
 		 
 			//login view

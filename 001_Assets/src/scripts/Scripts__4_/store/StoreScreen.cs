@@ -321,12 +321,12 @@ public class StoreScreen : UIEADBarWindow
         }
         m_categoryTable = (getView("categoryTable") as UIPageTable);
         m_categoryTable.data = CATEGORY_NAME;
-        m_categoryTable.callback = drawCategroyElement;
+        m_categoryTable.callback = new CallableAction(drawCategroyElement);
         m_categoryTable.draw();
         enableCategories();
         m_pageTable = (getView("pageTable") as UISwipeList);
         m_pageTable.data = new object[0];
-        m_pageTable.callback = drawPageElement;
+        m_pageTable.callback = new CallbackAdapter(drawPageElement);
         m_pageTable.draw();
         UIButton uIButton = null;
         for (int i = 0; i < m_pageTable.numHitTargets; i++)

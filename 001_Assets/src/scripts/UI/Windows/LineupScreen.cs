@@ -30,7 +30,7 @@ public class LineupScreen : UIWindowWithBar  {
 		((User)m_game.user).deck.collectDoubles (false);
 		m_pageTable = ((((UIContainer)this).getView("pageTable")) as UIPageTable);
 		m_pageTable.data = ((User)m_game.user).deck.sortedLineup;
-		m_pageTable.callback = new System.Action<object, int>(drawLineup);
+		m_pageTable.callback = new CallableAction(drawLineup);
 		m_pageTable.draw();
 		
 		// Add share button to the bottom

@@ -28,7 +28,7 @@ public class SearchClubScreen : UIContainer
 	private void _setupLocal()
 	{
 		m_pageTable = getView("pageTable") as UISwipeListVertical;	
-		m_pageTable.callback = new Action<System.Object, int, int>(drawItem);
+		m_pageTable.callback = new CallbackAdapter(drawItem);
 
 		m_notice = getView("notice") as UIContainer;	
 

@@ -25,7 +25,7 @@ public class ChooseTeamLogoPopup : UIWindow
     {
         m_pageTable = this.getView("teamLogoList") as UISwipeList;
         m_screenBG = this.getView("screenBG") as UIButton;
-        m_pageTable.callback = new System.Action<object, int, int>(drawTeamLogo);
+        m_pageTable.callback = new CallbackAdapter(drawTeamLogo);
         m_pageTable.data = new int[] {36, 4, 23, 28, 24, 31, 1, 2, 3, 41, 5, 6};
         m_pageTable.draw();
     }

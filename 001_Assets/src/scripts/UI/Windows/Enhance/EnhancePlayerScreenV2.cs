@@ -55,9 +55,9 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow {
         wristList.data = getEquipmentsByType (2, m_allEquipments, true);
         shoseList.data = getEquipmentsByType (3, m_allEquipments, true);
 
-        headList.callback = new System.Action<object, int, int>(drawEquipment);
-        wristList.callback = new System.Action<object, int, int>(drawEquipment);
-        shoseList.callback = new System.Action<object, int, int>(drawEquipment);
+        headList.callback = new CallbackAdapter(drawEquipment);
+        wristList.callback = new CallbackAdapter(drawEquipment);
+        shoseList.callback = new CallbackAdapter(drawEquipment);
         
         ((UIContainer)headList).visible = false;
         ((UIContainer)wristList).visible = false;
