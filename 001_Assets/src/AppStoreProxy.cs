@@ -114,7 +114,7 @@ public class AppStoreProxy
 		m_itemId = itemNumber;
 		m_userId = userId;
 
-		m_game.payAugPurchaseCallback = onPurchaseFinishedForPayAug;
+		m_game.payAugPurchaseCallback = new StringCallback(onPurchaseFinishedForPayAug);
 		string ticks = System.DateTime.Now.Ticks.ToString ();
 		orderId = "bask-" + Environment.getChannel().ToLower() + "-" + userId + "-" + itemNumber + "-" + ticks;
 		storeItemId = itemNumber;
@@ -152,7 +152,7 @@ public class AppStoreProxy
 		m_itemId = itemNumber;
 		m_userId = userId;
 		m_transactionId = string.Empty;
-		m_game.appPurchaseCallback = this.onPurchaseFinishedForIOS;
+		m_game.appPurchaseCallback = new StringCallback(this.onPurchaseFinishedForIOS);
 		_purchase (m_sku); 
 	}
 	private void purchaseItemForAndroid(string itemNumber, Boo.Lang.ICallable callback, string userId)
@@ -161,7 +161,7 @@ public class AppStoreProxy
 		m_call = callback;
 		m_itemId = itemNumber;
 		m_userId = userId;
-		m_game.appPurchaseCallback = this.onPurchaseFinishedForAndroid;
+		m_game.appPurchaseCallback = new CallableDelegate(this.onPurchaseFinishedForAndroid);
 		string url = Environment.getPurchaseURL() + GameServerPath.CREATE_PAYMENT + "?userId=" + m_userId + "&itemId=" + m_itemId;
 		WebViewHelper.InitWithFullScreen (url);
 	}

@@ -30,7 +30,7 @@ public class SellCardAtClubState : GameAPIState
 
 		hash["sellCoins"] = BaseService.apiData["sellCoins"];
 
-		ServiceLayer.getService().sellCardAtClub(hash, onCallFinish);
+		ServiceLayer.getService().sellCardAtClub(hash, new StringCallback(onCallFinish));
 
 	}
 	public override void update(GameController p_gameController, int p_time)

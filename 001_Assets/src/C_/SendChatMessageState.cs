@@ -29,7 +29,7 @@ public class SendChatMessageState : GameState
 		m_withSpeaker = bool.Parse(BaseService.apiData["withSpeaker"].ToString());
 		m_content = BaseService.apiData["messageContent"] + "";
 
-		ServiceLayer.getService().sendChatMessage(hash, onCallFinish);
+		ServiceLayer.getService().sendChatMessage(hash, new StringCallback(onCallFinish));
 
 	}
 	public override void update(GameController p_gameController, int p_time)

@@ -24,7 +24,7 @@ public class SendClubResponseState : GameState
 		hash["userId"] = m_game.user.userId;
 		hash["messageId"] = BaseService.apiData["messageId"] + "";
 
-		ServiceLayer.getService().clubResponse(hash, onCallFinish);
+		ServiceLayer.getService().clubResponse(hash, new StringCallback(onCallFinish));
 
 	}
 	public override void update(GameController p_gameController, int p_time)

@@ -24,7 +24,7 @@ public class SignClubCardState : GameAPIState
 		hash["userId"] = m_game.user.userId;
 
 
-		ServiceLayer.getService().getClubCard(hash, onCallFinish);
+		ServiceLayer.getService().getClubCard(hash, new StringCallback(onCallFinish));
 
 	}
 	public override void update(GameController p_gameController, int p_time)

@@ -27,7 +27,7 @@ public class StartMatchState : GameState
 		Hashtable hash = new Hashtable();
 		hash["userId"] = m_game.user.userId;
 
-		ServiceLayer.getService().startLeagueMatch(hash, startMatch);
+		ServiceLayer.getService().startLeagueMatch(hash, new StringCallback(startMatch));
 
 	}
 
@@ -80,7 +80,7 @@ public class StartMatchState : GameState
 			ErrorPopup2 errorPopup = (object)m_game.getUI().showScreenOver(42) as ErrorPopup2;
 
 			errorPopup.setContent(Localization.getString("TXT_LABEL_STARTMATCHERROR"));
-			errorPopup.addCallback(toPrev);
+			errorPopup.addCallback(new ButtonCallable(toPrev));
 		}
 
 

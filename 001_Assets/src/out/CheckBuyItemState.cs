@@ -44,7 +44,7 @@ public class CheckBuyItemState : GameAPIState
 			hashtable["otoId"] = BaseService.apiData["otoId"];
 		}
 		hashtable["unlock"] = 1;
-		ServiceLayer.getService().checkBuyItem(hashtable, (Hashtable _0) => onCallFinish(_0[0] as string));
+		ServiceLayer.getService().checkBuyItem(hashtable, new StringCallback(onCallFinish));
 	}
 
 	public override void update(GameController p_gameController, int p_time)

@@ -29,7 +29,7 @@ public class ClubDonateState : GameAPIState
 	{
 		Hashtable hashtable = new Hashtable();
 		hashtable["userId"] = ((BaseUser)m_game.user).userId;
-		m_call = ServiceLayer.getService().clubDonate(hashtable, (Hashtable _0) => onCallFinish(_0[0] as string));
+		m_call = ServiceLayer.getService().clubDonate(hashtable, new StringCallback(onCallFinish));
 	}
 
 	public override void update(GameController p_gameController, int p_time)
@@ -79,7 +79,7 @@ public class ClubDonateState : GameAPIState
 			ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(42) as ErrorPopup2;
 			((BasePopup)errorPopup).showIcon(false);
 			((BasePopup)errorPopup).setContent(Localization.getString("TXT_OUTOF_CLUB"));
-			((BasePopup)errorPopup).addCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM));
+			((BasePopup)errorPopup).addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
 		}
 	}
 }

@@ -34,7 +34,7 @@ public class ClubMatchEndState : GameAPIState
 			Hashtable hashtable2 = hashtable["matchState"] as Hashtable;
 			Match match = m_game.getMatch();
 			hashtable2["matchTime"] = MD5Util.GetSign(match.matchTime);
-			ServiceLayer.getService().clubMatchEnd(hashtable, (Hashtable _0) => confirmEnd(_0[0] as string));
+			ServiceLayer.getService().clubMatchEnd(hashtable, new StringCallback(confirmEnd));
 			AeAgent._onEvent("match", "ClubPVP", string.Empty, string.Empty);
 		}
 		catch (System.Exception)

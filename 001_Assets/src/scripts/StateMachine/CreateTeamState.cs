@@ -22,7 +22,7 @@ public class CreateTeamState : GameAPIState
         System.Collections.Hashtable custom = new System.Collections.Hashtable();
         custom["userId"] = m_game.user.userId;
         m_status = 1000000000;
-        ServiceLayer.getService().createTeam(hashData, onCallFinish);
+        ServiceLayer.getService().createTeam(hashData, new StringCallback(onCallFinish));
     }
 
     public override void update(GameController p_gameController, int p_time)

@@ -21,7 +21,7 @@ public class DisbandClubState : GameState
         m_object["userId"] = m_game.user.userId + "";
         if (tmp != null)
             m_object["clubId"] = int.Parse(tmp.ToString());
-        ServiceLayer.getService().disbandClub(m_object, onCallFinish);
+        ServiceLayer.getService().disbandClub(m_object, new StringCallback(onCallFinish));
     }
 
     public override void update(GameController p_gameController, int p_time)
@@ -54,20 +54,20 @@ public class DisbandClubState : GameState
                 user.club = new ClubVo();
                 ErrorPopup2 popup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
                 popup.setContent(Localization.getString("TXT_DISBAND_CLUB_SUCCESS"));
-                popup.addCallback(delegate()
+                popup.addCallback(new ActionCallback(delegate()
                 {
                     m_game.handleMessage(0, GameState.GOTO_STADIUM);
-                });
+                }));
             }
             else
             {
                 ErrorPopup2 popup = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
                 popup.showIcon(false);
                 popup.setContent(Localization.getString("TXT_DISBAND_CLUB_FAILD"));
-                popup.addCallback(delegate()
+                popup.addCallback(new ActionCallback(delegate()
                 {
                     m_game.handleMessage(0, GameState.GOTO_STADIUM);
-                });
+                }));
             }
         }
 

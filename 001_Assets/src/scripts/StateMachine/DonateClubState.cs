@@ -28,7 +28,7 @@ public class DonateClubState : GameAPIState
         Hashtable apiData = new Hashtable();
         apiData["userId"] = m_game.user.userId;
         apiData["donateId"] = UnityBuiltins.parseInt(BaseService.apiData["donateId"].ToString());
-        m_call = ServiceLayer.getService().donateClub(apiData, onCallFinish);
+        m_call = ServiceLayer.getService().donateClub(apiData, new StringCallback(onCallFinish));
     }
 
     public override void update(GameController p_gameController, int p_time)
@@ -97,9 +97,9 @@ public class DonateClubState : GameAPIState
             errorPopup = m_game.getUI().showScreenOver((int)UIScreen.InfoPopup) as InfoPopup;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("您已被踢出球会"));
-            errorPopup.addCallback(delegate(){
+            errorPopup.addCallback(new ActionCallback(delegate(){
                  m_game.handleMessage(0, GameState.GOTO_STADIUM);
-            });
+            }));
             m_callFinished = true;
         
         }

@@ -49,7 +49,7 @@ public class EnhanceCardStateV2 : GameAPIState
         custom["gearCardIds"] = equipCardIds;
 
         custom["userId"] = m_game.user.userId;
-        ServiceLayer.getService().equipGearCards(custom, onCallFinish);
+        ServiceLayer.getService().equipGearCards(custom, new StringCallback(onCallFinish));
     }
 
     public override void update(GameController p_gameController, int p_time)

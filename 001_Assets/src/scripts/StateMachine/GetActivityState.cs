@@ -21,7 +21,7 @@ public class GetActivityState : GameState
         m_callFinished = false;
         this.m_game = p_gameController.game;
         Hashtable hashData = new Hashtable();
-        m_call = ServiceLayer.getService().getEvent(hashData, onCallFinish);
+        m_call = ServiceLayer.getService().getEvent(hashData, new StringCallback(onCallFinish));
     }
 
     public override void update(GameController p_gameController, int p_time)

@@ -31,7 +31,7 @@ public class BuyClubCardState : GameAPIState
 		if(null!=clubMarketId)
 		request["clubMarketId"]=int.Parse(clubMarketId.ToString());
 		
-        ServiceLayer.getService().signClubCard(request ,onCallFinish);
+        ServiceLayer.getService().signClubCard(request ,new StringCallback(onCallFinish));
     }
 	
 	 public override void  update(GameController p_gameController, int p_time)
@@ -184,7 +184,7 @@ public class BuyClubCardState : GameAPIState
 
             m_game.getUI().overLayer.addElement(m_rewardScreen);
             m_rewardScreen.startAnimation(p_cards, p_boosts, p_clocks, p_energyUnlock, p_hasBoosts, p_hasClocks, p_hasEnergyUnlock);
-            m_rewardScreen.addDisposeFunction(delegate() { popupWindow(); });
+            m_rewardScreen.addDisposeFunction(new ActionCallback(delegate() { popupWindow(); }));
         }
     }
 	

@@ -14,7 +14,7 @@ public class GetAllCardState : GameAPIState
         Hashtable parameters = new Hashtable();
         parameters["userId"] = m_game.user.userId;
         parameters["cardState"] = 8;
-        ServiceLayer.getService().getCards(parameters, onCallFinish);
+        ServiceLayer.getService().getCards(parameters, new StringCallback(onCallFinish));
     }
 
     public override void update (GameController p_gameController, int p_time)

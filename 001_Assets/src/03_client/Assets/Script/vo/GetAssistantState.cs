@@ -16,7 +16,7 @@ public class GetAssistantState : GameAPIState
         {
             Hashtable parameters = new Hashtable();
             parameters["userId"] = m_game.user.userId;
-            ServiceLayer.getService().getUserTaskReward(parameters, onCallFinish);
+            ServiceLayer.getService().getUserTaskReward(parameters, new StringCallback(onCallFinish));
         }
         else
         {
@@ -29,7 +29,7 @@ public class GetAssistantState : GameAPIState
         m_callFinished2 = false;
         Hashtable parameters = new Hashtable();
         parameters["userId"] = m_game.user.userId;
-        ServiceLayer.getService().getRecommend(parameters, onCallFinish2);
+        ServiceLayer.getService().getRecommend(parameters, new StringCallback(onCallFinish2));
     }
 
     public override void update (GameController p_gameController, int p_time)

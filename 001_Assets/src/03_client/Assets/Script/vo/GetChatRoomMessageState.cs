@@ -21,7 +21,7 @@ public class GetChatRoomMessageState : GameState
             parameters["lastDate"] = lastDate + string.Empty;
         }
 
-        ServiceLayer.getService().chatRoomMessage(parameters, onCallFinish);
+        ServiceLayer.getService().chatRoomMessage(parameters, new StringCallback(onCallFinish));
     }
 
     public override void update (GameController p_gameController, int p_time)

@@ -15,7 +15,7 @@ public class GetClubMarketCardState : GameAPIState
         m_game = p_gameController.game;
         Hashtable parameters = new Hashtable();
         parameters["userId"] = m_game.user.userId;
-        ServiceLayer.getService().getClubCard(parameters, onCallFinish);
+        ServiceLayer.getService().getClubCard(parameters, new StringCallback(onCallFinish));
     }
 
     public override void update (GameController p_gameController, int p_time)

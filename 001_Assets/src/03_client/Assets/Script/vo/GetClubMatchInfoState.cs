@@ -26,7 +26,7 @@ public class GetClubMatchInfoState : GameState
         Hashtable parameters = new Hashtable();
         parameters["userId"] = m_game.user.userId;
         parameters["messageId"] = BaseService.apiData["messageId"] + string.Empty;
-        ServiceLayer.getService().clubMatchStart(parameters, onCallFinish);
+        ServiceLayer.getService().clubMatchStart(parameters, new StringCallback(onCallFinish));
     }
 
     public override void update (GameController p_gameController, int p_time)
@@ -88,7 +88,7 @@ public class GetClubMatchInfoState : GameState
                 errorPopup = m_game.getUI().showScreenOver(42) as ErrorPopup2;
                 errorPopup.showIcon(false);
                 errorPopup.setContent(Localization.getString("TXT_OUTOF_CLUB"));
-                errorPopup.addCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM));
+                errorPopup.addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
             }
             else
             {

@@ -24,7 +24,7 @@ public class AddEnergyState : GameState
 		
 		request["userId"]=((BaseUser)this.m_game.user).userId;
 		
-		ServiceLayer.getService().addEnergy(request,parseResponse);
+		ServiceLayer.getService().addEnergy(request,new StringCallback(parseResponse));
 	}
 	
 	public override void update(GameController p_gameController, int p_time)

@@ -66,10 +66,10 @@ public class GetStoreState : GameAPIState
 			para[ "categoryType" ] = BaseService.apiData[ "storeCategory" ];
 			
 			
-			m_call = ServiceLayer.getService().getItems(para, delegate(string p_string)
+			m_call = ServiceLayer.getService().getItems(para, new StringCallback(delegate(string p_string)
 				{
 					onCallFinish(p_string);
-				});
+				}));
 		}
 	}
 	

@@ -53,10 +53,10 @@ public class GetTopTeamState : GameAPIState
 			para[ "userId" ] = ((BaseUser)(m_game.user)).userId;
 			
 			
-			ServiceLayer.getService().getTopTeamList(para, delegate(string p_data)
+			ServiceLayer.getService().getTopTeamList(para, new StringCallback(delegate(string p_data)
 			{
 				onCallFinish(p_data);
-			});
+			}));
 		}
 	}
 	

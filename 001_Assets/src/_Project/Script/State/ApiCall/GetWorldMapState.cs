@@ -30,10 +30,10 @@ public class GetWorldMapState : GameAPIState
 		para[ "userId" ] = ((BaseUser)(m_game.user)).userId;
 		
 		
-		ServiceLayer.getService().leagueMap(para, delegate(string p_string)
+		ServiceLayer.getService().leagueMap(para, new StringCallback(delegate(string p_string)
 			{
 				onCallFinish(p_string);
-			});
+			}));
 	}
 	
 	

@@ -50,10 +50,10 @@ public class JoinClubState : GameAPIState
 		para[ "content" ] = Localization.getString("TXT_LABEL_CLUB_JOIN_TXT");
 
 		
-		m_call = ServiceLayer.getService().requestJoinClub(para, delegate(string p_string)
+		m_call = ServiceLayer.getService().requestJoinClub(para, new StringCallback(delegate(string p_string)
 			{
 				onCallFinish(p_string);
-			});
+			}));
 	}
 	
 	public override void update(GameController p_gameController, int p_time)
