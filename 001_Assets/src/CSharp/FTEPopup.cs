@@ -194,7 +194,7 @@ public class FTEPopup : UIWindow
         m_blockImage.alpha = m_bolckAlpha;
         m_focusBlock = (getView("focusBlock") as UIColorImage);
         m_focusButton = (getView("focusButton") as UIButton);
-        m_focusButton.addClickCallback(idle);
+        m_focusButton.addClickCallback(new CallableDelegate(idle));
         m_focusContainer = (getView("focusContainer") as UIContainer);
         m_dialog = (getView("dialog") as UIContainer);
         m_focusTips = (getView("focusTips") as UIImage);
@@ -206,7 +206,7 @@ public class FTEPopup : UIWindow
         m_tutorialLabel.text = string.Empty;
         m_clickContinueLabel.visible = false;
         m_bgButton = (getView("fte_background_button") as UIButton);
-        m_bgButton.addClickCallback(onClickScreen);
+        m_bgButton.addClickCallback(new ButtonCallable(onClickScreen));
         m_bgImage = (getView("fte_background") as UIImage);
     }
 
@@ -289,7 +289,7 @@ public class FTEPopup : UIWindow
                 "value",
                 m_bolckAlpha
             })
-        }, delegate
+        }, new ActionCallback(delegate
         {
             m_screenClickable = true;
             m_dialog.visible = true;
@@ -298,7 +298,7 @@ public class FTEPopup : UIWindow
             {
                 addClickScreenCallback(p_callback);
             }
-        }
+        })
         );
     }
 
@@ -460,7 +460,7 @@ public class FTEPopup : UIWindow
                 "value",
                 1
             })
-        }, backgroundCallback);
+        }, new ActionCallback(backgroundCallback));
     }
 
     private object idle()
@@ -1052,7 +1052,7 @@ public class FTEPopup : UIWindow
                     "value",
                     messageBarY
                 })
-            }, flashCallback);
+            }, new ActionCallback(flashCallback));
         }
         else
         {
@@ -1071,7 +1071,7 @@ public class FTEPopup : UIWindow
                 "value",
                 1
             })
-        }, dialogCallback);
+        }, new ActionCallback(dialogCallback));
     }
 
     public virtual void dialogCallback()
@@ -1111,7 +1111,7 @@ public class FTEPopup : UIWindow
                 "value",
                 40
             })
-        }, diamond1Callback);
+        }, new ActionCallback(diamond1Callback));
         diamondWrap2.alpha = 0f;
         diamondWrap2.tweenTo(0.58f, 0.375f, new Hash[]
         {
@@ -1129,7 +1129,7 @@ public class FTEPopup : UIWindow
                 "value",
                 147
             })
-        }, diamond2Callback, 12);
+        }, new ActionCallback(diamond2Callback), 12);
         diamondWrap3.alpha = 0f;
         diamondWrap3.tweenTo(0.5f, 0.29f, new Hash[]
         {
@@ -1147,7 +1147,7 @@ public class FTEPopup : UIWindow
                 "value",
                 120
             })
-        }, diamond3Callback, 12);
+        }, new ActionCallback(diamond3Callback), 12);
         diamondBlurWrap.alpha = 0f;
         diamondBlurWrap.tweenTo(0.375f, 1.875f, new Hash[]
         {
@@ -1165,7 +1165,7 @@ public class FTEPopup : UIWindow
                 "value",
                 1.675f
             })
-        }, diamondBlurCallback1);
+        }, new ActionCallback(diamondBlurCallback1));
         diamondRewardLabel.alpha = 0f;
         diamondRewardLabel.tweenTo(0.21f, 2.5f, new Hash[]
         {
@@ -1183,7 +1183,7 @@ public class FTEPopup : UIWindow
                 "value",
                 185
             })
-        }, diamondRewardLabelCallback);
+        }, new ActionCallback(diamondRewardLabelCallback));
         UIContainer uIContainer3 = rewardAnimation.getChildBy("boostRoot");
         boostWrap1 = uIContainer3.getChildBy("boostWrap1");
         boostWrap2 = uIContainer3.getChildBy("boostWrap2");
@@ -1207,7 +1207,7 @@ public class FTEPopup : UIWindow
                 "value",
                 115
             })
-        }, boost1Callback);
+        }, new ActionCallback(boost1Callback));
         boostWrap2.alpha = 0f;
         boostWrap2.tweenTo(0.21f, 0.29f, new Hash[]
         {
@@ -1232,7 +1232,7 @@ public class FTEPopup : UIWindow
                 "value",
                 95
             })
-        }, boost2Callback);
+        }, new ActionCallback(boost2Callback));
         boostWrap3.alpha = 0f;
         boostWrap3.tweenTo(0.21f, 0.29f, new Hash[]
         {
@@ -1257,7 +1257,7 @@ public class FTEPopup : UIWindow
                 "value",
                 95
             })
-        }, boost3Callback);
+        }, new ActionCallback(boost3Callback));
         boostBlurWrap.alpha = 0f;
         boostBlurWrap.tweenTo(0.375f, 2.75f, new Hash[]
         {
@@ -1275,7 +1275,7 @@ public class FTEPopup : UIWindow
                 "value",
                 1.45f
             })
-        }, boostBlurCallback1);
+        }, new ActionCallback(boostBlurCallback1));
         boostRewardLabel.alpha = 0f;
         boostRewardLabel.tweenTo(0.25f, 3.33f, new Hash[]
         {
@@ -1293,7 +1293,7 @@ public class FTEPopup : UIWindow
                 "value",
                 290
             })
-        }, boostRewardCallback);
+        }, new ActionCallback(boostRewardCallback));
         UIContainer uIContainer4 = rewardAnimation.getChildBy("coinRoot");
         coinWrap1 = uIContainer4.getChildBy("coinWrap1");
         coinWrap2 = uIContainer4.getChildBy("coinWrap2");
@@ -1319,7 +1319,7 @@ public class FTEPopup : UIWindow
                 "value",
                 85
             })
-        }, coin1Callback, 9);
+        }, new ActionCallback(coin1Callback), 9);
         coinWrap2.alpha = 0f;
         coinWrap2.tweenTo(0.29f, 0.08f, new Hash[]
         {
@@ -1337,7 +1337,7 @@ public class FTEPopup : UIWindow
                 "value",
                 105
             })
-        }, coin2Callback, 9);
+        }, new ActionCallback(coin2Callback), 9);
         coinWrap3.alpha = 0f;
         coinWrap3.tweenTo(0.33f, 0.17f, new Hash[]
         {
@@ -1355,7 +1355,7 @@ public class FTEPopup : UIWindow
                 "value",
                 60
             })
-        }, coin3Callback, 9);
+        }, new ActionCallback(coin3Callback), 9);
         coinWrap4.alpha = 0f;
         coinWrap4.tweenTo(0.33f, 0.25f, new Hash[]
         {
@@ -1373,7 +1373,7 @@ public class FTEPopup : UIWindow
                 "value",
                 80
             })
-        }, coin4Callback, 9);
+        }, new ActionCallback(coin4Callback), 9);
         coinWrap5.alpha = 0f;
         coinWrap5.tweenTo(0.375f, 0.29f, new Hash[]
         {
@@ -1391,7 +1391,7 @@ public class FTEPopup : UIWindow
                 "value",
                 50
             })
-        }, coin5Callback, 9);
+        }, new ActionCallback(coin5Callback), 9);
         coinBlurWrap.alpha = 0f;
         coinBlurWrap.tweenTo(0.46f, 1f, new Hash[]
         {
@@ -1409,7 +1409,7 @@ public class FTEPopup : UIWindow
                 "value",
                 1.426f
             })
-        }, coinBlurCallback1);
+        }, new ActionCallback(coinBlurCallback1));
         coinRewardLabel.alpha = 0f;
         coinRewardLabel.tweenTo(0.25f, 1.79f, new Hash[]
         {
@@ -1427,7 +1427,7 @@ public class FTEPopup : UIWindow
                 "value",
                 170
             })
-        }, coinRewardCallback);
+        }, new ActionCallback(coinRewardCallback));
     }
 
     private void diamond1Callback()
@@ -1546,7 +1546,7 @@ public class FTEPopup : UIWindow
                 "value",
                 1.975f
             })
-        }, diamondBlurCallback2);
+        }, new ActionCallback(diamondBlurCallback2));
     }
 
     private void diamondBlurCallback2()
@@ -1588,7 +1588,7 @@ public class FTEPopup : UIWindow
                 "value",
                 175
             })
-        }, addDiamond);
+        }, new ActionCallback(addDiamond));
     }
 
     private void addDiamond()
@@ -1712,7 +1712,7 @@ public class FTEPopup : UIWindow
                 "value",
                 1.65f
             })
-        }, boostBlurCallback2);
+        }, new ActionCallback(boostBlurCallback2));
     }
 
     private void boostBlurCallback2()
@@ -1754,7 +1754,7 @@ public class FTEPopup : UIWindow
                 "value",
                 280
             })
-        }, hideAnimation);
+        }, new ActionCallback(hideAnimation));
     }
 
     private void coin1Callback()
@@ -1943,7 +1943,7 @@ public class FTEPopup : UIWindow
                 "value",
                 1.6f
             })
-        }, coinBlurCallback2);
+        }, new ActionCallback(coinBlurCallback2));
     }
 
     private void coinBlurCallback2()
@@ -1985,7 +1985,7 @@ public class FTEPopup : UIWindow
                 "value",
                 160
             })
-        }, addCoins);
+        }, new ActionCallback(addCoins));
     }
 
     private void addCoins()
@@ -2005,7 +2005,7 @@ public class FTEPopup : UIWindow
                 "value",
                 0
             })
-        }, hideCallback);
+        }, new ActionCallback(hideCallback));
     }
 
     private void hideCallback()

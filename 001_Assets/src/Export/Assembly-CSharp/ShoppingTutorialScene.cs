@@ -36,7 +36,7 @@ public class ShoppingTutorialScene : BaseTutorialScene
                 initPopup();
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_SHOPPING_1"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 2:
                 m_dialog.visible = true;
@@ -46,7 +46,7 @@ public class ShoppingTutorialScene : BaseTutorialScene
                 UIButton shopButton = (bottomContainer.getChildBy("shopButton") as UIButton);
                 bottomContainer.removeElement(shopButton);
                 shopButton.setAlwayShake(true);
-                shopButton.addClickCallback(shopCallback, p_top: true);
+                shopButton.addClickCallback(new ButtonCallable(shopCallback), p_top: true);
                 m_dialog.addFocusElement(shopButton);
                 m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_STORE"));
                 break;
@@ -54,7 +54,7 @@ public class ShoppingTutorialScene : BaseTutorialScene
                 initPopup();
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_SHOPPING_2"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 4:
                 {
@@ -66,7 +66,7 @@ public class ShoppingTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         cateContainer.removeElement(cardTab);
-                        cardTab.addClickCallback(cardCallback, p_top: true);
+                        cardTab.addClickCallback(new ButtonCallable(cardCallback), p_top: true);
                         m_dialog.addFocusElement(cardTab);
                         m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_BUYCARD"));
                         if (cardTab.children != null && cardTab.children.length > 0)
@@ -84,7 +84,7 @@ public class ShoppingTutorialScene : BaseTutorialScene
             case 5:
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_SHOPPING_3"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 6:
                 {
@@ -98,7 +98,7 @@ public class ShoppingTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         storeScreen.removeElement(buyButton);
-                        buyButton.addClickCallback(buyCallback, p_top: true);
+                        buyButton.addClickCallback(new ButtonCallable(buyCallback), p_top: true);
                         m_dialog.addFocusElement(buyButton);
                         float itemX = itemButton.realX + pageTable.realX;
                         float itemY = itemButton.realY + pageTable.realY + pageTable.parent.realY + pageTable.parent.parent.realY;
@@ -123,7 +123,7 @@ public class ShoppingTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         confirmContainer.removeElement(confirmButton);
-                        confirmButton.addClickCallback(confirmCallback, p_top: true);
+                        confirmButton.addClickCallback(new ButtonCallable(confirmCallback), p_top: true);
                         m_dialog.addFocusElement(confirmButton);
                     }
                     break;

@@ -36,7 +36,7 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
                 initPopup();
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_TRAINPLAYER_1"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 2:
                 m_dialog.visible = true;
@@ -46,7 +46,7 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
                 UIButton teamButton = (bottomContainer.getChildBy("teamButton") as UIButton);
                 bottomContainer.removeElement(teamButton);
                 teamButton.setAlwayShake(true);
-                teamButton.addClickCallback(manageCallback, p_top: true);
+                teamButton.addClickCallback(new ButtonCallable(manageCallback), p_top: true);
                 m_dialog.addFocusElement(teamButton);
                 m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_TEAM"));
                 break;
@@ -62,7 +62,7 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         lineupContainer.removeElement(lineupButton);
-                        lineupButton.addClickCallback(lineupCallback, p_top: true);
+                        lineupButton.addClickCallback(new ButtonCallable(lineupCallback), p_top: true);
                         m_dialog.addFocusElement(lineupButton);
                         lineupContainer.removeElement(ballContainer);
                         m_dialog.addFocusElement(ballContainer);
@@ -80,7 +80,7 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         cardContainer.removeElement(cardButton);
-                        cardButton.addClickCallback(cardCallback, p_top: true);
+                        cardButton.addClickCallback(new ButtonCallable(cardCallback), p_top: true);
                         m_dialog.addFocusElement(cardButton);
                     }
                     break;
@@ -96,7 +96,7 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         detailContainer.removeElement(trainButton);
-                        trainButton.addClickCallback(detailCallback, p_top: true);
+                        trainButton.addClickCallback(new ButtonCallable(detailCallback), p_top: true);
                         m_dialog.addFocusElement(trainButton);
                         m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_TRAIN"));
                     }
@@ -106,7 +106,7 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
                 initPopup();
                 m_dialog.visible = true;
                 m_dialog.setContent(Localization.getString("TXT_FTE_TRAINPLAYER_2"));
-                m_dialog.addClickScreenCallback(toNextStep);
+                m_dialog.addClickScreenCallback(new ButtonCallable(toNextStep));
                 break;
             case 7:
                 {
@@ -119,7 +119,7 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         trainContainer.removeElement(oneKeyButton);
-                        oneKeyButton.addClickCallback(selectCallback, p_top: true);
+                        oneKeyButton.addClickCallback(new ButtonCallable(selectCallback), p_top: true);
                         m_dialog.addFocusElement(oneKeyButton);
                     }
                     break;
@@ -132,13 +132,13 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
                         m_dialog.visible = true;
                         m_dialog.showFocus();
                         trainContainer.removeElement(trainButton);
-                        trainButton.addClickCallback(trainCallback, p_top: true);
+                        trainButton.addClickCallback(new ButtonCallable(trainCallback), p_top: true);
                         m_dialog.addFocusElement(trainButton);
                     }
                     break;
                 }
             case 9:
-                m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_TRAINPLAYER_3"), toNextStep);
+                m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_TRAINPLAYER_3"), new ButtonCallable(toNextStep));
                 break;
             case 10:
                 barContainer = (trainScreen.getView("barContainer") as UIContainer);
@@ -149,7 +149,7 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
                     m_dialog.showFocus();
                     barContainer.removeElement(closeButton);
                     closeButton.setAlwayShake(true);
-                    closeButton.addClickCallback(homeCallback, p_top: true);
+                    closeButton.addClickCallback(new ButtonCallable(homeCallback), p_top: true);
                     m_dialog.addFocusElement(closeButton);
                     m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_HOME"));
                 }

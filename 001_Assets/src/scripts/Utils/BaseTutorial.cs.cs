@@ -32,7 +32,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
 
                 this.m_dialog.visible = true;
                 this.m_dialog.setContent(Localization.getString("TXT_FTE_EVOLVEPLAYER_1"));
-                this.m_dialog.addClickScreenCallback(this.toNextStep);
+                this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                 break;
             }
 
@@ -47,7 +47,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
                 var teamButton = this.bottomContainer.getChildBy("teamButton") as UIButton;
                 this.bottomContainer.removeElement(teamButton);
                 teamButton.setAlwayShake(true);
-                teamButton.addClickCallback(this.manageCallback, true);
+                teamButton.addClickCallback(new ButtonCallable(this.manageCallback), true);
                 this.m_dialog.addFocusElement(teamButton);
 
                 this.m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_TEAM"));
@@ -68,7 +68,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
                     this.m_dialog.showFocus();
                     this.contentContainer.removeElement(evolveButton);
                     evolveButton.setAlwayShake(true);
-                    evolveButton.addClickCallback(this.introCallback, true);
+                    evolveButton.addClickCallback(new ButtonCallable(this.introCallback), true);
                     this.m_dialog.addFocusElement(evolveButton);
 
                     this.m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_EVOLVE"));
@@ -90,7 +90,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
                     this.m_dialog.visible = true;
                     this.m_dialog.showFocus();
                     this.cardContainer.removeElement(firstCardBtn);
-                    firstCardBtn.addClickCallback(this.selectCallback, true);
+                    firstCardBtn.addClickCallback(new ButtonCallable(this.selectCallback), true);
                     this.m_dialog.addFocusElement(firstCardBtn);
                 }
                 break;
@@ -116,7 +116,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
                     this.m_dialog.visible = true;
                     this.m_dialog.showFocus();
                     this.swipContainer.removeElement(this.swipList);
-                    targetCard.addClickCallback(this.cardCallback, true);
+                    targetCard.addClickCallback(new ButtonCallable(this.cardCallback), true);
                     this.m_dialog.addFocusElement(this.swipList);
                 }
                 break;
@@ -131,7 +131,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
                     this.m_dialog.visible = true;
                     this.m_dialog.showFocus();
                     this.cardContainer.removeElement(evolveButton);
-                    evolveButton.addClickCallback(this.evolveCallback, true);
+                    evolveButton.addClickCallback(new ButtonCallable(this.evolveCallback), true);
                     this.m_dialog.addFocusElement(evolveButton);
                 }
                 break;
@@ -140,7 +140,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
             case 7:
             {
                 TutorialController.updateFTEProgressToNext();
-                this.m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_EVOLVEPLAYER_2"), this.toNextStep);
+                this.m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_EVOLVEPLAYER_2"), new ButtonCallable(this.toNextStep));
                 break;
             }
 
@@ -155,7 +155,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
                     this.m_dialog.showFocus();
                     this.barContainer.removeElement(returnButton);
                     returnButton.setAlwayShake(true);
-                    returnButton.addClickCallback(this.returnCallback, true);
+                    returnButton.addClickCallback(new ButtonCallable(this.returnCallback), true);
                     this.m_dialog.addFocusElement(returnButton);
 
                     this.m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_RETURN"));
@@ -251,7 +251,7 @@ public class FinishTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FINISH_1").Replace("{teamName}", this.m_game.user.teamVo.teamName));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -306,7 +306,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_1"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -321,7 +321,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                     var gameButton = this.bottomContainer.getChildBy("gameButton") as UIButton;
                     this.bottomContainer.removeElement(gameButton);
                     gameButton.setAlwayShake(true);
-                    gameButton.addClickCallback(this.leagueCallback, true);
+                    gameButton.addClickCallback(new ButtonCallable(this.leagueCallback), true);
                     this.m_dialog.addFocusElement(gameButton);
 
                     this.m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_VS"));
@@ -334,7 +334,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_2"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -349,7 +349,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                         this.m_dialog.visible = true;
                         this.m_dialog.showFocus();
                         this.cupContainer.removeElement(cupButton);
-                        cupButton.addClickCallback(this.cupCallback, true);
+                        cupButton.addClickCallback(new ButtonCallable(this.cupCallback), true);
                         this.m_dialog.addFocusElement(cupButton);
                     }
                     break;
@@ -361,7 +361,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_3"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -377,7 +377,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                         this.m_dialog.showFocus();
                         this.leagueContainer.removeElement(gameButton);
                         gameButton.setAlwayShake(true);
-                        gameButton.addClickCallback(this.introCallback, true);
+                        gameButton.addClickCallback(new ButtonCallable(this.introCallback), true);
                         this.m_dialog.addFocusElement(gameButton);
                     }
                     break;
@@ -389,7 +389,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_4"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -397,7 +397,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                 {
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_5"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -412,7 +412,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                         this.m_dialog.visible = true;
                         this.m_dialog.showFocus();
                         this.gameContainer.removeElement(gameButton);
-                        gameButton.addClickCallback(this.gameCallback, true);
+                        gameButton.addClickCallback(new ButtonCallable(this.gameCallback), true);
                         this.m_dialog.addFocusElement(gameButton);
                     }
 
@@ -428,7 +428,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_6"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -445,7 +445,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_7"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -473,7 +473,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                 {
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_16"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -491,7 +491,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_12"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -506,7 +506,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                     {
                         this.skipButton.visible = true;
                         this.skipButton.alpha = 0;
-                        this.skipButton.tweenTo(1f, 0f, new Hashtable[] { new Hashtable() { { "target", TargetVar.alpha }, { "value", 1 } } }, this.toNextStep);
+                        this.skipButton.tweenTo(1f, 0f, new Hashtable[] { new Hashtable() { { "target", TargetVar.alpha }, { "value", 1 } } }, new ButtonCallable(this.toNextStep));
                     }
                     break;
                 }
@@ -515,7 +515,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                 {
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_13"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -526,7 +526,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                         this.m_dialog.visible = true;
                         this.m_dialog.showFocus();
                         this.skipContainer.removeElement(this.skipButton);
-                        this.skipButton.addClickCallback(this.skipCallback, true);
+                        this.skipButton.addClickCallback(new ButtonCallable(this.skipCallback), true);
                         this.m_dialog.addFocusElement(this.skipButton);
                     }
                     break;
@@ -538,7 +538,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_14"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     TutorialController.updateFTEProgressToNext();
                     break;
                 }
@@ -561,7 +561,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
             case 22:
                 {
-                    this.m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_FIRSTMATCH_15"), this.toNextStep);
+                    this.m_dialog.showContentWithDelay(Localization.getString("TXT_FTE_FIRSTMATCH_15"), new ButtonCallable(this.toNextStep));
                     break;
                 }
 
@@ -574,7 +574,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
                         this.m_dialog.visible = true;
                         this.m_dialog.showFocus();
                         this.rewardScreen.removeElement(cancelButton);
-                        cancelButton.addClickCallback(this.cancelCallback, true);
+                        cancelButton.addClickCallback(new ButtonCallable(this.cancelCallback), true);
                         this.m_dialog.addFocusElement(cancelButton);
                     }
 
@@ -621,7 +621,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
 
         this.m_dialog.visible = true;
         this.m_dialog.setContent(Localization.getString("TXT_FTE_FIRSTMATCH_10"));
-        this.m_dialog.addClickScreenCallback(this.toNextStep);
+        this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
     }
 
     public virtual void boostCallback()
@@ -766,7 +766,7 @@ public class GiftPackTutorialScene : BaseTutorialScene
                     var benefitsButton = this.bottomContainer.getChildBy("benefitsButton") as UIButton;
                     this.bottomContainer.removeElement(benefitsButton);
                     benefitsButton.setAlwayShake(true);
-                    benefitsButton.addClickCallback(this.buttonCallback, true);
+                    benefitsButton.addClickCallback(new ButtonCallable(this.buttonCallback), true);
                     this.m_dialog.addFocusElement(benefitsButton);
                     this.m_dialog.setContentWhenFocus(Localization.getString("TXT_FTE_TIPS_GIFT"));
 
@@ -779,7 +779,7 @@ public class GiftPackTutorialScene : BaseTutorialScene
 
                     this.m_dialog.visible = true;
                     this.m_dialog.setContent(Localization.getString("TXT_FTE_GIFTPACK_1"));
-                    this.m_dialog.addClickScreenCallback(this.toNextStep);
+                    this.m_dialog.addClickScreenCallback(new ButtonCallable(this.toNextStep));
                     break;
                 }
 
