@@ -81,7 +81,7 @@ public class MessageScreen : UIEADBarWindow
 			for (int i = length - 1; i >= 0; i--)
 			{
 				uIButton = (tabs[i] as UIButton);
-				uIButton.addClickCallback(tabClicked);
+				uIButton.addClickCallback(new ButtonCallable(tabClicked));
 			}
 		}
 	}

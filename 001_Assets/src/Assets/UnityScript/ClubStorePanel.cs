@@ -204,7 +204,7 @@ public class ClubStorePanel : UIContainer
         _setupLocal();
         m_contributeWrap.visible = true;
         m_contributeWrap.enabled = true;
-        m_playerBtn.addClickCallback(toClubCard);
+        m_playerBtn.addClickCallback(new ButtonCallable(toClubCard));
         setStoreItems(m_storeItemData);
         m_game.handleMessage(0, GameState.GET_CLUBCONTRIBUTEITEM);
     }
@@ -216,7 +216,7 @@ public class ClubStorePanel : UIContainer
         _setupLocal();
         m_cardWrap.visible = true;
         m_cardWrap.enabled = true;
-        m_contributeBtn.addClickCallback(toClubStore);
+        m_contributeBtn.addClickCallback(new ButtonCallable(toClubStore));
         setCardItems(m_cardItemData);
         m_game.handleMessage(0, GameState.GET_CLUB_MARKET_CARD);
     }
@@ -317,7 +317,7 @@ public class ClubStorePanel : UIContainer
         else
         {
             uIButton.wipeCallbacks();
-            uIButton.addClickCallback(buyItemWithContribute);
+            uIButton.addClickCallback(new ButtonCallable(buyItemWithContribute));
         }
 
         if (clubContributionItemVo.itemType == 2)
@@ -422,7 +422,7 @@ public class ClubStorePanel : UIContainer
                 uILabel3.visible = false;
                 uILabel.text = clubCardItemVo.price / 10000 + string.Empty;
                 uIButton2.wipeCallbacks();
-                uIButton2.addClickCallback(buyItemWithCoin);
+                uIButton2.addClickCallback(new ButtonCallable(buyItemWithCoin));
             }
 
             uIImage2.visible = true;
@@ -464,7 +464,7 @@ public class ClubStorePanel : UIContainer
             }
 
             uIButton.wipeCallbacks();
-            uIButton.addClickCallback(popupSellCard);
+            uIButton.addClickCallback(new ButtonCallable(popupSellCard));
             if (m_game.user.vipLv < m_game.user.club.openPersonalBoothLevel)
             {
                 uIImage3.visible = true;
@@ -508,7 +508,7 @@ public class ClubStorePanel : UIContainer
         text2 = text2.Replace("{contribute}", itemVo.contribution + string.Empty);
         text2 = text2.Replace("{itemName}", itemVo.itemName + string.Empty);
         confirmPopup.setText(Localization.getString("TXT_LABEL_TIPS"), text2);
-        confirmPopup.addCallback(buyClueStoreItem);
+        confirmPopup.addCallback(new ButtonCallable(buyClueStoreItem));
     }
 
     private void buyClueStoreItem(UIButton p_button)
@@ -543,7 +543,7 @@ public class ClubStorePanel : UIContainer
         text2 = text2.Replace("{coin}", m_selectCardVo.price / 10000 + string.Empty);
         text2 = text2.Replace("{itemName}", m_selectCardVo.userCardVo.name + string.Empty);
         confirmPopup.setText(Localization.getString("TXT_LABEL_TIPS"), text2);
-        confirmPopup.addCallback(buyClubCard);
+        confirmPopup.addCallback(new ButtonCallable(buyClubCard));
     }
 
     private void buyClubCard(UIButton p_button)
@@ -572,7 +572,7 @@ public class ClubStorePanel : UIContainer
         m_selectCardVo = clubCardItemVo;
         ChooseClubSellCardPopup chooseClubSellCardPopup = m_game.getUI().showScreenOver(66) as ChooseClubSellCardPopup;
         chooseClubSellCardPopup.setItemVo(m_selectCardVo);
-        chooseClubSellCardPopup.addCallback(finishSell);
+        chooseClubSellCardPopup.addCallback(new ActionCallback(finishSell));
     }
 
     public override void dispose()

@@ -109,14 +109,14 @@ public class ActionTagLayer : MatchHUD
 		{
 			m_skipButton.visible = false;
 			m_skipButton.wipeCallbacks();
-			m_skipButton.addClickCallback(skipAction);
+			m_skipButton.addClickCallback(new ButtonCallable(skipAction));
 		}
 		else
 		{
 			m_skipButton.visible = true;
 
 			m_skipButton.wipeCallbacks();
-			m_skipButton.addClickCallback(skipAction);
+			m_skipButton.addClickCallback(new ButtonCallable(skipAction));
 
 		}
 

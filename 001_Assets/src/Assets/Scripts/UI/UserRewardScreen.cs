@@ -62,7 +62,7 @@ public class UserRewardScreen : UIEADBarWindow {
 			for ( int j =0;j < m_achievementTaskListTable.numItems;j++ ) {
 				UIButton button = m_achievementTaskListTable.getView("shareButton." + i + "," + j) as UIButton;
 				button.wipeCallbacks();
-				button.addClickCallback(onShare);
+				button.addClickCallback(new ButtonCallable(onShare));
 			}
 			
 		}
@@ -83,12 +83,12 @@ public class UserRewardScreen : UIEADBarWindow {
 		_setAllModuleUnsee();
 		onShowActivity(m_activityButton);
 		if(!PromotionUtil.getBannerExpired())m_fte=true;
-		tweenTo(0.1f, 0.3f, new object[]{}, delegate(){
+		tweenTo(0.1f, 0.3f, new object[]{}, new ActionCallback(delegate(){
 			if(!PromotionUtil.getBannerExpired()){
 			m_fte=true;
 			m_game.getUI().showScreenOver(77);
 			}
-		});
+		}));
 	}
 	protected virtual void drawAchievementlement(object p_data, int p_set, int p_index) {
 		string setAndIndex = string.Empty + p_set + "," + p_index;
@@ -151,7 +151,7 @@ public class UserRewardScreen : UIEADBarWindow {
 				actionLabel.text = Localization.getString("TXT_ASSISTANT_RECEIVE");
 				actionLabel.y = -3;
 				actionButton.wipeCallbacks();
-				actionButton.addClickCallback(onReceiveReward);
+				actionButton.addClickCallback(new ButtonCallable(onReceiveReward));
 				break;
 				case 3:
 				actionButton.visible = true;
@@ -276,7 +276,7 @@ public class UserRewardScreen : UIEADBarWindow {
 				actionLabel.text = Localization.getString("TXT_ASSISTANT_RECEIVE");
 				actionLabel.y = -3;
 				actionButton.wipeCallbacks();
-				actionButton.addClickCallback(self.onReceiveReward);
+				actionButton.addClickCallback(new ButtonCallable(self.onReceiveReward));
 				break;
 				case 3:
 				actionButton.visible = true;
@@ -356,7 +356,7 @@ public class UserRewardScreen : UIEADBarWindow {
 				actionLabel.text = Localization.getString("TXT_ASSISTANT_EXCHANGE");
 				actionButton.visible = true;
 				actionButton.wipeCallbacks();
-				actionButton.addClickCallback(onReedomCodePicked);
+				actionButton.addClickCallback(new ButtonCallable(onReedomCodePicked));
 				break;
 			}
 		}
@@ -409,7 +409,7 @@ public class UserRewardScreen : UIEADBarWindow {
 				actionLabel.text = Localization.getString("TXT_ASSISTANT_RECEIVE");
 				actionLabel.y = -3;
 				actionButton.wipeCallbacks();
-				actionButton.addClickCallback(self.onReceiveReward);
+				actionButton.addClickCallback(new ButtonCallable(self.onReceiveReward));
 				break;
 				case 3:
 				actionButton.visible = true;
@@ -489,7 +489,7 @@ public class UserRewardScreen : UIEADBarWindow {
 				actionLabel.text = Localization.getString("TXT_ASSISTANT_EXCHANGE");
 				actionButton.visible = true;
 				actionButton.wipeCallbacks();
-				actionButton.addClickCallback(onReedomCodePicked);
+				actionButton.addClickCallback(new ButtonCallable(onReedomCodePicked));
 				break;
 			}
 		}
@@ -626,7 +626,7 @@ public class UserRewardScreen : UIEADBarWindow {
 		}
 		
 		self.showLoadingSpinner();
-		ServiceLayer.getService().receiveReward(reqVo, self.onCallReceiveFinish);
+		ServiceLayer.getService().receiveReward(reqVo, new StringCallback(self.onCallReceiveFinish));
 	}
 	protected virtual void onCallReceiveFinish(string p_string) {
 		UserRewardScreen self = this;
@@ -771,7 +771,7 @@ public class UserRewardScreen : UIEADBarWindow {
 			reqVo["userId"] = m_game.user.userId;
 			reqVo["codeString"] = inputText;
 			self.showLoadingSpinner();
-			ServiceLayer.getService().getGiftCode(reqVo, self.onFinishGetCode);
+			ServiceLayer.getService().getGiftCode(reqVo, new StringCallback(self.onFinishGetCode));
 		}
 		
 		
@@ -850,10 +850,10 @@ public class UserRewardScreen : UIEADBarWindow {
 
 
 	void _addListener() {
-		m_achievementButton.addClickCallback(onShowAchievement);
-		m_activityButton.addClickCallback(onShowActivity);
-		m_purchaseButton.addClickCallback(onShowRecommend);
-		m_taskButton.addClickCallback(onShowTask);
+		m_achievementButton.addClickCallback(new ButtonCallable(onShowAchievement));
+		m_activityButton.addClickCallback(new ButtonCallable(onShowActivity));
+		m_purchaseButton.addClickCallback(new ButtonCallable(onShowRecommend));
+		m_taskButton.addClickCallback(new ButtonCallable(onShowTask));
 	}
 	protected virtual void toStore() {
 		StoreScreen.s_fromScreen = FromScreen.AssistantScreen;

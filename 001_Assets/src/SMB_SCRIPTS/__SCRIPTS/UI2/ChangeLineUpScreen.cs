@@ -42,7 +42,7 @@ public class ChangeLineUpScreen : UIWindowWithBar {
 	
 	//-------------------------------------------------------------------------
 	void _setupLocals() {
-		addReturnCallback(toLineUp);
+		addReturnCallback(new ActionCallback(toLineUp));
 
 		if (curPlayerCard == null)
 			toLineUp();
@@ -131,7 +131,7 @@ public class ChangeLineUpScreen : UIWindowWithBar {
 		m_swipList.draw();
 
 		m_clickable = true;
-		(getView("submit") as UIButton).addClickCallback( setLineup );
+		(getView("submit") as UIButton).addClickCallback( new ActionCallback(setLineup) );
 	}
 	
 	private string getPositionString( int pos ) {
@@ -173,7 +173,7 @@ public class ChangeLineUpScreen : UIWindowWithBar {
 			cardView.assignCard( playerCard, true, false );
 		else
 			cardView.assignCard( playerCard );
-		cardView.addClickCallback( clickCard );
+		cardView.addClickCallback( new ButtonCallable(clickCard) );
 		
 		UIImage clickIcon = m_swipList.getView( "selectedIcon." + p_index + "," + p_draw ) as UIImage;
 		if (playerCard.id == selectedCardId)

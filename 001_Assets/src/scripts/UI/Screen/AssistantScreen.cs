@@ -178,7 +178,7 @@ public class AssistantScreen : UIEADBarWindow
 			for (int j = 0; j < m_achievementTaskListTable.numItems; j++) {
 				UIButton shareBtn = m_achievementTaskListTable.getView("shareButton." + i + "," + j) as UIButton;
 				shareBtn.wipeCallbacks();
-				shareBtn.addClickCallback(onShare);
+				shareBtn.addClickCallback(new ButtonCallable(onShare));
 			}
 		}
 
@@ -268,7 +268,7 @@ public class AssistantScreen : UIEADBarWindow
 				actionLabel.y = -3;
 				
 				actionBtn.wipeCallbacks();
-				actionBtn.addClickCallback(onReceiveReward);
+				actionBtn.addClickCallback(new ButtonCallable(onReceiveReward));
 				break;
 			case AchievementTaskStatus.RECEIVED:
 				actionBtn.visible = true;
@@ -420,7 +420,7 @@ public class AssistantScreen : UIEADBarWindow
 
 				// Only call once
 				actionBtn.wipeCallbacks();
-				actionBtn.addClickCallback(onReceiveReward);
+				actionBtn.addClickCallback(new ButtonCallable(onReceiveReward));
 				break;
 			case ActivityTaskStatus.RECEIVED:
 				actionBtn.visible = true;
@@ -516,7 +516,7 @@ public class AssistantScreen : UIEADBarWindow
 				// No longer receive awards
 				actionBtn.visible = true;
 				actionBtn.wipeCallbacks();
-				actionBtn.addClickCallback(onReedomCodePicked);
+				actionBtn.addClickCallback(new ButtonCallable(onReedomCodePicked));
 				break;
 			default:
 				break;
@@ -653,7 +653,7 @@ public class AssistantScreen : UIEADBarWindow
 			(getView("signingButton") as UIButton).visible = false;
 			
 			(getView("searchButton") as UIButton).wipeCallbacks();
-			(getView("searchButton") as UIButton).addClickCallback(onSearch);
+			(getView("searchButton") as UIButton).addClickCallback(new ButtonCallable(onSearch));
 
 			// Hide front card
 			(getView("cardShadowImageRoot") as UIImage).visible = false;
@@ -755,10 +755,10 @@ public class AssistantScreen : UIEADBarWindow
 					signCostImage.dock = "CY";
 					
 					(getView("signingButton") as UIButton).wipeCallbacks();
-					(getView("signingButton") as UIButton).addClickCallback(onSigning);
+					(getView("signingButton") as UIButton).addClickCallback(new ButtonCallable(onSigning));
 					
 					(getView("dropButton") as UIButton).wipeCallbacks();
-					(getView("dropButton") as UIButton).addClickCallback(onDropSigning);
+					(getView("dropButton") as UIButton).addClickCallback(new ButtonCallable(onDropSigning));
 				}
 			}
 			description = Localization.getString("TXT_SCOUT_SEARCH_EXPLAIN_1");
@@ -821,7 +821,7 @@ public class AssistantScreen : UIEADBarWindow
 		}
 
 		scretary.showLoadingSpinner();
-		ServiceLayer.getService().receiveReward(paraJSON, onCallReceiveFinish);
+		ServiceLayer.getService().receiveReward(paraJSON, new StringCallback(onCallReceiveFinish));
 	}
 
 	private void onCallReceiveFinish (string p_string)
@@ -956,7 +956,7 @@ public class AssistantScreen : UIEADBarWindow
 			paraJSON["codeString"] = str;
 
 			scretary.showLoadingSpinner();
-			ServiceLayer.getService().getGiftCode(paraJSON, onFinishGetCode);
+			ServiceLayer.getService().getGiftCode(paraJSON, new StringCallback(onFinishGetCode));
 		}
 	}
 
@@ -1079,9 +1079,9 @@ public class AssistantScreen : UIEADBarWindow
 
 		scretary.showLoadingSpinner();
 		if (TutorialController.isStatus(Tutorial.Scout))
-			MockService.getInstance().scoutSearch(paraJSON, onCallSearchFinish);
+			MockService.getInstance().scoutSearch(paraJSON, new StringCallback(onCallSearchFinish));
 		else
-			ServiceLayer.getService().scoutSearch(paraJSON, onCallSearchFinish);
+			ServiceLayer.getService().scoutSearch(paraJSON, new StringCallback(onCallSearchFinish));
 	}
 
 	private void onCallSearchFinish (string p_string)
@@ -1167,10 +1167,10 @@ public class AssistantScreen : UIEADBarWindow
 					signCostImage.dock = "CY";
 					
 					(getView("signingButton") as UIButton).wipeCallbacks();
-					(getView("signingButton") as UIButton).addClickCallback(onSigning);
+					(getView("signingButton") as UIButton).addClickCallback(new ButtonCallable(onSigning));
 					
 					(getView("dropButton") as UIButton).wipeCallbacks();
-					(getView("dropButton") as UIButton).addClickCallback(onDropSigning);
+					(getView("dropButton") as UIButton).addClickCallback(new ButtonCallable(onDropSigning));
 
 					// Start countdown
 					scretary.initCountDown();
@@ -1330,13 +1330,13 @@ public class AssistantScreen : UIEADBarWindow
 			else {
 				// Visible shadow
 				(getView("cardShadowImageRoot") as UIImage).visible = true;
-				cardFlip1.addClickCallback(flipMain);
+				cardFlip1.addClickCallback(new ButtonCallable(flipMain));
 				cardFlip1.midFlip = showStats;
 				cardFlip1.endFlip = endFlip;
-				cardFlip2.addClickCallback(flipMain);
+				cardFlip2.addClickCallback(new ButtonCallable(flipMain));
 				cardFlip2.midFlip = showStats;
 				cardFlip2.endFlip = endFlip;
-				cardFlip3.addClickCallback(flipMain);
+				cardFlip3.addClickCallback(new ButtonCallable(flipMain));
 				cardFlip3.midFlip = showStats;
 				cardFlip3.endFlip = endFlip;
 				m_isCardSlide = false;
@@ -1508,7 +1508,7 @@ public class AssistantScreen : UIEADBarWindow
 			// For anomalies
 			ErrorPopup window = new ErrorPopup(m_game, Localization.getString("TXT_TITLE_ERROR"), Localization.getString("TXT_SCOUT_NOT_SEARCH"), true);
 			m_game.getUI().errorLayer.addElement(window);
-			window.addCloseFunction(reset);
+			window.addCloseFunction(new ButtonCallable(reset));
 		}
 	}
 	
@@ -1551,9 +1551,9 @@ public class AssistantScreen : UIEADBarWindow
 				
 				scretary.showLoadingSpinner();
 				if (TutorialController.isStatus(Tutorial.Scout))
-					MockService.getInstance().signingCard(paraJSON, onCallSignFinish);
+					MockService.getInstance().signingCard(paraJSON, new StringCallback(onCallSignFinish));
 				else
-					ServiceLayer.getService().signingCard(paraJSON, onCallSignFinish);
+					ServiceLayer.getService().signingCard(paraJSON, new StringCallback(onCallSignFinish));
 			}
 
 		// Diamonds hire
@@ -1575,9 +1575,9 @@ public class AssistantScreen : UIEADBarWindow
 				
 				scretary.showLoadingSpinner();
 				if (TutorialController.isStatus(Tutorial.Scout))
-					MockService.getInstance().signingCard(paraJSON, onCallSignFinish);
+					MockService.getInstance().signingCard(paraJSON, new StringCallback(onCallSignFinish));
 				else
-					ServiceLayer.getService().signingCard(paraJSON, onCallSignFinish);
+					ServiceLayer.getService().signingCard(paraJSON, new StringCallback(onCallSignFinish));
 			}
 		}
 	}
@@ -1642,7 +1642,7 @@ public class AssistantScreen : UIEADBarWindow
 					win4.setText(Localization.getString("TXT_LABEL_TIPS"), Localization.getString("TXT_SIGN_SUCCESS"));
 					win4.setButtonText(Localization.getString("TXT_BUTTON_SHARE"), Localization.getString("TXT_BUTTON_RESUME"));
 					win4.setIcon("Popup/ok");
-					win4.addCallback(onSignShare, progressFTE);
+					win4.addCallback(new ButtonCallable(onSignShare), new ActionCallback(progressFTE));
 
 					m_game.user.assistant.sec = -1;
 
@@ -1727,7 +1727,7 @@ public class AssistantScreen : UIEADBarWindow
 				paraJSON["taskId"] = m_game.user.assistant.searchVo["taskId"].ToString();
 				
 				scretary.showLoadingSpinner();
-				ServiceLayer.getService().dropCard(paraJSON, onCallDropFinish);
+				ServiceLayer.getService().dropCard(paraJSON, new StringCallback(onCallDropFinish));
 			}
 		}
 	}
@@ -1806,13 +1806,13 @@ public class AssistantScreen : UIEADBarWindow
 
 	private void _addListener ()
 	{
-		m_achievementButton.addClickCallback(onShowAchievement);
-		m_activityButton.addClickCallback(onShowActivity);
-		m_vipButton.addClickCallback(onShowVip);
-		m_scoutSearchButton.addClickCallback(onShowScoutSearch);
+		m_achievementButton.addClickCallback(new ButtonCallable(onShowAchievement));
+		m_activityButton.addClickCallback(new ButtonCallable(onShowActivity));
+		m_vipButton.addClickCallback(new ButtonCallable(onShowVip));
+		m_scoutSearchButton.addClickCallback(new ButtonCallable(onShowScoutSearch));
 
 		// Recharge
-		(getView("rechargeBtn") as UIButton).addClickCallback(toStore);
+		(getView("rechargeBtn") as UIButton).addClickCallback(new ActionCallback(toStore));
 	}
 
 	private void toStore ()

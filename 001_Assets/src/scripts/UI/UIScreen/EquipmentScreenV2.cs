@@ -95,8 +95,8 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		addCoinsAndDiamonds();
 		m_card = getView("cardBackground") as UICardV2;
 		m_cardChooseBtn = getView("cardChooseBtn") as UIButton;
-		m_card.addClickCallback(this.onClickChoose);
-		m_cardChooseBtn.addClickCallback(this.onClickChoose);
+		m_card.addClickCallback(new ButtonCallable(this.onClickChoose));
+		m_cardChooseBtn.addClickCallback(new ButtonCallable(this.onClickChoose));
 		Hashtable apiData = m_game.user.deck.apiData;
 		PlayerCard playerCard = s_selectedPlayerCard as PlayerCard;
 		Array selectedEquips = s_selectedEquips;
@@ -312,12 +312,12 @@ public class EquipmentScreenV2 : UIEADBarWindow
 	{
 		for (int i = 0; i < 6; i++)
 		{
-			(getView("equipment" + (i + 1)) as UIButton).addClickCallback(this.onClickEquipment);
+			(getView("equipment" + (i + 1)) as UIButton).addClickCallback(new ButtonCallable(this.onClickEquipment));
 		}
-		(getView("unsnatchBtn") as UIButton).addClickCallback(this.onUnsnatchAllEquipments);
-		(getView("rapidEquipBtn") as UIButton).addClickCallback(this.onRapidEquip);
-		addReturnCallback(toCardContorl);
-		addCloseCallback(toHome);
+		(getView("unsnatchBtn") as UIButton).addClickCallback(new ButtonCallable(this.onUnsnatchAllEquipments));
+		(getView("rapidEquipBtn") as UIButton).addClickCallback(new ButtonCallable(this.onRapidEquip));
+		addReturnCallback(new ActionCallback(toCardContorl));
+		addCloseCallback(new ActionCallback(toHome));
 	}
 
 	private void onClickEquipment(UIButton p_button)
@@ -327,7 +327,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		EnhancePlayerScreenV2.s_selectedEquipments = s_selectedEquips;
 		EnhancePlayerScreenV2.s_selectedPlayerCard = s_selectedPlayerCard;
 		EnhancePlayerScreenV2.prevEquipScreen = prevScreen;
-		fadeOut(this.dispose);
+		fadeOut(new ActionCallback(this.dispose));
 		m_game.getUI().showScreen(50);
 	}
 
@@ -654,7 +654,7 @@ public class EquipmentScreenV2 : UIEADBarWindow
 		{
 			hashtable[m_selectCard] = (object)true;
 		}
-		chooseCardPopup.addCloseCallback(chooseFinished);
+		chooseCardPopup.addCloseCallback(new ActionCallable<Hashtable>(chooseFinished));
 		chooseCardPopup.populateData(m_cards, hashtable, 1);
 	}
 

@@ -54,7 +54,7 @@ public class VIPBannerPopup : UIWindow
 		m_pageTable = getView("dataList") as UISwipeList;
 		m_pageTable.callback = drawDataPanel;
 		m_pageTable.moveOneCallback = moveOneFinished;
-		(getView("background") as UIButton).addClickCallback(delegate(UIButton b) {dispose();});
+		(getView("background") as UIButton).addClickCallback(new ButtonCallable(delegate(UIButton b) {dispose();}));
 		setPoint(m_point1, HOVER);
 		setPoint(m_point2, NORMAL);
 		addPointEvent();
@@ -111,20 +111,20 @@ public class VIPBannerPopup : UIWindow
 		
 		int num = 2;
 		for (int i = 1; i <= num; i++) {
-			(getView("point_" + i) as UIButton).addClickCallback(changePage);
+			(getView("point_" + i) as UIButton).addClickCallback(new ButtonCallable(changePage));
 		}
 	}
 	
 	private void  addBannerEvent()
 	{
 		if (m_showFirstP) {
-			(getView("banner." + 0 + ",0") as UIButton).addClickCallback(toFirstP);
+			(getView("banner." + 0 + ",0") as UIButton).addClickCallback(new ButtonCallable(toFirstP));
 		}
 		if (m_showVIP) {
 			if (m_showFirstP) {
-				(getView("banner." + 1 + ",0") as UIButton).addClickCallback(toVIP2);
+				(getView("banner." + 1 + ",0") as UIButton).addClickCallback(new ButtonCallable(toVIP2));
 			} else {
-				(getView("banner." + 0 + ",0") as UIButton).addClickCallback(toVIP2);
+				(getView("banner." + 0 + ",0") as UIButton).addClickCallback(new ButtonCallable(toVIP2));
 			}
 		}
 	}
@@ -277,7 +277,7 @@ public class VIPBannerPopup : UIWindow
 		System.Collections.Hashtable idTable = new System.Collections.Hashtable();
 		idTable["userId"] = m_game.user.userId;
 		m_callFinished = false;
-		m_call = ServiceLayer.getService().getGiftBanner(idTable, onGetBanner);
+		m_call = ServiceLayer.getService().getGiftBanner(idTable, new StringCallback(onGetBanner));
 	}
 	
 	private void  onGetBanner(string p_string)

@@ -264,7 +264,7 @@ public class MatchRewardScreen : UIWindow
 			text = text.Replace("{oppScore}", RuntimeServices.op_Addition(this.match.aiTeam.score, string.Empty));
 			text = text.Replace("{oppTeamName}", ((User)this.user).nextOpponent.teamName);
 			this.m_shareText = text;
-			this.m_shareButton.addClickCallback(new Action<UIButton>(onShare));
+			this.m_shareButton.addClickCallback(new ButtonCallable(onShare));
 			if (this.match.isClubPvp)
 			{
 				stars = 3;
@@ -497,7 +497,7 @@ public class MatchRewardScreen : UIWindow
 			((BasePopup)championPopup).setContent(Localization.getString("TXT_GET_CHAMPIN").Replace("{matchName}", ((User)this.user).currentLeagueInfo.leagueName));
 			this.m_game.getUI().overLayer.addElement(championPopup);
 		}
-		backgroundButton.addClickCallback(new Action(clickScreen));
+		backgroundButton.addClickCallback(new ActionCallback(clickScreen));
 		this.resetPos(this.match.isPvp);
 		try
 		{
@@ -579,7 +579,7 @@ public class MatchRewardScreen : UIWindow
 		UIImage infoBackground = (object)((UIContainer)this).getView("infoBG") as UIImage;
 		Hash[] fadeTween = new Hash[1];
 		fadeTween[0] = new Hash { { "target", TargetVar.alpha }, { "value", 0.001f } };
-		((UIContainer)leagueInfoLabel).tweenTo(0.8f, 0.5f, fadeTween, new Action<UIContainer>(showSkill));
+		((UIContainer)leagueInfoLabel).tweenTo(0.8f, 0.5f, fadeTween, new ActionCallable<UIContainer>(showSkill));
 		((UIContainer)infoBackground).visible = false;
 	}
 
@@ -645,7 +645,7 @@ public class MatchRewardScreen : UIWindow
 		{
 			ErrorPopup errorPopup = new ErrorPopup(this.m_game, Localization.getString("TXT_TITLE_ERROR"), Localization.getString("TXT_LABEL_SERVERERROR"));
 			this.m_game.getUI().errorLayer.addElement(errorPopup);
-			errorPopup.addCloseFunction(new Action(gotoPrev));
+			errorPopup.addCloseFunction(new ActionCallback(gotoPrev));
 			return;
 		}
 		CardRewardPopUp cardRewardPopUp = new CardRewardPopUp(this.m_game, this.m_hasChampcionReward);
@@ -669,7 +669,7 @@ public class MatchRewardScreen : UIWindow
 		cardRewardPopUp.fixPos();
 		this.m_game.getUI().overLayer.addElement(cardRewardPopUp);
 		this.m_cardReward = cardRewardPopUp;
-		cardRewardPopUp.addDoEnd(new Action(gotoPrev));
+		cardRewardPopUp.addDoEnd(new ActionCallback(gotoPrev));
 	}
 
 	private void showCoinReward(bool p_show)
@@ -726,7 +726,7 @@ public class MatchRewardScreen : UIWindow
 				confirmPopup.setButtonText("强虐", "不，谢谢", RuntimeServices.op_Addition(string.Empty, this.m_fightAgainDiamond));
 			}
 		}
-		confirmPopup.addCallback(new Action<UIButton>(fightAgain), new Action(gotoPrev));
+		confirmPopup.addCallback(new ButtonCallable(fightAgain), new ActionCallback(gotoPrev));
 	}
 
 	private void fightAgain(UIButton p_button)

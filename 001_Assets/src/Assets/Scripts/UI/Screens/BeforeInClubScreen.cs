@@ -37,7 +37,7 @@ public class BeforeInClubScreen : UIWindowWithBar
 		m_tabActivedBar  = this.getView("tabActiveBar")    as UIContainer;
 		m_contentContainer = this.getView("contentPanel") as UIImage;
 		_setupTabs();
-		addReturnCallback(back);
+		addReturnCallback(new ButtonCallable(back));
 	}
 
 	private	void _addListener()
@@ -45,7 +45,7 @@ public class BeforeInClubScreen : UIWindowWithBar
 		for(int i = 0;i < m_tabContainer.numChildren; i ++ )
 		{
 			UIButton _tab = m_tabContainer.getChildAt(i) as UIButton;
-			_tab.addClickCallback(tabClicked);
+			_tab.addClickCallback(new ButtonCallable(tabClicked));
 		}
 		tabClicked(m_tabContainer.getChildAt(0) as UIButton);
 	}

@@ -23,20 +23,20 @@ public class ChampionshipScreen : UIWindowWithBar
 			match1.visible = false;
 			pvpBtn.visible = true;
 			pvpBtn.wipeCallbacks();
-			pvpBtn.addClickCallback( toPvp );
+			pvpBtn.addClickCallback( new ActionCallback(toPvp) );
 		}
 		else
 		{
 			match1.visible = true;
 			pvpBtn.visible = false;
-			match1.addClickCallback( toPvp );
+			match1.addClickCallback( new ActionCallback(toPvp) );
 		}
 		
 		var	match2	= this.getView( "match2" ) as UIButton;
-		match2.addClickCallback( toLeague );
+		match2.addClickCallback( new ActionCallback(toLeague) );
 		
 		var	match4	= this.getView( "match4" ) as UIButton;
-		match4.addClickCallback( toTimeLimit );
+		match4.addClickCallback( new ActionCallback(toTimeLimit) );
 	}
 	
 	private	void	toPvp()

@@ -50,7 +50,7 @@ public class SearchClubPanel : UIContainer
 	
 	private void _addListener()
 	{
-		m_searchBtn.addClickCallback(search);
+		m_searchBtn.addClickCallback(new ButtonCallable(search));
 		//隊伍按鈕
 		for(int i = 0; i<m_pageTable.numHitTargets; i++){		
 			for(int j=0; j < m_pageTable.numItems; j++)
@@ -58,8 +58,8 @@ public class SearchClubPanel : UIContainer
 				UIButton detailBtn = m_pageTable.getView("listBackground."+i+","+j) as UIButton;
 				UIButton joinInBtn = m_pageTable.getView("partin."+i+","+j) as UIButton;
 
-				detailBtn.addClickCallback(detail);		
-				joinInBtn.addClickCallback(joinIn);
+				detailBtn.addClickCallback(new ButtonCallable(detail));		
+				joinInBtn.addClickCallback(new ButtonCallable(joinIn));
 			}
 		}
 	}

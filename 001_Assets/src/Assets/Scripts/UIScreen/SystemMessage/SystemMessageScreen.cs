@@ -53,14 +53,14 @@ public class SystemMessageScreen : UIWindowWithBar
 		m_pageTable.draw();
 
 		// Title button call back
-		tab1Btn.addClickCallback(toChatRoom);
+		tab1Btn.addClickCallback(new ButtonCallable(toChatRoom));
 		// Return and close buttons
-		addReturnCallback(close);
-		addCloseCallback(toLanding);
+		addReturnCallback(new ActionCallback(close));
+		addCloseCallback(new ActionCallback(toLanding));
 
 		clickScreenReturn = true;
 		showPolish = false;
-		m_contentWrap.tweenTo(0.04f, 0.04f, new Boo.Lang.Hash[]{new Boo.Lang.Hash{{"target", TargetVar.alpha}, {"value", 1f}}}, getMessage);
+		m_contentWrap.tweenTo(0.04f, 0.04f, new Boo.Lang.Hash[]{new Boo.Lang.Hash{{"target", TargetVar.alpha}, {"value", 1f}}}, new ActionCallback(getMessage));
 	}
 	
 	private void drawMessageItem(System.Object p_data, int p_index, int p_draw)
@@ -179,7 +179,7 @@ public class SystemMessageScreen : UIWindowWithBar
 	public virtual void close()
 	{
 		m_contentWrap.visible = false;
-		m_contentWrap.tweenTo(0.04f, 0.04f, new Boo.Lang.Hash[]{new Boo.Lang.Hash{{"target", TargetVar.alpha}, {"value", 0.001f}}}, dispose);
+		m_contentWrap.tweenTo(0.04f, 0.04f, new Boo.Lang.Hash[]{new Boo.Lang.Hash{{"target", TargetVar.alpha}, {"value", 0.001f}}}, new ActionCallback(dispose));
 	}
 
 	protected override void toLanding()

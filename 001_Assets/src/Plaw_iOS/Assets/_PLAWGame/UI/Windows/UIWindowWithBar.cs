@@ -57,7 +57,7 @@ public class BoostButton : MatchHUD
 		}
 		else
 		{
-			m_boostButton.addClickCallback( boostAll );
+			m_boostButton.addClickCallback( new ButtonCallable(boostAll) );
 			( this.getView("captionBoost") as UILabel ).text = "x " + m_game.user.boosts;
 		}
 
@@ -123,7 +123,7 @@ public class BoostButton : MatchHUD
 			view.y = pos.y;
 			view.wipeTweens();
 			float time = UnityEngine.Random.value*1.5f;
-			view.tweenTo( 0, time, new object[0], this.tweenStar, TweenTypes.linear );
+			view.tweenTo( 0, time, new object[0], new ActionCallable<UIContainer>(this.tweenStar), TweenTypes.linear );
 		}
 	}
 
@@ -143,7 +143,7 @@ public class BoostButton : MatchHUD
 				{ "target", TargetVar.Y },
 				{ "value", p_container.y - p_container.height*2.5f }
 			}
-		}, this.removeFromVisible, TweenTypes.linear );
+		}, new ActionCallable<UIContainer>(this.removeFromVisible), TweenTypes.linear );
 		m_visibleStars.push( p_container );
 	}
 
@@ -222,7 +222,7 @@ public class BoostButton : MatchHUD
 			Hashtable parameters = new Hashtable();
 			parameters[ "userId" ] = m_game.user.userId;
 			parameters[ "boosts" ] = 1;
-			m_calls.Add( ServiceLayer.getService().useBoost( parameters, confirmUseBoost ) );
+			m_calls.Add( ServiceLayer.getService().useBoost( parameters, new StringCallback(confirmUseBoost) ) );
 		}
 		else
 			progressing = false;

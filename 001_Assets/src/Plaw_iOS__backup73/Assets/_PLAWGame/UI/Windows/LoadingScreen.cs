@@ -40,7 +40,7 @@ public class MatchFooter : MatchHUD
 		UISliderBar metter = this.getView( "metterBackground" ) as UISliderBar;
 		if( m_game.user.level >= 10 )
 		{
-			metter.addSnapCallback( changeAggression );
+			metter.addSnapCallback( new ActionCallable<UISliderBar>(changeAggression) );
 			metter.snapToDrawPoint( 1 );
 		}
 		else

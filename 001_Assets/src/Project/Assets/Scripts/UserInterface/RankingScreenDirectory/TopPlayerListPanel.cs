@@ -41,7 +41,7 @@ public class TopPlayerListPanel : UIContainer
 		var name = "playerAttrTabs";
 		var tabUIData = "UIData/PlayerAttrTabs";
 		System.Action<UIButton> callBack = tabClicked;
-		m_tabs = new UITabWidget(m_game, name, tabUIData, callBack);
+		m_tabs = new UITabWidget(m_game, name, tabUIData, new ButtonCallable(callBack));
 		m_tabContainer.addElement(m_tabs);
 	}
 	

@@ -163,7 +163,7 @@ public class SearchPlayerScreen : UIEADBarWindow
 			(getView("signingButton") as UIButton).visible = false;
 
 			(getView("searchButton") as UIButton).wipeCallbacks();
-			(getView("searchButton") as UIButton).addClickCallback(onSearch);
+			(getView("searchButton") as UIButton).addClickCallback(new ButtonCallable(onSearch));
 
 
 			(getView("cardShadowImageRoot") as UIImage).visible = false;
@@ -264,9 +264,9 @@ public class SearchPlayerScreen : UIEADBarWindow
 					l_signCostImage.dock = "CY";
 
 					(getView("signingButton") as UIButton).wipeCallbacks();
-					(getView("signingButton") as UIButton).addClickCallback(onSigning);
+					(getView("signingButton") as UIButton).addClickCallback(new ButtonCallable(onSigning));
 					(getView("dropButton") as UIButton).wipeCallbacks();
-					(getView("dropButton") as UIButton).addClickCallback(onDropSigning);
+					(getView("dropButton") as UIButton).addClickCallback(new ButtonCallable(onDropSigning));
 
 
 				}
@@ -393,9 +393,9 @@ public class SearchPlayerScreen : UIEADBarWindow
 		showLoadingSpinner();
 
 		if(TutorialController.isStatus(Tutorial.Scout))
-			MockService.getInstance().scoutSearch(arguments, onCallSearchFinish);
+			MockService.getInstance().scoutSearch(arguments, new StringCallback(onCallSearchFinish));
 		else
-			ServiceLayer.getService().scoutSearch(arguments, onCallSearchFinish);
+			ServiceLayer.getService().scoutSearch(arguments, new StringCallback(onCallSearchFinish));
 	}
 
 	/// <summary>
@@ -479,9 +479,9 @@ public class SearchPlayerScreen : UIEADBarWindow
 					l_signCostImage.dock = "CY";
 
 					(getView("signingButton") as UIButton).wipeCallbacks();
-					(getView("signingButton") as UIButton).addClickCallback(onSigning);
+					(getView("signingButton") as UIButton).addClickCallback(new ButtonCallable(onSigning));
 					(getView("dropButton") as UIButton).wipeCallbacks();
-					(getView("dropButton") as UIButton).addClickCallback(onDropSigning);
+					(getView("dropButton") as UIButton).addClickCallback(new ButtonCallable(onDropSigning));
 
 					initCountDown();
 
@@ -696,13 +696,13 @@ public class SearchPlayerScreen : UIEADBarWindow
 
 
 				//自动点击
-				l_cardObjOne.addClickCallback(flipMain);
+				l_cardObjOne.addClickCallback(new ButtonCallable(flipMain));
 				l_cardObjOne.midFlip = showStats;
 				l_cardObjOne.endFlip = endFlip;
-				l_cardObjTwo.addClickCallback(flipMain);
+				l_cardObjTwo.addClickCallback(new ButtonCallable(flipMain));
 				l_cardObjTwo.midFlip = showStats;
 				l_cardObjTwo.endFlip = endFlip;
-				l_cardObjThree.addClickCallback(flipMain);
+				l_cardObjThree.addClickCallback(new ButtonCallable(flipMain));
 				l_cardObjThree.midFlip = showStats;
 				l_cardObjThree.endFlip = endFlip;
 
@@ -972,9 +972,9 @@ public class SearchPlayerScreen : UIEADBarWindow
 			showLoadingSpinner();
 
 			if(TutorialController.isStatus(Tutorial.Scout))
-				MockService.getInstance().signingCard(arguments, onCallSignFinish);
+				MockService.getInstance().signingCard(arguments, new StringCallback(onCallSignFinish));
 			else
-				ServiceLayer.getService().signingCard(arguments, onCallSignFinish);
+				ServiceLayer.getService().signingCard(arguments, new StringCallback(onCallSignFinish));
 
 		}
 		else
@@ -999,9 +999,9 @@ public class SearchPlayerScreen : UIEADBarWindow
 			showLoadingSpinner();
 
 			if(TutorialController.isStatus(Tutorial.Scout))
-				MockService.getInstance().signingCard(arguments, onCallSignFinish);
+				MockService.getInstance().signingCard(arguments, new StringCallback(onCallSignFinish));
 			else
-				ServiceLayer.getService().signingCard(arguments, onCallSignFinish);
+				ServiceLayer.getService().signingCard(arguments, new StringCallback(onCallSignFinish));
 		}
 
 
@@ -1095,7 +1095,7 @@ public class SearchPlayerScreen : UIEADBarWindow
 					l_popupSuccess.setText(Localization.getString("TXT_LABEL_TIPS"), Localization.getString("TXT_SIGN_SUCCESS"));
 					l_popupSuccess.setButtonText(Localization.getString("TXT_BUTTON_SHARE"), Localization.getString("TXT_BUTTON_RESUME"));
 					l_popupSuccess.setIcon("Popup/ok");
-					l_popupSuccess.addCallback(onSignShare, progressFTE);
+					l_popupSuccess.addCallback(new ButtonCallable(onSignShare), new ActionCallback(progressFTE));
 
 					m_game.user.assistant.sec = -1;
 					m_game.user.assistant.searchVo = null;
@@ -1205,7 +1205,7 @@ public class SearchPlayerScreen : UIEADBarWindow
 
 		showLoadingSpinner();
 
-		ServiceLayer.getService().dropCard(arguments, onCallDropFinish);
+		ServiceLayer.getService().dropCard(arguments, new StringCallback(onCallDropFinish));
 
 	}
 
