@@ -23,14 +23,14 @@ public class DataTable
 	
 	public virtual double getValue( int p_row, int p_column )    
 	{ 
-		string lData = ( m_hashtable[ String.Empty + p_row ] as Array )[ p_column ] as string;
+		string lData = ( m_hashtable[ String.Empty + p_row ] as Array )[ p_column ].ToString();
 		return double.Parse( lData ); 
 	}
 	
 	public virtual double getValue( string p_row, int p_column )    
 	{ 
 		double lData = 0;
-		double.TryParse( ( m_hashtable[ p_row ] as Array )[ p_column ] as string, out lData );
+		double.TryParse( ( m_hashtable[ p_row ] as Array )[ p_column ].ToString(), out lData );
 		return lData;
 	}
 	
@@ -54,7 +54,7 @@ public class DataTable
 			m_keys.push( key );
 			
 			// Loop through the row data and insert it into the hash table.
-			for( int i = 0; i < rowData.Count; ++i )		{ 	entriesInRow.push( rowData[ i ].ToString() ); 	}
+			for( int i = 0; i < rowData.Count; ++i )		{ 	entriesInRow.push( rowData[ i ] ); 	}
 		}
 		
 		return true;
