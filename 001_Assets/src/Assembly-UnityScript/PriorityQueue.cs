@@ -71,7 +71,7 @@ public class PriorityQueue {
             for (int i = 0; i < difference; i++) p_list.Add(null);
         } else if (difference > 0) p_list.RemoveRange(count - difference, difference);
     }
-    private int parent(int p_index) => (p_index - 1) >> 1;
-    private int left(int p_index) => (p_index << 1) + 1;
-    private int right(int p_index) => (p_index << 1) + 2;
+    private int parent(int p_index) => p_index >> 1;
+    private int left(int p_index) => p_index << 1;
+    private int right(int p_index) => (p_index << 1) + 1;
 }
