@@ -7,12 +7,11 @@
 //   com.velnevia.basketball.MyWebViewHelper    initWebView: the portal's sign-in page answers
 //                                              {"userId","userName","token"} of the account in Settings; a
 //                                              payment page (create-payment) answers "__CLOSEDBYUSER__" (unpaid)
-//   com.velnevia.basketball.MyTextInputHelper  openTextInput answers {"token","content"} with the next text
-//                                              the player typed (TypedTexts), else the text as it was
+//   com.velnevia.basketball.MyTextInputHelper  openTextInput opens a text box; the text the player types
+//                                              (MyTextInputHelper.Type) answers {"token","content"}
 //   com.velnevia.basketball.MyDialog           the notice page: plain, no answer
 //   com.tuisongbao.android.unity.PushYunProxy  the push service: plain, no answer
 // Calls to any other class or method answer null.
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Text.Json;
 using UnityEngine;
@@ -26,7 +25,7 @@ namespace AndroidSide
 		static MyWebViewHelper s_webView = new MyWebViewHelper();
 		static MyTextInputHelper s_textInput = new MyTextInputHelper();
 
-		// Answers the Java calls from now on, with the plug-ins' state cleared (TypedTexts too).
+		// Answers the Java calls from now on, with the plug-ins' state cleared.
 		public static void Install()
 		{
 			lock (s_lock)
@@ -34,7 +33,6 @@ namespace AndroidSide
 				s_resources = new GetResourceHelper();
 				s_webView = new MyWebViewHelper();
 				s_textInput = new MyTextInputHelper();
-				MyTextInputHelper.TypedTexts.Clear();
 			}
 			AndroidJavaObject.Bridge = Call;
 		}
@@ -130,11 +128,26 @@ namespace AndroidSide
 
 	public class MyTextInputHelper
 	{
-		// What the player types, one text per text box opened, in order (the start fills it).
-		public static readonly ConcurrentQueue<string> TypedTexts = new ConcurrentQueue<string>();
+		// The text box open now, which the player's next typed text answers.
+		static MyTextInputHelper s_open;
+		static string s_token;
 
 		string m_gameObjectName;
 		string m_callbackName;
+
+		// The player types into the open text box (the start calls this).
+		public static void Type(string text)
+		{
+			MyTextInputHelper open = s_open;
+			if (open == null)
+				return;
+			s_open = null;
+			EngineLoop.SendMessage(open.m_gameObjectName, open.m_callbackName, JavaSide.Json(new Dictionary<string, string>
+			{
+				{ "token", s_token },
+				{ "content", text },
+			}));
+		}
 
 		internal void Call(string methodName, object[] args)
 		{
@@ -143,13 +156,8 @@ namespace AndroidSide
 				case "setGameObjectName": m_gameObjectName = (string)args[0]; break;
 				case "setCallbackFunc": m_callbackName = (string)args[0]; break;
 				case "openTextInput":
-					string text;
-					if (!TypedTexts.TryDequeue(out text)) text = (string)args[1] ?? string.Empty;
-					EngineLoop.SendMessage(m_gameObjectName, m_callbackName, JavaSide.Json(new Dictionary<string, string>
-					{
-						{ "token", (string)args[0] },
-						{ "content", text },
-					}));
+					s_open = this;
+					s_token = (string)args[0];
 					break;
 			}
 		}

@@ -220,7 +220,8 @@ namespace UnityEngine
 		public static void LogException(Exception exception)
 		{
 			string condition = exception.GetType().Name + ": " + exception.Message;
-			Write("Exception: ", condition, exception.StackTrace, LogType.Exception);
+			string top = exception.StackTrace == null ? null : exception.StackTrace.TrimStart().Split('\n')[0].Trim();
+			Write("Exception: ", top == null ? condition : condition + " " + top, exception.StackTrace, LogType.Exception);
 		}
 	}
 
