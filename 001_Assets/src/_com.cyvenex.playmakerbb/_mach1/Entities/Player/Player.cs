@@ -2537,7 +2537,7 @@ public class Player : MovingEntity
 	 
 	private void applyModifiers( UnityScript.Lang.Array p_modifiers )
 	{
-		foreach( IModifier x in p_modifiers)
+		foreach( IModifier x in p_modifiers ?? new UnityScript.Lang.Array())
 		{
 		   x.apply(this);
 		}
