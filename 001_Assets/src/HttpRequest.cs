@@ -153,7 +153,7 @@ public class HttpRequest
 			}
 		}
 		
-		yield break;
+		return null;
 	}
 	
 	private bool errorCheck(WWW p_www)

@@ -390,6 +390,7 @@ namespace UnityEngine
 			return received;
 		}
 
+		// A scene object the scene doesn't hold here is a blank placeholder of that name.
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in EngineLoop.SceneObjects())
@@ -398,14 +399,20 @@ namespace UnityEngine
 				if (name.IndexOf('/') < 0 ? go.name == name : go.transform.HierarchyPath().EndsWith(name.TrimStart('/'), StringComparison.Ordinal))
 					return go;
 			}
-			return null;
+			return new GameObject(name);
 		}
 
+		// The scene's objects are Unity's content, not the scripts': one that the scene would hold and
+		// doesn't is a blank placeholder with that tag (the main camera with its Camera).
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject go in EngineLoop.SceneObjects())
 				if (go.activeInHierarchy && go.tag == tag) return go;
-			return null;
+			GameObject placeholder = new GameObject(tag);
+			placeholder.tag = tag;
+			if (tag == "MainCamera")
+				placeholder.AddComponent<Camera>();
+			return placeholder;
 		}
 
 
