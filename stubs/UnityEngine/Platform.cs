@@ -221,7 +221,7 @@ namespace UnityEngine
 		{
 			string condition = exception.GetType().Name + ": " + exception.Message;
 			string top = exception.StackTrace == null ? null : exception.StackTrace.TrimStart().Split('\n')[0].Trim();
-			Write("Exception: ", top == null ? condition : condition + " " + top + (System.Environment.GetEnvironmentVariable("DBG") != null ? exception.StackTrace : ""), exception.StackTrace, LogType.Exception);
+			Write("Exception: ", top == null ? condition : condition + " " + top + (System.Environment.GetEnvironmentVariable("UNITY_LOG_STACK") != null ? exception.StackTrace : ""), exception.StackTrace, LogType.Exception);
 		}
 	}
 
