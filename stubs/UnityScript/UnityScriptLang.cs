@@ -29,6 +29,12 @@ namespace UnityScript.Lang
 			return new Array((IEnumerable)items);
 		}
 
+		// A list decoded from JSON, coerced to an Array as UnityScript's casts do.
+		public static implicit operator Array(ArrayList items)
+		{
+			return items == null ? null : new Array((IEnumerable)items);
+		}
+
 		public object this[int index]
 		{
 			get { return InnerList[index]; }

@@ -186,7 +186,7 @@ public class CardConstants
 	
 	public static void drawGenerationPipsV2(UIPageTable p_pageTable)
 	{
-		p_pageTable.callback = (Action<object, int>)delegate(object p_data, int p_index) {
+		p_pageTable.callback = new CallableAction((Action<object, int>)delegate(object p_data, int p_index) {
 			Card card = p_data as Card;
 			UIImage pipImg = (p_pageTable.getChildAt(p_index) as UIImage);
 			
@@ -195,7 +195,7 @@ public class CardConstants
 			string unfilled = string.Empty;
 			
 			if(p_index <= card.generation - 1) { pipImg.image = filled; } else { pipImg.image = unfilled; }
-		};
+		});
 	}
 	
 	public static void drawGenerationPips(UIPageTable p_pageTable)

@@ -281,7 +281,7 @@ public class UIContainer : UIElement
 		
 		if (null != p_obj["children"])
 		{
-			UnityScript.Lang.Array children = (UnityScript.Lang.Array)p_obj["children"];
+			UnityScript.Lang.Array children = (UnityScript.Lang.Array)(ArrayList)p_obj["children"];
 			for (int i = 0; i < children.length; ++i)
 			{
 				Hashtable child = (Hashtable)children[i];
