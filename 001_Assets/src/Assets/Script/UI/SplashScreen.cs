@@ -449,7 +449,7 @@ public class SplashScreen : UIContainer {
             //serverList
             m_serverListData = content["gameServerList"];
             m_serverList = this.getView("serverList") as UISwipeListVertical;
-            m_serverList.data = m_serverListData as UnityScript.Lang.Array;
+            m_serverList.data = (UnityScript.Lang.Array)(m_serverListData as ArrayList);
             m_serverList.callback = new CallbackAdapter(serverListCallback);
             m_serverList.reset();
             m_serverList.draw();
@@ -569,7 +569,7 @@ public class SplashScreen : UIContainer {
             m_serverListData = content["gameServerList"];
             
             //url setting
-            var urlSettingList = content["urlSettingList"] as UnityScript.Lang.Array;
+            var urlSettingList = (UnityScript.Lang.Array)(content["urlSettingList"] as ArrayList);
             foreach (Hashtable urlSetting in urlSettingList)
             {
                 var urlName = urlSetting["urlName"].ToString();
@@ -605,7 +605,7 @@ public class SplashScreen : UIContainer {
 			
 			//apply data to list
 			m_serverList = this.getView("serverList") as UISwipeListVertical;
-			m_serverList.data = m_serverListData as UnityScript.Lang.Array;
+			m_serverList.data = (UnityScript.Lang.Array)(m_serverListData as ArrayList);
 			m_serverList.callback = new CallbackAdapter(serverListCallback);
 			m_serverList.draw();
 		 
