@@ -172,12 +172,12 @@ public class ClubStorePanel : UIContainer
         addElement(m_myContributionWrap);
         if (null != m_itemList)
         {
-            m_itemList.callback = drawStoreItem;
+            m_itemList.callback = new CallbackAdapter(drawStoreItem);
         }
 
         if (null != m_cardList)
         {
-            m_cardList.callback = drawCardItem;
+            m_cardList.callback = new CallbackAdapter(drawCardItem);
         }
     }
 

@@ -54,7 +54,7 @@ public class UserRewardScreen : UIEADBarWindow {
 		m_purchaseButton = getView("tabActiveBtn3") as UIButton;
 		m_taskButton = getView("tabActiveBtn2") as UIButton;
 		m_achievementTaskListTable.data = achievements;
-		m_achievementTaskListTable.callback = drawAchievementlement;
+		m_achievementTaskListTable.callback = new CallbackAdapter(drawAchievementlement);
 		m_achievementTaskListTable.draw();
 		m_achievementOrgWidth = m_achievementSwipArea.width;
 		m_achievementOrgHeight = m_achievementSwipArea.height;
@@ -67,12 +67,12 @@ public class UserRewardScreen : UIEADBarWindow {
 			
 		}
 		m_activityTaskListTable.data = activities;
-		m_activityTaskListTable.callback = drawActivitylement;
+		m_activityTaskListTable.callback = new CallbackAdapter(drawActivitylement);
 		m_activityTaskListTable.draw();
 		m_activityOrgWidth = m_activitySwipArea.width;
 		m_activityOrgHeight = m_activitySwipArea.height;
 		m_taskListTable.data = tasks;
-		m_taskListTable.callback = drawTaskelement;
+		m_taskListTable.callback = new CallbackAdapter(drawTaskelement);
 		m_taskListTable.draw();
 		m_taskOrgWidth = m_taskSwipArea.width;
 		m_taskOrgHeight = m_taskSwipArea.height;

@@ -125,7 +125,7 @@ public class ChangeLineUpScreen : UIWindowWithBar {
 		cardArray = user.deck.sortDeck(cardArray, 0);
 		
 		m_swipList = getView("swipelist") as UISwipeList;
-		m_swipList.callback = drawCards;
+		m_swipList.callback = new CallbackAdapter(drawCards);
 		m_swipList.data = cardArray;
 		m_swipList.reset();
 		m_swipList.draw();

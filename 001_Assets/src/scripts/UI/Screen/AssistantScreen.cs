@@ -171,7 +171,7 @@ public class AssistantScreen : UIEADBarWindow
 
 		/* Draw achievement module */
 		m_achievementTaskListTable.data = achievementVos;
-		m_achievementTaskListTable.callback = drawAchievementlement;
+		m_achievementTaskListTable.callback = new CallbackAdapter(drawAchievementlement);
 		m_achievementTaskListTable.draw();
 
 		for (int i = 0; i < m_achievementTaskListTable.numHitTargets; i++) {
@@ -184,7 +184,7 @@ public class AssistantScreen : UIEADBarWindow
 
 		/* Draw mission module */
 		m_activityTaskListTable.data = activityVos;
-		m_activityTaskListTable.callback = drawActivitylement;
+		m_activityTaskListTable.callback = new CallbackAdapter(drawActivitylement);
 		m_activityTaskListTable.draw();
 
 		/* Draw scout search module */
@@ -1331,14 +1331,14 @@ public class AssistantScreen : UIEADBarWindow
 				// Visible shadow
 				(getView("cardShadowImageRoot") as UIImage).visible = true;
 				cardFlip1.addClickCallback(new ButtonCallable(flipMain));
-				cardFlip1.midFlip = showStats;
-				cardFlip1.endFlip = endFlip;
+				cardFlip1.midFlip = new ButtonCallable(showStats);
+				cardFlip1.endFlip = new ButtonCallable(endFlip);
 				cardFlip2.addClickCallback(new ButtonCallable(flipMain));
-				cardFlip2.midFlip = showStats;
-				cardFlip2.endFlip = endFlip;
+				cardFlip2.midFlip = new ButtonCallable(showStats);
+				cardFlip2.endFlip = new ButtonCallable(endFlip);
 				cardFlip3.addClickCallback(new ButtonCallable(flipMain));
-				cardFlip3.midFlip = showStats;
-				cardFlip3.endFlip = endFlip;
+				cardFlip3.midFlip = new ButtonCallable(showStats);
+				cardFlip3.endFlip = new ButtonCallable(endFlip);
 				m_isCardSlide = false;
 			}
 		}
@@ -1386,13 +1386,13 @@ public class AssistantScreen : UIEADBarWindow
 		case "cardImage1":
 			card2 = getView("cardImage2") as UIButton;
 			card2Flip = card2 as CardFlip;
-			card2Flip.midFlip = showStats2;
-			card2Flip.endFlip = endFlip2;
+			card2Flip.midFlip = new ButtonCallable(showStats2);
+			card2Flip.endFlip = new ButtonCallable(endFlip2);
 			card2Flip.flip();
 			card3 = getView("cardImage3") as UIButton;
 			card3Flip = card3 as CardFlip;
-			card3Flip.midFlip = showStats2;
-			card3Flip.endFlip = endFlip2;
+			card3Flip.midFlip = new ButtonCallable(showStats2);
+			card3Flip.endFlip = new ButtonCallable(endFlip2);
 			card3Flip.flip();
 
 			(getView("cardImageSelect1") as UIImage).visible = true;
@@ -1400,13 +1400,13 @@ public class AssistantScreen : UIEADBarWindow
 		case "cardImage2":
 			card1 = getView("cardImage1") as UIButton;
 			card1Flip = card1 as CardFlip;
-			card1Flip.midFlip = showStats2;
-			card1Flip.endFlip = endFlip2;
+			card1Flip.midFlip = new ButtonCallable(showStats2);
+			card1Flip.endFlip = new ButtonCallable(endFlip2);
 			card1Flip.flip();
 			card3 = getView("cardImage3") as UIButton;
 			card3Flip = card3 as CardFlip;
-			card3Flip.midFlip = showStats2;
-			card3Flip.endFlip = endFlip2;
+			card3Flip.midFlip = new ButtonCallable(showStats2);
+			card3Flip.endFlip = new ButtonCallable(endFlip2);
 			card3Flip.flip();	
 
 			(getView("cardImageSelect2") as UIImage).visible = true;
@@ -1414,13 +1414,13 @@ public class AssistantScreen : UIEADBarWindow
 		case "cardImage3":
 			card1 = getView("cardImage1") as UIButton;
 			card1Flip = card1 as CardFlip;
-			card1Flip.midFlip = showStats2;
-			card1Flip.endFlip = endFlip2;
+			card1Flip.midFlip = new ButtonCallable(showStats2);
+			card1Flip.endFlip = new ButtonCallable(endFlip2);
 			card1Flip.flip();
 			card2 = getView("cardImage2") as UIButton;
 			card2Flip = card2 as CardFlip;
-			card2Flip.midFlip = showStats2;
-			card2Flip.endFlip = endFlip2;
+			card2Flip.midFlip = new ButtonCallable(showStats2);
+			card2Flip.endFlip = new ButtonCallable(endFlip2);
 			card2Flip.flip();
 
 			(getView("cardImageSelect3") as UIImage).visible = true;

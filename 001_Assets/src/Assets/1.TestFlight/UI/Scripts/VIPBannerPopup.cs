@@ -52,8 +52,8 @@ public class VIPBannerPopup : UIWindow
 		m_point2 = getView("point_2") as UIButton;
 		m_loading = getView("loading") as UIImage;
 		m_pageTable = getView("dataList") as UISwipeList;
-		m_pageTable.callback = drawDataPanel;
-		m_pageTable.moveOneCallback = moveOneFinished;
+		m_pageTable.callback = new CallbackAdapter(drawDataPanel);
+		m_pageTable.moveOneCallback = new CallableDelegate(moveOneFinished);
 		(getView("background") as UIButton).addClickCallback(new ButtonCallable(delegate(UIButton b) {dispose();}));
 		setPoint(m_point1, HOVER);
 		setPoint(m_point2, NORMAL);

@@ -43,7 +43,7 @@ public class BoostButton : MatchHUD
 		m_boostButton = this.getView( "boostButton" ) as UIButton;
 		m_stars = this.getView( "pageStars" ) as UIPageTable;
 		m_stars.data = new int[]{1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1,1};
-		m_stars.callback = flashStars;
+		m_stars.callback = new CallableAction(flashStars);
 
 		m_lastBoosts = m_game.user.boosts;
 

@@ -697,14 +697,14 @@ public class SearchPlayerScreen : UIEADBarWindow
 
 				//自动点击
 				l_cardObjOne.addClickCallback(new ButtonCallable(flipMain));
-				l_cardObjOne.midFlip = showStats;
-				l_cardObjOne.endFlip = endFlip;
+				l_cardObjOne.midFlip = new ButtonCallable(showStats);
+				l_cardObjOne.endFlip = new ButtonCallable(endFlip);
 				l_cardObjTwo.addClickCallback(new ButtonCallable(flipMain));
-				l_cardObjTwo.midFlip = showStats;
-				l_cardObjTwo.endFlip = endFlip;
+				l_cardObjTwo.midFlip = new ButtonCallable(showStats);
+				l_cardObjTwo.endFlip = new ButtonCallable(endFlip);
 				l_cardObjThree.addClickCallback(new ButtonCallable(flipMain));
-				l_cardObjThree.midFlip = showStats;
-				l_cardObjThree.endFlip = endFlip;
+				l_cardObjThree.midFlip = new ButtonCallable(showStats);
+				l_cardObjThree.endFlip = new ButtonCallable(endFlip);
 
 				m_isCardSlide = false;
 			}
@@ -775,13 +775,13 @@ public class SearchPlayerScreen : UIEADBarWindow
 				//底牌翻开
 				lc_imageTwo = getView("cardImage2") as UICardV2;
 				l_cardObjTwo = lc_imageTwo as CardFlip;
-				l_cardObjTwo.midFlip = showStats2;
-				l_cardObjTwo.endFlip = endFlip2;
+				l_cardObjTwo.midFlip = new ButtonCallable(showStats2);
+				l_cardObjTwo.endFlip = new ButtonCallable(endFlip2);
 				l_cardObjTwo.flip();
 				lc_imageThree = getView("cardImage3") as UICardV2;
 				l_cardObjThree = lc_imageThree as CardFlip;
-				l_cardObjThree.midFlip = showStats2;
-				l_cardObjThree.endFlip = endFlip2;
+				l_cardObjThree.midFlip = new ButtonCallable(showStats2);
+				l_cardObjThree.endFlip = new ButtonCallable(endFlip2);
 				l_cardObjThree.flip();
 
 
@@ -794,13 +794,13 @@ public class SearchPlayerScreen : UIEADBarWindow
 				//底牌翻开
 				lc_imageOne = getView("cardImage1") as UICardV2;
 				l_cardObjOne = lc_imageOne as CardFlip;
-				l_cardObjOne.midFlip = showStats2;
-				l_cardObjOne.endFlip = endFlip2;
+				l_cardObjOne.midFlip = new ButtonCallable(showStats2);
+				l_cardObjOne.endFlip = new ButtonCallable(endFlip2);
 				l_cardObjOne.flip();
 				lc_imageThree = getView("cardImage3") as UICardV2;
 				l_cardObjThree = lc_imageThree as CardFlip;
-				l_cardObjThree.midFlip = showStats2;
-				l_cardObjThree.endFlip = endFlip2;
+				l_cardObjThree.midFlip = new ButtonCallable(showStats2);
+				l_cardObjThree.endFlip = new ButtonCallable(endFlip2);
 				l_cardObjThree.flip();
 
 
@@ -813,13 +813,13 @@ public class SearchPlayerScreen : UIEADBarWindow
 				//底牌翻开
 				lc_imageOne = getView("cardImage1") as UICardV2;
 				l_cardObjOne = lc_imageOne as CardFlip;
-				l_cardObjOne.midFlip = showStats2;
-				l_cardObjOne.endFlip = endFlip2;
+				l_cardObjOne.midFlip = new ButtonCallable(showStats2);
+				l_cardObjOne.endFlip = new ButtonCallable(endFlip2);
 				l_cardObjOne.flip();
 				lc_imageTwo = getView("cardImage2") as UICardV2;
 				l_cardObjTwo = lc_imageTwo as CardFlip;
-				l_cardObjTwo.midFlip = showStats2;
-				l_cardObjTwo.endFlip = endFlip2;
+				l_cardObjTwo.midFlip = new ButtonCallable(showStats2);
+				l_cardObjTwo.endFlip = new ButtonCallable(endFlip2);
 				l_cardObjTwo.flip();
 
 
