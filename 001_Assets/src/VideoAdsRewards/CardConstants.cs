@@ -200,7 +200,7 @@ public class CardConstants
 	
 	public static void drawGenerationPips(UIPageTable p_pageTable)
 	{
-		p_pageTable.callback = (Action<object, int>)delegate(object p_data, int p_index) {
+		p_pageTable.callback = new CallableAction((Action<object, int>)delegate(object p_data, int p_index) {
 			Card card = p_data as Card;
 			UIImage pipImg = (p_pageTable.getChildAt(p_index) as UIImage);
 			
@@ -235,7 +235,7 @@ public class CardConstants
 			}
 			
 			if(p_index <= card.generation - 1) { pipImg.image = tierEmpty; } else { pipImg.image = unfilled; }
-		};
+		});
 	}
 	
 	public virtual string getCardStripe(Card p_card)

@@ -29,7 +29,7 @@ public class SearchClubPanel : UIContainer
 	private void _setupLocal()
 	{
 		m_pageTable = getView("pageTable") as UISwipeListVertical;	
-		m_pageTable.callback = new Action<System.Object, int, int>(drawItem);
+		m_pageTable.callback = new CallbackAdapter(new Action<System.Object, int, int>(drawItem));
 
 		m_notice = getView("notice") as UIContainer;	
 

@@ -49,7 +49,7 @@ public class SystemMessageScreen : UIWindowWithBar
 		m_contentWrap.alpha = 0.001f;
 
 		m_pageTable.data = s_messageList.ToArray();
-		m_pageTable.callback = new Action<System.Object, int, int>(drawMessageItem);
+		m_pageTable.callback = new CallbackAdapter(new Action<System.Object, int, int>(drawMessageItem));
 		m_pageTable.draw();
 
 		// Title button call back

@@ -45,7 +45,7 @@ public class TopTeamListPanel : UIContainer
 				p_datas.push(empty);
 			}
 			m_swipeList.data = p_datas;
-			m_swipeList.callback = new System.Action<Hashtable, int, int>(dataBack);
+			m_swipeList.callback = new CallableDelegate(new System.Action<Hashtable, int, int>(dataBack));
 			m_swipeList.draw();
 		}
 	}
