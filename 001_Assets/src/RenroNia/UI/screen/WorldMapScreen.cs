@@ -35,8 +35,7 @@ public class WorldMapScreen : UIWindowWithBar
 			seasonButton.addClickCallback(new Callback1(selectLeague));
 		}
 
-		UIContainer barContainer = getView("barContainer");
-		(barContainer.getChildBy("quickStart") as UIButton).addClickCallback(new Callback1(quickStart));
+		(getView("quickStart") as UIButton).addClickCallback(new Callback1(quickStart));
 		UIContainer navContainer = getView("matchNavContainer");
 		(navContainer.getChildBy("pvpBtn") as UIButton).addClickCallback(new Callback1(toPVP));
 	}

@@ -14,18 +14,13 @@ public class UIEADBarWindow : UIWindowWithBar
 	// Constructor
 	public UIEADBarWindow (c p_game) : base(p_game)
 	{
-	}
-
-	// The bottom bar's container, once the layout is read
-	public override void fromJSON (Hashtable p_obj, bool p_isChild)
-	{
-		base.fromJSON( p_obj, p_isChild );
-		m_container = this.getView( "barContainer" ) as UIContainer;
+		m_container = this;	// the window's own views, until the bar's container is added
 	}
 
 	// Adds the coins and diamonds to the bottom bar
 	public virtual void addCoinsAndDiamonds ()
 	{
+		m_container = this.getView( "barContainer" ) as UIContainer;
 		Hashtable barInfo = UIContainer.loadFile( "UIData/CoinsAndDiamondsBar" );
 		m_barWrap = UIContainer.createUI( barInfo, true, false );
 		m_container.addElement( m_barWrap );
