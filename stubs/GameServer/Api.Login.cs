@@ -85,7 +85,12 @@ namespace GameServer
 		Dictionary<string, object> StaticData()
 		{
 			List<object> playerExp = new List<object>(), teamExp = new List<object>(), enhance = new List<object>();
-			for (int i = 0; i < 60; i++) { playerExp.Add(100 * i * (i + 1) / 2); teamExp.Add(500 * i * (i + 1) / 2); }
+			// Row i is level i + 1: the total experience that reaches it, and what its last step needs.
+			for (int i = 0; i < 60; i++)
+			{
+				playerExp.Add(D("totalReqExp", 50 * i * (i + 1), "requiredExp", 100 * i));
+				teamExp.Add(D("totalXp", TeamTotalExp(i + 1), "requiredXp", 1000 * i));
+			}
 			for (int t = 1; t <= 6; t++)
 				for (int g = 1; g <= 4; g++)
 				{
@@ -102,6 +107,12 @@ namespace GameServer
 			}
 			return D("experienceTableOfPlayer", playerExp, "experienceTableOfTeam", teamExp, "enhanceCostList", enhance,
 				"mapSellPlayerCardVal", sellPlayer, "mapSellGearCardVal", sellGear, "energyRecover", 1, "timeIntervalOfEng", 600000L);
+		}
+
+		// The team's experience is counted from the start: level n is reached at this total.
+		internal static int TeamTotalExp(int p_level)
+		{
+			return 500 * p_level * (p_level - 1);
 		}
 
 		Reply Promotion(Request r)

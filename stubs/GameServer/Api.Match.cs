@@ -157,7 +157,7 @@ namespace GameServer
 		void Pay(User u, int coins, int exp, int fans)
 		{
 			u.Coin += coins; u.Exp += exp; u.Fans = Math.Min(u.MaxFans, u.Fans + fans);
-			while (u.Exp >= u.Level * 1000) { u.Exp -= u.Level * 1000; u.Level++; u.Coin += 500 * u.Level; }
+			while (u.Exp >= TeamTotalExp(u.Level + 1)) { u.Level++; u.Coin += 500 * u.Level; }
 		}
 
 		static int ToInt(Dictionary<string, object> d, string k)

@@ -98,7 +98,7 @@ namespace GameServer
 		public Dictionary<string, object> TeamVo(User u)
 		{
 			return D("teamName", u.TeamName, "logoId", u.LogoId, "jerseyId", u.JerseyId, "primaryColorId", u.PrimaryColor, "secondaryColorId", u.SecondaryColor,
-				"rating", u.Rating, "level", u.Level, "currExp", u.Exp, "nextExp", u.Level * 1000, "userId", u.Id, "teamId", u.Id,
+				"rating", u.Rating, "level", u.Level, "currExp", u.Exp, "nextExp", TeamTotalExp(u.Level + 1), "userId", u.Id, "teamId", u.Id,
 				"tacticOffenseId", u.Offense, "tacticDefenseId", u.Defense, "vipLv", u.VipLv, "honor", u.Honor, "fans", u.Fans);
 		}
 

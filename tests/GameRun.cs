@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+
+// Plays the game through the start (Start/Program), as a player would, and returns what it printed.
+public static class GameRun
+{
+	public static string NewDataFolder()
+	{
+		string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		return folder;
+	}
+
+	// p_server: the game server's address, or null for the start's own stand-in.
+	public static string Play(string p_dataFolder, string p_server, params string[] p_lines)
+	{
+		UnityEngine.EngineLoop.Reset();
+		System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", p_dataFolder);
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", p_server);
+		string lines = System.IO.Path.Combine(p_dataFolder, "lines.txt");
+		File.WriteAllLines(lines, p_lines);
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(TextWriter.Synchronized(output));
+		try
+		{
+			Program.Main(new[] { lines });
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
+	// The README's example: a first run signs in through the portal and creates the team "Owls", up to the
+	// landing screen (its closing "screen" and "quit" left out, so that a test goes on from there).
+	public static string[] signInAndCreateTeam()
+	{
+		string[] lines = File.ReadAllLines(System.IO.Path.Combine(AppContext.BaseDirectory, "signin.txt"));
+		return lines[..^2];
+	}
+}
