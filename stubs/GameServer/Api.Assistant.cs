@@ -67,7 +67,8 @@ namespace GameServer
 		{
 			long now = State.Now;
 			Dictionary<string, object> cost = D("coinNeed", SCOUT_COIN, "diamondNeed", SCOUT_DIAMOND, "coinSearchNum", 1, "diamondSearchNum", 3, "signCoin", SIGN_COIN,
-				"signDiamond", SIGN_DIAMOND, "dropDiamond", DROP_DIAMOND, "updateTimestamp", now, "nextUpdateTimestamp", now + 3600000L);
+				"signDiamond", SIGN_DIAMOND, "dropDiamond", DROP_DIAMOND, "updateTimestamp", now, "nextUpdateTimestamp", now + 3600000L,
+				"remCoin", u.Coin, "remDiamond", u.Diamond);
 			return D("taskId", 1, "playerVos", L(u.Scouted.Select(c => (object)D("playerVo", CardVo(c, null), "isSelected", 0))), "searchCostVo", cost, "signCostVo", cost, "scoutCostVo", cost);
 		}
 
