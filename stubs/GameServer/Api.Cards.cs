@@ -187,9 +187,13 @@ namespace GameServer
 			foreach (User u in S.Users.Values) { c = u.Find(r.Int("userCardId")); if (c != null) break; }
 			int g = c == null ? 0 : c.Mvp + 5;
 			List<object> l = new List<object>();
-			for (int type = 0; type < 2; type++)
-				l.Add(D("type", type, "userCardId", r.Int("userCardId"), "games", g * (type + 1), "pts", 12 * g * (type + 1), "assist", 3 * g * (type + 1), "oRebound", g, "dRebound", 3 * g,
-					"twopa", 10 * g, "twopm", 5 * g, "threepa", 4 * g, "threepm", g, "block", g / 2, "steal", g / 2, "fta", 2 * g, "ftm", g));
+			// The types the client names: 1 league, 2 PVP, 3 the two together.
+			for (int type = 1; type <= 3; type++)
+			{
+				int n = type == 3 ? 3 : type;
+				l.Add(D("type", type, "userCardId", r.Int("userCardId"), "games", g * n, "pts", 12 * g * n, "assist", 3 * g * n, "oRebound", g * n, "dRebound", 3 * g * n,
+					"twopa", 10 * g * n, "twopm", 5 * g * n, "threepa", 4 * g * n, "threepm", g * n, "block", g / 2 * n, "steal", g / 2 * n, "fta", 2 * g * n, "ftm", g * n));
+			}
 			return Ok(l);
 		}
 

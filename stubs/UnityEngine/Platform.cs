@@ -219,6 +219,8 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
+			while (exception is System.Reflection.TargetInvocationException && exception.InnerException != null)
+				exception = exception.InnerException;
 			string condition = exception.GetType().Name + ": " + exception.Message;
 			string top = exception.StackTrace == null ? null : exception.StackTrace.TrimStart().Split('\n')[0].Trim();
 			Write("Exception: ", top == null ? condition : condition + " " + top + (System.Environment.GetEnvironmentVariable("UNITY_LOG_STACK") != null ? exception.StackTrace : ""), exception.StackTrace, LogType.Exception);
