@@ -173,9 +173,9 @@ namespace GameServer
 		{
 			User u = new User { Id = m_nextUser++, SocialId = socialId, SocialName = name, IsGuest = guest, LastEnergy = Now };
 			Users[u.Id] = u;
-			// a starting five in the lineup, three on the bench (deck), two in storage, and two gear cards
+			// a starting five in the lineup, one more for each position on the bench (deck), two in storage, and two gear cards
 			for (int pos = 1; pos <= 5; pos++) AddCard(u, PlayerCatalog.First(c => c.SubType == pos && c.Tier == 1 + (pos % 2)), 1);
-			for (int i = 0; i < 3; i++) AddCard(u, PlayerCatalog[10 + i], 2);
+			for (int pos = 1; pos <= 5; pos++) AddCard(u, PlayerCatalog.First(c => c.SubType == pos && c.Tier != 1 + (pos % 2)), 2);
 			for (int i = 0; i < 2; i++) AddCard(u, PlayerCatalog[20 + i], 3);
 			AddCard(u, GearCatalog[0], 2);
 			AddCard(u, GearCatalog[1], 2);
