@@ -109,7 +109,11 @@ namespace GameServer
 					"leagueRound", u.LeagueGame + 1, "leagueTotalRound", LEAGUE_GAMES, "leagueMatchId", u.LeagueGame + 1, "homeMatch", u.LeagueGame % 2 == 0,
 					"championDiamond", 10 * u.LeagueId, "leagueDiamond", 5 * u.LeagueId),
 				"leagueTeam", OpponentTeamVo(o), "npcTeamStanding", 2, "npcTeamWin", o.Wins, "npcTeamLoss", o.Losses,
-				"userTeamStanding", 1, "userTeamWin", u.Wins, "userTeamLoss", u.Losses));
+				"userTeamStanding", 1, "userTeamWin", u.Wins, "userTeamLoss", u.Losses,
+				// what the season screen shows of the next game: its reward and both teams' records
+				"leagueType", u.LeagueId == LeagueNames.Length ? 2 : 1, "leagueRound", u.LeagueGame + 1, "totalRound", LEAGUE_GAMES,
+				"matchCoins", 200 * u.LeagueId, "matchExp", 50, "homePlayed", u.Wins + u.Losses, "homeWin", u.Wins,
+				"awayPlayed", o.Wins + o.Losses, "awayWin", o.Wins));
 		}
 
 		Reply StartMatch(Request r)
