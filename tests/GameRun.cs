@@ -40,4 +40,15 @@ public static class GameRun
 		string[] lines = File.ReadAllLines(System.IO.Path.Combine(AppContext.BaseDirectory, "signin.txt"));
 		return lines[..^2];
 	}
+
+	// A team past the first-time tutorial, for the jobs that start from the landing screen: the README's first
+	// run creates "Owls", the server then holds the tutorial as jumped (the progress the client's fte call
+	// posts for Tutorial.Jumped), and the lines returned sign in again from the saved account up to the
+	// landing screen, closing the day's notice.
+	public static string[] landingPastTheTutorial(GameServer.Server p_server, string p_dataFolder)
+	{
+		Play(p_dataFolder, p_server.BaseUrl, [.. signInAndCreateTeam(), "quit"]);
+		p_server.State.Current.Fte = (int)Tutorial.Jumped;
+		return ["wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4", "tap 40 320", "wait 1"];
+	}
 }

@@ -105,7 +105,7 @@ public class NoticeScreen : UIWindow
 	public override void  update()  {
 		base.update();
 		// घोषणा
-		UnityScript.Lang.Array list = (UnityScript.Lang.Array)BaseService.apiData["announcementVos"];
+		UnityScript.Lang.Array list = (UnityScript.Lang.Array)(BaseService.apiData["announcementVos"] as ArrayList);
 		
 		if ( list != null ) {
 			
