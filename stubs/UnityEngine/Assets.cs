@@ -107,13 +107,17 @@ namespace UnityEngine
 			}
 			Object result = null;
 			string file = FindTextFile(path);
-			if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
+			Type kind = type == typeof(Object) ? GuessKind(path) : type;
+			if (file != null && kind == typeof(GameObject))
+			{
+				result = Prefab(System.Text.Json.JsonDocument.Parse(File.ReadAllText(file)).RootElement, null);
+			}
+			else if (file != null && type.IsAssignableFrom(typeof(TextAsset)))
 			{
 				result = new TextAsset(File.ReadAllBytes(file));
 			}
 			else if (type != typeof(TextAsset))
 			{
-				Type kind = type == typeof(Object) ? GuessKind(path) : type;
 				result = Placeholder(kind);
 			}
 			if (result == null) return null;
@@ -130,9 +134,24 @@ namespace UnityEngine
 			if (p.StartsWith("fonts/")) return typeof(Font);
 			if (p.StartsWith("materials/")) return typeof(Material);
 			if (p.StartsWith("shaders/")) return typeof(Shader);
-			if (p.StartsWith("prefabs/") || p.StartsWith("models/") || p.StartsWith("characters/")) return typeof(GameObject);
+			if (p.StartsWith("prefabs/") || p.StartsWith("meshes/") || p.StartsWith("models/") || p.StartsWith("characters/")) return typeof(GameObject);
 			if (p.StartsWith("sounds/") || p.StartsWith("sound/") || p.StartsWith("audio/") || p.StartsWith("music/")) return typeof(AudioClip);
 			return typeof(Texture2D);
+		}
+
+		// A prefab's placeholder from its description (path.json): the hierarchy the game's code looks up,
+		// {"name", "tag", "components": [type names], "children": [...]}, with no art.
+		static GameObject Prefab(System.Text.Json.JsonElement e, Transform parent)
+		{
+			GameObject go = new GameObject(e.TryGetProperty("name", out System.Text.Json.JsonElement n) ? n.GetString() : "prefab");
+			go.m_isAsset = true;
+			if (e.TryGetProperty("tag", out System.Text.Json.JsonElement tag)) go.tag = tag.GetString();
+			if (parent != null) go.transform.parent = parent;
+			if (e.TryGetProperty("components", out System.Text.Json.JsonElement components))
+				foreach (System.Text.Json.JsonElement c in components.EnumerateArray()) go.AddComponent(c.GetString());
+			if (e.TryGetProperty("children", out System.Text.Json.JsonElement children))
+				foreach (System.Text.Json.JsonElement c in children.EnumerateArray()) Prefab(c, go.transform);
+			return go;
 		}
 
 		static Object Placeholder(Type kind)

@@ -279,6 +279,8 @@ namespace UnityEngine
 			if (componentType == typeof(Transform)) return m_transform;
 			Component c = AttachComponent(componentType);
 			if (c is MonoBehaviour mb) EngineLoop.Register(mb);
+			// as in Unity, a text mesh comes with the renderer that draws it
+			if (c is TextMesh && GetComponent(typeof(MeshRenderer)) == null) AttachComponent(typeof(MeshRenderer));
 			return c;
 		}
 

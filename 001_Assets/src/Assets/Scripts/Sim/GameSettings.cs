@@ -212,12 +212,11 @@ public class GameSettings
 		return null;
 	}
 	
-	// A path from p_start to (p_x, p_y): straight, or by a point beside the first player standing on the way.
+	// The way points after p_start to (p_x, p_y): straight, or by a point beside the first player standing on the way.
 	public virtual List<Vector2D> findPath( Vector2D p_start, float p_x, float p_y, List<Vector2D> p_path )
 	{
 		if( p_path == null ) p_path = new List<Vector2D>();
 		p_path.Clear();
-		p_path.Add( new Vector2D( p_start.x, p_start.y ) );
 		
 		Vector2D target = new Vector2D( p_x, p_y );
 		Player self = null;

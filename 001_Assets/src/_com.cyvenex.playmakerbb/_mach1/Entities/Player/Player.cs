@@ -1545,7 +1545,7 @@ public class Player : MovingEntity
 	}
 	
 	//###### HANDLE_MESSSAGE  #####
-	public virtual new System.Boolean handleMessage( GameMessage p_msg )
+	public override System.Boolean handleMessage( GameMessage p_msg )
 	{
 		
 		System.Boolean handled = false;
