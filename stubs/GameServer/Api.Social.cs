@@ -14,9 +14,9 @@ namespace GameServer
 			On("/v2/messageDetail", MessageDetail);
 			On("/v2/battleReport", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("matchRecordList", L(r.User.Reports.Where(x => r.Int("type") == 0 || x.Type == r.Int("type") || (r.Int("type") == 2 && x.Type == 3))
 				.Select(x => (object)ReportVo(r.User, x))), "fans", r.User.Fans, "cups", r.User.Honor, "pvpGroup", r.User.PvpGroup)));
-			On("/v2/groupTeamRanking", r => Ok(D("rankings", Ranking(t => t.Honor, r.User), "pvpGroup", r.User?.PvpGroup ?? 1, "expiredDays", 3, "expiredHours", 12,
+			On("/v2/groupTeamRanking", r => Ok(D("rankings", GroupRanking(r.User), "pvpGroup", r.User?.PvpGroup ?? 1, "expiredDays", 3, "expiredHours", 12,
 				"rewardConfigs", D("items", new List<object>()), "userRankingVo", UserRank(r.User, t => t.Honor))));
-			On("/v2/topTeamRanking", r => Ok(D("rankings", Ranking(t => t.Rating * 100 + t.Level, r.User), "userRankingVo", UserRank(r.User, t => t.Rating * 100 + t.Level))));
+			On("/v2/topTeamRanking", r => Ok(L(Teams.OrderByDescending(t => t.Rating * 100 + t.Level).Take(20).Select(t => (object)RankingTeam(t, r.User)))));
 			On("/v2/topPlayerRanking", r => Ok(D("rankings", PlayerRanking(r.Int("type")))));
 			On("/v2/topPlayerSeasonRanking", r => Ok(D("rankings", PlayerRanking(r.Int("type")))));
 			On("/v2/personalInfo", r => r.User == null ? Err(SERVER_ERROR) : Ok(PersonalInfo(r.User)));
@@ -63,9 +63,19 @@ namespace GameServer
 				"coins", 0, "fans", 0, "bonusFans", 0, "cups", 0, "defenseCups", 0, "useBoost", false, "createDate", x.Date);
 		}
 
-		List<object> Ranking(Func<User, int> score, User me)
+		// my pvp group's teams by cups
+		List<object> GroupRanking(User me)
 		{
-			return L(Teams.OrderByDescending(score).Select((t, i) => { Dictionary<string, object> d = ShortTeam(t); d["rank"] = i + 1; d["ranking"] = i + 1; d["score"] = score(t); d["isMe"] = t == me; return (object)d; }));
+			int group = me?.PvpGroup ?? 1;
+			return L(Teams.Where(t => t.PvpGroup == group).OrderByDescending(t => t.Honor).Select(t => (object)RankingTeam(t, me)));
+		}
+
+		// a team's row in the ranking lists: PVP wins as attacker and as defender, leagues won, cups
+		Dictionary<string, object> RankingTeam(User t, User me)
+		{
+			Dictionary<string, object> d = ShortTeam(t); d["teamLogo"] = t.LogoId; d["offenseWin"] = t.PvpWins;
+			d["defenseWin"] = t.Reports.Count(x => x.Type == 3 && x.MyScore > x.OpScore); d["champions"] = t.LeagueId - 1; d["cups"] = t.Honor; d["isMe"] = t == me;
+			return d;
 		}
 
 		Dictionary<string, object> UserRank(User me, Func<User, int> score)
@@ -78,10 +88,14 @@ namespace GameServer
 
 		List<object> PlayerRanking(int type)
 		{
-			return L(Teams.SelectMany(t => t.Cards.Where(c => c.Type == 4 && c.State == 1).Select(c => new { t, c }))
-				.OrderByDescending(x => x.c.Skills[Math.Clamp(type, 0, 6)] + x.c.Mvp).Take(20)
-				.Select((x, i) => (object)D("rank", i + 1, "userCardId", x.c.Id, "name", x.c.Name, "playerName", x.c.Name, "teamName", x.t.TeamName, "userId", x.t.Id,
-					"value", x.c.Skills[Math.Clamp(type, 0, 6)], "rating", x.c.Rating, "tier", x.c.Tier, "potrait", (1 + (x.c.BaseId - 100) % 80).ToString(), "position", x.c.SubType)));
+			// per game, from the starters' skills (shoot dunk defense rebound passing awareness speed) and MVPs; the type's value ranks them
+			string[] keys = { "rating", "points", "rebounds", "assists", "steals", "blocks", "success3p" };
+			return L(Teams.SelectMany(t => t.Cards.Where(c => c.Type == 4 && c.State == 1).Select(c => new { t, c, s = D("rating", c.Rating, "points", (c.Skills[0] + c.Skills[1]) / 5 + c.Mvp,
+					"rate", c.Skills[0] * 2 / 3, "rebounds", c.Skills[3] / 6, "assists", c.Skills[4] / 7, "steals", c.Skills[2] / 12, "blocks", c.Skills[2] / 14, "success3p", c.Skills[0] / 15, "rate3p", c.Skills[0] / 2) }))
+				.OrderByDescending(x => (int)x.s[keys[Math.Clamp(type, 0, 6)]]).Take(20)
+				.Select((x, i) => { Dictionary<string, object> d = D("rank", i + 1, "rankOrder", i + 1, "userCardId", x.c.Id, "name", x.c.Name, "playerName", x.c.Name, "teamName", x.t.TeamName,
+					"teamLevel", x.t.Level, "teamLogo", x.t.LogoId, "userId", x.t.Id, "value", x.s[keys[Math.Clamp(type, 0, 6)]], "tier", x.c.Tier, "potrait", (1 + (x.c.BaseId - 100) % 80).ToString(), "position", x.c.SubType);
+					foreach (KeyValuePair<string, object> k in x.s) d[k.Key] = k.Value; return (object)d; }));
 		}
 
 		Dictionary<string, object> VipVo(User u) { return D("vipLevel", u.VipLv, "level", u.VipLv, "experience", 0, "requiredExperience", 100 * (u.VipLv + 1), "nextVipDiamond", 100 * (u.VipLv + 1)); }
