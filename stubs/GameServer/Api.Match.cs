@@ -10,6 +10,9 @@ namespace GameServer
 	{
 		static readonly string[] LeagueNames = { "Rookie League", "City League", "State League", "National League", "Gold Cup", "Championship" };
 		const int LEAGUE_GAMES = 6, NO_ENERGY = 1002, NO_OPPONENT = 11011;
+		// a league: regular season games, then the playoffs (quarter-final, semi-final, final); the client's leagueType and leagueStatus numbers
+		const int PLAYOFF_ROUNDS = 3, LEAGUE_SEASON = 100, LEAGUE_PLAYOFF = 200, LOCK = 1, READY = 2, HANDING = 4;
+		const int CAN_NOT_JOIN = 11001, RATING_TOO_LOW = 11002, LEAGUE_LACK_DIAMOND = 1020;
 		static readonly int[] SearchExpense = { 100, 180, 200, 280, 300, 320, 380, 400, 420, 480, 500, 520 };
 
 		void RegisterMatch()
@@ -35,14 +38,29 @@ namespace GameServer
 			On("/v2/pvp/end", PvpEnd);
 		}
 
-		int Stars(User u, int leagueId) { return u == null ? 0 : leagueId < u.LeagueId ? 3 : 0; }
+		// the highest league reached: the ones below it are passed
+		static int TopLeague(User u) { return Math.Max(u.LeagueId, u.BestLeague); }
+		int Stars(User u, int leagueId) { return u == null ? 0 : leagueId < TopLeague(u) ? 3 : 0; }
+		static bool InPlayoffs(User u, int id) { return u != null && id == u.LeagueId && u.LeagueGame >= LEAGUE_GAMES - PLAYOFF_ROUNDS; }
 
 		Dictionary<string, object> LeagueVo(User u, int id)
 		{
-			int status = u == null ? 0 : id < u.LeagueId ? 2 : id == u.LeagueId ? (u.LeagueStarted ? 1 : 0) : 3;   // 0 open, 1 playing, 2 passed, 3 locked
-			return D("leagueId", id, "leagueName", LeagueNames[id - 1], "leagueType", id == LeagueNames.Length ? 2 : 1, "leagueStatus", status, "cupStar", Stars(u, id),
-				"bestPassRecord", Stars(u, id), "unlockLevel", (id - 1) * 5, "leagueLevel", id, "leagueRound", id == u?.LeagueId ? u.LeagueGame : 0, "leagueTotalRound", LEAGUE_GAMES,
+			// locked above the highest league reached; in hand: the league being played; ready to (re)join: the others
+			int status = u == null || id > TopLeague(u) ? LOCK : id == u.LeagueId && u.LeagueStarted ? HANDING : READY;
+			bool playoff = InPlayoffs(u, id);
+			int round = id != u?.LeagueId ? 0 : playoff ? u.LeagueGame - (LEAGUE_GAMES - PLAYOFF_ROUNDS) + 1 : u.LeagueGame + 1;
+			return D("leagueId", id, "leagueName", LeagueNames[id - 1], "leagueType", playoff ? LEAGUE_PLAYOFF : LEAGUE_SEASON, "leagueStatus", status, "cupStar", Stars(u, id),
+				"bestPassRecord", Stars(u, id), "unlockLevel", (id - 1) * 5, "leagueLevel", id, "leagueRound", round, "leagueTotalRound", playoff ? PLAYOFF_ROUNDS : LEAGUE_GAMES - PLAYOFF_ROUNDS,
 				"matchCoins", 200 * id, "matchExp", 50 * id, "diamond", id == 1 ? 0 : 5 * id, "rating", 40 + 5 * id);
+		}
+
+		// a reward card as the league popups read it (RewardCard: cardName, potrait, lineUpPosition)
+		Dictionary<string, object> RewardCardVo(Card c)
+		{
+			Dictionary<string, object> d = CardVo(c, null);
+			d["cardName"] = c.Name; d["lineUpPosition"] = c.SubType;
+			if (c.IsGear) d["potrait"] = c.BaseId;
+			return d;
 		}
 
 		Reply LeagueInfo(Request r)
@@ -50,7 +68,7 @@ namespace GameServer
 			int id = Math.Clamp(r.Int("leagueId", 1), 1, LeagueNames.Length);
 			Card reward = S.PlayerCatalog[(id * 7) % S.PlayerCatalog.Count];
 			return Ok(D("leagueInfoVo", LeagueVo(r.User, id), "openConditionVo", D("diamond", id == 1 ? 0 : 5 * id, "passLeagueName", id == 1 ? "" : LeagueNames[id - 2], "rating", 40 + 5 * id),
-				"passRewardVo", D("rewardCardVo", CardVo(reward, null), "coins", 1000 * id), "matchRewardCardVo", CardVo(S.GearCatalog[id % S.GearCatalog.Count], null)));
+				"passRewardVo", D("rewardCardVo", RewardCardVo(reward), "coins", 1000 * id), "matchRewardCardVo", RewardCardVo(S.GearCatalog[id % S.GearCatalog.Count])));
 		}
 
 		Reply StartLeague(Request r)
@@ -59,25 +77,55 @@ namespace GameServer
 			if (u == null) return Err(SERVER_ERROR);
 			int id = r.Int("leagueId", 1), cost = id == 1 ? 0 : 5 * id;
 			if (u.LeagueStarted && u.LeagueId != id) return Err(IN_OTHER_LEAGUE);
-			if (id > u.LeagueId) return Err(11001);
-			if (u.Diamond < cost) return Err(LACK_DIAMOND);
+			if (id < 1 || id > TopLeague(u)) return Err(CAN_NOT_JOIN);
+			if (u.Rating < 40 + 5 * id) return Err(RATING_TOO_LOW);
+			if (u.Diamond < cost) return Err(LEAGUE_LACK_DIAMOND);
+			u.BestLeague = TopLeague(u);
 			u.Diamond -= cost; u.LeagueId = id; u.LeagueStarted = true; u.LeagueGame = 0;
 			return Ok(D("diamond", u.Diamond, "leagueInfoVo", LeagueVo(u, id)));
 		}
 
-		// The league's table: the player's team and the other teams, by wins.
+		// The league's table: the player's team (teamId 0, as the client marks it) and seven other teams, by their record; the player's record
+		// and games against each team are this league's regular season games (the latest reports before the playoff games). The playoffs
+		// pair the table 1-8, 2-7, 3-6, 4-5; the player's sets take the scores of their playoff games, the others go to the better record.
 		Dictionary<string, object> Standings(User u, int id, bool playoff)
 		{
-			List<User> teams = new[] { u }.Where(x => x != null).Concat(Teams.Where(t => t != u).Take(5)).ToList();
-			List<Dictionary<string, object>> rows = teams.OrderByDescending(t => t.Wins).Select((t, i) => D("teamId", t.Id, "teamName", t.TeamName, "logoId", t.LogoId,
-				"win", t.Wins, "lose", t.Losses, "rank", i + 1, "star", Stars(u, id), "vsTimes", t == u ? 0 : 1)).ToList();
+			List<Report> games = u == null || id != u.LeagueId ? new List<Report>() : u.Reports.Where(x => x.Type == 1).Take(u.LeagueGame).ToList();
+			int playoffGames = u == null || id != u.LeagueId ? 0 : Math.Max(0, u.LeagueGame - (LEAGUE_GAMES - PLAYOFF_ROUNDS));
+			List<Report> played = games.Take(playoffGames).Reverse().ToList();
+			games = games.Skip(playoffGames).ToList();
+			List<User> teams = new[] { u }.Where(x => x != null).Concat(Teams.Where(t => t != u).Take(7)).ToList();
+			Func<User, int> wins = t => t == u ? games.Count(x => x.MyScore > x.OpScore) : t.Wins, losses = t => t == u ? games.Count(x => x.MyScore <= x.OpScore) : t.Losses;
+			List<User> table = teams.OrderByDescending(t => wins(t) * 1000 / Math.Max(1, wins(t) + losses(t))).ThenByDescending(wins).ToList();
+			List<Dictionary<string, object>> rows = table.Select((t, i) => D("teamId", t == u ? 0 : t.Id, "teamName", t.TeamName, "logoId", t.LogoId,
+				"win", wins(t), "lose", losses(t), "rank", i + 1, "star", Stars(t, id), "vsTimes", games.Count(x => x.OpponentId == t.Id))).ToList();
 			Dictionary<string, object> d = D("leagueInfoVo", LeagueVo(u, id), "leagueTeamVos", L(rows), "star", Stars(u, id));
 			if (playoff)
 			{
+				List<User> round = new[] { 0, 7, 1, 6, 2, 5, 3, 4 }.Where(i => i < table.Count).Select(i => table[i]).ToList();
 				List<object> sets = new List<object>();
-				for (int i = 0; i + 1 < rows.Count; i += 2)
-					sets.Add(D("homeTeamId", rows[i]["teamId"], "homeTeamName", rows[i]["teamName"], "homeTeamLogoId", rows[i]["logoId"], "homeTeamScore", 0,
-						"awayTeamId", rows[i + 1]["teamId"], "awayTeamName", rows[i + 1]["teamName"], "awayTeamLogoId", rows[i + 1]["logoId"], "awayTeamScore", 0));
+				for (int r = 0; round.Count > 1; r++)
+				{
+					List<User> next = new List<User>();
+					for (int i = 0; i + 1 < round.Count; i += 2)
+					{
+						User home = round[i], away = round[i + 1];
+						int hs = 0, aws = 0;
+						Report mine = home == u || away == u ? (r < played.Count ? played[r] : null) : null;
+						if (mine != null) { hs = home == u ? mine.MyScore : mine.OpScore; aws = home == u ? mine.OpScore : mine.MyScore; }
+						else if (r < played.Count)
+						{
+							bool homeWins = wins(home) > wins(away) || wins(home) == wins(away) && home.Rating >= away.Rating;
+							int w = 90 + (home.Id + away.Id) % 15, l = w - 1 - (home.Id * away.Id) % 12;
+							hs = homeWins ? w : l; aws = homeWins ? l : w;
+						}
+						sets.Add(D("homeTeamId", home == u ? 0 : home.Id, "homeTeamName", home.TeamName, "homeTeamLogoId", home.LogoId, "homeTeamScore", hs,
+							"awayTeamId", away == u ? 0 : away.Id, "awayTeamName", away.TeamName, "awayTeamLogoId", away.LogoId, "awayTeamScore", aws));
+						next.Add(hs >= aws ? home : away);
+					}
+					if (r >= played.Count) break;
+					round = next;
+				}
 				d["playoffStandingsVos"] = sets;
 			}
 			return d;
@@ -105,13 +153,13 @@ namespace GameServer
 			User o = Opponent(u, u.LeagueGame + u.LeagueId);
 			if (o == null) return Err(NO_OPPONENT);
 			u.PendingOpponent = o.Id;
-			return Ok(D("leagueBaseInfo", D("leagueName", LeagueNames[u.LeagueId - 1], "leagueLevel", u.LeagueId, "leagueType", u.LeagueId == LeagueNames.Length ? 2 : 1,
+			return Ok(D("leagueBaseInfo", D("leagueName", LeagueNames[u.LeagueId - 1], "leagueLevel", u.LeagueId, "leagueType", InPlayoffs(u, u.LeagueId) ? LEAGUE_PLAYOFF : LEAGUE_SEASON,
 					"leagueRound", u.LeagueGame + 1, "leagueTotalRound", LEAGUE_GAMES, "leagueMatchId", u.LeagueGame + 1, "homeMatch", u.LeagueGame % 2 == 0,
 					"championDiamond", 10 * u.LeagueId, "leagueDiamond", 5 * u.LeagueId),
 				"leagueTeam", OpponentTeamVo(o), "npcTeamStanding", 2, "npcTeamWin", o.Wins, "npcTeamLoss", o.Losses,
 				"userTeamStanding", 1, "userTeamWin", u.Wins, "userTeamLoss", u.Losses,
 				// what the season screen shows of the next game: its reward and both teams' records
-				"leagueType", u.LeagueId == LeagueNames.Length ? 2 : 1, "leagueRound", u.LeagueGame + 1, "totalRound", LEAGUE_GAMES,
+				"leagueType", InPlayoffs(u, u.LeagueId) ? LEAGUE_PLAYOFF : LEAGUE_SEASON, "leagueRound", u.LeagueGame + 1, "totalRound", LEAGUE_GAMES,
 				"matchCoins", 200 * u.LeagueId, "matchExp", 50, "homePlayed", u.Wins + u.Losses, "homeWin", u.Wins,
 				"awayPlayed", o.Wins + o.Losses, "awayWin", o.Wins));
 		}

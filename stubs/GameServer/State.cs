@@ -79,8 +79,8 @@ namespace GameServer
 		public long LastEnergy;
 		public double Lat, Lng;
 		public int Mysterious = 2;
-		public int Wins, Losses, PvpWins, PvpLosses, LeagueId = 1, LeagueGame, PlayoffRound;
-		public bool LeagueStarted;
+		public int Wins, Losses, PvpWins, PvpLosses, LeagueId = 1, BestLeague = 1, LeagueGame, PlayoffRound;
+		public bool LeagueStarted = true;   // a new team plays in the Rookie League
 		public List<Card> Cards = new List<Card>();
 		public List<Message> Messages = new List<Message>();
 		public List<Report> Reports = new List<Report>();

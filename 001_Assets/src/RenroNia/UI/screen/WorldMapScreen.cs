@@ -49,20 +49,21 @@ public class WorldMapScreen : UIWindowWithBar
 		{
 			BaseLeagueInfoVo leagueInfoVo = new BaseLeagueInfoVo();
 			leagueInfoVo.assignVo((apiData["leagueInfo"] as Hashtable)["leagueInfoVo"] as Hashtable);
-			if (leagueInfoVo.leagueStatus == (int)LeagueStatus.Lock)
-				ui.showScreenOver((int)UIScreen.LeagueInfoPopup);
+			// the popups' return closes them, back to the map
+			if (leagueInfoVo.leagueStatus != (int)LeagueStatus.Handing)
+				(ui.showScreenOver((int)UIScreen.LeagueInfoPopup) as UIWindowWithBar).addReturnCallback(new ActionCallable(delegate() { }));
 			else
-				ui.showScreenOver((int)UIScreen.LeagueInfoStartPopup);
+				(ui.showScreenOver((int)UIScreen.LeagueInfoStartPopup) as UIWindowWithBar).addReturnCallback(new ActionCallable(delegate() { }));
 			apiData.Remove("leagueInfo");
 		}
 		else if (null != apiData["regularLeague"])
 		{
-			ui.showScreenOver((int)UIScreen.RegularSeasonPopup);
+			(ui.showScreenOver((int)UIScreen.RegularSeasonPopup) as UIWindowWithBar).addReturnCallback(null);
 			apiData.Remove("regularLeague");
 		}
 		else if (null != apiData["playoffLeague"])
 		{
-			ui.showScreenOver((int)UIScreen.PlayoffLeaguePopup);
+			(ui.showScreenOver((int)UIScreen.PlayoffLeaguePopup) as UIWindowWithBar).addReturnCallback(null);
 			apiData.Remove("playoffLeague");
 		}
 		else if (s_showLeagueInfo)
