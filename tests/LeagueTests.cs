@@ -1,0 +1,139 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Threading;
+using Xunit;
+
+// Leagues: the world map, a league's info and start popups, the standings of the regular season and the playoff bracket, joining a
+// league (and the join the server refuses), the gold cup, championship and time-limited screens.
+public class LeagueTests
+{
+	// Sends one call through the game's service layer and pumps it, as GameMain.Update does, until it answers.
+	static Hashtable call(GameServer.Server p_server, Func<Boo.Lang.ICallable, HttpRequest> p_send)
+	{
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", p_server.BaseUrl);
+		Environment.init();
+		string answer = null;
+		p_send(new StringCallback(s => answer = s));
+		Stopwatch clock = Stopwatch.StartNew();
+		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
+		{
+			ServiceLayer.getService().update();
+			Thread.Sleep(5);
+		}
+		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
+	}
+
+	static Hashtable league(GameServer.User p_user, int p_leagueId)
+	{
+		Hashtable param = new Hashtable();
+		param["userId"] = p_user.Id;
+		param["leagueId"] = p_leagueId;
+		return param;
+	}
+
+	static int status(Hashtable p_answer) { return Convert.ToInt32(p_answer["statusCode"]); }
+
+	[Fact]
+	public void JoiningALeagueIsRefusedWhenLockedInAnotherLeagueShortOfRatingOrDiamonds()
+	{
+		using (GameServer.Server server = GameServer.Server.Start(0))
+		{
+			GameServer.User u = server.State.NewUser("league-rules", "Coach", true);
+			u.TeamCreated = true; u.TeamName = "Owls";
+			u.LeagueStarted = false;
+			Assert.Equal(ServiceLayer.CAN_NOT_JOIN, status(call(server, cb => ServiceLayer.getService().startLeague(league(u, 2), cb))));   // locked
+			u.LeagueId = 2; u.BestLeague = 2; u.LeagueStarted = true;
+			Assert.Equal(ServiceLayer.IN_OTHER_LEAGUE, status(call(server, cb => ServiceLayer.getService().startLeague(league(u, 1), cb))));
+			u.LeagueStarted = false;
+			foreach (GameServer.Card c in u.Players) c.Rating = 49;
+			Assert.Equal(ServiceLayer.RATING_ENOUGH, status(call(server, cb => ServiceLayer.getService().startLeague(league(u, 2), cb))));
+			foreach (GameServer.Card c in u.Players) c.Rating = 60;
+			u.Diamond = 9;
+			Assert.Equal(ServiceLayer.DIAMOND_ENOUGH, status(call(server, cb => ServiceLayer.getService().startLeague(league(u, 2), cb))));
+			u.Diamond = 15;
+			Hashtable joined = call(server, cb => ServiceLayer.getService().startLeague(league(u, 2), cb));
+			Assert.Equal(ServiceLayer.SERVER_SUCCESS, status(joined));
+			Assert.Equal(5, Convert.ToInt32((joined["response"] as Hashtable)["diamond"]));
+			// on the map: the Rookie League passed and ready to join again, the City League in hand, the State League locked
+			ArrayList map = (call(server, cb => ServiceLayer.getService().leagueMap(league(u, 0), cb))["response"] as Hashtable)["leagueInfoVo"] as ArrayList;
+			int[] statuses = new int[3];
+			for (int i = 0; i < 3; i++) { BaseLeagueInfoVo vo = new BaseLeagueInfoVo(); vo.assignVo(map[i] as Hashtable); statuses[i] = vo.leagueStatus; }
+			Assert.Equal(new[] { (int)LeagueStatus.Ready, (int)LeagueStatus.Handing, (int)LeagueStatus.Lock }, statuses);
+		}
+	}
+
+	[Fact]
+	public void StandingsMarkThePlayersTeamAndThePlayoffBracketTakesThePlayersScores()
+	{
+		using (GameServer.Server server = GameServer.Server.Start(0))
+		{
+			GameServer.User u = server.State.NewUser("league-standings", "Coach", true);
+			u.TeamCreated = true; u.TeamName = "Owls";
+			u.Reports.Add(new GameServer.Report { Type = 1, OpponentId = 1002, MyScore = 80, OpScore = 70 });
+			u.LeagueGame = 1;
+			Hashtable regular = call(server, cb => ServiceLayer.getService().leagueProgress(league(u, 1), cb))["response"] as Hashtable;
+			BaseLeagueInfoVo vo = new BaseLeagueInfoVo();
+			vo.assignVo(regular["leagueInfoVo"] as Hashtable);
+			Assert.Equal(BaseLeagueInfoVo.LEAGUE_SEASON, vo.leagueType);
+			Hashtable mine = null;
+			foreach (Hashtable row in regular["leagueTeamVos"] as ArrayList) if (Convert.ToInt32(row["teamId"]) == 0) mine = row;
+			Assert.Equal("Owls", mine["teamName"]);
+			Assert.Equal(1, Convert.ToInt32(mine["win"]));
+			// three regular season games, then the playoffs: the quarter-final the player won 101-99 sends them to the semi-finals
+			u.Reports.Insert(0, new GameServer.Report { Type = 1, OpponentId = 1003, MyScore = 90, OpScore = 60 });
+			u.Reports.Insert(0, new GameServer.Report { Type = 1, OpponentId = 1004, MyScore = 90, OpScore = 60 });
+			u.Reports.Insert(0, new GameServer.Report { Type = 1, OpponentId = 1005, MyScore = 101, OpScore = 99 });
+			u.LeagueGame = 4;
+			Hashtable playoff = call(server, cb => ServiceLayer.getService().playOffProgress(league(u, 1), cb))["response"] as Hashtable;
+			vo.assignVo(playoff["leagueInfoVo"] as Hashtable);
+			Assert.Equal(BaseLeagueInfoVo.LEAGUE_PLAYOFF, vo.leagueType);
+			ArrayList sets = playoff["playoffStandingsVos"] as ArrayList;
+			Assert.Equal(6, sets.Count);   // four quarter-finals, two semi-finals
+			Hashtable first = sets[0] as Hashtable;   // 3-0 heads the table: 1st against 8th
+			Assert.Equal(0, Convert.ToInt32(first["homeTeamId"]));
+			Assert.Equal(101, Convert.ToInt32(first["homeTeamScore"]));
+			Assert.Equal(99, Convert.ToInt32(first["awayTeamScore"]));
+			Assert.Equal(0, Convert.ToInt32((sets[4] as Hashtable)["homeTeamId"]));
+			Assert.Equal(0, Convert.ToInt32((sets[4] as Hashtable)["homeTeamScore"]));   // not played yet
+		}
+	}
+
+	[Fact]
+	public void WorldMapLeaguesStandingsAndJoiningWhileInAnotherLeague()
+	{
+		using (GameServer.Server server = GameServer.Server.Start(0))
+		{
+			string data = GameRun.NewDataFolder();
+			string[] landing = GameRun.landingPastTheTutorial(server, data);
+			// the Rookie League passed, the City League in hand and at its playoffs
+			GameServer.User owls = server.State.Current;
+			owls.LeagueId = 2; owls.BestLeague = 2; owls.LeagueGame = 3;
+			string run = GameRun.Play(data, server.BaseUrl, [.. landing,
+				"tap 265 600", "wait 4", "screen",                           // world map
+				"tap 567 150", "wait 3", "screen",                           // City League: the start popup of the league in hand
+				"tap 480 485", "wait 3", "screen",                           // its standings: the playoff bracket
+				"tap 70 605", "wait 3", "tap 70 605", "wait 2",              // back to the league's info, back to the map
+				"tap 315 150", "wait 3", "screen",                           // Rookie League: passed, ready to join again
+				"tap 360 485", "wait 3", "screen",                           // join it: refused, in another league
+				"tap 480 420", "wait 1", "tap 70 605", "wait 2",             // OK, back to the map
+				"tap 90 65", "wait 4", "tap 90 265", "wait 3", "screen",     // PVP, championship
+				"tap 90 365", "wait 3", "screen",                            // time-limited events
+				"tap 890 605", "wait 3", "tap 400 30", "wait 4", "screen",   // landing, gold cup
+				"quit"]);
+			string[] screens = run.Split("  image [home_bg]");
+			Assert.DoesNotContain("Exception:", run);
+			Assert.Contains("label \"Rookie League\"", screens[1]);
+			Assert.Contains("label \"C i t y   L e a g u e\"", screens[2]);
+			Assert.Contains("label \"Quit League\"", screens[2]);
+			Assert.Contains("image [bracket_quarter]", screens[3]);
+			Assert.Contains("image [team_bg_self]", screens[3]);
+			Assert.Contains("label \"Unlock\"", screens[4]);
+			Assert.Contains("You are playing in another league: finish or leave it first.", screens[5]);
+			Assert.Equal(2, owls.LeagueId);
+			Assert.Contains("The championship is coming soon.", screens[6]);
+			Assert.Contains("No time-limited event right now.", screens[7]);
+			Assert.Contains("image [cup]", screens[8]);
+		}
+	}
+}
