@@ -8,20 +8,20 @@ namespace GameServer
 {
 	public partial class Api
 	{
-		const int CLUB_CREATE_DIAMOND = 20, CLUB_CREATE_LEVEL = 1;
+		const int CLUB_CREATE_DIAMOND = 20, CLUB_CREATE_LEVEL = 1, ILLEGAL_CHARACTER = 15001;
 
 		void RegisterClub()
 		{
 			On("/v2/club/create", CreateClub);
 			On("/v2/club/recommend", r => Ok(D("clubVos", L(S.Clubs.Values.Select(c => (object)ClubShort(c))), "clubInfoVo", D("diamond", CLUB_CREATE_DIAMOND,
 				"vipLevel", 0, "recommendSeconds", 600, "teamLevel", CLUB_CREATE_LEVEL, "joinClub", r.User?.ClubId > 0), "userLocationVo", LocationVo(r.User), "clubId", r.User?.ClubId ?? 0)));
-			On("/v2/club/search", r => Ok(L(S.Clubs.Values.Where(c => c.Name.IndexOf(r.Str("clubName", ""), StringComparison.OrdinalIgnoreCase) >= 0).Select(c => (object)ClubShort(c)))));
+			On("/v2/club/search", r => IllegalName(r.Str("clubName", "")) ? Err(ILLEGAL_CHARACTER, null) : Ok(L(S.Clubs.Values.Where(c => c.Name.IndexOf(r.Str("clubName", ""), StringComparison.OrdinalIgnoreCase) >= 0).Select(c => (object)ClubShort(c)))));
 			On("/v2/club/nearby", r => Ok(L(S.Clubs.Values.OrderBy(c => Math.Abs(c.Lat - (r.User?.Lat ?? 0)) + Math.Abs(c.Lng - (r.User?.Lng ?? 0))).Select(c => (object)ClubShort(c)))));
 			On("/v2/club/detail", r => { Club c = ClubById(r.Int("clubId")); return c == null ? Err(CLUB_BAD_ID) : Ok(ClubFull(c, r.User)); });
 			On("/v2/club/user", r => { Club c = S.ClubOf(r.User); return c == null ? Ok(D("clubId", 0, "clubVos", L(S.Clubs.Values.Select(x => (object)ClubShort(x))))) : Ok(ClubFull(c, r.User)); });
 			On("/v2/club/member", r => { Club c = ClubById(r.Int("clubId")) ?? S.ClubOf(r.User); return c == null ? Err(CLUB_BAD_ID) : Ok(Members(c)); });
 			On("/v2/club/requestJoin", JoinClub);
-			On("/v2/club/responseJoin", r => Ok(null));
+			On("/v2/club/responseJoin", ResponseJoin);
 			On("/v2/club/quit", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); S.Leave(c, r.User); return Ok(D("clubId", 0)); });
 			On("/v2/club/disband", Disband);
 			On("/v2/club/notice/update", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); if (c.Find(r.User.Id).Role > 2) return Err(CLUB_LOW_PERMISSION); c.Notice = r.Str("content", ""); return Ok(D("notice", c.Notice)); });
@@ -33,8 +33,8 @@ namespace GameServer
 			On("/v2/club/upgrade", UpgradeClub);
 			On("/v2/club/request", ClubInteraction);
 			On("/v2/club/resetCooldown", r => { User u = r.User; if (u == null || u.Diamond < 5) return Err(LACK_DIAMOND); u.Diamond -= 5; return Ok(D("diamond", u.Diamond, "coolDownSeconds", 0)); });
-			On("/v2/club/response", r => Ok(D("messageId", r.Int("messageId"))));
-			On("/v2/club/message", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("messageList", ChatVos(c.Chat, ParseLong(r.Str("lastDate"))), "date", State.Now)); });
+			On("/v2/club/response", ClubResponse);
+			On("/v2/club/message", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("messageList", ClubChatVos(c, c.Chat, ParseLong(r.Str("lastDate"))), "date", State.Now)); });
 			On("/v2/club/chat", r =>
 			{
 				Club c = S.ClubOf(r.User);
@@ -42,7 +42,7 @@ namespace GameServer
 				if (string.IsNullOrWhiteSpace(r.Str("content"))) return Err(14001);
 				ChatLine line = new ChatLine { Id = S.NextId(), UserId = r.User.Id, Name = r.User.TeamName, Content = r.Str("content"), Date = State.Now };
 				c.Chat.Add(line);
-				return Ok(D("messageList", ChatVos(new[] { line }, 0), "date", line.Date));
+				return Ok(true);
 			});
 			On("/v2/club/contributionMarket", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("contributionMarketVos", L(ClubItems(c).Select(i => (object)i)), "speaker", r.User.Speaker, "userContribution", c.Find(r.User.Id).Contribution)); });
 			On("/v2/club/contribution", BuyClubItem);
@@ -63,6 +63,9 @@ namespace GameServer
 		}
 
 		static double ParseDouble(string s) { return double.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double d) ? d : 0; }
+
+		// club names hold letters, digits and spaces only
+		static bool IllegalName(string s) { return s.Any(ch => !char.IsLetterOrDigit(ch) && ch != ' '); }
 
 		Club ClubById(int id) { return S.Clubs.TryGetValue(id, out Club c) ? c : null; }
 		static int UpgradeCost(Club c) { return 10000 * c.Level; }
@@ -88,11 +91,12 @@ namespace GameServer
 			Member m = me == null ? null : c.Find(me.Id);
 			bool signed = m != null && DateTimeOffset.FromUnixTimeMilliseconds(m.LastSignIn).UtcDateTime.Date == DateTime.UtcNow.Date;
 			d["isSignIn"] = signed; d["userClubRole"] = m?.Role ?? 0; d["userContribution"] = m?.Contribution ?? 0; d["clubCoin"] = c.Funds;
-			d["userClubInfoVos"] = Members(c); d["userSignInVos"] = L(c.Members.Where(x => x.LastSignIn > 0).Select(x => (object)D("userId", x.UserId, "signIn", true)));
-			d["clubInteractiveVos"] = L(new[] { 1, 2, 3 }.Select(t => (object)D("interactionType", t, "remainTimes", 3)));
-			d["clubRecourseVos"] = L(c.JoinRequests.Select(id => (object)D("userId", id, "teamName", S.Get(id)?.TeamName ?? "", "content", "")));
+			d["userClubInfoVos"] = Members(c); d["userSignInVos"] = SignInVos(m);
+			d["clubInteractiveVos"] = L(c.JoinRequests.Select(id => (object)D("userId", id, "teamName", S.Get(id)?.TeamName ?? "", "content", "")));
+			// the interactions the member may still ask for today, and what an answer gives (1 energy, 2 coins for a match, 3 a blessing)
+			d["clubRecourseVos"] = L(new[] { 1, 2, 3 }.Select(t => (object)D("interactionType", t, "remainTimes", INTERACTIONS_A_DAY - (m == null ? 0 : InteractionsToday(m, t)), "rewardValue", t == 2 ? 500 : 1)));
 			d["userLocationVo"] = LocationVo(me); d["buyCardLevel"] = 1; d["openPersonalBoothLevel"] = 1; d["canUpgrade"] = c.Funds >= UpgradeCost(c);
-			d["signInNum"] = c.Members.Count(x => x.LastSignIn > 0); d["repairSignInDiamond"] = 5; d["coolDownSeconds"] = 0; d["repairSeconds"] = 0; d["repairDiamond"] = 5;
+			d["signInNum"] = m == null ? 0 : SignInsThisMonth(m); d["repairSignInDiamond"] = 5; d["coolDownSeconds"] = 0; d["repairSeconds"] = 0; d["repairDiamond"] = 5;
 			d["haveRequest"] = c.JoinRequests.Count > 0;
 			return d;
 		}
@@ -101,16 +105,15 @@ namespace GameServer
 		{
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
-			if (u.ClubId != 0) return Err(CLUB_ALREADY_IN);
+			if (u.ClubId != 0) return Err(13000, null);   // the client's create state: 13000 already in a club, 13031 the name is taken
 			string name = r.Str("clubName");
-			if (string.IsNullOrWhiteSpace(name) || S.Clubs.Values.Any(c => c.Name == name)) return Err(15001);
-			if (u.Diamond < CLUB_CREATE_DIAMOND) return Err(LACK_DIAMOND);
+			if (string.IsNullOrWhiteSpace(name) || IllegalName(name)) return Err(ILLEGAL_CHARACTER, null);
+			if (S.Clubs.Values.Any(c => c.Name == name)) return Err(13031, null);
+			if (u.Diamond < CLUB_CREATE_DIAMOND) return Err(LACK_DIAMOND, null);
 			u.Diamond -= CLUB_CREATE_DIAMOND;
 			Club club = S.NewClub(u, name, u.Lat, u.Lng);
 			club.Logo = r.Int("logoId", 1);
-			Dictionary<string, object> d = ClubFull(club, u);
-			d["diamond"] = u.Diamond;
-			return Ok(d);
+			return Ok(true);
 		}
 
 		Reply JoinClub(Request r)
@@ -121,8 +124,26 @@ namespace GameServer
 			if (c == null) return Err(CLUB_BAD_ID);
 			if (u.ClubId != 0) return Err(CLUB_ALREADY_IN);
 			if (c.Members.Count >= c.MaxMembers) return Err(CLUB_FULL);
+			User owner = S.Get(c.OwnerId);
+			if (owner != null && owner.SocialId.StartsWith("npc")) { S.Join(c, u); return Ok(true); }   // a club run by one of the stand-in's own teams takes the team at once
+			if (!c.JoinRequests.Contains(u.Id)) { c.JoinRequests.Add(u.Id); c.Chat.Add(new ChatLine { Id = S.NextId(), UserId = u.Id, Name = u.TeamName, Type = 3, Content = u.TeamName + " asks to join", Date = State.Now }); }
+			return Ok(true);
+		}
+
+		// The president (or a director) answers a join request posted in the club's chat.
+		Reply ResponseJoin(Request r)
+		{
+			Club c = S.ClubOf(r.User);
+			if (c == null) return Err(OUT_OF_CLUB);
+			if (c.Find(r.User.Id).Role > 2) return Err(CLUB_LOW_PERMISSION);
+			ChatLine line = c.Chat.FirstOrDefault(l => l.Id == r.Int("messageId") && l.Type == 3);
+			if (line == null || !c.JoinRequests.Contains(line.UserId)) return Ok(false);
+			c.JoinRequests.Remove(line.UserId); c.Chat.Remove(line);
+			User u = S.Get(line.UserId);
+			if (r.Str("agreement") != "True" && r.Str("agreement") != "true") return Ok(true);
+			if (u == null || u.ClubId != 0 || c.Members.Count >= c.MaxMembers) return Ok(false);
 			S.Join(c, u);
-			return Ok(ClubFull(c, u));
+			return Ok(true);
 		}
 
 		Reply Disband(Request r)
@@ -154,15 +175,44 @@ namespace GameServer
 			return Ok(Members(c));
 		}
 
+		const int SIGN_IN_DAYS = 28, REPAIR_DIAMOND = 5, REPAIRS_A_DAY = 3, INTERACTIONS_A_DAY = 3;
+
+		static bool IsToday(long ms) { return DateTimeOffset.FromUnixTimeMilliseconds(ms).UtcDateTime.Date == DateTime.UtcNow.Date; }
+		static int SignInsThisMonth(Member m)
+		{
+			DateTime last = DateTimeOffset.FromUnixTimeMilliseconds(m.LastSignIn).UtcDateTime;
+			return last.Year == DateTime.UtcNow.Year && last.Month == DateTime.UtcNow.Month ? m.SignIns : 0;
+		}
+		static int InteractionsToday(Member m, int type) { return IsToday(m.LastInteraction) && m.Interactions.TryGetValue(type, out int n) ? n : 0; }
+
+		// The month's sign-in calendar: each day gives 500 coins, every 7th 5 diamonds; the days signed so far are marked.
+		static List<object> SignInVos(Member m)
+		{
+			int done = m == null ? 0 : SignInsThisMonth(m);
+			return L(Enumerable.Range(1, SIGN_IN_DAYS).Select(n => (object)D("clubSignInId", n, "rewardType", n % 7 == 0 ? 2 : 1, "coin", n % 7 == 0 ? 0 : 500,
+				"diamond", n % 7 == 0 ? 5 : 0, "contribution", 10, "count", 1, "signIn", n <= done)));
+		}
+
+		// type 1 signs in for today; type 2 signs in for a missed day, for diamonds (a few times a day). Either takes the next day of the calendar.
 		Reply ClubSignIn(Request r)
 		{
 			User u = r.User;
 			Club c = S.ClubOf(u);
 			if (c == null) return Err(OUT_OF_CLUB);
 			Member m = c.Find(u.Id);
-			if (DateTimeOffset.FromUnixTimeMilliseconds(m.LastSignIn).UtcDateTime.Date == DateTime.UtcNow.Date) return Err(CHAT_ALREADY_GOT);
-			m.LastSignIn = State.Now; m.Contribution += 10; u.Coin += 500; c.Exp += 5;
-			return Ok(D("userCoin", u.Coin, "userContribution", m.Contribution, "diamond", 0, "nextDiamond", 5, "playerCardVos", new List<object>(), "gearCardVos", new List<object>()));
+			bool repair = r.Int("type", 1) == 2;
+			int done = SignInsThisMonth(m);
+			if (!repair && IsToday(m.LastSignIn)) return Err(13002);
+			if (done >= SIGN_IN_DAYS) return Err(13030);
+			if (r.Int("clubSignInId") != done + 1) return Err(13034);
+			if (repair && (IsToday(m.LastSignIn) ? m.Repairs : 0) >= REPAIRS_A_DAY) return Err(13035);
+			if (repair && u.Diamond < REPAIR_DIAMOND) return Err(1020);
+			if (repair) { u.Diamond -= REPAIR_DIAMOND; m.Repairs = (IsToday(m.LastSignIn) ? m.Repairs : 0) + 1; }
+			int day = done + 1;
+			if (day % 7 == 0) u.Diamond += 5; else u.Coin += 500;
+			m.SignIns = day; m.LastSignIn = State.Now; m.Contribution += 10; c.Exp += 1;
+			return Ok(D("userCoin", u.Coin, "userContribution", m.Contribution, "diamond", u.Diamond, "nextDiamond", m.Repairs < REPAIRS_A_DAY ? REPAIR_DIAMOND : 0,
+				"playerCardVos", new List<object>(), "gearCardVos", new List<object>()));
 		}
 
 		Reply Donate(Request r)
@@ -187,12 +237,45 @@ namespace GameServer
 			return Ok(D("clubLevel", c.Level, "clubCoin", c.Funds, "clubMaxTeamNum", c.MaxMembers, "upgrade", true));
 		}
 
+		// An interaction asks the club for energy (1), a match (2) or a blessing (3): a message in the club's chat that the others answer.
 		Reply ClubInteraction(Request r)
 		{
 			Club c = S.ClubOf(r.User);
 			if (c == null) return Err(OUT_OF_CLUB);
-			c.Exp += 1; c.Find(r.User.Id).Contribution += 1;
-			return Ok(D("interactionType", r.Int("interactionType"), "remainTimes", 2, "popularity", c.Exp, "coolDownSeconds", 0));
+			Member m = c.Find(r.User.Id);
+			int type = r.Int("interactionType");
+			if (type < 1 || type > 3) return Err(SERVER_ERROR);
+			int used = InteractionsToday(m, type);
+			if (used >= INTERACTIONS_A_DAY) return Err(13021);   // the interaction state's "no times left"
+			if (!IsToday(m.LastInteraction)) m.Interactions.Clear();
+			m.Interactions[type] = used + 1; m.LastInteraction = State.Now;
+			c.Exp += 1; m.Contribution += 1;
+			c.Chat.Add(new ChatLine { Id = S.NextId(), UserId = r.User.Id, Name = r.User.TeamName, Type = 4, Interaction = type, Date = State.Now,
+				Content = new[] { "", "Send me some energy!", "Who wants a match?", "Wish me luck!" }[type] });
+			return Ok(true);
+		}
+
+		// Answers another member's interaction: energy or a blessing goes to them, once per member (false: already answered).
+		Reply ClubResponse(Request r)
+		{
+			Club c = S.ClubOf(r.User);
+			if (c == null) return Err(OUT_OF_CLUB);
+			ChatLine line = c.Chat.FirstOrDefault(l => l.Id == r.Int("messageId") && l.Type == 4);
+			if (line == null) return Err(NO_CLUB_ITEM);
+			if (line.UserId == r.User.Id || line.Answered.Contains(r.User.Id)) return Ok(false);
+			line.Answered.Add(r.User.Id);
+			User to = S.Get(line.UserId);
+			if (to != null && line.Interaction == 1) to.Energy = Math.Min(to.MaxEnergy, to.Energy + 1);
+			if (to != null && line.Interaction == 3) to.Blessing++;
+			c.Find(r.User.Id).Contribution += 1;
+			return Ok(true);
+		}
+
+		List<object> ClubChatVos(Club c, IEnumerable<ChatLine> lines, long after)
+		{
+			return L(lines.Where(l => l.Date > after).Select(l => { User u = S.Get(l.UserId); return (object)D("messageId", l.Id, "userId", l.UserId, "teamName", l.Name,
+				"content", l.Content, "createdDate", l.Date, "messageType", l.Type, "interactionType", l.Interaction, "teamLogo", u?.LogoId ?? 0, "vipLevel", u?.VipLv ?? 0,
+				"clubRole", c.Find(l.UserId)?.Role ?? 0); }));
 		}
 
 		List<Dictionary<string, object>> ClubItems(Club c)

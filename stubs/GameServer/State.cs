@@ -37,15 +37,19 @@ namespace GameServer
 	public class ChatLine
 	{
 		public int Id, UserId;
+		public int Type = 2, Interaction;   // club chat: 2 a message, 3 a join request, 4 an interaction (1 energy, 2 a match, 3 a blessing), 7 a gift
 		public string Name, Content;
 		public long Date;
 		public bool Speaker;
+		public List<int> Answered = new List<int>();
 	}
 
 	public class Member
 	{
 		public int UserId, Role = 3, Contribution;   // role 1 president, 2 director, 3 member
-		public long JoinDate, LastSignIn;
+		public int SignIns, Repairs;                 // sign-ins this month, diamond sign-ins today
+		public Dictionary<int, int> Interactions = new Dictionary<int, int>();   // interaction type: times used today
+		public long JoinDate, LastSignIn, LastInteraction;
 	}
 
 	public class Club
@@ -165,6 +169,12 @@ namespace GameServer
 			Club a = NewClub(Users[1001 + 0], "Dunkers", 31.2, 121.5);
 			Club b = NewClub(Users[1001 + 1], "Rim Rockers", 39.9, 116.4);
 			Join(a, Users[1001 + 2]); Join(b, Users[1001 + 3]);
+			foreach (Club club in new[] { a, b })   // a member of each asks for a match and for energy
+			{
+				User m = Users[club.Members[1].UserId];
+				club.Chat.Add(new ChatLine { Id = NextId(), UserId = m.Id, Name = m.TeamName, Type = 4, Interaction = 2, Content = "Who wants a match?", Date = Now });
+				club.Chat.Add(new ChatLine { Id = NextId(), UserId = m.Id, Name = m.TeamName, Type = 4, Interaction = 1, Content = "Send me some energy!", Date = Now });
+			}
 			WorldChat.Add(new ChatLine { Id = NextId(), UserId = 1001, Name = Users[1001].TeamName, Content = "Welcome to the court!", Date = Now });
 			Current = null;
 		}
@@ -206,8 +216,10 @@ namespace GameServer
 			Club c = new Club { Id = m_nextClub++, Name = name, OwnerId = owner.Id, Lat = lat, Lng = lng, Notice = "Welcome to " + name };
 			Clubs[c.Id] = c;
 			Join(c, owner).Role = 1;
-			c.Gifts.Add(new Gift { Id = NextId(), FromUserId = owner.Id, Total = 5000, Left = 5000 });
+			Gift gift = new Gift { Id = NextId(), FromUserId = owner.Id, Total = 5000, Left = 5000 };
+			c.Gifts.Add(gift);
 			c.Chat.Add(new ChatLine { Id = NextId(), UserId = owner.Id, Name = owner.TeamName, Content = "Welcome to " + name + "!", Date = Now });
+			c.Chat.Add(new ChatLine { Id = gift.Id, UserId = owner.Id, Name = owner.TeamName, Type = 7, Content = "A gift of " + gift.Total + " coins for the club!", Date = Now });
 			return c;
 		}
 

@@ -119,6 +119,7 @@ public class SearchClubState : GameAPIState
             ErrorPopup2 errorPopup = (m_game.getUI().showScreenOver(42) as ErrorPopup2);
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_CHAT_ILLEAGALCHARACTER"));
+            m_callFinished = true;
         }
     }
 
@@ -157,6 +158,7 @@ public class SearchClubState : GameAPIState
             ErrorPopup2 errorPopup = (m_game.getUI().showScreenOver(42) as ErrorPopup2);
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_CHAT_ILLEAGALCHARACTER"));
+            m_callFinished = true;
         }
     }
 }
