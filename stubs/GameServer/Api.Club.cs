@@ -27,7 +27,8 @@ namespace GameServer
 			On("/v2/club/notice/update", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); if (c.Find(r.User.Id).Role > 2) return Err(CLUB_LOW_PERMISSION); c.Notice = r.Str("content", ""); return Ok(D("notice", c.Notice)); });
 			On("/v2/club/member/setting", MemberSetting);
 			On("/v2/club/signIn", ClubSignIn);
-			On("/v2/club/donate", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("donateVos", L(new[] { 1000, 5000, 20000 }.Select((v, i) => (object)D("donateId", i + 1, "coin", v, "contribution", v / 100))), "userContribution", c.Find(r.User.Id).Contribution)); });
+			On("/v2/club/donate", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("donates", L(new[] { 1000, 5000, 20000 }.Select((v, i) => (object)D("donateId", i + 1, "coin", v, "contribution", v / 100))),
+				"userRemainDonatestimes", DonationsADay(r.User) - DonationsToday(c.Find(r.User.Id)), "userContribution", c.Find(r.User.Id).Contribution)); });
 			On("/v2/club/user/donate", Donate);
 			On("/v2/club/upgradeCondition", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("needCoin", UpgradeCost(c), "addTeamMum", 5, "clubLevel", c.Level, "canUpgrade", c.Funds >= UpgradeCost(c))); });
 			On("/v2/club/upgrade", UpgradeClub);
@@ -53,8 +54,12 @@ namespace GameServer
 			On("/v2/club/grab/gift", GrabGift);
 			On("/v2/club/startMatch", r =>
 			{
-				User o = S.Get(r.Int("opponentId")) ?? Opponent(r.User, r.Int("messageId"));
-				if (r.User == null || o == null) return Err(NO_OPPONENT);
+				Club c = S.ClubOf(r.User);
+				if (c == null) return Err(OUT_OF_CLUB);
+				// the match is against the member who asked for one in the club's chat
+				ChatLine line = c.Chat.FirstOrDefault(l => l.Id == r.Int("messageId") && l.Type == 4 && l.Interaction == 2);
+				User o = S.Get(r.Int("opponentId")) ?? (line == null ? null : S.Get(line.UserId));
+				if (o == null) return Err(NO_OPPONENT);
 				r.User.PendingOpponent = o.Id;
 				return Ok(D("matchInfo", OpponentTeamVo(o), "matchTime", State.Now.ToString()));
 			});
@@ -215,16 +220,22 @@ namespace GameServer
 				"playerCardVos", new List<object>(), "gearCardVos", new List<object>()));
 		}
 
+		static int DonationsADay(User u) { return 3 + u.VipLv; }
+		static int DonationsToday(Member m) { return IsToday(m.LastDonate) ? m.Donations : 0; }
+
+		// Coins from the member to the club's funds, for contribution; a few times a day (more with VIP).
 		Reply Donate(Request r)
 		{
 			User u = r.User;
 			Club c = S.ClubOf(u);
 			if (c == null) return Err(OUT_OF_CLUB);
+			Member m = c.Find(u.Id);
 			int coins = new[] { 1000, 5000, 20000 }[Math.Clamp(r.Int("donateId", 1) - 1, 0, 2)];
+			if (DonationsToday(m) >= DonationsADay(u)) return Err(13014);
 			if (u.Coin < coins) return Err(NO_COINS);
 			u.Coin -= coins; c.Funds += coins;
-			Member m = c.Find(u.Id); m.Contribution += coins / 100;
-			return Ok(D("coin", u.Coin, "contribution", m.Contribution, "userContribution", m.Contribution, "clubCoin", c.Funds));
+			m.Donations = DonationsToday(m) + 1; m.LastDonate = State.Now; m.Contribution += coins / 100;
+			return Ok(true);
 		}
 
 		Reply UpgradeClub(Request r)

@@ -47,9 +47,9 @@ namespace GameServer
 	public class Member
 	{
 		public int UserId, Role = 3, Contribution;   // role 1 president, 2 director, 3 member
-		public int SignIns, Repairs;                 // sign-ins this month, diamond sign-ins today
+		public int SignIns, Repairs, Donations;      // sign-ins this month, diamond sign-ins and donations today
 		public Dictionary<int, int> Interactions = new Dictionary<int, int>();   // interaction type: times used today
-		public long JoinDate, LastSignIn, LastInteraction;
+		public long JoinDate, LastSignIn, LastInteraction, LastDonate;
 	}
 
 	public class Club

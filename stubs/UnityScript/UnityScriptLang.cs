@@ -149,6 +149,14 @@ namespace UnityScript.Lang
 			return unshift(values);
 		}
 
+		// the compiled scripts' two-part form, unshift(item, new object[0]): the item, then the rest
+		public int unshift(object value, object[] values)
+		{
+			InnerList.InsertRange(0, values);
+			InnerList.Insert(0, value);
+			return InnerList.Count;
+		}
+
 		// Removes count items at index, inserts the items given there, and returns what was removed.
 		public Array splice(int index, int count, params object[] items)
 		{
