@@ -24,7 +24,7 @@ namespace GameServer
 			On("/v2/club/responseJoin", ResponseJoin);
 			On("/v2/club/quit", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); S.Leave(c, r.User); return Ok(D("clubId", 0)); });
 			On("/v2/club/disband", Disband);
-			On("/v2/club/notice/update", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); if (c.Find(r.User.Id).Role > 2) return Err(CLUB_LOW_PERMISSION); c.Notice = r.Str("content", ""); return Ok(D("notice", c.Notice)); });
+			On("/v2/club/notice/update", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); if (c.Find(r.User.Id).Role > 2) return Err(CLUB_LOW_PERMISSION); c.Notice = r.Str("content", ""); return Ok(true); });
 			On("/v2/club/member/setting", MemberSetting);
 			On("/v2/club/signIn", ClubSignIn);
 			On("/v2/club/donate", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("donates", L(new[] { 1000, 5000, 20000 }.Select((v, i) => (object)D("donateId", i + 1, "coin", v, "contribution", v / 100))),
@@ -73,7 +73,7 @@ namespace GameServer
 		static bool IllegalName(string s) { return s.Any(ch => !char.IsLetterOrDigit(ch) && ch != ' '); }
 
 		Club ClubById(int id) { return S.Clubs.TryGetValue(id, out Club c) ? c : null; }
-		static int UpgradeCost(Club c) { return 10000 * c.Level; }
+		static int UpgradeCost(Club c) { return 5000 * c.Level; }
 
 		Dictionary<string, object> LocationVo(User u) { return D("admCode", "0", "admName", "Downtown", "street", "Main St", "latitude", u?.Lat ?? 0, "longitude", u?.Lng ?? 0); }
 
@@ -242,10 +242,10 @@ namespace GameServer
 		{
 			Club c = S.ClubOf(r.User);
 			if (c == null) return Err(OUT_OF_CLUB);
-			if (c.Find(r.User.Id).Role != 1) return Err(CLUB_LOW_PERMISSION);
-			if (c.Funds < UpgradeCost(c)) return Err(NO_COINS);
+			if (c.Find(r.User.Id).Role != 1) return Err(13013);   // the upgrade state's codes: 13013 not the president, 13012 short of club coins
+			if (c.Funds < UpgradeCost(c)) return Err(13012);
 			c.Funds -= UpgradeCost(c); c.Level++; c.MaxMembers += 5;
-			return Ok(D("clubLevel", c.Level, "clubCoin", c.Funds, "clubMaxTeamNum", c.MaxMembers, "upgrade", true));
+			return Ok(true);
 		}
 
 		// An interaction asks the club for energy (1), a match (2) or a blessing (3): a message in the club's chat that the others answer.
