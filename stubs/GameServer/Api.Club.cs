@@ -30,7 +30,9 @@ namespace GameServer
 			On("/v2/club/donate", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("donates", L(new[] { 1000, 5000, 20000 }.Select((v, i) => (object)D("donateId", i + 1, "coin", v, "contribution", v / 100))),
 				"userRemainDonatestimes", DonationsADay(r.User) - DonationsToday(c.Find(r.User.Id)), "userContribution", c.Find(r.User.Id).Contribution)); });
 			On("/v2/club/user/donate", Donate);
-			On("/v2/club/upgradeCondition", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("needCoin", UpgradeCost(c), "addTeamMum", 5, "clubLevel", c.Level, "canUpgrade", c.Funds >= UpgradeCost(c))); });
+			On("/v2/club/upgradeCondition", r => { Club c = S.ClubOf(r.User); return c == null ? Err(OUT_OF_CLUB) : Ok(D("oldClubLevel", c.Level, "newClubLevel", c.Level + 1, "oldTeamNum", c.MaxMembers, "newTeamNum", c.MaxMembers + 5,
+				"oldExchangeNum", ClubItems(c).Count(i => (int)i["clubLevel"] <= c.Level), "newExchangeNum", ClubItems(c).Count(i => (int)i["clubLevel"] <= c.Level + 1), "oldBoothNum", c.Level, "newBoothNum", c.Level + 1,
+				"clubCurrentCoin", c.Funds, "clubPopularity", c.Exp, "upgradeCoin", UpgradeCost(c), "upgradePopularity", UpgradePopularity(c))); });
 			On("/v2/club/upgrade", UpgradeClub);
 			On("/v2/club/request", ClubInteraction);
 			On("/v2/club/resetCooldown", r => { User u = r.User; if (u == null || u.Diamond < 5) return Err(LACK_DIAMOND); u.Diamond -= 5; return Ok(D("diamond", u.Diamond, "coolDownSeconds", 0)); });
@@ -73,7 +75,9 @@ namespace GameServer
 		static bool IllegalName(string s) { return s.Any(ch => !char.IsLetterOrDigit(ch) && ch != ' '); }
 
 		Club ClubById(int id) { return S.Clubs.TryGetValue(id, out Club c) ? c : null; }
-		static int UpgradeCost(Club c) { return 5000 * c.Level; }
+		static int UpgradeCost(Club c) { return 10000 * c.Level; }
+		static int UpgradePopularity(Club c) { return 2 * c.Level; }
+		static bool CanUpgrade(Club c) { return c.Funds >= UpgradeCost(c) && c.Exp >= UpgradePopularity(c); }
 
 		Dictionary<string, object> LocationVo(User u) { return D("admCode", "0", "admName", "Downtown", "street", "Main St", "latitude", u?.Lat ?? 0, "longitude", u?.Lng ?? 0); }
 
@@ -100,7 +104,7 @@ namespace GameServer
 			d["clubInteractiveVos"] = L(c.JoinRequests.Select(id => (object)D("userId", id, "teamName", S.Get(id)?.TeamName ?? "", "content", "")));
 			// the interactions the member may still ask for today, and what an answer gives (1 energy, 2 coins for a match, 3 a blessing)
 			d["clubRecourseVos"] = L(new[] { 1, 2, 3 }.Select(t => (object)D("interactionType", t, "remainTimes", INTERACTIONS_A_DAY - (m == null ? 0 : InteractionsToday(m, t)), "rewardValue", t == 2 ? 500 : 1)));
-			d["userLocationVo"] = LocationVo(me); d["buyCardLevel"] = 1; d["openPersonalBoothLevel"] = 1; d["canUpgrade"] = c.Funds >= UpgradeCost(c);
+			d["userLocationVo"] = LocationVo(me); d["buyCardLevel"] = 1; d["openPersonalBoothLevel"] = 1; d["canUpgrade"] = CanUpgrade(c);
 			d["signInNum"] = m == null ? 0 : SignInsThisMonth(m); d["repairSignInDiamond"] = 5; d["coolDownSeconds"] = 0; d["repairSeconds"] = 0; d["repairDiamond"] = 5;
 			d["haveRequest"] = c.JoinRequests.Count > 0;
 			return d;
@@ -243,7 +247,7 @@ namespace GameServer
 			Club c = S.ClubOf(r.User);
 			if (c == null) return Err(OUT_OF_CLUB);
 			if (c.Find(r.User.Id).Role != 1) return Err(13013);   // the upgrade state's codes: 13013 not the president, 13012 short of club coins
-			if (c.Funds < UpgradeCost(c)) return Err(13012);
+			if (!CanUpgrade(c)) return Err(13012);
 			c.Funds -= UpgradeCost(c); c.Level++; c.MaxMembers += 5;
 			return Ok(true);
 		}
