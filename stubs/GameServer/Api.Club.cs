@@ -22,7 +22,7 @@ namespace GameServer
 			On("/v2/club/member", r => { Club c = ClubById(r.Int("clubId")) ?? S.ClubOf(r.User); return c == null ? Err(CLUB_BAD_ID) : Ok(Members(c)); });
 			On("/v2/club/requestJoin", JoinClub);
 			On("/v2/club/responseJoin", ResponseJoin);
-			On("/v2/club/quit", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); S.Leave(c, r.User); return Ok(D("clubId", 0)); });
+			On("/v2/club/quit", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); S.Leave(c, r.User); return Ok(true); });
 			On("/v2/club/disband", Disband);
 			On("/v2/club/notice/update", r => { Club c = S.ClubOf(r.User); if (c == null) return Err(OUT_OF_CLUB); if (c.Find(r.User.Id).Role > 2) return Err(CLUB_LOW_PERMISSION); c.Notice = r.Str("content", ""); return Ok(true); });
 			On("/v2/club/member/setting", MemberSetting);
