@@ -37,7 +37,7 @@ namespace GameServer
 		{
 			string url = m_server.BaseUrl;
 			Dictionary<string, object> server = D("serverId", 1, "serverName", "Stand-in court", "serverURL", url, "serverSubURL", "", "status", 1,
-				"description", "open", "minVersion", "0.0.0", "maxVersion", "99.99.99", "noticeURL", url + "/notice", "payment", 0);
+				"description", "open", "minVersion", "0.0.0", "maxVersion", "99.99.99", "noticeURL", url + "/notice", "payment", 1);
 			List<object> urls = new List<object> { D("urlName", "GP_API", "urlPath", url), D("urlName", "GP_LOGIN", "urlPath", url + "/user/login"),
 				D("urlName", "GP_APPKEY", "urlPath", "standin") };
 			return Ok(D("gameServerList", new List<object> { server }, "urlSettingList", urls));

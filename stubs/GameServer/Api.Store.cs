@@ -74,6 +74,7 @@ namespace GameServer
 			u.Bought[i.Id] = (u.Bought.TryGetValue(i.Id, out int n) ? n : 0) + 1;
 			Dictionary<string, object> d = WalletVo(u, got);
 			d["totalDeckSpace"] = 0;
+			if (i.Speaker == 0) d.Remove("loudSpeaker");   // the client tells of new loudspeakers whenever this is above its count
 			if (i.DeckSpace > 0) d["addDeckSpaceMax"] = i.DeckSpace;
 			d["storeItemId"] = i.Id;
 			return Ok(d);

@@ -138,21 +138,21 @@ namespace GameServer
 				g.Skills[i % 7] = 2 + tier * 2;
 				GearCatalog.Add(g);
 			}
-			// category 10 cards & packs, 12 boosts, 11 energy, 13 coins/diamonds; currencyType 2 is real money (never succeeds here)
-			Store.Add(new StoreItem { Id = 101, Category = 10, CurrencyType = 1, Cost = 1000, PlayerCards = 1, MinTier = 1 });
-			Store.Add(new StoreItem { Id = 102, Category = 10, CurrencyType = 3, Cost = 30, PlayerCards = 1, MinTier = 3, Hot = 1 });
-			Store.Add(new StoreItem { Id = 103, Category = 10, CurrencyType = 3, Cost = 100, PlayerCards = 3, GearCards = 2, MinTier = 4 });
-			Store.Add(new StoreItem { Id = 104, Category = 10, CurrencyType = 1, Cost = 800, GearCards = 1, MinTier = 1 });
-			Store.Add(new StoreItem { Id = 105, Category = 10, CurrencyType = 3, Cost = 20, DeckSpace = 5 });
-			Store.Add(new StoreItem { Id = 121, Category = 12, CurrencyType = 1, Cost = 500, Boosts = 1 });
-			Store.Add(new StoreItem { Id = 122, Category = 12, CurrencyType = 3, Cost = 10, Boosts = 5 });
-			Store.Add(new StoreItem { Id = 123, Category = 12, CurrencyType = 3, Cost = 5, Speaker = 3 });
+			// the client's tabs: category 10 diamonds, 12 cards & packs, 11 resources (boosts, energy, coins from index 6, where the coins button opens it), 13 VIP (none here); currencyType 2 is real money (never succeeds here)
+			Store.Add(new StoreItem { Id = 101, Category = 12, CurrencyType = 1, Cost = 1000, PlayerCards = 1, MinTier = 1 });
+			Store.Add(new StoreItem { Id = 102, Category = 12, CurrencyType = 3, Cost = 30, PlayerCards = 1, MinTier = 3, Hot = 1 });
+			Store.Add(new StoreItem { Id = 103, Category = 12, CurrencyType = 3, Cost = 100, PlayerCards = 3, GearCards = 2, MinTier = 4 });
+			Store.Add(new StoreItem { Id = 104, Category = 12, CurrencyType = 1, Cost = 800, GearCards = 1, MinTier = 1 });
+			Store.Add(new StoreItem { Id = 105, Category = 12, CurrencyType = 3, Cost = 20, DeckSpace = 5 });
+			Store.Add(new StoreItem { Id = 121, Category = 11, CurrencyType = 1, Cost = 500, Boosts = 1 });
+			Store.Add(new StoreItem { Id = 122, Category = 11, CurrencyType = 3, Cost = 10, Boosts = 5 });
+			Store.Add(new StoreItem { Id = 123, Category = 11, CurrencyType = 3, Cost = 5, Speaker = 3 });
 			Store.Add(new StoreItem { Id = 111, Category = 11, CurrencyType = 3, Cost = 10, Energy = 10 });
 			Store.Add(new StoreItem { Id = 112, Category = 11, CurrencyType = 1, Cost = 2000, Energy = 5 });
-			Store.Add(new StoreItem { Id = 131, Category = 13, CurrencyType = 3, Cost = 10, Coins = 5000 });
-			Store.Add(new StoreItem { Id = 132, Category = 13, CurrencyType = 3, Cost = 50, Coins = 30000 });
-			Store.Add(new StoreItem { Id = 133, Category = 13, CurrencyType = 2, Cost = 6, Diamonds = 60 });
-			Store.Add(new StoreItem { Id = 134, Category = 13, CurrencyType = 2, Cost = 30, Diamonds = 320 });
+			Store.Add(new StoreItem { Id = 132, Category = 11, CurrencyType = 3, Cost = 50, Coins = 30000 });
+			Store.Add(new StoreItem { Id = 131, Category = 11, CurrencyType = 3, Cost = 10, Coins = 5000 });
+			Store.Add(new StoreItem { Id = 133, Category = 10, CurrencyType = 2, Cost = 6, Diamonds = 60 });
+			Store.Add(new StoreItem { Id = 134, Category = 10, CurrencyType = 2, Cost = 30, Diamonds = 320 });
 			// other teams to meet in PVP, rankings and clubs
 			for (int i = 0; i < 8; i++)
 			{

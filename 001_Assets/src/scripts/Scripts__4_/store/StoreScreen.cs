@@ -1188,6 +1188,7 @@ public class StoreScreen : UIEADBarWindow
 		}
 		else
 		{
+			uILabel7.text = string.Empty;
 			uIImage12.visible = false;
 		}
     }
