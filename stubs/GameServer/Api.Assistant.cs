@@ -39,12 +39,13 @@ namespace GameServer
 			int id = (int)t[0], need = (int)t[3], done = Math.Min(need, TaskCount(u, id));
 			int status = u.TasksDone.Contains(id) ? 3 : done >= need ? 2 : 1;
 			return D("taskId", id, "achievementName", t[1], "activityName", t[1], "description", t[2], "times", done, "requiredTimes", need, "status", status,
-				"coin", t[4], "diamond", t[5], "energy", t[6], "showProcess", true, "type", 1, "expireDate", State.Now + 86400000L);
+				"coin", t[4], "diamond", t[5], "energy", t[6], "showProcess", 1, "type", 1, "expireDate", -2, "level", 1,
+				"rewardVo", D("coin", t[4], "diamond", t[5], "energy", t[6], "playerCardTier", 0));
 		}
 
 		Dictionary<string, object> AssistantVo(User u)
 		{
-			return D("achievementVos", L(Tasks.Select(t => (object)TaskVo(u, t))), "activityVos", new List<object>(), "taskVos", L(Tasks.Take(2).Select(t => (object)TaskVo(u, t))),
+			return D("achievementVos", L(Tasks.Select(t => (object)TaskVo(u, t))), "activityVos", new List<object> { D("taskId", 0, "activityName", "Redemption code", "type", 4, "status", 0, "rewardVo", D()) }, "taskVos", L(Tasks.Take(2).Select(t => (object)TaskVo(u, t))),
 				"scoutsSearchVo", ScoutVo(u), "vipVo", VipVo(u));
 		}
 
@@ -58,9 +59,8 @@ namespace GameServer
 			if (TaskCount(u, (int)t[0]) < (int)t[3]) return Err(8002);
 			u.TasksDone.Add((int)t[0]);
 			u.Coin += (int)t[4]; u.Diamond += (int)t[5]; u.Energy += (int)t[6];
-			Dictionary<string, object> d = WalletVo(u, null);
-			d["coin"] = u.Coin; d["energy"] = u.Energy; d["playerVos"] = new List<object>();
-			return Ok(d);
+			// the reward itself: the client adds it to its wallet
+			return Ok(D("coin", t[4], "diamond", t[5], "energy", t[6], "playerVos", new List<object>()));
 		}
 
 		Dictionary<string, object> ScoutVo(User u)
