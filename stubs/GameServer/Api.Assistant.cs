@@ -25,8 +25,11 @@ namespace GameServer
 			On("/v2/scoutSearch", ScoutSearch);
 			On("/v2/scoutSign", ScoutSign);
 			On("/v2/scoutDrop", r => { if (r.User == null) return Err(SERVER_ERROR); r.User.Scouted.Clear(); Dictionary<string, object> d = ScoutVo(r.User); d["status"] = 1; d["remDiamond"] = r.User.Diamond; return Ok(d); });
-			On("/v2/user/recommend", r => Ok(L(new[] { 101, 103 }.Select(id => (object)D("giftPackId", id, "storeItemId", id, "recommendType", 1, "status", 0, "remaintime", 0L)))));
-			On("/v2/user/recommend/detail", r => { StoreItem i = S.Store.FirstOrDefault(x => x.Id == r.Int("giftPackId")); return i == null ? Err(8000) : Ok(ItemVo(i)); });
+			// the purchase rewards: a gift for each step of real money spent (never any here, the payment page answers unpaid)
+			On("/v2/user/recommend", r => Ok(D("userExpense", 0, "nextExpense", 1, "nextGiftId", 101, "giftPackVos", L(new[] { 101, 103 }.Select((id, k) => (object)D("giftId", id, "index_", k + 1,
+				"giftName", k == 0 ? "First top-up gift" : "Top-up gift", "giftPackId", id, "storeItemId", id, "recommendType", 1, "status", 0, "remaintime", 0L))))));
+			On("/v2/user/recommend/detail", r => { StoreItem i = S.Store.FirstOrDefault(x => x.Id == r.Int("giftPackId")); if (i == null) return Err(8000);
+				Dictionary<string, object> d = ItemVo(i); d["tiers"] = L(Enumerable.Repeat((object)i.MinTier, i.PlayerCards)); d["playerCardVos"] = new List<object>(); return Ok(d); });
 		}
 
 		int TaskCount(User u, int id)

@@ -46,7 +46,7 @@ public class RecommendGiftInfoPopup : UIWindow
         if (p_data["tiers"] != null)
         {
             m_card3.visible = true;
-            Array cardArr = p_data["tiers"] as Array;
+            Array cardArr = (UnityScript.Lang.Array)(p_data["tiers"] as ArrayList);
             int num;
 
             if (cardArr != null && 0 < cardArr.length)
@@ -140,7 +140,7 @@ public class RecommendGiftInfoPopup : UIWindow
                 m_card2.visible = false;
                 m_card1.x = 166;
                 m_card3.x = 540;
-                Array cardArr = p_data["tiers"] as Array;
+                Array cardArr = (UnityScript.Lang.Array)(p_data["tiers"] as ArrayList);
                 if (cardArr == null || 0 >= cardArr.length) 
                 {
                     m_card3.visible = false;
