@@ -1,0 +1,101 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Threading;
+using Xunit;
+
+public class AssistantTests
+{
+	// From the landing screen: the scout searches a player for coins and signs him, which completes the "Own 15 cards"
+	// achievement; the rewards screen tells an unknown redemption code, takes a known one, pays the achievement's
+	// diamonds and shows the purchase rewards.
+	[Fact]
+	public void TheScoutSignsAPlayerAndTheRewardsScreenTakesCodesAndPaysAnAchievement()
+	{
+		using (GameServer.Server server = GameServer.Server.Start(0))
+		{
+			string data = GameRun.NewDataFolder();
+			string[] landing = GameRun.landingPastTheTutorial(server, data);
+			typeof(TutorialController).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);   // as a new process: the tutorial reads the jumped progress again
+			string run = GameRun.Play(data, server.BaseUrl, [.. landing,
+				"tap 795 600", "wait 3", "tap 810 480", "wait 4", "tap 125 134", "wait 2", "tap 540 480", "wait 3", "screen", "tap 600 430", "wait 1",
+				"tap 70 600", "wait 3", "tap 901 600", "wait 3",
+				"tap 240 140", "type NOSUCHCODE", "tap 845 135", "wait 2", "screen", "tap 480 420",
+				"tap 240 140", "type welcome", "tap 845 135", "wait 2", "screen", "tap 480 420",
+				"tap 355 37", "wait 1", "tap 845 477", "wait 2", "screen", "tap 480 420",
+				"tap 815 37", "wait 2", "screen", "quit"]);
+			string[] screens = run.Split("\n  image [home_bg]");
+			Assert.DoesNotContain("Exception", run);
+			Assert.Contains("label \"The player has joined your team!\"", screens[1]);
+			Assert.Contains("label \"2,000\" at (300,585", screens[1]);
+			Assert.Contains("label \"This code does not exist.\"", screens[2]);
+			Assert.Contains("label \"Gift claimed!\"", screens[3]);
+			Assert.Contains("label \"已完成  15/15\"", screens[4]);
+			Assert.Contains("label \"Reward claimed!\"", screens[4]);
+			Assert.Contains("label \"110\" at (490,585", screens[4]);
+			Assert.Contains("label \"You have spent 0. Spend 1 more to get First top-up gift.\"", screens[5]);
+			Assert.Equal(130, server.State.Current.Diamond);
+			Assert.Equal(7000, server.State.Current.Coin);
+		}
+	}
+
+	// Sends one call through the game's service layer and pumps it, as GameMain.Update does, until it answers.
+	static Hashtable call(Func<Boo.Lang.ICallable, HttpRequest> p_send)
+	{
+		string answer = null;
+		p_send(new StringCallback(s => answer = s));
+		Stopwatch clock = Stopwatch.StartNew();
+		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
+		{
+			ServiceLayer.getService().update();
+			Thread.Sleep(5);
+		}
+		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
+	}
+
+	static Hashtable post(int p_userId, string p_key, object p_value)
+	{
+		Hashtable post = new Hashtable();
+		post["userId"] = p_userId;
+		if (p_key != null) post[p_key] = p_value;
+		return post;
+	}
+
+	static int status(Hashtable p_answer) { return Convert.ToInt32(p_answer["statusCode"]); }
+
+	// The server's side of the rewards: a task's reward only once it is done and only once, answered as the reward
+	// itself (the client adds it to its wallet); a redemption code it doesn't know or one used again; the scout's costs.
+	[Fact]
+	public void RewardsCodesAndTheScoutFollowTheServersRules()
+	{
+		using (GameServer.Server server = GameServer.Server.Start(0))
+		{
+			System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+			Environment.init();
+			GameServer.User user = server.State.NewUser("assistant-test", "Assistant", true);
+			BaseService service = ServiceLayer.getService();
+
+			Assert.Equal(8002, status(call(cb => service.receiveReward(post(user.Id, "taskId", 4), cb))));
+			user.Cards.Add(new GameServer.Card());
+			Hashtable reward = call(cb => service.receiveReward(post(user.Id, "taskId", 4), cb));
+			Assert.Equal(0, status(reward));
+			Assert.Equal(10, Convert.ToInt32((reward["response"] as Hashtable)["diamond"]));
+			Assert.Equal(0, Convert.ToInt32((reward["response"] as Hashtable)["coin"]));
+			Assert.Equal(GameServer.Api.CHAT_ALREADY_GOT, status(call(cb => service.receiveReward(post(user.Id, "taskId", 4), cb))));
+			Assert.Equal(110, user.Diamond);
+
+			Hashtable unknown = call(cb => service.getGiftCode(post(user.Id, "codeString", "NOSUCHCODE"), cb));
+			Assert.Equal(8100, status(unknown));
+			Assert.Equal("fail", unknown["response"]);
+			Assert.Equal("success", call(cb => service.getGiftCode(post(user.Id, "codeString", " basketball "), cb))["response"]);
+			Assert.Equal(8104, status(call(cb => service.getGiftCode(post(user.Id, "codeString", "BASKETBALL"), cb))));
+			Assert.Equal(7000, user.Coin);
+			Assert.Equal(160, user.Diamond);
+
+			Assert.Equal(GameServer.Api.LOST_CARD, status(call(cb => service.signingCard(post(user.Id, null, null), cb))));
+			user.Coin = 999;
+			Assert.Equal(GameServer.Api.NO_COINS, status(call(cb => service.scoutSearch(post(user.Id, null, null), cb))));
+			Assert.Equal(999, user.Coin);
+		}
+	}
+}
