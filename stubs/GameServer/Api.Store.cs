@@ -67,7 +67,7 @@ namespace GameServer
 			int why = CantBuy(u, i, r.Str("type") == "server");
 			if (why != 0) return Err(why);
 			if (i.CurrencyType == 1) u.Coin -= i.Cost; else u.Diamond -= i.Cost;
-			u.Coin += i.Coins; u.Diamond += i.Diamonds; u.Energy += i.Energy; u.Boosts += i.Boosts; u.DeckSpace += i.DeckSpace; u.Speaker += i.Speaker;
+			u.Coin += i.Coins; u.Diamond += i.Diamonds; u.Energy += i.Energy; u.Boosts += i.Boosts; u.DeckSpace += i.DeckSpace; u.Speaker += i.Speaker; u.MaxEnergy += i.MaxEnergy;
 			List<Card> got = new List<Card>();
 			for (int k = 0; k < i.PlayerCards; k++) got.Add(S.AddCard(u, S.RandomCard(false, i.MinTier), 3));
 			for (int k = 0; k < i.GearCards; k++) got.Add(S.AddCard(u, S.RandomCard(true, i.MinTier), 3));
@@ -76,6 +76,7 @@ namespace GameServer
 			d["totalDeckSpace"] = 0;
 			if (i.Speaker == 0) d.Remove("loudSpeaker");   // the client tells of new loudspeakers whenever this is above its count
 			if (i.DeckSpace > 0) d["addDeckSpaceMax"] = i.DeckSpace;
+			if (i.MaxEnergy > 0) d["addEnergyMax"] = i.MaxEnergy;
 			d["storeItemId"] = i.Id;
 			return Ok(d);
 		}

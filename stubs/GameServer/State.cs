@@ -98,7 +98,7 @@ namespace GameServer
 	public class StoreItem
 	{
 		public int Id, Category, CurrencyType, Cost, UnlockLevel, Hot;
-		public int Coins, Diamonds, Energy, Boosts, DeckSpace, Speaker, PlayerCards, GearCards, MinTier = 1;
+		public int Coins, Diamonds, Energy, Boosts, DeckSpace, Speaker, PlayerCards, GearCards, MinTier = 1, MaxEnergy;
 	}
 
 	public class State
@@ -138,7 +138,7 @@ namespace GameServer
 				g.Skills[i % 7] = 2 + tier * 2;
 				GearCatalog.Add(g);
 			}
-			// the client's tabs: category 10 diamonds, 12 cards & packs, 11 resources (boosts, energy, coins from index 6, where the coins button opens it), 13 VIP (none here); currencyType 2 is real money (never succeeds here)
+			// the client's tabs: category 10 diamonds, 12 cards & packs, 11 resources (boosts, energy, coins from index 6, where the coins button opens it), 13 VIP (the client lets each VIP level buy them so many times); currencyType 2 is real money (never succeeds here)
 			Store.Add(new StoreItem { Id = 101, Category = 12, CurrencyType = 1, Cost = 1000, PlayerCards = 1, MinTier = 1 });
 			Store.Add(new StoreItem { Id = 102, Category = 12, CurrencyType = 3, Cost = 30, PlayerCards = 1, MinTier = 3, Hot = 1 });
 			Store.Add(new StoreItem { Id = 103, Category = 12, CurrencyType = 3, Cost = 100, PlayerCards = 3, GearCards = 2, MinTier = 4 });
@@ -151,6 +151,8 @@ namespace GameServer
 			Store.Add(new StoreItem { Id = 112, Category = 11, CurrencyType = 1, Cost = 2000, Energy = 5 });
 			Store.Add(new StoreItem { Id = 132, Category = 11, CurrencyType = 3, Cost = 50, Coins = 30000 });
 			Store.Add(new StoreItem { Id = 131, Category = 11, CurrencyType = 3, Cost = 10, Coins = 5000 });
+			Store.Add(new StoreItem { Id = 128, Category = 13, CurrencyType = 3, Cost = 50, MaxEnergy = 2 });
+			Store.Add(new StoreItem { Id = 129, Category = 13, CurrencyType = 3, Cost = 50, DeckSpace = 5 });
 			Store.Add(new StoreItem { Id = 133, Category = 10, CurrencyType = 2, Cost = 6, Diamonds = 60 });
 			Store.Add(new StoreItem { Id = 134, Category = 10, CurrencyType = 2, Cost = 30, Diamonds = 320 });
 			// other teams to meet in PVP, rankings and clubs
