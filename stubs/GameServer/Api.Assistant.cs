@@ -25,8 +25,11 @@ namespace GameServer
 			On("/v2/scoutSearch", ScoutSearch);
 			On("/v2/scoutSign", ScoutSign);
 			On("/v2/scoutDrop", r => { if (r.User == null) return Err(SERVER_ERROR); r.User.Scouted.Clear(); Dictionary<string, object> d = ScoutVo(r.User); d["status"] = 1; d["remDiamond"] = r.User.Diamond; return Ok(d); });
-			On("/v2/user/recommend", r => Ok(L(new[] { 101, 103 }.Select(id => (object)D("giftPackId", id, "storeItemId", id, "recommendType", 1, "status", 0, "remaintime", 0L)))));
-			On("/v2/user/recommend/detail", r => { StoreItem i = S.Store.FirstOrDefault(x => x.Id == r.Int("giftPackId")); return i == null ? Err(8000) : Ok(ItemVo(i)); });
+			// the purchase rewards: a gift for each step of real money spent (never any here, the payment page answers unpaid)
+			On("/v2/user/recommend", r => Ok(D("userExpense", 0, "nextExpense", 1, "nextGiftId", 101, "giftPackVos", L(new[] { 101, 103 }.Select((id, k) => (object)D("giftId", id, "index_", k + 1,
+				"giftName", k == 0 ? "First top-up gift" : "Top-up gift", "giftPackId", id, "storeItemId", id, "recommendType", 1, "status", 0, "remaintime", 0L))))));
+			On("/v2/user/recommend/detail", r => { StoreItem i = S.Store.FirstOrDefault(x => x.Id == r.Int("giftPackId")); if (i == null) return Err(8000);
+				Dictionary<string, object> d = ItemVo(i); d["tiers"] = L(Enumerable.Repeat((object)i.MinTier, i.PlayerCards)); d["playerCardVos"] = new List<object>(); return Ok(d); });
 		}
 
 		int TaskCount(User u, int id)
@@ -39,12 +42,13 @@ namespace GameServer
 			int id = (int)t[0], need = (int)t[3], done = Math.Min(need, TaskCount(u, id));
 			int status = u.TasksDone.Contains(id) ? 3 : done >= need ? 2 : 1;
 			return D("taskId", id, "achievementName", t[1], "activityName", t[1], "description", t[2], "times", done, "requiredTimes", need, "status", status,
-				"coin", t[4], "diamond", t[5], "energy", t[6], "showProcess", true, "type", 1, "expireDate", State.Now + 86400000L);
+				"coin", t[4], "diamond", t[5], "energy", t[6], "showProcess", 1, "type", 1, "expireDate", -2, "level", 1,
+				"rewardVo", D("coin", t[4], "diamond", t[5], "energy", t[6], "playerCardTier", 0));
 		}
 
 		Dictionary<string, object> AssistantVo(User u)
 		{
-			return D("achievementVos", L(Tasks.Select(t => (object)TaskVo(u, t))), "activityVos", new List<object>(), "taskVos", L(Tasks.Take(2).Select(t => (object)TaskVo(u, t))),
+			return D("achievementVos", L(Tasks.Select(t => (object)TaskVo(u, t))), "activityVos", new List<object> { D("taskId", 0, "activityName", "Redemption code", "type", 4, "status", 0, "rewardVo", D()) }, "taskVos", L(Tasks.Take(2).Select(t => (object)TaskVo(u, t))),
 				"scoutsSearchVo", ScoutVo(u), "vipVo", VipVo(u));
 		}
 
@@ -58,9 +62,8 @@ namespace GameServer
 			if (TaskCount(u, (int)t[0]) < (int)t[3]) return Err(8002);
 			u.TasksDone.Add((int)t[0]);
 			u.Coin += (int)t[4]; u.Diamond += (int)t[5]; u.Energy += (int)t[6];
-			Dictionary<string, object> d = WalletVo(u, null);
-			d["coin"] = u.Coin; d["energy"] = u.Energy; d["playerVos"] = new List<object>();
-			return Ok(d);
+			// the reward itself: the client adds it to its wallet
+			return Ok(D("coin", t[4], "diamond", t[5], "energy", t[6], "playerVos", new List<object>()));
 		}
 
 		Dictionary<string, object> ScoutVo(User u)
