@@ -16,7 +16,6 @@ public class AssistantTests
 		{
 			string data = GameRun.NewDataFolder();
 			string[] landing = GameRun.landingPastTheTutorial(server, data);
-			typeof(TutorialController).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);   // as a new process: the tutorial reads the jumped progress again
 			string run = GameRun.Play(data, server.BaseUrl, [.. landing,
 				"tap 795 600", "wait 3", "tap 810 480", "wait 4", "tap 125 134", "wait 2", "tap 540 480", "wait 3", "screen", "tap 600 430", "wait 1",
 				"tap 70 600", "wait 3", "tap 901 600", "wait 3",

@@ -49,6 +49,8 @@ public static class GameRun
 	{
 		Play(p_dataFolder, p_server.BaseUrl, [.. signInAndCreateTeam(), "quit"]);
 		p_server.State.Current.Fte = (int)Tutorial.Jumped;
+		// as a new process would, the next run's tutorial reads the progress again
+		typeof(TutorialController).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		return ["wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4", "tap 40 320", "wait 1"];
 	}
 }

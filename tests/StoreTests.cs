@@ -16,7 +16,6 @@ public class StoreTests
 		{
 			string data = GameRun.NewDataFolder();
 			string[] landing = GameRun.landingPastTheTutorial(server, data);
-			typeof(TutorialController).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);   // as a new process: the tutorial reads the jumped progress again
 			server.State.Current.Coin = 1500;
 			server.State.Current.Energy = 4;
 			string run = GameRun.Play(data, server.BaseUrl, [.. landing,
