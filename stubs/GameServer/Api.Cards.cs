@@ -63,7 +63,7 @@ namespace GameServer
 				u.Cards.Remove(c);
 			}
 			u.Coin += pay;
-			return Ok(D("coins", u.Coin, "coin", u.Coin, "sellCoins", pay, "storageCount", u.Cards.Count(c => c.State == 3)));
+			return Ok(D("coins", pay, "coin", u.Coin, "sellCoins", pay, "storageCount", u.Cards.Count(c => c.State == 3)));
 		}
 
 		// Moves one card between lineup (1), deck (2) and storage (3).
@@ -202,6 +202,8 @@ namespace GameServer
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
 			if (u.Mysterious <= 0) return Err(NO_MYSTERIOUS_CARD);
+			if (u.Coin < 2000) return Err(NO_COINS);   // the appraisal's price (the client's CardAppraiseScreen)
+			u.Coin -= 2000;
 			u.Mysterious--;
 			if (r.Bool("isBlessing") && u.Blessing > 0) u.Blessing--;
 			Card c = S.AddCard(u, S.RandomCard(S.Random.Next(3) == 0, 2), 3);

@@ -78,7 +78,7 @@ namespace GameServer
 			List<Card> gear = owner == null ? new List<Card>() : owner.Cards.Where(g => g.IsGear && g.OwnerId == c.Id).ToList();
 			string[] names = { "shoot", "dunk", "defense", "rebound", "passing", "awareness", "speed" };
 			string[] bnames = { "bShoot", "bDunk", "bDefense", "bRebound", "bPassing", "bAwareness", "bSpeed" };
-			for (int i = 0; i < 7; i++) { d[names[i]] = c.Skills[i]; d[bnames[i]] = c.Skills[i] + gear.Sum(g => g.Skills[i]); }
+			for (int i = 0; i < 7; i++) { d[names[i]] = c.Skills[i]; d[bnames[i]] = gear.Sum(g => g.Skills[i]); }
 			d["potrait"] = (1 + (c.BaseId - 100) % 80).ToString();
 			d["usedGearSlot"] = gear.Count; d["usedSkillSlot"] = 0; d["gearSlotSize"] = 3; d["skillSlotSize"] = 0;
 			d["rating"] = c.Rating; d["jerseyNumber"] = c.Jersey; d["faceTypeId"] = c.Face; d["hairStyleId"] = c.Hair; d["hairColorId"] = c.HairColor;
@@ -113,7 +113,7 @@ namespace GameServer
 		public Dictionary<string, object> UserVo(User u)
 		{
 			Dictionary<string, object> d = D("userId", u.Id, "thumbnailUrl", u.Thumbnail, "firstLogin", u.FirstLogin, "vipLv", u.VipLv, "honor", u.Honor,
-				"pvpGroup", u.PvpGroup, "boosts", u.Boosts, "teamVo", TeamVo(u), "coin", u.Coin, "diamond", u.Diamond, "maxCoins", 0,
+				"pvpGroup", u.PvpGroup, "boosts", u.Boosts, "teamVo", TeamVo(u), "coin", u.Coin, "diamond", u.Diamond, "maxCoins", u.MaxCoins,
 				"energyVo", EnergyVo(u), "storageCount", u.Cards.Count(c => c.State == 3), "maxStorage", u.MaxStorage, "deckSpace", u.DeckSpace,
 				"revision", "1", "blessing", u.Blessing, "joinClub", u.ClubId != 0, "fansVo", D("currFans", u.Fans, "maxFans", u.MaxFans),
 				"fteprogress", u.Fte, "checkUpdateTeamVipLevel", false, "gpUserName", u.IsGuest ? "" : u.SocialName, "resetGameTimeItems", u.ClockResets,
