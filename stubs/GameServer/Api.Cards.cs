@@ -164,11 +164,13 @@ namespace GameServer
 			if (p == null) return Err(LOST_CARD);
 			List<Card> feed = OwnCards(u, r.Ids("feedCards"));
 			if (feed.Any(f => f == null || f == p)) return Err(LOST_CARD);
-			int cost = feed.Sum(f => 100 * f.Tier * p.Level), xp = feed.Sum(f => 50 * f.Tier * f.Evolved);
+			// the client's cost: the trained card's training cost for each card fed; a wish doubles the experience
+			int cost = feed.Count * 100 * p.Tier * p.Level, xp = feed.Sum(f => 50 * f.Tier * f.Evolved) * (r.Int("isBlessing") == 1 && u.Blessing > 0 ? 2 : 1);
 			Card t = new Card { Id = p.Id, BaseId = p.BaseId, Name = p.Name, Tier = p.Tier, Type = p.Type, SubType = p.SubType, State = p.State, Evolved = p.Evolved, Level = p.Level,
 				MaxLevel = p.MaxLevel, Exp = p.Exp + xp, Skills = (int[])p.Skills.Clone(), Jersey = p.Jersey, Face = p.Face, Hair = p.Hair, HairColor = p.HairColor, Skin = p.Skin,
 				Archetype = p.Archetype, CreateDate = p.CreateDate, OwnerId = p.OwnerId };
-			while (t.Level < t.MaxLevel && t.Exp >= 100 * t.Level) { t.Exp -= 100 * t.Level; t.Level++; for (int i = 0; i < 7; i++) t.Skills[i]++; }
+			// exp counts from the start: level L + 1 is reached at 50 * L * (L + 1), as the static data's experienceTableOfPlayer says
+			while (t.Level < t.MaxLevel && t.Exp >= 50 * t.Level * (t.Level + 1)) { t.Level++; for (int i = 0; i < 7; i++) t.Skills[i]++; }
 			t.Rating = t.IsGear ? 0 : (int)t.Skills.Average();
 			string key = p.IsGear ? "gearCardVo" : "trainedPlayerCardVo";
 			if (preview) return Ok(D(key, CardVo(t, u), "playerCardVo", CardVo(t, u), "cost", cost));
@@ -177,7 +179,11 @@ namespace GameServer
 			u.Coin -= cost;
 			if (r.Int("isBlessing") == 1 && u.Blessing > 0) u.Blessing--;
 			p.Level = t.Level; p.Exp = t.Exp; p.Skills = t.Skills; p.Rating = t.Rating;
-			foreach (Card f in feed) u.Cards.Remove(f);
+			foreach (Card f in feed)
+			{
+				foreach (Card g in u.Cards.Where(g => g.OwnerId == f.Id)) { g.OwnerId = 0; g.State = 2; }
+				u.Cards.Remove(f);
+			}
 			return Ok(D(key, CardVo(p, u), "cost", cost, "blessing", u.Blessing, "coin", u.Coin));
 		}
 
