@@ -25,7 +25,8 @@ namespace GameServer
 			On("/v2/card/openMysteriousCard", OpenMysterious);
 		}
 
-		// cardState 1 lineup, 2 deck, 3 storage, 4 lineup+deck, 5 deck+storage, 8 all; anything else: the encyclopedia.
+		// cardState 1 lineup, 2 deck, 3 storage, 4 lineup+deck, 5 deck+storage, 8 all, 6 (the client's CardState.ENCYCLOPEDIA,
+		// which the equipment screen asks for to choose one of the user's players) all; anything else: the encyclopedia.
 		Reply GetCards(Request r)
 		{
 			User u = r.User;
@@ -37,7 +38,7 @@ namespace GameServer
 				case 1: case 2: case 3: return Ok(CardsVo(u, free.Where(c => c.State == st)));
 				case 4: return Ok(CardsVo(u, free.Where(c => c.State == 1 || c.State == 2)));
 				case 5: return Ok(CardsVo(u, free.Where(c => c.State == 2 || c.State == 3)));
-				case 8: return Ok(CardsVo(u, free));
+				case 6: case 8: return Ok(CardsVo(u, free));
 				default:
 					Dictionary<string, object> d = CardsVo(null, S.PlayerCatalog.Concat(S.GearCatalog).Select(c => new Card
 					{ Id = c.BaseId, BaseId = c.BaseId, Name = c.Name, Tier = c.Tier, Type = c.Type, SubType = c.SubType, State = 0, Rating = c.Rating, Skills = c.Skills, Jersey = c.Jersey, Archetype = c.Archetype, MaxLevel = c.MaxLevel }));

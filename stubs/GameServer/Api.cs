@@ -83,7 +83,7 @@ namespace GameServer
 			d["usedGearSlot"] = gear.Count; d["usedSkillSlot"] = 0; d["gearSlotSize"] = 3; d["skillSlotSize"] = 0;
 			d["rating"] = c.Rating; d["jerseyNumber"] = c.Jersey; d["faceTypeId"] = c.Face; d["hairStyleId"] = c.Hair; d["hairColorId"] = c.HairColor;
 			d["skinColorId"] = c.Skin; d["mvpCount"] = c.Mvp; d["archetype"] = c.Archetype; d["position"] = c.SubType;
-			string[] slots = { "shoesCardVO", "armsCardVO", "headCardVO" };
+			string[] slots = { "headCardVO", "armsCardVO", "shoesCardVO" };   // by the gear's subtype: the client's EquipmentType HEAD 1, ARMS 2, SHOES 3
 			foreach (Card g in gear) d[slots[(g.SubType - 1) % 3]] = CardVo(g, owner);
 			return d;
 		}
