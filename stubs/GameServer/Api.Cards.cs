@@ -188,20 +188,34 @@ namespace GameServer
 			return Ok(D(key, CardVo(p, u), "cost", cost, "blessing", u.Blessing, "coin", u.Coin));
 		}
 
+		// What the matches recorded for the card: 1 league, 2 PVP, 3 the two together, under the keys the client's PlayerStatsVo reads.
 		Reply PlayerStats(Request r)
 		{
 			Card c = null;
 			foreach (User u in S.Users.Values) { c = u.Find(r.Int("userCardId")); if (c != null) break; }
-			int g = c == null ? 0 : c.Mvp + 5;
 			List<object> l = new List<object>();
-			// The types the client names: 1 league, 2 PVP, 3 the two together.
 			for (int type = 1; type <= 3; type++)
 			{
-				int n = type == 3 ? 3 : type;
-				l.Add(D("type", type, "userCardId", r.Int("userCardId"), "games", g * n, "pts", 12 * g * n, "assist", 3 * g * n, "oRebound", g * n, "dRebound", 3 * g * n,
-					"twopa", 10 * g * n, "twopm", 5 * g * n, "threepa", 4 * g * n, "threepm", g * n, "block", g / 2 * n, "steal", g / 2 * n, "fta", 2 * g * n, "ftm", g * n));
+				Dictionary<string, object> d = D("type", type, "userCardId", r.Int("userCardId"));
+				if (c != null)
+					foreach (string k in c.Stats[0].Keys.Union(c.Stats[1].Keys))
+						d[k] = (type != 2 ? c.Stats[0].GetValueOrDefault(k) : 0) + (type != 1 ? c.Stats[1].GetValueOrDefault(k) : 0);
+				l.Add(d);
 			}
 			return Ok(l);
+		}
+
+		// Adds a finished match's player stats (the match results' list of them) to the cards' totals: kind 0 league, 1 PVP.
+		void RecordStats(User u, object stats, int kind)
+		{
+			foreach (Dictionary<string, object> s in (stats as List<object> ?? new List<object>()).OfType<Dictionary<string, object>>())
+			{
+				Card c = u.Find(Convert.ToInt32(s.GetValueOrDefault("userCardId") ?? 0));
+				if (c == null) continue;
+				c.Stats[kind]["games"] = c.Stats[kind].GetValueOrDefault("games") + 1;
+				foreach (KeyValuePair<string, object> kv in s)
+					if (kv.Key != "userCardId" && (kv.Value is long || kv.Value is double)) c.Stats[kind][kv.Key] = c.Stats[kind].GetValueOrDefault(kv.Key) + Convert.ToInt32(kv.Value);
+			}
 		}
 
 		Reply OpenMysterious(Request r)

@@ -142,6 +142,7 @@ namespace GameServer
 			if (ms.TryGetValue("playerMatchStatsVos", out object stats) && stats is List<object> sl)
 				foreach (Dictionary<string, object> s in sl.OfType<Dictionary<string, object>>())
 					if (s.ContainsKey("mvp")) { Card c = u.Find(ToInt(s, "userCardId")); if (c != null) c.Mvp++; }
+			RecordStats(u, stats, 0);
 			User o = S.Get(u.PendingOpponent);
 			u.Reports.Insert(0, new Report { Id = S.NextId(), Type = 1, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now });
 			u.LeagueGame++;
@@ -214,6 +215,7 @@ namespace GameServer
 			Dictionary<string, object> ms = r.Obj("matchState") ?? new Dictionary<string, object>();
 			int mine = ToInt(ms, "offenseScore"), theirs = ToInt(ms, "defenseScore");
 			bool win = mine > theirs;
+			RecordStats(u, ms.TryGetValue("offensePlayerStatsVos", out object ps) ? ps : null, 1);
 			User o = S.Get(ToInt(ms, "defenseUserId")) ?? S.Get(u.PendingOpponent);
 			int cups = win ? 10 : -5, coins = win ? 300 : 50, fans = win ? 15 : 3;
 			if (win) { u.PvpWins++; if (o != null) o.PvpLosses++; } else { u.PvpLosses++; if (o != null) o.PvpWins++; }

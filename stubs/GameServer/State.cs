@@ -12,6 +12,7 @@ namespace GameServer
 		public string Name;
 		public int[] Skills = new int[7];   // shoot dunk defense rebound passing awareness(vision) speed
 		public int Jersey, Face, Hair, HairColor, Skin, Archetype, Mvp;
+		public Dictionary<string, int>[] Stats = { new Dictionary<string, int>(), new Dictionary<string, int>() };   // league and PVP totals, under the match results' keys
 		public int OwnerId;                 // a player card, for gear worn by it (0: free)
 		public long CreateDate;
 		public bool IsGear { get { return Type == 3; } }
