@@ -153,6 +153,7 @@ namespace GameServer
 			u.Coin -= cost;
 			if (wish) u.Blessing--;
 			a.Evolved = result.Evolved; a.MaxLevel = result.MaxLevel; a.Skills = result.Skills; a.Rating = result.Rating;
+			foreach (Card g in u.Cards.Where(g => g.OwnerId == b.Id)) { g.OwnerId = 0; g.State = 2; }
 			u.Cards.Remove(b);
 			return Ok(D(key, CardVo(a, u), "cost", cost, "blessing", u.Blessing, "evolveResult", 1, "coin", u.Coin));
 		}
