@@ -25,7 +25,8 @@ namespace GameServer
 			On("/v2/card/openMysteriousCard", OpenMysterious);
 		}
 
-		// cardState 1 lineup, 2 deck, 3 storage, 4 lineup+deck, 5 deck+storage, 8 all; anything else: the encyclopedia.
+		// cardState 1 lineup, 2 deck, 3 storage, 4 lineup+deck, 5 deck+storage, 8 all, 6 (the client's CardState.ENCYCLOPEDIA,
+		// which the equipment screen asks for to choose one of the user's players) all; anything else: the encyclopedia.
 		Reply GetCards(Request r)
 		{
 			User u = r.User;
@@ -37,7 +38,7 @@ namespace GameServer
 				case 1: case 2: case 3: return Ok(CardsVo(u, free.Where(c => c.State == st)));
 				case 4: return Ok(CardsVo(u, free.Where(c => c.State == 1 || c.State == 2)));
 				case 5: return Ok(CardsVo(u, free.Where(c => c.State == 2 || c.State == 3)));
-				case 8: return Ok(CardsVo(u, free));
+				case 6: case 8: return Ok(CardsVo(u, free));
 				default:
 					Dictionary<string, object> d = CardsVo(null, S.PlayerCatalog.Concat(S.GearCatalog).Select(c => new Card
 					{ Id = c.BaseId, BaseId = c.BaseId, Name = c.Name, Tier = c.Tier, Type = c.Type, SubType = c.SubType, State = 0, Rating = c.Rating, Skills = c.Skills, Jersey = c.Jersey, Archetype = c.Archetype, MaxLevel = c.MaxLevel }));
@@ -63,7 +64,7 @@ namespace GameServer
 				u.Cards.Remove(c);
 			}
 			u.Coin += pay;
-			return Ok(D("coins", u.Coin, "coin", u.Coin, "sellCoins", pay, "storageCount", u.Cards.Count(c => c.State == 3)));
+			return Ok(D("coins", pay, "coin", u.Coin, "sellCoins", pay, "storageCount", u.Cards.Count(c => c.State == 3)));
 		}
 
 		// Moves one card between lineup (1), deck (2) and storage (3).
@@ -152,6 +153,7 @@ namespace GameServer
 			u.Coin -= cost;
 			if (wish) u.Blessing--;
 			a.Evolved = result.Evolved; a.MaxLevel = result.MaxLevel; a.Skills = result.Skills; a.Rating = result.Rating;
+			foreach (Card g in u.Cards.Where(g => g.OwnerId == b.Id)) { g.OwnerId = 0; g.State = 2; }
 			u.Cards.Remove(b);
 			return Ok(D(key, CardVo(a, u), "cost", cost, "blessing", u.Blessing, "evolveResult", 1, "coin", u.Coin));
 		}
@@ -164,11 +166,13 @@ namespace GameServer
 			if (p == null) return Err(LOST_CARD);
 			List<Card> feed = OwnCards(u, r.Ids("feedCards"));
 			if (feed.Any(f => f == null || f == p)) return Err(LOST_CARD);
-			int cost = feed.Sum(f => 100 * f.Tier * p.Level), xp = feed.Sum(f => 50 * f.Tier * f.Evolved);
+			// the client's cost: the trained card's training cost for each card fed; a wish doubles the experience
+			int cost = feed.Count * 100 * p.Tier * p.Level, xp = feed.Sum(f => 50 * f.Tier * f.Evolved) * (r.Int("isBlessing") == 1 && u.Blessing > 0 ? 2 : 1);
 			Card t = new Card { Id = p.Id, BaseId = p.BaseId, Name = p.Name, Tier = p.Tier, Type = p.Type, SubType = p.SubType, State = p.State, Evolved = p.Evolved, Level = p.Level,
 				MaxLevel = p.MaxLevel, Exp = p.Exp + xp, Skills = (int[])p.Skills.Clone(), Jersey = p.Jersey, Face = p.Face, Hair = p.Hair, HairColor = p.HairColor, Skin = p.Skin,
 				Archetype = p.Archetype, CreateDate = p.CreateDate, OwnerId = p.OwnerId };
-			while (t.Level < t.MaxLevel && t.Exp >= 100 * t.Level) { t.Exp -= 100 * t.Level; t.Level++; for (int i = 0; i < 7; i++) t.Skills[i]++; }
+			// exp counts from the start: level L + 1 is reached at 50 * L * (L + 1), as the static data's experienceTableOfPlayer says
+			while (t.Level < t.MaxLevel && t.Exp >= 50 * t.Level * (t.Level + 1)) { t.Level++; for (int i = 0; i < 7; i++) t.Skills[i]++; }
 			t.Rating = t.IsGear ? 0 : (int)t.Skills.Average();
 			string key = p.IsGear ? "gearCardVo" : "trainedPlayerCardVo";
 			if (preview) return Ok(D(key, CardVo(t, u), "playerCardVo", CardVo(t, u), "cost", cost));
@@ -177,24 +181,42 @@ namespace GameServer
 			u.Coin -= cost;
 			if (r.Int("isBlessing") == 1 && u.Blessing > 0) u.Blessing--;
 			p.Level = t.Level; p.Exp = t.Exp; p.Skills = t.Skills; p.Rating = t.Rating;
-			foreach (Card f in feed) u.Cards.Remove(f);
+			foreach (Card f in feed)
+			{
+				foreach (Card g in u.Cards.Where(g => g.OwnerId == f.Id)) { g.OwnerId = 0; g.State = 2; }
+				u.Cards.Remove(f);
+			}
 			return Ok(D(key, CardVo(p, u), "cost", cost, "blessing", u.Blessing, "coin", u.Coin));
 		}
 
+		// What the matches recorded for the card: 1 league, 2 PVP, 3 the two together, under the keys the client's PlayerStatsVo reads.
 		Reply PlayerStats(Request r)
 		{
 			Card c = null;
 			foreach (User u in S.Users.Values) { c = u.Find(r.Int("userCardId")); if (c != null) break; }
-			int g = c == null ? 0 : c.Mvp + 5;
 			List<object> l = new List<object>();
-			// The types the client names: 1 league, 2 PVP, 3 the two together.
 			for (int type = 1; type <= 3; type++)
 			{
-				int n = type == 3 ? 3 : type;
-				l.Add(D("type", type, "userCardId", r.Int("userCardId"), "games", g * n, "pts", 12 * g * n, "assist", 3 * g * n, "oRebound", g * n, "dRebound", 3 * g * n,
-					"twopa", 10 * g * n, "twopm", 5 * g * n, "threepa", 4 * g * n, "threepm", g * n, "block", g / 2 * n, "steal", g / 2 * n, "fta", 2 * g * n, "ftm", g * n));
+				Dictionary<string, object> d = D("type", type, "userCardId", r.Int("userCardId"));
+				if (c != null)
+					foreach (string k in c.Stats[0].Keys.Union(c.Stats[1].Keys))
+						d[k] = (type != 2 ? c.Stats[0].GetValueOrDefault(k) : 0) + (type != 1 ? c.Stats[1].GetValueOrDefault(k) : 0);
+				l.Add(d);
 			}
 			return Ok(l);
+		}
+
+		// Adds a finished match's player stats (the match results' list of them) to the cards' totals: kind 0 league, 1 PVP.
+		void RecordStats(User u, object stats, int kind)
+		{
+			foreach (Dictionary<string, object> s in (stats as List<object> ?? new List<object>()).OfType<Dictionary<string, object>>())
+			{
+				Card c = u.Find(Convert.ToInt32(s.GetValueOrDefault("userCardId") ?? 0));
+				if (c == null) continue;
+				c.Stats[kind]["games"] = c.Stats[kind].GetValueOrDefault("games") + 1;
+				foreach (KeyValuePair<string, object> kv in s)
+					if (kv.Key != "userCardId" && (kv.Value is long || kv.Value is double)) c.Stats[kind][kv.Key] = c.Stats[kind].GetValueOrDefault(kv.Key) + Convert.ToInt32(kv.Value);
+			}
 		}
 
 		Reply OpenMysterious(Request r)
@@ -202,6 +224,8 @@ namespace GameServer
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
 			if (u.Mysterious <= 0) return Err(NO_MYSTERIOUS_CARD);
+			if (u.Coin < 2000) return Err(NO_COINS);   // the appraisal's price (the client's CardAppraiseScreen)
+			u.Coin -= 2000;
 			u.Mysterious--;
 			if (r.Bool("isBlessing") && u.Blessing > 0) u.Blessing--;
 			Card c = S.AddCard(u, S.RandomCard(S.Random.Next(3) == 0, 2), 3);

@@ -12,6 +12,7 @@ namespace GameServer
 		public string Name;
 		public int[] Skills = new int[7];   // shoot dunk defense rebound passing awareness(vision) speed
 		public int Jersey, Face, Hair, HairColor, Skin, Archetype, Mvp;
+		public Dictionary<string, int>[] Stats = { new Dictionary<string, int>(), new Dictionary<string, int>() };   // league and PVP totals, under the match results' keys
 		public int OwnerId;                 // a player card, for gear worn by it (0: free)
 		public long CreateDate;
 		public bool IsGear { get { return Type == 3; } }
@@ -77,6 +78,7 @@ namespace GameServer
 		public string TeamName = "";
 		public int LogoId, JerseyId, PrimaryColor, SecondaryColor, Level = 1, Exp;
 		public int Coin = 5000, Diamond = 100, Energy = 10, MaxEnergy = 10, EnergyBought, Boosts = 3, ClockResets, Speaker = 1;
+		public int MaxCoins = 1000000;      // the most coins the wallet holds (the client refuses a sale above it)
 		public int VipLv, Honor, PvpGroup = 1, Fans = 100, MaxFans = 1000, Fte, Blessing;
 		public int Offense = 1, Defense = 1;
 		public int MaxStorage = 50, DeckSpace = 12;
