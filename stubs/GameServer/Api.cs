@@ -129,6 +129,7 @@ namespace GameServer
 			d["remainBoosts"] = u.Boosts; d["boosts"] = u.Boosts; d["totalEnergy"] = u.Energy; d["remEnergy"] = u.Energy;
 			d["totalDeckSpace"] = u.DeckSpace; d["loudSpeaker"] = u.Speaker; d["resetGameTimeItems"] = u.ClockResets;
 			d["honor"] = u.Honor; d["blessing"] = u.Blessing;
+			d["loudspeaker"] = u.Speaker; d["bless"] = u.Blessing;
 			return d;
 		}
 

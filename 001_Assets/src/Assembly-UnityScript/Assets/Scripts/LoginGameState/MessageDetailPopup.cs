@@ -40,7 +40,7 @@ if (p_hash != null) {
 m_message = p_hash;
 System.Collections.Hashtable param = new System.Collections.Hashtable();
 param["userId"] = ((BaseUser)m_game.user).userId;
-param["messageId"] = m_message["messageId"];
+param["messageId"] = UnityScript.Lang.UnityBuiltins.parseInt(m_message["messageId"].ToString());
 ServiceLayer.getService().getMessageDetailInfo(param, new ActionCallable<string>(delegate(string p_data) { MessageDetailPopup self = this;
 self._requestCallback(p_data);
 }));
