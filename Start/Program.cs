@@ -68,7 +68,14 @@ public static class Program
 					Frame();
 					break;
 				case "type":
-					AndroidSide.MyTextInputHelper.Type(w.Length > 1 ? w[1] : string.Empty);
+					if (TouchScreenKeyboard.visible)
+					{
+						EngineLoop.Keyboard.text = w.Length > 1 ? w[1] : string.Empty;
+						Frame();
+						EngineLoop.Keyboard.done = true;
+					}
+					else
+						AndroidSide.MyTextInputHelper.Type(w.Length > 1 ? w[1] : string.Empty);
 					Frame();
 					break;
 				case "wait":

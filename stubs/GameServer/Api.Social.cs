@@ -117,7 +117,7 @@ namespace GameServer
 			{
 				User u = S.Get(c.UserId);
 				Club club = S.ClubOf(u);
-				return (object)D("messageId", c.Id, "userId", c.UserId, "teamName", c.Name, "content", c.Content, "createdDate", c.Date, "messageType", c.Speaker ? 2 : 1,
+				return (object)D("messageId", c.Id, "userId", c.UserId, "teamName", c.Name, "content", c.Content, "createdDate", DateTimeOffset.FromUnixTimeMilliseconds(c.Date).ToLocalTime().ToString("HH:mm"), "messageType", c.Speaker ? 6 : 2,
 					"interactionType", 0, "teamLogo", u?.LogoId ?? 0, "vipLevel", u?.VipLv ?? 0, "clubRole", club?.Find(c.UserId)?.Role ?? 0);
 			}));
 		}
@@ -137,7 +137,7 @@ namespace GameServer
 			}
 			ChatLine line = new ChatLine { Id = S.NextId(), UserId = u.Id, Name = u.TeamName, Content = text, Date = State.Now, Speaker = speaker };
 			S.WorldChat.Add(line);
-			return Ok(D("messageList", ChatVos(new[] { line }, 0), "speaker", u.Speaker, "diamond", u.Diamond, "date", line.Date));
+			return Ok(true);
 		}
 	}
 }
