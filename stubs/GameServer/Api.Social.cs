@@ -22,8 +22,7 @@ namespace GameServer
 			On("/v2/personalInfo", r => r.User == null ? Err(SERVER_ERROR) : Ok(PersonalInfo(r.User)));
 			On("/v2/user/teamDetail", r => { User t = S.Get(r.Int("userId")) ?? r.User; return t == null ? Err(SERVER_ERROR) : Ok(TeamDetail(t)); });
 			On("/v2/personalClubInfo", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("vipVo", VipVo(r.User), "personalClubInfoVo", ProfileClub(r.User))));
-			On("/v2/pvpSeasonSummary", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("currFans", r.User.Fans, "maxFans", r.User.MaxFans, "fans", r.User.Fans, "cups", r.User.Honor,
-				"pvpGroup", r.User.PvpGroup, "pvpWin", r.User.PvpWins, "pvpLoss", r.User.PvpLosses, "lastLeagueFans", 0, "rank", 1)));
+			On("/v2/pvpSeasonSummary", FansInfo);
 			On("/v2/doSharingTask", r => { if (r.User != null) r.User.Diamond += 0; return Ok(D("diamond", r.User?.Diamond ?? 0, "coin", r.User?.Coin ?? 0)); });
 			On("/publish", r => Ok(null));
 			On("/publish/img", r => Ok(null));
@@ -109,6 +108,17 @@ namespace GameServer
 			d["playerCardVos"] = d["players"];
 			d["clubName"] = S.ClubOf(t)?.Name ?? "";
 			return d;
+		}
+
+		// The fans screen: the fans won, and the fans and blessings won since it last showed them.
+		Reply FansInfo(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			Dictionary<string, object> d = D("currFans", u.Fans, "maxFans", u.MaxFans, "fans", u.Fans, "cups", u.Honor, "pvpGroup", u.PvpGroup, "pvpWin", u.PvpWins, "pvpLoss", u.PvpLosses,
+				"lastLeagueFans", 0, "rank", 1, "totalFans", u.Fans, "newFans", u.Fans - u.FansSeen, "newBlessing", u.Blessing - u.BlessingSeen);
+			u.FansSeen = u.Fans; u.BlessingSeen = u.Blessing;
+			return Ok(d);
 		}
 
 		List<object> ChatVos(IEnumerable<ChatLine> lines, long after)

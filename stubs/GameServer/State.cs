@@ -74,6 +74,7 @@ namespace GameServer
 		public int LogoId, JerseyId, PrimaryColor, SecondaryColor, Level = 1, Exp;
 		public int Coin = 5000, Diamond = 100, Energy = 10, MaxEnergy = 10, EnergyBought, Boosts = 3, ClockResets, Speaker = 1;
 		public int VipLv, Honor, PvpGroup = 1, Fans = 100, MaxFans = 1000, Fte, Blessing;
+		public int FansSeen, BlessingSeen;   // fans and blessings when the fans screen last showed them
 		public int Offense = 1, Defense = 1;
 		public int MaxStorage = 50, DeckSpace = 12;
 		public long LastEnergy;
