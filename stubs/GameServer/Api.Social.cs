@@ -39,7 +39,7 @@ namespace GameServer
 
 		Dictionary<string, object> MessageVo(Message m)
 		{
-			return D("messageId", m.Id, "title", m.Title, "summary", m.Content.Length > 30 ? m.Content.Substring(0, 30) : m.Content, "sendDate", m.Date, "sender", m.FromName,
+			return D("messageId", m.Id, "title", m.Title, "summary", m.Content.Length > 30 ? m.Content.Substring(0, 30) : m.Content, "sendDate", DateTimeOffset.FromUnixTimeMilliseconds(m.Date).ToLocalTime().ToString("yyyy-MM-dd HH:mm"), "sender", m.FromName,
 				"messageType", m.Type, "isRead", m.Read, "giftRecordId", m.RewardCoins + m.RewardDiamonds > 0 && !m.Picked ? m.Id : 0, "coin", m.RewardCoins, "diamond", m.RewardDiamonds);
 		}
 
