@@ -107,6 +107,11 @@ namespace GameServer
 			d["players"] = L(t.Cards.Where(c => c.Type == 4 && c.State == 1).Select(c => (object)CardVo(c, t)));
 			d["playerCardVos"] = d["players"];
 			d["clubName"] = S.ClubOf(t)?.Name ?? "";
+			// the personal info screen: the team's record, achievements and lineup
+			d["playerInfoVo"] = D("teamName", t.TeamName, "cupNum", t.Honor, "offensiveVictory", t.Reports.Count(x => x.Type == 2 && x.MyScore > x.OpScore),
+				"deffensiveVictory", t.Reports.Count(x => x.Type == 3 && x.MyScore > x.OpScore));
+			d["achievementVos"] = L(Tasks.Select(x => (object)D("achievementName", x[1], "description", x[2], "times", Math.Min((int)x[3], TaskCount(t, (int)x[0])), "requiredTimes", x[3], "showProcess", 1)));
+			d["userCardVo"] = CardsVo(t, t.Cards.Where(c => c.Type == 4 && c.State == 1));
 			return d;
 		}
 
