@@ -12,7 +12,7 @@ namespace GameServer
 			On("/v2/messageList", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("messageList", L(r.User.Messages.Select(m => (object)MessageVo(m))),
 				"fans", r.User.Fans, "cups", r.User.Honor, "pvpGroup", r.User.PvpGroup)));
 			On("/v2/messageDetail", MessageDetail);
-			On("/v2/battleReport", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("matchRecordList", L(r.User.Reports.Where(x => r.Int("type") == 0 || x.Type == r.Int("type") || (r.Int("type") == 2 && x.Type == 3))
+			On("/v2/battleReport", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("matchRecordList", L(r.User.Reports.Where(x => (x.Type == 3) == (r.Int("type") == 1))
 				.Select(x => (object)ReportVo(r.User, x))), "fans", r.User.Fans, "cups", r.User.Honor, "pvpGroup", r.User.PvpGroup)));
 			On("/v2/groupTeamRanking", r => Ok(D("rankings", GroupRanking(r.User), "pvpGroup", r.User?.PvpGroup ?? 1, "expiredDays", 3, "expiredHours", 12,
 				"rewardConfigs", D("items", new List<object>()), "userRankingVo", UserRank(r.User, t => t.Honor))));
@@ -22,8 +22,7 @@ namespace GameServer
 			On("/v2/personalInfo", r => r.User == null ? Err(SERVER_ERROR) : Ok(PersonalInfo(r.User)));
 			On("/v2/user/teamDetail", r => { User t = S.Get(r.Int("userId")) ?? r.User; return t == null ? Err(SERVER_ERROR) : Ok(TeamDetail(t)); });
 			On("/v2/personalClubInfo", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("vipVo", VipVo(r.User), "personalClubInfoVo", ProfileClub(r.User))));
-			On("/v2/pvpSeasonSummary", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("currFans", r.User.Fans, "maxFans", r.User.MaxFans, "fans", r.User.Fans, "cups", r.User.Honor,
-				"pvpGroup", r.User.PvpGroup, "pvpWin", r.User.PvpWins, "pvpLoss", r.User.PvpLosses, "lastLeagueFans", 0, "rank", 1)));
+			On("/v2/pvpSeasonSummary", FansInfo);
 			On("/v2/doSharingTask", r => { if (r.User != null) r.User.Diamond += 0; return Ok(D("diamond", r.User?.Diamond ?? 0, "coin", r.User?.Coin ?? 0)); });
 			On("/publish", r => Ok(null));
 			On("/publish/img", r => Ok(null));
@@ -40,7 +39,7 @@ namespace GameServer
 
 		Dictionary<string, object> MessageVo(Message m)
 		{
-			return D("messageId", m.Id, "title", m.Title, "summary", m.Content.Length > 30 ? m.Content.Substring(0, 30) : m.Content, "sendDate", m.Date, "sender", m.FromName,
+			return D("messageId", m.Id, "title", m.Title, "summary", m.Content.Length > 30 ? m.Content.Substring(0, 30) : m.Content, "sendDate", DateTimeOffset.FromUnixTimeMilliseconds(m.Date).ToLocalTime().ToString("yyyy-MM-dd HH:mm"), "sender", m.FromName,
 				"messageType", m.Type, "isRead", m.Read, "giftRecordId", m.RewardCoins + m.RewardDiamonds > 0 && !m.Picked ? m.Id : 0, "coin", m.RewardCoins, "diamond", m.RewardDiamonds);
 		}
 
@@ -58,9 +57,9 @@ namespace GameServer
 			User o = S.Get(x.OpponentId);
 			bool attacker = x.Type != 3;
 			return D("matchId", x.Id, "battleReportType", x.Type, "offenseUserId", attacker ? u.Id : x.OpponentId, "defenseUserId", attacker ? x.OpponentId : u.Id,
-				"offenseScore", attacker ? x.MyScore : x.OpScore, "defenseScore", attacker ? x.OpScore : x.MyScore, "isWin", x.MyScore > x.OpScore, "canRevenge", x.Type == 3 && x.MyScore < x.OpScore,
+				"offenseScore", attacker ? x.MyScore : x.OpScore, "defenseScore", attacker ? x.OpScore : x.MyScore, "isWin", (attacker ? x.MyScore > x.OpScore : x.OpScore > x.MyScore) ? 1 : 0, "canRevenge", x.Type == 3 && x.MyScore < x.OpScore ? 1 : 0,
 				"opponentTeamName", x.OpponentName, "opponentLogoId", o?.LogoId ?? 0, "opponentRating", o?.Rating ?? 0, "opponentTeamLevel", o?.Level ?? 1,
-				"coins", 0, "fans", 0, "bonusFans", 0, "cups", 0, "defenseCups", 0, "useBoost", false, "createDate", x.Date);
+				"coins", 0, "fans", 0, "bonusFans", 0, "cups", 0, "defenseCups", 0, "useBoost", 0, "createDate", x.Date);
 		}
 
 		// my pvp group's teams by cups
@@ -122,7 +121,23 @@ namespace GameServer
 			d["players"] = L(t.Cards.Where(c => c.Type == 4 && c.State == 1).Select(c => (object)CardVo(c, t)));
 			d["playerCardVos"] = d["players"];
 			d["clubName"] = S.ClubOf(t)?.Name ?? "";
+			// the personal info screen: the team's record, achievements and lineup
+			d["playerInfoVo"] = D("teamName", t.TeamName, "cupNum", t.Honor, "offensiveVictory", t.Reports.Count(x => x.Type == 2 && x.MyScore > x.OpScore),
+				"deffensiveVictory", t.Reports.Count(x => x.Type == 3 && x.MyScore > x.OpScore));
+			d["achievementVos"] = L(Tasks.Select(x => (object)D("achievementName", x[1], "description", x[2], "times", Math.Min((int)x[3], TaskCount(t, (int)x[0])), "requiredTimes", x[3], "showProcess", 1)));
+			d["userCardVo"] = CardsVo(t, t.Cards.Where(c => c.Type == 4 && c.State == 1));
 			return d;
+		}
+
+		// The fans screen: the fans won, and the fans and blessings won since it last showed them.
+		Reply FansInfo(Request r)
+		{
+			User u = r.User;
+			if (u == null) return Err(SERVER_ERROR);
+			Dictionary<string, object> d = D("currFans", u.Fans, "maxFans", u.MaxFans, "fans", u.Fans, "cups", u.Honor, "pvpGroup", u.PvpGroup, "pvpWin", u.PvpWins, "pvpLoss", u.PvpLosses,
+				"lastLeagueFans", 0, "rank", 1, "totalFans", u.Fans, "newFans", u.Fans - u.FansSeen, "newBlessing", u.Blessing - u.BlessingSeen);
+			u.FansSeen = u.Fans; u.BlessingSeen = u.Blessing;
+			return Ok(d);
 		}
 
 		List<object> ChatVos(IEnumerable<ChatLine> lines, long after)
@@ -131,7 +146,7 @@ namespace GameServer
 			{
 				User u = S.Get(c.UserId);
 				Club club = S.ClubOf(u);
-				return (object)D("messageId", c.Id, "userId", c.UserId, "teamName", c.Name, "content", c.Content, "createdDate", c.Date, "messageType", c.Speaker ? 2 : 1,
+				return (object)D("messageId", c.Id, "userId", c.UserId, "teamName", c.Name, "content", c.Content, "createdDate", DateTimeOffset.FromUnixTimeMilliseconds(c.Date).ToLocalTime().ToString("HH:mm"), "messageType", c.Speaker ? 6 : 2,
 					"interactionType", 0, "teamLogo", u?.LogoId ?? 0, "vipLevel", u?.VipLv ?? 0, "clubRole", club?.Find(c.UserId)?.Role ?? 0);
 			}));
 		}
@@ -151,7 +166,7 @@ namespace GameServer
 			}
 			ChatLine line = new ChatLine { Id = S.NextId(), UserId = u.Id, Name = u.TeamName, Content = text, Date = State.Now, Speaker = speaker };
 			S.WorldChat.Add(line);
-			return Ok(D("messageList", ChatVos(new[] { line }, 0), "speaker", u.Speaker, "diamond", u.Diamond, "date", line.Date));
+			return Ok(true);
 		}
 	}
 }
