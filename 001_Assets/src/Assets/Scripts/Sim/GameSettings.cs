@@ -105,9 +105,10 @@ public class GameSettings
 		return getTable( SPEEDS_TABLE ).getValue( p_name, 0 );
 	}
 	
+	// The length of an animation (0 for a name that is none, such as the "not an animation" that restarts one).
 	public virtual double alphaForAnimation( string p_name )
 	{
-		return getTable( ANIMATIONS_TABLE ).getValue( p_name, 0 );
+		return getTable( ANIMATIONS_TABLE ).getRow( p_name ) != null ? getTable( ANIMATIONS_TABLE ).getValue( p_name, 0 ) : 0;
 	}
 	
 	// The share of the defence's edge an animation's skill wins back: a base and a part per point of the skill.
