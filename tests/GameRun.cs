@@ -15,6 +15,12 @@ public static class GameRun
 	public static string Play(string p_dataFolder, string p_server, params string[] p_lines)
 	{
 		UnityEngine.EngineLoop.Reset();
+		// as in a new process: the tutorial reads the saved progress again, and the match's period states
+		// call back only this run's game
+		typeof(TutorialController).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+		Halftime.instance().clearCallbacks();
+		GameOver.instance().clearCallbacks();
+		Intermission.instance().clearCallbacks();
 		System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", p_dataFolder);
 		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", p_server);
 		string lines = System.IO.Path.Combine(p_dataFolder, "lines.txt");
@@ -49,8 +55,6 @@ public static class GameRun
 	{
 		Play(p_dataFolder, p_server.BaseUrl, [.. signInAndCreateTeam(), "quit"]);
 		p_server.State.Current.Fte = (int)Tutorial.Jumped;
-		// as a new process would, the next run's tutorial reads the progress again
-		typeof(TutorialController).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 		return ["wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4", "tap 40 320", "wait 1"];
 	}
 }
