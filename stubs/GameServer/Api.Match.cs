@@ -13,6 +13,8 @@ namespace GameServer
 		// a league: regular season games, then the playoffs (quarter-final, semi-final, final); the client's leagueType and leagueStatus numbers
 		const int PLAYOFF_ROUNDS = 3, LEAGUE_SEASON = 100, LEAGUE_PLAYOFF = 200, LOCK = 1, READY = 2, HANDING = 4;
 		const int CAN_NOT_JOIN = 11001, RATING_TOO_LOW = 11002, LEAGUE_LACK_DIAMOND = 1020;
+		// a PVP match spends the energy the client's PVPScreenStart.pvpEnergySpend tells; a win pays what the search answer shows
+		const int PVP_ENERGY = 3, PVP_WIN_COINS = 300, PVP_WIN_CUPS = 10, PVP_WIN_FANS = 15;
 		static readonly int[] SearchExpense = { 100, 180, 200, 280, 300, 320, 380, 400, 420, 480, 500, 520 };
 
 		void RegisterMatch()
@@ -241,7 +243,8 @@ namespace GameServer
 			u.Coin -= cost;
 			u.PendingOpponent = o.Id;
 			Dictionary<string, object> d = OpponentTeamVo(o);
-			d["searchCost"] = cost; d["coin"] = u.Coin;
+			// what a win pays, as the start screen shows it
+			d["searchCost"] = cost; d["coin"] = u.Coin; d["coins"] = PVP_WIN_COINS; d["cups"] = PVP_WIN_CUPS; d["fans"] = PVP_WIN_FANS;
 			return Ok(d);
 		}
 
@@ -250,7 +253,9 @@ namespace GameServer
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
 			if (S.Get(r.Int("opponentId", u.PendingOpponent)) == null) return Err(NO_OPPONENT);
+			if (u.Energy < PVP_ENERGY) return Err(NO_ENERGY);
 			u.PendingOpponent = r.Int("opponentId", u.PendingOpponent);
+			u.Energy -= PVP_ENERGY; u.LastEnergy = State.Now;
 			Dictionary<string, object> d = EnergyVo(u);
 			d["diamond"] = u.Diamond; d["matchTime"] = State.Now.ToString();
 			return Ok(d);
@@ -265,16 +270,19 @@ namespace GameServer
 			bool win = mine > theirs;
 			RecordStats(u, ms.TryGetValue("offensePlayerStatsVos", out object ps) ? ps : null, 1);
 			User o = S.Get(ToInt(ms, "defenseUserId")) ?? S.Get(u.PendingOpponent);
-			int cups = win ? 10 : -5, coins = win ? 300 : 50, fans = win ? 15 : 3;
+			int cups = win ? PVP_WIN_CUPS : -5, coins = win ? PVP_WIN_COINS : 50, fans = win ? PVP_WIN_FANS : 3;
 			if (win) { u.PvpWins++; if (o != null) o.PvpLosses++; } else { u.PvpLosses++; if (o != null) o.PvpWins++; }
 			u.Honor = Math.Max(0, u.Honor + cups);
 			u.PvpGroup = Math.Clamp(1 + u.Honor / 100, 1, 12);
+			int level = u.Level;
 			Pay(u, coins, win ? 30 : 10, fans);
 			Report rep = new Report { Id = S.NextId(), Type = 2, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now };
 			u.Reports.Insert(0, rep);
 			if (o != null) o.Reports.Insert(0, new Report { Id = rep.Id, Type = 3, OpponentId = u.Id, OpponentName = u.TeamName, MyScore = theirs, OpScore = mine, Date = rep.Date });
-			return Ok(D("coins", coins, "bonusCoins", 0, "fans", fans, "bonusFans", 0, "cups", cups, "exp", win ? 30 : 10, "pvpGroup", u.PvpGroup,
-				"honor", u.Honor, "coin", u.Coin, "isWin", win, "star", win ? 3 : 1, "opponentId", o?.Id ?? 0, "matchStatus", win ? 1 : 0));
+			Dictionary<string, object> d = D("coins", coins, "bonusCoins", 0, "fans", fans, "bonusFans", 0, "cups", cups, "exp", win ? 30 : 10, "pvpGroup", u.PvpGroup,
+				"honor", u.Honor, "coin", u.Coin, "isWin", win, "star", win ? 3 : 1, "opponentId", o?.Id ?? 0, "matchStatus", win ? 1 : 0);
+			if (u.Level > level) d["levelUpReward"] = D("coins", 500 * u.Level, "teamLv", u.Level, "level", u.Level);
+			return Ok(d);
 		}
 	}
 }

@@ -27,7 +27,7 @@ public class BaseTeamVo
         players = new Array();
         foreach (object p in p_players)
         {
-            PlayerCard card = new PlayerCard();
+            PlayerCard card = new UserPlayerCard();
             card.assignVo(p as Hashtable);
             players.push(card);
         }
