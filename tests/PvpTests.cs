@@ -16,6 +16,7 @@ public class PvpTests
 	public void APvpMatchFromTheLandingScreenEndsWithItsRewardsAndTheNextSearchIsRefusedWithoutEnergy()
 	{
 		GameSettings.SHORT_MATCH_LENGTH = true;
+		int minutes = Match.MATCH_PERIOD_MINUTES_REGULATION, seconds = Match.MATCH_PERIOD_SECONDS_REGULATION;
 		try
 		{
 			using (GameServer.Server server = GameServer.Server.Start(0))
@@ -27,7 +28,6 @@ public class PvpTests
 				int coins = owls.Coin;
 				// the first run's match left its overtime callback on the static Intermission state (the Match constructor clears only
 				// the halftime and game-over ones): a new process would start without it
-				Intermission.releaseInstance();
 				// the match: halftime's Continue; then the final window's Back, or in overtime (a tie) the pause window's Forfeit
 				string run = GameRun.Play(data, server.BaseUrl, [.. landing,
 					"tap 265 600", "wait 4", "tap 90 60", "wait 4", "screen", "tap 570 440", "wait 5", "screen",
@@ -59,7 +59,10 @@ public class PvpTests
 		}
 		finally
 		{
+			// the short length stays in Match's statics: back to the regulation length for the next tests
 			GameSettings.SHORT_MATCH_LENGTH = false;
+			Match.MATCH_PERIOD_MINUTES_REGULATION = minutes;
+			Match.MATCH_PERIOD_SECONDS_REGULATION = seconds;
 		}
 	}
 
