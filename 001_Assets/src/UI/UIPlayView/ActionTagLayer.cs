@@ -301,7 +301,7 @@ public class ActionTagLayer : MatchHUD
 						string text = button.text;
 						bool flag5 = false;
 
-						if (TutorialController.isStatus(Tutorial.FirstMatch) && TutorialController.showPass && playerWithBall != null && playerWithBall.team.isHuman)
+						if (TutorialController.isStatus(Tutorial.FirstMatch) && TutorialController.showPass && playerWithBall != null && playerWithBall.team.isHuman && text == Button.PASS)
 						{
 							TutorialController.showPass = false;
 							TutorialController.run();
