@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
-using System.Threading;
 using Xunit;
+using static ServiceCalls;
 
 public class AssistantTests
 {
@@ -38,20 +37,6 @@ public class AssistantTests
 		}
 	}
 
-	// Sends one call through the game's service layer and pumps it, as GameMain.Update does, until it answers.
-	static Hashtable call(Func<Boo.Lang.ICallable, HttpRequest> p_send)
-	{
-		string answer = null;
-		p_send(new StringCallback(s => answer = s));
-		Stopwatch clock = Stopwatch.StartNew();
-		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
-		{
-			ServiceLayer.getService().update();
-			Thread.Sleep(5);
-		}
-		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
-	}
-
 	static Hashtable post(int p_userId, string p_key, object p_value)
 	{
 		Hashtable post = new Hashtable();
@@ -69,8 +54,7 @@ public class AssistantTests
 	{
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
-			System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-			Environment.init();
+			point(server);
 			GameServer.User user = server.State.NewUser("assistant-test", "Assistant", true);
 			BaseService service = ServiceLayer.getService();
 

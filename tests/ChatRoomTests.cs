@@ -34,21 +34,21 @@ public class ChatRoomTests
 	{
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
-			int userId = SocialCalls.signIn(server);
+			int userId = ServiceCalls.signIn(server);
 			GameServer.User me = server.State.Get(userId);
 			Hashtable post = new Hashtable();
 			post["userId"] = userId;
 			post["content"] = " ";
 			post["withSpeaker"] = "False";
-			Assert.Equal(ServiceLayer.CHAT_CANNOTSPEAK, Convert.ToInt32(SocialCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["statusCode"]));
+			Assert.Equal(ServiceLayer.CHAT_CANNOTSPEAK, Convert.ToInt32(ServiceCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["statusCode"]));
 			post["content"] = "Hi";
 			post["withSpeaker"] = "True";
-			Assert.Equal(true, SocialCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["response"]);
+			Assert.Equal(true, ServiceCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["response"]);
 			Assert.Equal(0, me.Speaker);
-			Assert.Equal(true, SocialCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["response"]);
+			Assert.Equal(true, ServiceCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["response"]);
 			Assert.Equal(98, me.Diamond);
 			me.Diamond = 1;
-			Assert.NotEqual(0, Convert.ToInt32(SocialCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["statusCode"]));
+			Assert.NotEqual(0, Convert.ToInt32(ServiceCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["statusCode"]));
 			Assert.Equal(1, me.Diamond);
 			Assert.Equal(3, server.State.WorldChat.Count);
 		}

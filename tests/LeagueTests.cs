@@ -1,29 +1,12 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
-using System.Threading;
 using Xunit;
+using static ServiceCalls;
 
 // Leagues: the world map, a league's info and start popups, the standings of the regular season and the playoff bracket, joining a
 // league (and the join the server refuses), the gold cup, championship and time-limited screens.
 public class LeagueTests
 {
-	// Sends one call through the game's service layer and pumps it, as GameMain.Update does, until it answers.
-	static Hashtable call(GameServer.Server p_server, Func<Boo.Lang.ICallable, HttpRequest> p_send)
-	{
-		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", p_server.BaseUrl);
-		Environment.init();
-		string answer = null;
-		p_send(new StringCallback(s => answer = s));
-		Stopwatch clock = Stopwatch.StartNew();
-		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
-		{
-			ServiceLayer.getService().update();
-			Thread.Sleep(5);
-		}
-		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
-	}
-
 	static Hashtable league(GameServer.User p_user, int p_leagueId)
 	{
 		Hashtable param = new Hashtable();

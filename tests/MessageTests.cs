@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
-using System.Threading;
 using Xunit;
 
 public class MessageTests
@@ -43,30 +41,30 @@ public class MessageTests
 	{
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
-			int userId = SocialCalls.signIn(server);
+			int userId = ServiceCalls.signIn(server);
 			GameServer.User me = server.State.Get(userId);
 			me.Reports.Add(new GameServer.Report { Id = 901, Type = 2, OpponentName = "A", MyScore = 80, OpScore = 88 });
 			me.Reports.Add(new GameServer.Report { Id = 902, Type = 3, OpponentName = "B", MyScore = 75, OpScore = 71 });
 			Hashtable post = new Hashtable();
 			post["userId"] = userId;
-			Hashtable message = ((SocialCalls.call(cb => ServiceLayer.getService().getMessageList(post, cb))["response"] as Hashtable)["messageList"] as ArrayList)[0] as Hashtable;
+			Hashtable message = ((ServiceCalls.call(cb => ServiceLayer.getService().getMessageList(post, cb))["response"] as Hashtable)["messageList"] as ArrayList)[0] as Hashtable;
 			Assert.Equal(false, message["isRead"]);
 			post["messageId"] = UnityScript.Lang.UnityBuiltins.parseInt(message["messageId"].ToString());
-			Assert.Equal("Welcome, coach! Here is a gift to start.", (SocialCalls.call(cb => ServiceLayer.getService().getMessageDetailInfo(post, cb))["response"] as Hashtable)["content"]);
-			message = ((SocialCalls.call(cb => ServiceLayer.getService().getMessageList(post, cb))["response"] as Hashtable)["messageList"] as ArrayList)[0] as Hashtable;
+			Assert.Equal("Welcome, coach! Here is a gift to start.", (ServiceCalls.call(cb => ServiceLayer.getService().getMessageDetailInfo(post, cb))["response"] as Hashtable)["content"]);
+			message = ((ServiceCalls.call(cb => ServiceLayer.getService().getMessageList(post, cb))["response"] as Hashtable)["messageList"] as ArrayList)[0] as Hashtable;
 			Assert.Equal(true, message["isRead"]);
 
 			Hashtable pick = new Hashtable();
 			pick["userId"] = userId;
 			pick["giftRecordId"] = UnityScript.Lang.UnityBuiltins.parseInt(message["giftRecordId"].ToString());
-			Assert.Equal(6000, Convert.ToInt32((SocialCalls.call(cb => ServiceLayer.getService().pickItem(pick, cb))["response"] as Hashtable)["coin"]));
-			Assert.NotEqual(0, Convert.ToInt32(SocialCalls.call(cb => ServiceLayer.getService().pickItem(pick, cb))["statusCode"]));
+			Assert.Equal(6000, Convert.ToInt32((ServiceCalls.call(cb => ServiceLayer.getService().pickItem(pick, cb))["response"] as Hashtable)["coin"]));
+			Assert.NotEqual(0, Convert.ToInt32(ServiceCalls.call(cb => ServiceLayer.getService().pickItem(pick, cb))["statusCode"]));
 			Assert.Equal(6000, me.Coin);
 
 			post["type"] = MessageScreen.BATTLE_TYPE_OFFENSE;
-			ArrayList offence = (SocialCalls.call(cb => ServiceLayer.getService().getBattleReportList(post, cb))["response"] as Hashtable)["matchRecordList"] as ArrayList;
+			ArrayList offence = (ServiceCalls.call(cb => ServiceLayer.getService().getBattleReportList(post, cb))["response"] as Hashtable)["matchRecordList"] as ArrayList;
 			post["type"] = MessageScreen.BATTLE_TYPE_DEFENSE;
-			ArrayList defence = (SocialCalls.call(cb => ServiceLayer.getService().getBattleReportList(post, cb))["response"] as Hashtable)["matchRecordList"] as ArrayList;
+			ArrayList defence = (ServiceCalls.call(cb => ServiceLayer.getService().getBattleReportList(post, cb))["response"] as Hashtable)["matchRecordList"] as ArrayList;
 			Assert.Equal("A", (offence[0] as Hashtable)["opponentTeamName"]);
 			Assert.Single(offence);
 			Assert.Equal("B", (defence[0] as Hashtable)["opponentTeamName"]);
@@ -74,33 +72,5 @@ public class MessageTests
 			Assert.Equal(0, Convert.ToInt32((offence[0] as Hashtable)["isWin"]));
 			Assert.Equal(0, Convert.ToInt32((defence[0] as Hashtable)["isWin"]));
 		}
-	}
-}
-
-// The game's service layer against a server stand-in, one call at a time, as GameMain.Update pumps it.
-static class SocialCalls
-{
-	public static int signIn(GameServer.Server p_server)
-	{
-		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", p_server.BaseUrl);
-		Environment.init();
-		Hashtable login = new Hashtable();
-		login["facebookId"] = "social-1";
-		login["facebookName"] = "Social";
-		login["isGuest"] = 1;
-		return Convert.ToInt32((call(cb => ServiceLayer.getService().login(login, cb))["response"] as Hashtable)["userId"]);
-	}
-
-	public static Hashtable call(Func<Boo.Lang.ICallable, HttpRequest> p_send)
-	{
-		string answer = null;
-		p_send(new StringCallback(s => answer = s));
-		Stopwatch clock = Stopwatch.StartNew();
-		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
-		{
-			ServiceLayer.getService().update();
-			Thread.Sleep(5);
-		}
-		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
 	}
 }

@@ -1,9 +1,8 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Xunit;
+using static ServiceCalls;
 
 // PVP: from the landing screen the game button's world map, its PVP tab, a search for an opponent, the PVP start screen, the match
 // played to its result, the PVP rewards; a search the client refuses without the energy for a match; and the server's PVP rules.
@@ -64,22 +63,6 @@ public class PvpTests
 			Match.MATCH_PERIOD_MINUTES_REGULATION = minutes;
 			Match.MATCH_PERIOD_SECONDS_REGULATION = seconds;
 		}
-	}
-
-	// Sends one call through the game's service layer and pumps it, as GameMain.Update does, until it answers.
-	static Hashtable call(GameServer.Server p_server, Func<Boo.Lang.ICallable, HttpRequest> p_send)
-	{
-		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", p_server.BaseUrl);
-		Environment.init();
-		string answer = null;
-		p_send(new StringCallback(s => answer = s));
-		Stopwatch clock = Stopwatch.StartNew();
-		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
-		{
-			ServiceLayer.getService().update();
-			Thread.Sleep(5);
-		}
-		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
 	}
 
 	static Hashtable post(GameServer.User p_user, params object[] p_pairs)

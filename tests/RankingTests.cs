@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
-using System.Threading;
 using Xunit;
+using static ServiceCalls;
 
 // Rankings: the player's PVP group, the season's and the top players' lists by skill, and the top teams, each from the server.
 public class RankingTests
@@ -32,21 +31,6 @@ public class RankingTests
 			Assert.Contains("label \"Titles: 0\"", screens[3]);
 			Assert.Contains("label \"Rating: 53\"", screens[4]);
 		}
-	}
-
-	static Hashtable call(GameServer.Server p_server, Func<Boo.Lang.ICallable, HttpRequest> p_send)
-	{
-		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", p_server.BaseUrl);
-		Environment.init();
-		string answer = null;
-		p_send(new StringCallback(s => answer = s));
-		Stopwatch clock = Stopwatch.StartNew();
-		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
-		{
-			ServiceLayer.getService().update();
-			Thread.Sleep(5);
-		}
-		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
 	}
 
 	[Fact]

@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
-using System.Threading;
 using Xunit;
+using static ServiceCalls;
 
 public class ServerTests : IDisposable
 {
@@ -10,27 +9,12 @@ public class ServerTests : IDisposable
 
 	public ServerTests()
 	{
-		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_server.BaseUrl);
-		Environment.init();
+		point(m_server);
 	}
 
 	public void Dispose()
 	{
 		m_server.Dispose();
-	}
-
-	// Sends one call through the game's service layer and pumps it, as GameMain.Update does, until it answers.
-	static Hashtable call(Func<Boo.Lang.ICallable, HttpRequest> p_send)
-	{
-		string answer = null;
-		p_send(new StringCallback(s => answer = s));
-		Stopwatch clock = Stopwatch.StartNew();
-		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
-		{
-			ServiceLayer.getService().update();
-			Thread.Sleep(5);
-		}
-		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
 	}
 
 	[Fact]

@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
-using System.Threading;
 using Xunit;
+using static ServiceCalls;
 
 public class StoreTests
 {
@@ -41,20 +40,6 @@ public class StoreTests
 		}
 	}
 
-	// Sends one call through the game's service layer and pumps it, as GameMain.Update does, until it answers.
-	static Hashtable call(Func<Boo.Lang.ICallable, HttpRequest> p_send)
-	{
-		string answer = null;
-		p_send(new StringCallback(s => answer = s));
-		Stopwatch clock = Stopwatch.StartNew();
-		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
-		{
-			ServiceLayer.getService().update();
-			Thread.Sleep(5);
-		}
-		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
-	}
-
 	static Hashtable buy(int p_userId, int p_item, string p_type)
 	{
 		Hashtable buy = new Hashtable();
@@ -71,8 +56,7 @@ public class StoreTests
 	{
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
-			System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-			Environment.init();
+			point(server);
 			GameServer.User user = server.State.NewUser("store-test", "Store", true);
 			user.Coin = 700;
 			user.Diamond = 20;

@@ -1,9 +1,8 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Xunit;
+using static ServiceCalls;
 
 public class TeamTests
 {
@@ -85,8 +84,7 @@ public class TeamTests
 	{
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
-			System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
-			Environment.init();
+			point(server);
 			GameServer.User u = server.State.NewUser("team-rules", "Coach", true);
 			Hashtable p = new Hashtable();
 			p["userId"] = u.Id;
@@ -141,17 +139,4 @@ public class TeamTests
 		return Convert.ToInt32(p_answer["statusCode"]);
 	}
 
-	// Sends one call through the game's service layer and pumps it, as GameMain.Update does, until it answers.
-	static Hashtable call(Func<Boo.Lang.ICallable, HttpRequest> p_send)
-	{
-		string answer = null;
-		p_send(new StringCallback(s => answer = s));
-		Stopwatch clock = Stopwatch.StartNew();
-		while (answer == null && clock.Elapsed < TimeSpan.FromSeconds(10))
-		{
-			ServiceLayer.getService().update();
-			Thread.Sleep(5);
-		}
-		return (MiniJSON.MiniJSON.jsonDecode(answer) as Hashtable)["jsonResponse"] as Hashtable;
-	}
 }
