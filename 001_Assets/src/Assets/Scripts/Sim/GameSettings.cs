@@ -108,7 +108,8 @@ public class GameSettings
 	// The length of an animation (0 for a name that is none, such as the "not an animation" that restarts one).
 	public virtual double alphaForAnimation( string p_name )
 	{
-		return getTable( ANIMATIONS_TABLE ).getRow( p_name ) != null ? getTable( ANIMATIONS_TABLE ).getValue( p_name, 0 ) : 0;
+		DataTable table = getTable( ANIMATIONS_TABLE );
+		return table.getRow( p_name ) != null ? table.getValue( p_name, 0 ) : 0;
 	}
 	
 	// The share of the defence's edge an animation's skill wins back: a base and a part per point of the skill.
