@@ -29,7 +29,7 @@ namespace GameServer
 			On("/league-match/start", StartMatch);
 			On("/v2/league-match/end", EndMatch);
 			On("/league-match/end", EndMatch);
-			On("/v2/league-match/reward", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("diamond", r.User.Diamond, "coin", r.User.Coin, "userId", r.User.Id, "matchRewardType", r.Int("rewardType"))));
+			On("/v2/league-match/reward", SecondPick);
 			On("/v2/closeLeague", r => { if (r.User != null) { r.User.LeagueStarted = false; r.User.LeagueGame = 0; } return Ok(true); });
 			On("/v2/useBoosts", UseBoost);
 			On("/resetGameTime", r => { User u = r.User; if (u == null || u.ClockResets <= 0) return Err(NO_ENERGY); u.ClockResets--; return Ok(D("resetGameTimeItems", u.ClockResets, "remainMatchCD", u.ClockResets)); });
@@ -196,16 +196,54 @@ namespace GameServer
 			User o = S.Get(u.PendingOpponent);
 			u.Reports.Insert(0, new Report { Id = S.NextId(), Type = 1, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now });
 			u.LeagueGame++;
-			Dictionary<string, object> d = D("matchReward", D("coins", coins, "bonusCoins", 0, "exp", exp, "fans", fans, "bonusFans", 0, "index", 0, "secondIndex", 0),
+			Dictionary<string, object> reward = D("coins", coins, "bonusCoins", 0, "exp", exp, "fans", fans, "bonusFans", 0);
+			if (win) DealCards(u, reward, DRAW_LEAGUE, 5 * u.LeagueId);
+			else { reward["index"] = 0; reward["secondIndex"] = 0; }
+			Dictionary<string, object> d = D("matchReward", reward,
 				"star", win ? 3 : 1, "mysteriousCard", false, "coin", u.Coin, "exp", u.Exp, "level", u.Level, "isWin", win);
 			if (u.Level > level) d["levelUpReward"] = D("coins", 500 * u.Level, "teamLv", u.Level, "level", u.Level);
 			if (u.LeagueGame >= LEAGUE_GAMES)
 			{
 				d["championReward"] = D("coins", 1000 * u.LeagueId, "diamond", 10 * u.LeagueId);
+				DealCards(u, (Dictionary<string, object>)d["championReward"], DRAW_CHAMPION, 10 * u.LeagueId);
 				u.Coin += 1000 * u.LeagueId; u.Diamond += 10 * u.LeagueId;
 				u.LeagueStarted = false; u.LeagueGame = 0;
 				if (u.LeagueId < LeagueNames.Length) u.LeagueId++;
 			}
+			return Ok(d);
+		}
+
+		const int DRAW_CHAMPION = 1, DRAW_LEAGUE = 2;
+
+		// A win's five face-down rewards (leagueRewardVos): the one at "index" is the free pick and is given now; the one at
+		// "secondIndex" waits for a second pick paid in diamonds (league-match/reward); the others are only shown.
+		void DealCards(User u, Dictionary<string, object> reward, int type, int cost)
+		{
+			List<object> vos = new List<object>();
+			int index = 1 + S.Random.Next(5), second = 1 + (index + S.Random.Next(4)) % 5;
+			for (int i = 1; i <= 5; i++)
+			{
+				int kind = S.Random.Next(3);
+				Draw draw = new Draw { Base = kind == 2 ? null : S.RandomCard(kind == 1, 1), Coin = kind == 2 ? 100 * (1 + S.Random.Next(5)) : 0, Cost = cost };
+				Card card = draw.Base;
+				if (i == index) { if (card != null) card = S.AddCard(u, card, 3); else u.Coin += draw.Coin; }
+				if (i == second) u.SecondDraws[type] = draw;
+				Dictionary<string, object> vo = D("index", i, "rewardType", kind + 1, "coin", draw.Coin);
+				if (card != null) vo[card.IsGear ? "gearCardVo" : "playerCardVo"] = CardVo(card, i == index ? u : null);
+				vos.Add(vo);
+			}
+			reward["leagueRewardVos"] = vos; reward["index"] = index; reward["secondIndex"] = second;
+		}
+
+		Reply SecondPick(Request r)
+		{
+			User u = r.User;
+			if (u == null || !u.SecondDraws.TryGetValue(r.Int("rewardType"), out Draw draw)) return Err(SERVER_ERROR);
+			if (u.Diamond < draw.Cost) return Err(LACK_DIAMOND);
+			u.Diamond -= draw.Cost;
+			u.SecondDraws.Remove(r.Int("rewardType"));
+			Dictionary<string, object> d = D("diamond", u.Diamond, "coin", u.Coin, "userId", u.Id, "matchRewardType", r.Int("rewardType") == DRAW_CHAMPION ? 1 : 0);
+			if (draw.Base != null) d["userCardId"] = S.AddCard(u, draw.Base, 3).Id; else u.Coin += draw.Coin;
 			return Ok(d);
 		}
 

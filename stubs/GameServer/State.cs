@@ -96,9 +96,17 @@ namespace GameServer
 		public List<Card> Scouted = new List<Card>();
 		public Dictionary<int, int> Bought = new Dictionary<int, int>();
 		public int PendingOpponent, PendingLeagueMatch;
+		public Dictionary<int, Draw> SecondDraws = new Dictionary<int, Draw>();   // the card a diamond buys after a match's free pick, by draw type (2 league, 1 champion)
 		public Card Find(int id) { return Cards.FirstOrDefault(c => c.Id == id); }
 		public IEnumerable<Card> Players { get { return Cards.Where(c => c.Type == 4); } }
 		public int Rating { get { List<Card> l = Cards.Where(c => c.Type == 4 && c.State == 1).ToList(); return l.Count == 0 ? 0 : (int)l.Average(c => c.Rating); } }
+	}
+
+	// One of the five face-down rewards after a league match: a player card, a gear card or coins, and its price in diamonds as the second pick.
+	public class Draw
+	{
+		public Card Base;
+		public int Coin, Cost;
 	}
 
 	// A store item: what it costs (currencyType 1 coins, 3 diamonds, 2 real money) and what it gives.
