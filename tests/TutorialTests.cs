@@ -3,7 +3,7 @@ using Xunit;
 
 // The first-time tutorial of a new account: Introduce, Scout, ViewLineup, then FirstMatch over the landing screen; the
 // progress the client posts is kept by the server, and a second run from the saved account resumes at that scene.
-public class TutorialTests
+public partial class TutorialTests
 {
 	// After the README's sign-in and team creation: Introduce (stadium, scout), Scout (search, flip, sign, home) and
 	// ViewLineup (lineup, card detail, change a starter for the bench player, home), up to FirstMatch's first dialog.
@@ -29,6 +29,49 @@ public class TutorialTests
 			string second = GameRun.Play(data, server.BaseUrl, "wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4", "screen", "quit");
 			Assert.DoesNotContain("Exception:", second);
 			Assert.Contains("label \"Time for your first match!\"", second);
+		}
+	}
+
+	// FirstMatch from the progress the server keeps: the league's first game with the scene's lessons (pass, shoot,
+	// boost, draw a line, auto play), played to its end; the win's card reward (pick a card, Done), then the landing
+	// screen starts TrainPlayer. The action buttons stand where the players are, so the run reads the screen.
+	[Fact]
+	public void TheFirstMatchTeachesTheMatchAndEndsWithItsCardReward()
+	{
+		using (GameServer.Server server = GameServer.Server.Start(0))
+		{
+			string data = GameRun.NewDataFolder();
+			GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), "quit"]);
+			server.State.Current.Fte = (int)Tutorial.FirstMatch;
+			using (GameRun.Live run = new GameRun.Live(data, server.BaseUrl))
+			{
+				run.Send("wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4", "tap 670 595", "wait 2", "tap 265 600", "wait 5", "tap 670 595", "wait 2",
+					"tap 315 150", "wait 4", "tap 670 595", "wait 2", "tap 705 485", "wait 5", "tap 670 595", "wait 2", "tap 670 595", "wait 2", "tap 480 465");
+				Assert.Contains("Draw a line from the ball carrier to a teammate to pass.", run.Await("Draw a line from the ball carrier", 60));
+				run.Send("tap 670 595", "wait 2");
+				run.Send(GameRun.Live.TapOn(run.Await("InGame_HUD_Action_Text_Pass]", 20), "InGame_HUD_Action_Text_Pass"));
+				Assert.Contains("Draw a line to the basket to shoot.", run.Await("Draw a line to the basket", 20));
+				run.Send("tap 670 595", "wait 2", "tap 890 560", "wait 2", "tap 890 560", "wait 2", "tap 890 560");
+				Assert.Contains("Use a boost to raise your players' skills for a while.", run.Await("Use a boost", 20));
+				run.Send("tap 670 595", "wait 2");
+				run.Send(GameRun.Live.TapOn(run.Await("InGame_HUD_Action_Text_Shoot]", 20), "InGame_HUD_Action_Text_Shoot"));
+				run.Await("Draw a line for your player to follow.", 20);
+				run.Send("tap 670 595");
+				run.Await("You can let the game play itself when you like.", 60);
+				run.Send("tap 670 595", "wait 3", "tap 670 595", "wait 2", "tap 635 600");
+				Assert.Contains("label \"Back\"", run.Await("label \"Back\"", 600));
+				run.Send("tap 480 577", "wait 6", "tap 480 300");
+				Assert.Contains("label \"Pick a card\"", run.Await("The match is over.", 30));
+				run.Send("tap 670 595", "wait 2", "tap 480 318", "wait 3");
+				Assert.Contains("Every match gives coins, fans and experience.", run.Await("Every match gives", 30));
+				run.Send("tap 670 595", "wait 2", "tap 875 616");
+				string landing = run.Await("Training makes your players better.", 30);
+				Assert.Contains("Training makes your players better.", landing);
+				Assert.DoesNotContain("Exception:", landing);
+			}
+			// the win's reward was dealt (its second pick waits for diamonds); the progress moved on to TrainPlayer
+			Assert.True(server.State.Current.SecondDraws.ContainsKey(2));
+			Assert.Equal((int)Tutorial.TrainPlayer, server.State.Current.Fte);
 		}
 	}
 }

@@ -788,7 +788,7 @@ public class CardRewardPopUp : UIContainer
 		
 		public object Call(object[] args)
 		{
-			return m_target.DynamicInvoke(args);
+			return m_target.DynamicInvoke(m_target.Method.GetParameters().Length == 0 ? new object[0] : args);
 		}
 	}
 }
