@@ -23,7 +23,7 @@ namespace GameServer
 			On("/v2/announcement", r => Ok(D("announcementVo", new List<object> { D("id", 1, "title", "Welcome", "content",
 				"Welcome to the basketball manager! Sign in every day for rewards.", "startDate", State.Now - 86400000L, "endDate", State.Now + 30 * 86400000L) })));
 			On("/v2/recordError", r => Ok(null));
-			On("/v2/user/fte/progress", r => { if (r.User != null) r.User.Fte = Math.Max(r.User.Fte, r.Int("progress")); return Ok(D("progress", r.User?.Fte ?? 0)); });
+			On("/v2/user/fte/progress", r => { if (r.User != null) { EvolvePair(r.User, r.Int("progress")); r.User.Fte = Math.Max(r.User.Fte, r.Int("progress")); } return Ok(D("progress", r.User?.Fte ?? 0)); });
 			On("/v2/user/energy/refresh", r => r.User == null ? Err(SERVER_ERROR) : Ok(EnergyVo(r.User)));
 			On("/checkTeamName", r => Ok(D("available", !S.Users.Values.Any(u => u.TeamName == r.Str("teamName")), "result", S.Users.Values.Any(u => u.TeamName == r.Str("teamName")) ? 1 : 0)));
 			On("/v2/updateTeam", UpdateTeam);
@@ -67,6 +67,17 @@ namespace GameServer
 			if (r.Has("facebookId")) r.User.SocialId = r.Str("facebookId");
 			if (r.Has("facebookName")) r.User.SocialName = r.Str("facebookName");
 			return Ok(UserVo(r.User));
+		}
+
+		// The evolve scene of the tutorial (progress 8, posted as it starts) has the player evolve two identical cards, the main one at its
+		// max level: a team that holds no such card gets the pair on its bench.
+		void EvolvePair(User u, int progress)
+		{
+			if (progress != 8 || u.Fte > 8 || u.Players.Any(c => c.Level >= c.MaxLevel)) return;
+			Card pick = S.PlayerCatalog.First(c => c.Tier == 1 && !u.Cards.Any(o => o.BaseId == c.BaseId));
+			Card main = S.AddCard(u, pick, 2);
+			main.Level = main.MaxLevel; main.Exp = 50 * (main.Level - 1) * main.Level;
+			S.AddCard(u, pick, 2);
 		}
 
 		Reply UpdateTeam(Request r)
