@@ -159,6 +159,7 @@ namespace GameServer
 			Store.Add(new StoreItem { Id = 103, Category = 12, CurrencyType = 3, Cost = 100, PlayerCards = 3, GearCards = 2, MinTier = 4 });
 			Store.Add(new StoreItem { Id = 104, Category = 12, CurrencyType = 1, Cost = 800, GearCards = 1, MinTier = 1 });
 			Store.Add(new StoreItem { Id = 105, Category = 12, CurrencyType = 3, Cost = 20, DeckSpace = 5 });
+			Store.Add(new StoreItem { Id = 113, Category = 11, CurrencyType = 3, Cost = 60, Boosts = 10 });
 			Store.Add(new StoreItem { Id = 121, Category = 11, CurrencyType = 1, Cost = 500, Boosts = 1 });
 			Store.Add(new StoreItem { Id = 122, Category = 11, CurrencyType = 3, Cost = 10, Boosts = 5 });
 			Store.Add(new StoreItem { Id = 123, Category = 11, CurrencyType = 3, Cost = 5, Speaker = 3 });
