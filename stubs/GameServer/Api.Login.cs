@@ -121,7 +121,7 @@ namespace GameServer
 			bool newMessage = u != null && u.Messages.Any(m => !m.Read);
 			return Ok(D("modified", State.Now, "duration", 5, "contentList", new List<object>(), "consumeMessage", new List<object>(),
 				"newMessage", newMessage, "newOffense", false, "newDefense", false, "newAchievement", u != null && !u.TasksDone.Contains(1),
-				"newActivity", false, "bannerExpired", false));
+				"newActivity", false, "bannerExpired", true));	// no banner is open: /v2/gift/recommend shows none
 		}
 	}
 }

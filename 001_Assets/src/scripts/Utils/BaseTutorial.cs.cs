@@ -785,8 +785,8 @@ public class GiftPackTutorialScene : BaseTutorialScene
 
             case 3:
                 {
-                    TutorialController.finishFTE();
                     TutorialController.updateFTEProgressToNext();
+                    TutorialController.finishFTE();
                     break;
                 }
         }
