@@ -107,7 +107,6 @@ public static class GameRun
 			Send("quit");
 			m_lines.CompleteAdding();
 			m_game.Join();
-			File.WriteAllText("/tmp/live.txt", m_output.ToString()); // TEMP
 			Console.SetOut(m_console);
 			Console.SetIn(m_input);
 		}

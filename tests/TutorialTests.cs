@@ -56,7 +56,7 @@ public partial class TutorialTests
 				run.Send("tap 670 595", "wait 2");
 				run.Send(GameRun.Live.TapOn(run.Await("InGame_HUD_Action_Text_Shoot]", 20), "InGame_HUD_Action_Text_Shoot"));
 				run.Await("Draw a line for your player to follow.", 20);
-				run.Send("tap 670 595");
+				run.Send("tap 670 595", "wait 2", traceTheBallCarriersArrow());
 				run.Await("You can let the game play itself when you like.", 60);
 				run.Send("tap 670 595", "wait 3", "tap 670 595", "wait 2", "tap 635 600");
 				Assert.Contains("label \"Back\"", run.Await("label \"Back\"", 600));
@@ -73,5 +73,24 @@ public partial class TutorialTests
 			Assert.True(server.State.Current.SecondDraws.ContainsKey(2));
 			Assert.Equal((int)Tutorial.TrainPlayer, server.State.Current.Fte);
 		}
+	}
+
+	// The stand-in draws no 3D view: the arrow a player would trace from the ball carrier is read off the match's views.
+	static string traceTheBallCarriersArrow()
+	{
+		Root3D root = UnityEngine.GameObject.Find("GameMain").GetComponent<GameMain>().getRoot3D();
+		for (int i = 0; i < root.playerCount; i++)
+		{
+			Player player = root.player3Ds[i].getPlayer();
+			if (player.match.ball.owner != player) continue;
+			Vector2D from = root.player3Ds[i].getScreenLocation();
+			foreach (GestureArrow arrow in player.getGestures())
+				if (arrow != null && arrow.visible)
+				{
+					double angle = arrow.getAngleToTarget() * Math.PI / 180;
+					return "drag " + (int)from.x + " " + (int)from.y + " " + (int)(from.x + 100 * Math.Cos(angle)) + " " + (int)(from.y + 100 * Math.Sin(angle));
+				}
+		}
+		return "wait 1";
 	}
 }
