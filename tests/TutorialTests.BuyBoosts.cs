@@ -16,7 +16,7 @@ public partial class TutorialTests
 			string run = GameRun.Play(data, server.BaseUrl, ["wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4",
 				"tap 670 595", "wait 2", "tap 590 40", "wait 3", "tap 840 470", "wait 2", "tap 360 430", "wait 3", "tap 480 420", "wait 2",
 				"tap 890 605", "wait 4", "screen", "tap 901 600", "wait 3", "screen", "tap 670 595", "wait 2", "tap 890 605", "wait 4", "screen",
-				"tap 670 595", "wait 3", "screen", "quit"]);
+				"tap 670 595", "wait 6", "screen", "quit"]);
 			string[] screens = run.Split("\n  image [home_bg]");
 			Assert.DoesNotContain("Exception:", run);
 			Assert.Contains("label \"Open the gift\"", screens[^4]);
