@@ -14,7 +14,6 @@ public partial class TutorialTests
 			string data = GameRun.NewDataFolder();
 			GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), "quit"]);
 			server.State.Current.Fte = (int)Tutorial.EnterPvpGroup;
-			typeof(TutorialController).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 			string run = GameRun.Play(data, server.BaseUrl, "wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4",
 				"tap 670 595", "wait 2", "tap 265 600", "wait 4", "tap 90 65", "wait 4", "tap 670 595", "wait 2", "tap 570 465", "wait 5",
 				"tap 670 595", "wait 2", "tap 670 595", "wait 2", "screen", "tap 480 445", "wait 6", "screen", "quit");
@@ -36,7 +35,6 @@ public partial class TutorialTests
 			string data = GameRun.NewDataFolder();
 			GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), "quit"]);
 			server.State.Current.Fte = (int)Tutorial.BuyCards;
-			typeof(TutorialController).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 			int cards = server.State.Current.Cards.Count, coins = server.State.Current.Coin;
 			string run = GameRun.Play(data, server.BaseUrl, "wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4",
 				"tap 670 595", "wait 2", "tap 583 600", "wait 4", "tap 670 595", "wait 2", "tap 360 40", "wait 3", "tap 670 595", "wait 2",
