@@ -3,7 +3,7 @@ using Xunit;
 
 // The first-time tutorial of a new account: Introduce, Scout, ViewLineup, then FirstMatch over the landing screen; the
 // progress the client posts is kept by the server, and a second run from the saved account resumes at that scene.
-public class TutorialTests
+public partial class TutorialTests
 {
 	// After the README's sign-in and team creation: Introduce (stadium, scout), Scout (search, flip, sign, home) and
 	// ViewLineup (lineup, card detail, change a starter for the bench player, home), up to FirstMatch's first dialog.

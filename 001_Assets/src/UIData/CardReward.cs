@@ -788,7 +788,8 @@ public class CardRewardPopUp : UIContainer
 		
 		public object Call(object[] args)
 		{
-			return m_target.DynamicInvoke(args);
+			// a tween's end passes its target, which the card's steps take no parameter for
+			return m_target.DynamicInvoke(m_target.Method.GetParameters().Length == 0 ? null : args);
 		}
 	}
 }

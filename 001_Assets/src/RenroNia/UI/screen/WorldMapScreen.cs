@@ -35,7 +35,11 @@ public class WorldMapScreen : UIWindowWithBar
 			seasonButton.addClickCallback(new Callback1(selectLeague));
 		}
 
-		(getView("quickStart") as UIButton).addClickCallback(new Callback1(quickStart));
+		// quick start sits in the window's bottom bar (the layout's bar is shadowed by it under the name "barContainer")
+		UIButton quickStartButton = getView("quickStart") as UIButton;
+		quickStartButton.parent.removeElement(quickStartButton);
+		getView("barContainer").addElement(quickStartButton);
+		quickStartButton.addClickCallback(new Callback1(quickStart));
 		UIContainer navContainer = getView("matchNavContainer");
 		(navContainer.getChildBy("pvpBtn") as UIButton).addClickCallback(new Callback1(toPVP));
 	}
