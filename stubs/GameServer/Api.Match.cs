@@ -197,7 +197,7 @@ namespace GameServer
 			u.Reports.Insert(0, new Report { Id = S.NextId(), Type = 1, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now });
 			u.LeagueGame++;
 			Dictionary<string, object> reward = D("coins", coins, "bonusCoins", 0, "exp", exp, "fans", fans, "bonusFans", 0);
-			if (win) DealCards(u, reward, DRAW_LEAGUE, 5 * u.LeagueId);
+			if (win || u.Fte < FTE_FINISH) DealCards(u, reward, DRAW_LEAGUE, 5 * u.LeagueId);   // the tutorial's matches teach the card reward whatever the score
 			else { reward["index"] = 0; reward["secondIndex"] = 0; }
 			Dictionary<string, object> d = D("matchReward", reward,
 				"star", win ? 3 : 1, "mysteriousCard", false, "coin", u.Coin, "exp", u.Exp, "level", u.Level, "isWin", win);
@@ -213,9 +213,9 @@ namespace GameServer
 			return Ok(d);
 		}
 
-		const int DRAW_CHAMPION = 1, DRAW_LEAGUE = 2;
+		const int DRAW_CHAMPION = 1, DRAW_LEAGUE = 2, FTE_FINISH = 14;
 
-		// A win's five face-down rewards (leagueRewardVos): the one at "index" is the free pick and is given now; the one at
+		// A win's (or a tutorial match's) five face-down rewards (leagueRewardVos): the one at "index" is the free pick and is given now; the one at
 		// "secondIndex" waits for a second pick paid in diamonds (league-match/reward); the others are only shown.
 		void DealCards(User u, Dictionary<string, object> reward, int type, int cost)
 		{
