@@ -4,7 +4,7 @@ using Xunit;
 public partial class TutorialTests
 {
 	// From progress BuyBoosts: the store's resources tab, the boost crate bought for 60 diamonds and confirmed, home;
-	// GiftPack opens the rewards screen, home; Finish's dialog, after which the landing screen shows the day's notice.
+	// GiftPack opens the rewards screen, home; Finish's dialog, after which the landing screen is free of the tutorial.
 	[Fact]
 	public void BuyBoostsGiftPackAndFinishEndTheTutorialOnTheLandingScreen()
 	{
@@ -23,7 +23,7 @@ public partial class TutorialTests
 			Assert.Contains("label \"You have a gift pack waiting. Open it!\"", screens[^3]);
 			Assert.Contains("label \"Well done, coach of Owls! You know the basics now. Go win the league!\"", screens[^2]);
 			Assert.DoesNotContain("fte_background", screens[^1]);
-			Assert.Contains("label \"Welcome\"", screens[^1]);
+			Assert.Contains("button [btn_benefits]", screens[^1]);
 			Assert.Equal((int)Tutorial.Finish, server.State.Current.Fte);
 			Assert.Equal(40, server.State.Current.Diamond);
 			Assert.Equal(13, server.State.Current.Boosts);
