@@ -127,14 +127,20 @@ public static class GameRun
 		return lines[..^2];
 	}
 
-	// A team past the first-time tutorial, for the jobs that start from the landing screen: the README's first
-	// run creates "Owls", the server then holds the tutorial as jumped (the progress the client's fte call
-	// posts for Tutorial.Jumped), and the lines returned sign in again from the saved account up to the
-	// landing screen, closing the day's notice.
+	// A team past the first-time tutorial, for the jobs that start from the landing screen: the server holds the
+	// tutorial as jumped (the progress the client's fte call posts for Tutorial.Jumped), and the lines returned
+	// sign in again up to the landing screen, closing the day's notice.
 	public static string[] landingPastTheTutorial(GameServer.Server p_server, string p_dataFolder)
 	{
+		return [.. signInAgainAt(p_server, p_dataFolder, Tutorial.Jumped), "tap 40 320", "wait 1"];
+	}
+
+	// The README's first run creates "Owls", the server then holds the tutorial's progress at p_progress, and the
+	// lines returned sign in again from the saved account (the landing screen then starts that scene).
+	public static string[] signInAgainAt(GameServer.Server p_server, string p_dataFolder, Tutorial p_progress)
+	{
 		Play(p_dataFolder, p_server.BaseUrl, [.. signInAndCreateTeam(), "quit"]);
-		p_server.State.Current.Fte = (int)Tutorial.Jumped;
-		return ["wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4", "tap 40 320", "wait 1"];
+		p_server.State.Current.Fte = (int)p_progress;
+		return ["wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4"];
 	}
 }

@@ -11,9 +11,8 @@ public partial class TutorialTests
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
 			string data = GameRun.NewDataFolder();
-			GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), "quit"]);
-			server.State.Current.Fte = (int)Tutorial.BuyBoosts;
-			string run = GameRun.Play(data, server.BaseUrl, ["wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4",
+			string[] signIn = GameRun.signInAgainAt(server, data, Tutorial.BuyBoosts);
+			string run = GameRun.Play(data, server.BaseUrl, [.. signIn,
 				"tap 670 595", "wait 2", "tap 590 40", "wait 3", "tap 840 470", "wait 2", "tap 360 430", "wait 3", "tap 480 420", "wait 2",
 				"tap 890 605", "wait 4", "screen", "tap 901 600", "wait 3", "screen", "tap 670 595", "wait 2", "tap 890 605", "wait 4", "screen",
 				"tap 670 595", "wait 6", "screen", "quit"]);

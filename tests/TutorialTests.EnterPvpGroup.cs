@@ -12,11 +12,10 @@ public partial class TutorialTests
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
 			string data = GameRun.NewDataFolder();
-			GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), "quit"]);
-			server.State.Current.Fte = (int)Tutorial.EnterPvpGroup;
-			string run = GameRun.Play(data, server.BaseUrl, "wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4",
+			string[] signIn = GameRun.signInAgainAt(server, data, Tutorial.EnterPvpGroup);
+			string run = GameRun.Play(data, server.BaseUrl, [.. signIn,
 				"tap 670 595", "wait 2", "tap 265 600", "wait 4", "tap 90 65", "wait 4", "tap 670 595", "wait 2", "tap 570 465", "wait 5",
-				"tap 670 595", "wait 2", "tap 670 595", "wait 2", "screen", "tap 480 445", "wait 6", "screen", "quit");
+				"tap 670 595", "wait 2", "tap 670 595", "wait 2", "screen", "tap 480 445", "wait 6", "screen", "quit"]);
 			string[] screens = run.Split("\n  image [home_bg]");
 			Assert.DoesNotContain("Exception:", run);
 			Assert.Contains("button [btn_play] at (380,400 200x90)", screens[1].Split("image [fte_background]")[1]);
@@ -33,12 +32,11 @@ public partial class TutorialTests
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
 			string data = GameRun.NewDataFolder();
-			GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), "quit"]);
-			server.State.Current.Fte = (int)Tutorial.BuyCards;
+			string[] signIn = GameRun.signInAgainAt(server, data, Tutorial.BuyCards);
 			int cards = server.State.Current.Cards.Count, coins = server.State.Current.Coin;
-			string run = GameRun.Play(data, server.BaseUrl, "wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4",
+			string run = GameRun.Play(data, server.BaseUrl, [.. signIn,
 				"tap 670 595", "wait 2", "tap 583 600", "wait 4", "tap 670 595", "wait 2", "tap 360 40", "wait 3", "tap 670 595", "wait 2",
-				"tap 840 470", "wait 3", "tap 360 430", "wait 5", "tap 480 320", "wait 3", "screen", "quit");
+				"tap 840 470", "wait 3", "tap 360 430", "wait 5", "tap 480 320", "wait 3", "screen", "quit"]);
 			Assert.DoesNotContain("Exception:", run);
 			Assert.Contains("label \"Boosts help in hard matches. Let's buy some.\"", run);
 			Assert.Equal(cards + 1, server.State.Current.Cards.Count);

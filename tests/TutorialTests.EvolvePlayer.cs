@@ -12,9 +12,8 @@ public partial class TutorialTests
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
 			string data = GameRun.NewDataFolder();
-			GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), "quit"]);
-			server.State.Current.Fte = (int)Tutorial.EvolvePlayer;
-			string run = GameRun.Play(data, server.BaseUrl, ["wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4",
+			string[] signIn = GameRun.signInAgainAt(server, data, Tutorial.EvolvePlayer);
+			string run = GameRun.Play(data, server.BaseUrl, [.. signIn,
 				"tap 670 595", "wait 1", "tap 159 600", "wait 2", "tap 810 270", "wait 2", "tap 150 180", "wait 2", "tap 85 120", "wait 2",
 				"tap 780 430", "wait 4", "screen", "tap 670 595", "wait 2", "tap 70 605", "wait 2",
 				"tap 150 440", "wait 2", "tap 150 190", "wait 2", "tap 65 320", "wait 2", "tap 835 140", "wait 3", "tap 670 595", "wait 2",

@@ -12,9 +12,8 @@ public partial class TutorialTests
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
 			string data = GameRun.NewDataFolder();
-			GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), "quit"]);
-			server.State.Current.Fte = (int)Tutorial.TrainPlayer;
-			string run = GameRun.Play(data, server.BaseUrl, ["wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4",
+			string[] signIn = GameRun.signInAgainAt(server, data, Tutorial.TrainPlayer);
+			string run = GameRun.Play(data, server.BaseUrl, [.. signIn,
 				"tap 670 595", "wait 2", "tap 159 600", "wait 4", "tap 150 270", "wait 4", "tap 480 200", "wait 4", "tap 577 545", "wait 4",
 				"tap 670 595", "wait 2", "tap 615 502", "wait 3", "tap 835 502", "wait 8", "screen", "tap 670 595", "wait 2", "tap 890 605", "wait 5", "screen",
 				"tap 265 600", "wait 5", "screen", "tap 735 605", "wait 5", "screen", "quit"]);

@@ -25,7 +25,6 @@ public partial class TutorialTests
 			Assert.Equal((int)Tutorial.FirstMatch, server.State.Current.Fte);
 
 			// as a new process would, the next run's tutorial reads the progress the server kept
-			typeof(TutorialController).GetField("instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
 			string second = GameRun.Play(data, server.BaseUrl, "wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4", "screen", "quit");
 			Assert.DoesNotContain("Exception:", second);
 			Assert.Contains("label \"Time for your first match!\"", second);
@@ -41,11 +40,11 @@ public partial class TutorialTests
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
 			string data = GameRun.NewDataFolder();
-			GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), "quit"]);
-			server.State.Current.Fte = (int)Tutorial.FirstMatch;
+			string[] signIn = GameRun.signInAgainAt(server, data, Tutorial.FirstMatch);
 			using (GameRun.Live run = new GameRun.Live(data, server.BaseUrl))
 			{
-				run.Send("wait 5", "tap 480 480", "wait 10", "tap 480 555", "wait 4", "tap 670 595", "wait 2", "tap 265 600", "wait 5", "tap 670 595", "wait 2",
+				run.Send(signIn);
+				run.Send("tap 670 595", "wait 2", "tap 265 600", "wait 5", "tap 670 595", "wait 2",
 					"tap 315 150", "wait 4", "tap 670 595", "wait 2", "tap 705 485", "wait 5", "tap 670 595", "wait 2", "tap 670 595", "wait 2", "tap 480 465");
 				Assert.Contains("Draw a line from the ball carrier to a teammate to pass.", run.Await("Draw a line from the ball carrier", 60));
 				run.Send("tap 670 595", "wait 2");
