@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-// One outline stroke of a label ("outStroke" in the layout files): its color and weight.
 [Serializable]
 public class StrokeInfo
 {

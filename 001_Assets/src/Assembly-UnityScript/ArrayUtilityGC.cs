@@ -1,4 +1,3 @@
-// Index of an element in a list (List<T> or UnityScript.Lang.Array) without allocating; -1 when absent.
 [System.Serializable]
 public class ArrayUtilityGC {
     public static int indexOf(System.Collections.IList p_list, object p_element) {

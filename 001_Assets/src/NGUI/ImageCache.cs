@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using UnityEngine;
 
-// The pictures UIImage downloads, kept on the device (one PNG per picture and image id), so that they
-// load from there the next time.
 [Serializable]
 public class ImageCache
 {

@@ -3,8 +3,6 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 
-// The game's sounds and music (Resources "Sounds/<name>"), their on/off settings and the screen-dimming
-// setting, kept in the device's Config.txt with the game's other settings.
 [Serializable]
 public class SoundManager
 {

@@ -1,4 +1,3 @@
-// The skills a gear card raises, as GearCard.getSkill and PlayerCard.getSkill number them.
 public enum GearLib
 {
 	SHOOT = 0,

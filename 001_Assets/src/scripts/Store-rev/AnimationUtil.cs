@@ -1,10 +1,6 @@
 using System.Collections;
 using UnityScript.Lang;
 
-/// <summary>
-/// Shows what the user received (a Hashtable keyed by RewardType): the new cards revealed as the store
-/// does (when p_revealCards), then a popup listing every reward; p_callback runs when it is closed.
-/// </summary>
 [System.Serializable]
 public class AnimationUtil
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 
-/// <summary>
-/// The card offered as a reward (league popups): draws a RewardCard on the card layout UIData/UIRewardCard.
-/// </summary>
 [Serializable]
 public class UIRewardCard : UIContainer
 {

@@ -1,6 +1,3 @@
-/// <summary>
-/// The container of a user's card animation (layout type "usercardanimation").
-/// </summary>
 [System.Serializable]
 public class UserCardAnimation : UIContainer
 {

@@ -1,6 +1,3 @@
-/// <summary>
-/// A container that shows a button's art without being one (layout type "visualbutton").
-/// </summary>
 [System.Serializable]
 public class VisualButton : UIContainer
 {

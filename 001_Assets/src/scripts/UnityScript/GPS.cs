@@ -1,8 +1,5 @@
 using System.Collections;
 
-// The player's location, for the clubs nearby (UserLocationState, CreateClubPanel, BeforeInClubScreen):
-// status 0 located, 1 timed out, 2 not found; success once the search is over; from tells whether it came
-// from the game server (FOME_SERVER) or from the push service (FOME_PUSH, then saved on the server).
 [System.Serializable]
 public class GPS
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-// A message to a GameEntity (by id), sent now or queued by MessageDispatcher until its dispatch time.
 [System.Serializable]
 public class GameMessage : IPriorityQueueElement
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-// Message types for GameMain.handleMessage( type, message ).
 [System.Serializable]
 public class Message
 {

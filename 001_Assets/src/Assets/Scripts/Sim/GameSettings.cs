@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using MiniJSON;
 using Array = UnityScript.Lang.Array;
 
-// The match rules: the tables the simulation reads (Resources/Sim/GameSettings, one DataTable per key: rows keyed by
-// index or name, cells by column), the scalar settings (PROPERTIES, SPEEDS in feet per alpha, ANIMATIONS lengths in
-// alphas, SKILL_BOOSTS), the plays (PlaySettings), the court lookups and the players' positions for steering.
 [System.Serializable]
 public class GameSettings
 {

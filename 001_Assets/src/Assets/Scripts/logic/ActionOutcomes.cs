@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 
-// The outcomes of a match action: their ids and the names that key the rows of GameSettings' results tables.
 [System.Serializable]
 public class ActionOutcomes {
 	public static int JUMPSHOT = 0;

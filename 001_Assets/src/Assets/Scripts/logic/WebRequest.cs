@@ -1,10 +1,6 @@
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// One call to the server at Server.MAIN_URL: posts the data (if any), then hands the answer's text
-/// to the callback and leaves the server's calls.
-/// </summary>
 [System.Serializable]
 public class WebRequest
 {

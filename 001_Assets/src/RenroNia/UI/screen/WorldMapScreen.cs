@@ -1,10 +1,5 @@
 using UnityEngine;
 using System.Collections;
-/// <summary>
-/// The world map: the leagues (one button "season_" + leagueId each), quick start and the way to PVP.
-/// A league's info, regular season and playoffs come back from their states in BaseService.apiData
-/// and are shown here as popups.
-/// </summary>
 [System.Serializable]
 public class WorldMapScreen : UIWindowWithBar
 {

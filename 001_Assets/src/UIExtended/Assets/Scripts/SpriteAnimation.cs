@@ -3,10 +3,6 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
-/// <summary>
-/// A sprite sheet animation read from its JSON (see UISprite): the textures (Animations/ + name),
-/// the images cut from them, the frames (image indices) and the animation's box.
-/// </summary>
 [System.Serializable]
 public class SpriteAnimation
 {

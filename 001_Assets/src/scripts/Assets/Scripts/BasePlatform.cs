@@ -3,8 +3,6 @@ using System.Collections;
 using System.IO;
 using Boo.Lang;
 
-// The sign-in platform: who the player is (platformUser, none until someone signs in), whether a sign-in is
-// waiting for the game server (isCalled) and whether the platform's account failed (socialError).
 [System.Serializable]
 public class BasePlatform
 {

@@ -1,4 +1,3 @@
-// The share sheet's targets (SeAgent._presentSnsIconSheetView): the social networks' platform names.
 [System.Serializable]
 public class Platform
 {

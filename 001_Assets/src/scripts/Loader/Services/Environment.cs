@@ -1,9 +1,5 @@
 using System;
 
-// The game's own configuration: what the device reports (channel, channel type, version, server name)
-// and the addresses of the game's services. In the global namespace so that it wins over System.Environment.
-// The game server's base address is a setting, GAME_SERVER_URL (default http://127.0.0.1:8080/);
-// the server list may then point the game at another host (setHosts) and sub path (SERVER_SUB_URL).
 [Serializable]
 public class Environment
 {

@@ -2,8 +2,6 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-// The game's colours: hex strings ("0xRRGGBB" or "#RRGGBB") made into Colors, and the colour tables of
-// team colours, card tiers and hair, by id. In the global namespace so that it wins over UnityEngine's.
 [Serializable]
 public class ColorUtility
 {

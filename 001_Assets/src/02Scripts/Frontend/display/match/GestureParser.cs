@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Reads the player's swipe (screen points, y down) and matches it against the gesture arrows shown:
-// an arrow's confidence is how closely the swipe's direction follows the arrow's direction on screen.
 [System.Serializable]
 public class GestureParser
 {

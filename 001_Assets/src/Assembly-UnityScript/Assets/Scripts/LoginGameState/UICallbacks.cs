@@ -1,8 +1,5 @@
 using System;
 
-// Callables handed to the UI: each wraps a method of the given shape.
-
-// A method taking nothing (button clicks, popup callbacks).
 public class Callback0 : ActionCallback
 {
 	public Callback0(Action p_action) : base(p_action)

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 
-// A match clock counting down game time. It runs on the real milliseconds fed to update() while started;
-// the simulated (displayed) time runs faster by the ratio of the displayed length to the real length
-// (e.g. a 24:00 period played in 1:05).
 [System.Serializable]
 public class Clock {
 	public Clock() : this( 0, 0 ) {

@@ -1,6 +1,5 @@
 using System;
 
-// Reads a flag of a server answer as a boolean: true, "true", or a non-zero number.
 [Serializable]
 public class Caster
 {

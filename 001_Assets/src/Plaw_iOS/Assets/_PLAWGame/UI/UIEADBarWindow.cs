@@ -1,7 +1,4 @@
 using System.Collections;
-/// <summary>
-/// Base class for a window whose bottom bar shows the user's coins and diamonds.
-/// </summary>
 [System.Serializable]
 public class UIEADBarWindow : UIWindowWithBar
 {

@@ -1,6 +1,3 @@
-/// <summary>
-/// Base class for a window with the honor bar (the PVP screens).
-/// </summary>
 [System.Serializable]
 public class UIHonorBarWindow : UIWindowWithBar
 {

@@ -1,7 +1,5 @@
 using System;
 
-// The states' server callbacks: each hands the server's answer (a JSON string) to the state.
-
 public class GetCardsCallback : StringCallback
 {
 	public GetCardsCallback(Action<string> p_handler) : base(p_handler)

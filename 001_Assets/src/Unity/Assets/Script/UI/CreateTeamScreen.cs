@@ -1,8 +1,4 @@
 using System.Collections;
-/// <summary>
-/// Creates (first login) or edits the team: its name, logo and jersey.
-/// Saving sends them to the server through the CREATE_TEAM state, which hands the answer to onFinish.
-/// </summary>
 [System.Serializable]
 public class CreateTeamScreen : UIWindow
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Boo.Lang.Runtime;
 
-// One league as the server describes it (leagueInfoVo), and what the user's current league holds.
 [Serializable]
 public class BaseLeagueInfoVo
 {

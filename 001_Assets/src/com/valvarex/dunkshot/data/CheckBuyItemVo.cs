@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Boo.Lang.Runtime;
 
-// The server's answer to "may this item be bought": status is a CheckBuyItemStatus (1: canBuy).
 [Serializable]
 public class CheckBuyItemVo
 {

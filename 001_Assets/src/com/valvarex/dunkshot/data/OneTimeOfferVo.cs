@@ -4,8 +4,6 @@ using Boo.Lang.Runtime;
 using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 
-// A one-time offer (oneTimeOfferVos): until its expiration it adds store items (each with a purchase limit,
-// or unlimited) and removes others.
 [Serializable]
 public class OneTimeOfferVo
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Boo.Lang.Runtime;
 
-// An operation event (activity) the server runs: its type (OperationEventType), name, description and time span.
 [Serializable]
 public class OperationEventVo
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Boo.Lang.Runtime;
 
-// A store item a one-time offer adds: how many more may be bought (limit), unless unlimited.
 [Serializable]
 public class OtoAddedItemVo
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using Boo.Lang.Runtime;
 
-// A player card's totals for one kind of match (type 1..3), as getPlayerStats answers them,
-// under the keys the match results send (MatchResultsWindow.collectStats).
 [Serializable]
 public class PlayerStatsVo
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// The requirements of the special match skills, read from GameSettings' SKILL_REQUIREMENT_TABLE (row key: the skill's id
-// in SkillAvailability).
 [Serializable]
 public class ActionReqUtil
 {

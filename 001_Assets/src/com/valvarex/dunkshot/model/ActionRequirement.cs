@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-// What a special match skill asks of a player: the team level that unlocks it, one or two card skills (PlayerSkill, -1 for
-// none) with the values they must reach, and the positions that can use it (PlayerCard.position digits, "" for all).
-// One row of GameSettings' SKILL_REQUIREMENT_TABLE: [ name, userLevel, skill1, req1, skill2, req2, positions ].
 [Serializable]
 public class ActionRequirement
 {

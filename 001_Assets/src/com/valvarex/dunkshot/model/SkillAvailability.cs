@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Which match skills a player can use now. A skill is available when the player meets its requirement (ActionReqUtil:
-// his attributes reach the required card skills' values; skills without a requirement are open to all) and it is off its
-// cooldown (PlayerCooldowns, the player's, set by the CooldownManager). Using a skill restarts its cooldown
-// (GameSettings' SKILL_COOLDOWN_TABLE: base minutes less a reduction per point of the player's required skill).
 [Serializable]
 public class SkillAvailability
 {

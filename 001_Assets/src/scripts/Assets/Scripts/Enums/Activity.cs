@@ -1,7 +1,5 @@
 using System;
 
-
-// The operation events (OperationEventType) that User.isInActivity is asked about, by the names the callers use.
 public class Activity
 {
 	public const int DOUBLE_COIN = (int)OperationEventType.ONEFREEGOLD;

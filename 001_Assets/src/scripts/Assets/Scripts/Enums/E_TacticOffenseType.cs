@@ -1,7 +1,5 @@
 using System;
 
-
-// The team's tactic ids (BaseTeamVo.tacticOffenseId / tacticDefenseId), as User sets them by default.
 public class E_TacticOffenseType
 {
 	public const int E_TACTIC_OFFENSE_STANDARD = 1;

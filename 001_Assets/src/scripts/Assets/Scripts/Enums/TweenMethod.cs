@@ -1,6 +1,5 @@
 using System;
 
-// The tween styles handed to tweenTo (see TweenStyle and UITween).
 [System.Serializable]
 public class TweenMethod
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// The segment from p1 to p2 (a player's path to a point, a passing lane).
 [System.Serializable]
 public class Line
 {

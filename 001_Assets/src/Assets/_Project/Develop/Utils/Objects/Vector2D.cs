@@ -1,6 +1,5 @@
 using UnityEngine;
 
-// 2D vector of the match simulation (court coordinates, in feet). Also called Vector2DImpl.
 [System.Serializable]
 public class Vector2D
 {

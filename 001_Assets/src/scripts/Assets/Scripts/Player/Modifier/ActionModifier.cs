@@ -1,9 +1,6 @@
 using UnityEngine;
 using System;
 
-// A play's action modifier, named by its string: "SHOOT" (the phase ends once the team has shot), "NO_DECISION" (the phase
-// skips the decision point), "PASS:i:j..." (RequiredPassModifier); any other name (e.g. "DUNK") is an action the players
-// of the phase are steered to, recorded in their actionModifiers.
 [System.Serializable]
 public class ActionModifier : IModifier
 {

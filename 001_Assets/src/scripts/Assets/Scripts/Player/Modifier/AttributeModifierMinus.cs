@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-// A play's attribute modifier "ATTRIBUTE-AMOUNT" (e.g. "FATIGUE-5"): lowers that attribute's modifier on the player it applies to.
 [System.Serializable]
 public class AttributeModifierMinus : AttributeModifierPlus
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 
-// A play's attribute modifier "ATTRIBUTE+AMOUNT" (e.g. "SPEED+10"): raises that attribute's modifier on the player it applies to.
 [System.Serializable]
 public class AttributeModifierPlus : IModifier
 {

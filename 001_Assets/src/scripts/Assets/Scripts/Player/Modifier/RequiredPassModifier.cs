@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-// "PASS:i:j...": the phase ends once the team has passed; the court players i, j... (indices into courtPlayers) are the
-// preferred pass targets, in that order.
 [System.Serializable]
 public class RequiredPassModifier : ActionModifier
 {

@@ -1,4 +1,3 @@
-// The shape of the swipe a GestureArrow asks for.
 public class Gesture
 {
 	public static readonly Gesture CIRCLE_COUNTERCLOCK = new Gesture();
