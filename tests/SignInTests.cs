@@ -16,7 +16,7 @@ public class SignInTests
 			Assert.Contains("Webview Callback -- {\"userId\":\"player1\"", first);
 			Assert.Contains("label \"Owls\"", first);
 			Assert.Contains("label \"5,000\"", first);
-			Assert.Contains("label \"10 / 10\"", first);
+			Assert.Contains("label \"20 / 20\"", first);
 
 			string second = GameRun.Play(data, server.BaseUrl, "wait 5", "screen", "tap 480 480", "wait 15", "tap 480 555", "wait 5", "screen", "quit");
 			Assert.DoesNotContain("Web view:", second);

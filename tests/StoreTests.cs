@@ -33,7 +33,7 @@ public class StoreTests
 			Assert.Contains("label \"Not Enough Coins\"", screens[3]);
 			Assert.Contains("label \"You do not have enough coins.\"", screens[3]);
 			Assert.Contains("label \"500\" at (300,585", screens[3]);
-			Assert.Contains("label \"10 / 10\"", screens[^1]);
+			Assert.Contains("label \"20 / 20\"", screens[^1]);
 			Assert.Contains("label \"60\" at (800,10", screens[^1]);
 			Assert.Equal(60, server.State.Current.Diamond);
 			Assert.Equal(500, server.State.Current.Coin);

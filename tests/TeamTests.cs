@@ -58,7 +58,7 @@ public class TeamTests
 			// Leo Brown (PG) sold for 208 coins: gone from the deck
 			Assert.Contains("The player card was sold.", screens[^6]);
 			Assert.Contains("label \"2,258\"", screens[^6]);
-			Assert.Contains("label \"Card space: 4/12\"", screens[^6]);
+			Assert.Contains("label \"Card space: 4/70\"", screens[^6]);
 			Assert.DoesNotContain("label \"PG\" at (108,59 37x19)", screens[^6]);
 			// gear: on (shoot 53 +4), off, and on again by hand
 			Assert.Contains("button [gear500] at (310,20 110x110)", screens[^5]);

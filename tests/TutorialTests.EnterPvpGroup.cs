@@ -20,7 +20,7 @@ public partial class TutorialTests
 			Assert.DoesNotContain("Exception:", run);
 			Assert.Contains("button [btn_play] at (380,400 200x90)", screens[1].Split("image [fte_background]")[1]);
 			Assert.Contains("label \"OWLS\" at (245,4 160x26)", screens[2]);
-			Assert.Equal(7, server.State.Current.Energy);
+			Assert.Equal(17, server.State.Current.Energy);
 		}
 	}
 
