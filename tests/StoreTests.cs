@@ -80,5 +80,34 @@ public class StoreTests
 		}
 	}
 
+	// Energy comes back a point each interval (600,000 ms) from the last point, up to the maximum, and the refresh tells the
+	// milliseconds to the next point, a whole interval while full; each buy of energy answers the purchases left, none after the third.
+	[Fact]
+	public void EnergyComesBackAPointAnIntervalAndEachBuyCountsDownThePurchasesLeft()
+	{
+		using (GameServer.Server server = GameServer.Server.Start(0))
+		{
+			point(server);
+			GameServer.User user = server.State.NewUser("energy-test", "Energy", true);
+			Hashtable id = new Hashtable();
+			id["userId"] = user.Id;
+			user.Energy = 5;
+			user.LastEnergy = GameServer.State.Now - 2 * 600000 - 1000;
+			Hashtable energy = call(cb => ServiceLayer.getService().refreshEnergy(id, cb))["response"] as Hashtable;
+			Assert.Equal(7, Convert.ToInt32(energy["currentEnergy"]));
+			Assert.InRange(Convert.ToInt64(energy["remainTimeTicks"]), 590000L, 599000L);
+			Assert.Equal(3, Convert.ToInt32(energy["canPurchaseEnergy"]));
+			user.LastEnergy -= 100 * 600000L;
+			energy = call(cb => ServiceLayer.getService().refreshEnergy(id, cb))["response"] as Hashtable;
+			Assert.Equal(20, Convert.ToInt32(energy["currentEnergy"]));
+			Assert.InRange(Convert.ToInt64(energy["remainTimeTicks"]), 599000L, 600000L);
+
+			for (int left = 2; left >= 0; left--)
+				Assert.Equal(left, Convert.ToInt32((call(cb => ServiceLayer.getService().buyEnergy(id, cb))["response"] as Hashtable)["canPurchaseEnergy"]));
+			Assert.Equal(ServiceLayer.SERVER_NO_BUY_ENERGY_TIME, Convert.ToInt32(call(cb => ServiceLayer.getService().buyEnergy(id, cb))["statusCode"]));
+			Assert.Equal(40, user.Diamond);
+		}
+	}
+
 	static string PayResult(int p_coins, int p_diamonds, int p_cards) { return p_coins + " coins, " + p_diamonds + " diamonds, " + p_cards + " cards"; }
 }

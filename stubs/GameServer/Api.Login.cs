@@ -117,7 +117,7 @@ namespace GameServer
 				sellPlayer[t.ToString()] = p; sellGear[t.ToString()] = g;
 			}
 			return D("experienceTableOfPlayer", playerExp, "experienceTableOfTeam", teamExp, "enhanceCostList", enhance,
-				"mapSellPlayerCardVal", sellPlayer, "mapSellGearCardVal", sellGear, "energyRecover", 1, "timeIntervalOfEng", 600000L);
+				"mapSellPlayerCardVal", sellPlayer, "mapSellGearCardVal", sellGear, "energyRecover", ENERGY_RECOVER, "timeIntervalOfEng", EnergyInterval);
 		}
 
 		// The team's experience is counted from the start: level n is reached at this total.

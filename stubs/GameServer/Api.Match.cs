@@ -171,7 +171,7 @@ namespace GameServer
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
 			if (u.Energy <= 0) return Err(NO_ENERGY);
-			u.Energy--; u.LastEnergy = State.Now;
+			u.Energy--;
 			Dictionary<string, object> d = EnergyVo(u);
 			d["matchTime"] = State.Now.ToString();
 			return Ok(d);
@@ -293,7 +293,7 @@ namespace GameServer
 			if (S.Get(r.Int("opponentId", u.PendingOpponent)) == null) return Err(NO_OPPONENT);
 			if (u.Energy < PVP_ENERGY) return Err(NO_ENERGY);
 			u.PendingOpponent = r.Int("opponentId", u.PendingOpponent);
-			u.Energy -= PVP_ENERGY; u.LastEnergy = State.Now;
+			u.Energy -= PVP_ENERGY;
 			Dictionary<string, object> d = EnergyVo(u);
 			d["diamond"] = u.Diamond; d["matchTime"] = State.Now.ToString();
 			return Ok(d);

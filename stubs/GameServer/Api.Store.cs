@@ -85,12 +85,12 @@ namespace GameServer
 		{
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
-			if (u.EnergyBought >= 3 + u.VipLv) return Err(NO_BUY_ENERGY);
+			if (EnergyPurchasesLeft(u) <= 0) return Err(NO_BUY_ENERGY);
 			int price = EnergyPrice(u);
 			if (u.Diamond < price) return Err(LACK_DIAMOND);
 			u.Diamond -= price; u.EnergyBought++; u.Energy = Math.Max(u.Energy, u.MaxEnergy);
 			return Ok(D("diamond", u.Diamond, "remEnergy", u.Energy, "nextRecoverEnergy", 10, "nextEnergyPrice", EnergyPrice(u),
-				"canPurchaseEnergy", u.EnergyBought < 3 + u.VipLv ? 1 : 0));
+				"canPurchaseEnergy", EnergyPurchasesLeft(u)));
 		}
 
 		// An energy refill item: fills the energy; the answer is the energy.

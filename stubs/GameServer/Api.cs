@@ -45,6 +45,7 @@ namespace GameServer
 			if (handler == null) return new Reply(SERVER_ERROR, null);
 			int uid = r.Int("userId");
 			r.User = (uid != 0 ? S.Get(uid) : null) ?? S.Current;
+			if (r.User != null) Recover(r.User);
 			return handler(r);
 		}
 
@@ -105,10 +106,23 @@ namespace GameServer
 		public Dictionary<string, object> EnergyVo(User u)
 		{
 			return D("remEnergy", u.Energy, "energy", u.Energy, "maxEnergy", u.MaxEnergy, "lastAddEnergyTime", u.LastEnergy, "currentEnergy", u.Energy,
-				"remainTimeTicks", 0, "canPurchaseEnergy", u.EnergyBought < 3 + u.VipLv ? 1 : 0, "energyPrice", EnergyPrice(u), "recoverEnergy", 10);
+				"remainTimeTicks", u.LastEnergy + EnergyInterval - State.Now, "canPurchaseEnergy", EnergyPurchasesLeft(u), "energyPrice", EnergyPrice(u), "recoverEnergy", 10);
 		}
 
 		static int EnergyPrice(User u) { return 10 * (1 + u.EnergyBought); }
+		static int EnergyPurchasesLeft(User u) { return 3 + u.VipLv - u.EnergyBought; }
+
+		// The static data's energyRecover points come back each timeIntervalOfEng (ms; the setting GAME_SERVER_ENERGY_INTERVAL shortens it)
+		// from the last point, up to the maximum; while full, the clock waits at now.
+		const int ENERGY_RECOVER = 1;
+		static long EnergyInterval { get { return long.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_ENERGY_INTERVAL"), out long ms) ? ms : 600000L; } }
+
+		static void Recover(User u)
+		{
+			long points = (State.Now - u.LastEnergy) / EnergyInterval;
+			if (u.Energy < u.MaxEnergy) { u.Energy = (int)Math.Min(u.MaxEnergy, u.Energy + points * ENERGY_RECOVER); u.LastEnergy += points * EnergyInterval; }
+			if (u.Energy >= u.MaxEnergy) u.LastEnergy = State.Now;
+		}
 
 		public Dictionary<string, object> UserVo(User u)
 		{
