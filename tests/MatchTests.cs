@@ -5,7 +5,8 @@ public class MatchTests
 {
 	// A league match from the landing screen: the season screen, PLAY, the 3D match runs (clock and HUD), pause and
 	// resume through the options window, forfeit; the reward screen pays the loss, the server records it, and the
-	// landing screen shows the coins. Too little energy is left for a second match: starting it opens the energy popup.
+	// landing screen shows the coins. The match took the 3 energy PLAY shows, too little for a second match: starting it
+	// opens the energy popup.
 	[Fact]
 	public void ALeagueMatchPausesResumesAndEndsWithItsRewardAndWithoutEnergyTheEnergyPopupOpens()
 	{
@@ -23,6 +24,7 @@ public class MatchTests
 			Assert.Contains("label \"Paused\"", run);
 			Assert.Contains("label \"Resume\"", run);
 			Assert.Equal(1, server.State.Current.Losses);
+			Assert.Equal(0, server.State.Current.Energy);
 			Assert.Contains("label \"5,050\"", run);
 			Assert.Contains("label \"20 / 1000\"", run);
 			Assert.Contains("You are out of energy. Buy more energy?", run);

@@ -166,12 +166,15 @@ namespace GameServer
 				"awayPlayed", o.Wins + o.Losses, "awayWin", o.Wins));
 		}
 
+		// a league match spends the energy the client's PLAY shows and asks for (User.energySpend; the sign-in answer sends none)
+		const int LEAGUE_ENERGY = 3;
+
 		Reply StartMatch(Request r)
 		{
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
-			if (u.Energy <= 0) return Err(NO_ENERGY);
-			u.Energy--;
+			if (u.Energy < LEAGUE_ENERGY) return Err(NO_ENERGY);
+			u.Energy -= LEAGUE_ENERGY;
 			Dictionary<string, object> d = EnergyVo(u);
 			d["matchTime"] = State.Now.ToString();
 			return Ok(d);
