@@ -7,7 +7,7 @@ public class AssistantTests
 {
 	// From the landing screen: the scout searches a player for coins and signs him, which completes the "Own 15 cards"
 	// achievement; the rewards screen tells an unknown redemption code, takes a known one, pays the achievement's
-	// diamonds and shows the purchase rewards.
+	// diamonds and shows the purchase rewards, whose top-up gift names its cards.
 	[Fact]
 	public void TheScoutSignsAPlayerAndTheRewardsScreenTakesCodesAndPaysAnAchievement()
 	{
@@ -21,7 +21,7 @@ public class AssistantTests
 				"tap 240 140", "type NOSUCHCODE", "tap 845 135", "wait 2", "screen", "tap 480 420",
 				"tap 240 140", "type welcome", "tap 845 135", "wait 2", "screen", "tap 480 420",
 				"tap 355 37", "wait 1", "tap 845 477", "wait 2", "screen", "tap 480 420",
-				"tap 815 37", "wait 2", "screen", "quit"]);
+				"tap 815 37", "wait 2", "screen", "tap 280 290", "wait 3", "screen", "quit"]);
 			string[] screens = run.Split("\n  image [home_bg]");
 			Assert.DoesNotContain("Exception", run);
 			Assert.Contains("label \"The player has joined your team!\"", screens[1]);
@@ -32,6 +32,9 @@ public class AssistantTests
 			Assert.Contains("label \"Reward claimed!\"", screens[4]);
 			Assert.Contains("label \"110\" at (490,585", screens[4]);
 			Assert.Contains("label \"You have spent 0. Spend 1 more to get First top-up gift.\"", screens[5]);
+			Assert.Contains("label \"Gear 4  <size=40>x1</size>\"", screens[6]);
+			Assert.Contains("label \"Gear 10  <size=40>x1</size>\"", screens[6]);
+			Assert.Contains("label \"3 random 橙 cards\"", screens[6]);
 			Assert.Equal(130, server.State.Current.Diamond);
 			Assert.Equal(7000, server.State.Current.Coin);
 		}
@@ -48,7 +51,8 @@ public class AssistantTests
 	static int status(Hashtable p_answer) { return Convert.ToInt32(p_answer["statusCode"]); }
 
 	// The server's side of the rewards: a task's reward only once it is done and only once, answered as the reward
-	// itself (the client adds it to its wallet); a redemption code it doesn't know or one used again; the scout's costs.
+	// itself (the client adds it to its wallet), a daily task's apart from the achievement of the same name; a redemption
+	// code it doesn't know or one used again; the scout's costs and the day's searches, coins first, then diamonds.
 	[Fact]
 	public void RewardsCodesAndTheScoutFollowTheServersRules()
 	{
@@ -66,19 +70,42 @@ public class AssistantTests
 			Assert.Equal(0, Convert.ToInt32((reward["response"] as Hashtable)["coin"]));
 			Assert.Equal(GameServer.Api.CHAT_ALREADY_GOT, status(call(cb => service.receiveReward(post(user.Id, "taskId", 4), cb))));
 			Assert.Equal(110, user.Diamond);
+			// the daily task and the achievement of the same name are claimed apart, each once
+			user.Losses = 1;
+			Hashtable lists = call(cb => service.getActivitys(post(user.Id, null, null), cb))["response"] as Hashtable;
+			foreach (string list in new[] { "achievementVos", "taskVos" })
+			{
+				Hashtable firstMatch = (lists[list] as ArrayList)[0] as Hashtable;
+				string taskId = firstMatch["taskId"].ToString();   // as the rewards screen posts it
+				Assert.Equal("First match", firstMatch["achievementName"]);
+				Assert.Equal(0, status(call(cb => service.receiveReward(post(user.Id, "taskId", taskId), cb))));
+				Assert.Equal(GameServer.Api.CHAT_ALREADY_GOT, status(call(cb => service.receiveReward(post(user.Id, "taskId", taskId), cb))));
+			}
+			Assert.Equal(6000, user.Coin);
 
 			Hashtable unknown = call(cb => service.getGiftCode(post(user.Id, "codeString", "NOSUCHCODE"), cb));
 			Assert.Equal(8100, status(unknown));
 			Assert.Equal("fail", unknown["response"]);
 			Assert.Equal("success", call(cb => service.getGiftCode(post(user.Id, "codeString", " basketball "), cb))["response"]);
 			Assert.Equal(8104, status(call(cb => service.getGiftCode(post(user.Id, "codeString", "BASKETBALL"), cb))));
-			Assert.Equal(7000, user.Coin);
+			Assert.Equal(8000, user.Coin);
 			Assert.Equal(160, user.Diamond);
 
 			Assert.Equal(GameServer.Api.LOST_CARD, status(call(cb => service.signingCard(post(user.Id, null, null), cb))));
 			user.Coin = 999;
 			Assert.Equal(GameServer.Api.NO_COINS, status(call(cb => service.scoutSearch(post(user.Id, null, null), cb))));
 			Assert.Equal(999, user.Coin);
+			// the day's coin search, then the diamond searches: each answer holds the next search's cost (no coinNeed: diamonds) and the searches left
+			user.Coin = 1000;
+			foreach (string left in new[] { "0 coin, 3 diamond searches", "0 coin, 2 diamond searches" })
+			{
+				Hashtable next = (call(cb => service.scoutSearch(post(user.Id, null, null), cb))["response"] as Hashtable)["searchCostVo"] as Hashtable;
+				Assert.Null(next["coinNeed"]);
+				Assert.Equal(left, next["coinSearchNum"] + " coin, " + next["diamondSearchNum"] + " diamond searches");
+			}
+			Assert.Equal(0, user.Coin);
+			Assert.Equal(150, user.Diamond);
+			Assert.Equal(3, user.Scouted.Count);
 		}
 	}
 }

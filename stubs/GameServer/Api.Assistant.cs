@@ -14,7 +14,9 @@ namespace GameServer
 			new object[] { 2, "Winner", "Win 3 league matches", 3, 1000, 5, 0 },
 			new object[] { 3, "PVP fighter", "Win a PVP match", 1, 800, 0, 5 },
 			new object[] { 4, "Collector", "Own 15 cards", 15, 0, 10, 0 } };
-		const int SCOUT_COIN = 1000, SCOUT_DIAMOND = 10, SIGN_COIN = 2000, SIGN_DIAMOND = 20, DROP_DIAMOND = 0;
+		// the daily tasks: the first two achievements under ids of their own (the client claims a reward by its taskId alone)
+		static readonly object[][] DailyTasks = Tasks.Take(2).Select(t => t.Select((v, k) => k == 0 ? 100 + (int)v : v).ToArray()).ToArray();
+		const int SCOUT_COIN = 1000, SCOUT_DIAMOND = 10, SIGN_COIN = 2000, SIGN_DIAMOND = 20, DROP_DIAMOND = 0, SCOUT_COINS_A_DAY = 1, SCOUT_DIAMONDS_A_DAY = 3;
 
 		void RegisterAssistant()
 		{
@@ -28,13 +30,15 @@ namespace GameServer
 			// the purchase rewards: a gift for each step of real money spent (never any here, the payment page answers unpaid)
 			On("/v2/user/recommend", r => Ok(D("userExpense", 0, "nextExpense", 1, "nextGiftId", 101, "giftPackVos", L(new[] { 101, 103 }.Select((id, k) => (object)D("giftId", id, "index_", k + 1,
 				"giftName", k == 0 ? "First top-up gift" : "Top-up gift", "giftPackId", id, "storeItemId", id, "recommendType", 1, "status", 0, "remaintime", 0L))))));
+			// a gift's detail: its player cards drawn at random, by tier, and its gear cards by name (the detail's card frames)
 			On("/v2/user/recommend/detail", r => { StoreItem i = S.Store.FirstOrDefault(x => x.Id == r.Int("giftPackId")); if (i == null) return Err(8000);
-				Dictionary<string, object> d = ItemVo(i); d["tiers"] = L(Enumerable.Repeat((object)i.MinTier, i.PlayerCards)); d["playerCardVos"] = new List<object>(); return Ok(d); });
+				Dictionary<string, object> d = ItemVo(i); d["tiers"] = L(Enumerable.Repeat((object)i.MinTier, i.PlayerCards));
+				d["playerCardVos"] = L(S.GearCatalog.Where(g => g.Tier == i.MinTier).Take(i.GearCards).Select(g => (object)CardVo(g, null))); return Ok(d); });
 		}
 
 		int TaskCount(User u, int id)
 		{
-			switch (id) { case 1: return u.Wins + u.Losses; case 2: return u.Wins; case 3: return u.PvpWins; default: return u.Cards.Count; }
+			switch (id % 100) { case 1: return u.Wins + u.Losses; case 2: return u.Wins; case 3: return u.PvpWins; default: return u.Cards.Count; }
 		}
 
 		Dictionary<string, object> TaskVo(User u, object[] t)
@@ -48,7 +52,7 @@ namespace GameServer
 
 		Dictionary<string, object> AssistantVo(User u)
 		{
-			return D("achievementVos", L(Tasks.Select(t => (object)TaskVo(u, t))), "activityVos", new List<object> { D("taskId", 0, "activityName", "Redemption code", "type", 4, "status", 0, "rewardVo", D()) }, "taskVos", L(Tasks.Take(2).Select(t => (object)TaskVo(u, t))),
+			return D("achievementVos", L(Tasks.Select(t => (object)TaskVo(u, t))), "activityVos", new List<object> { D("taskId", 0, "activityName", "Redemption code", "type", 4, "status", 0, "rewardVo", D()) }, "taskVos", L(DailyTasks.Select(t => (object)TaskVo(u, t))),
 				"scoutsSearchVo", ScoutVo(u), "vipVo", VipVo(u));
 		}
 
@@ -56,7 +60,7 @@ namespace GameServer
 		{
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
-			object[] t = Tasks.FirstOrDefault(x => (int)x[0] == r.Int("taskId"));
+			object[] t = Tasks.Concat(DailyTasks).FirstOrDefault(x => (int)x[0] == r.Int("taskId"));
 			if (t == null) return Err(8000);
 			if (u.TasksDone.Contains((int)t[0])) return Err(CHAT_ALREADY_GOT);
 			if (TaskCount(u, (int)t[0]) < (int)t[3]) return Err(8002);
@@ -66,24 +70,32 @@ namespace GameServer
 			return Ok(D("coin", t[4], "diamond", t[5], "energy", t[6], "playerVos", new List<object>()));
 		}
 
+		static int ScoutsToday(User u, bool p_diamonds) { return IsToday(u.LastScout) ? (p_diamonds ? u.DiamondScouts : u.CoinScouts) : 0; }
+
+		// The next search's cost and the searches left today: the client searches with coins while coinNeed is there, else with diamonds.
 		Dictionary<string, object> ScoutVo(User u)
 		{
 			long now = State.Now;
-			Dictionary<string, object> cost = D("coinNeed", SCOUT_COIN, "diamondNeed", SCOUT_DIAMOND, "coinSearchNum", 1, "diamondSearchNum", 3, "signCoin", SIGN_COIN,
+			int coins = SCOUT_COINS_A_DAY - ScoutsToday(u, false);
+			Dictionary<string, object> cost = D("diamondNeed", SCOUT_DIAMOND, "coinSearchNum", coins, "diamondSearchNum", SCOUT_DIAMONDS_A_DAY - ScoutsToday(u, true), "signCoin", SIGN_COIN,
 				"signDiamond", SIGN_DIAMOND, "dropDiamond", DROP_DIAMOND, "updateTimestamp", now, "nextUpdateTimestamp", now + 3600000L,
 				"remCoin", u.Coin, "remDiamond", u.Diamond);
+			if (coins > 0) cost["coinNeed"] = SCOUT_COIN;
 			return D("taskId", 1, "playerVos", L(u.Scouted.Select(c => (object)D("playerVo", CardVo(c, null), "isSelected", 0))), "searchCostVo", cost, "signCostVo", cost, "scoutCostVo", cost);
 		}
 
-		// searchType 1 coins (one player), else diamonds (three, better ones).
+		// With coins (one player) while the day's coin searches last, then with diamonds (three, better ones).
 		Reply ScoutSearch(Request r)
 		{
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
-			bool diamonds = r.Int("searchType", r.Int("type", 1)) != 1;
+			int coinsDone = ScoutsToday(u, false), diamondsDone = ScoutsToday(u, true);
+			bool diamonds = coinsDone >= SCOUT_COINS_A_DAY;
+			if (diamonds && diamondsDone >= SCOUT_DIAMONDS_A_DAY) return Err(SERVER_ERROR);
 			if (!diamonds && u.Coin < SCOUT_COIN) return Err(NO_COINS);
 			if (diamonds && u.Diamond < SCOUT_DIAMOND) return Err(LACK_DIAMOND);
 			if (diamonds) u.Diamond -= SCOUT_DIAMOND; else u.Coin -= SCOUT_COIN;
+			u.CoinScouts = coinsDone + (diamonds ? 0 : 1); u.DiamondScouts = diamondsDone + (diamonds ? 1 : 0); u.LastScout = State.Now;
 			u.Scouted.Clear();
 			for (int i = 0; i < (diamonds ? 3 : 1); i++)
 			{

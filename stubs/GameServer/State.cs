@@ -86,6 +86,8 @@ namespace GameServer
 		public long LastEnergy;
 		public double Lat, Lng;
 		public int Mysterious = 2;
+		public int CoinScouts, DiamondScouts;   // the scout's searches on the day of LastScout
+		public long LastScout;
 		public int Wins, Losses, PvpWins, PvpLosses, LeagueId = 1, BestLeague = 1, LeagueGame, PlayoffRound;
 		public bool LeagueStarted = true;   // a new team plays in the Rookie League
 		public List<Card> Cards = new List<Card>();
