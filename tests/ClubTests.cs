@@ -86,21 +86,32 @@ public class ClubTests
 			// a player's club takes a team when its president agrees to the request posted in its chat
 			Assert.True(post(server, "/v2/club/requestJoin", "userId", f, "clubId", owner.ClubId.ToString()).response.GetBoolean());
 			Assert.Equal(0, fox.ClubId);
+			// the chat answers newest first (the chat panel puts each batch on top)
 			JsonElement chat = post(server, "/v2/club/message", "userId", o).response.GetProperty("messageList");
-			JsonElement ask = chat.EnumerateArray().First(m => m.GetProperty("messageType").GetInt32() == 3);
+			JsonElement ask = chat[0];
+			Assert.Equal(3, ask.GetProperty("messageType").GetInt32());
+			Assert.Equal("Welcome to Owls Club!", chat[chat.GetArrayLength() - 1].GetProperty("content").GetString());
 			Assert.True(post(server, "/v2/club/responseJoin", "userId", o, "messageId", ask.GetProperty("messageId").ToString(), "agreement", "True").response.GetBoolean());
 			Assert.Equal(owner.ClubId, fox.ClubId);
 
-			// a club match is against the member who asked for one; answering one's own interaction does nothing
+			// a club match is against the member who asked for one; answering one's own interaction does nothing, another's
+			// raises the club's popularity (2 sign-ins and 3 interactions before)
 			JsonElement match = chat.EnumerateArray().First(m => m.GetProperty("interactionType").GetInt32() == 2);
 			Assert.Equal(owner.Id, post(server, "/v2/club/startMatch", "userId", f, "messageId", match.GetProperty("messageId").ToString()).response.GetProperty("matchInfo").GetProperty("opponentId").GetInt32());
 			Assert.False(post(server, "/v2/club/response", "userId", o, "messageId", match.GetProperty("messageId").ToString()).response.GetBoolean());
+			Assert.True(post(server, "/v2/club/response", "userId", f, "messageId", match.GetProperty("messageId").ToString()).response.GetBoolean());
+			Assert.Equal(6, post(server, "/v2/club/user", "userId", o).response.GetProperty("popularity").GetInt32());
 
 			// donations fill the club's funds a few times a day; the president upgrades the club from them
 			Assert.Equal(13012, post(server, "/v2/club/upgrade", "userId", o).code);
 			for (int i = 0; i < 3; i++) Assert.Equal(0, post(server, "/v2/club/user/donate", "userId", o, "donateId", "1").code);
 			Assert.Equal(13014, post(server, "/v2/club/user/donate", "userId", o, "donateId", "1").code);
 			Assert.Equal(13013, post(server, "/v2/club/upgrade", "userId", f).code);
+
+			// the store's items come as its panel draws them (4 boost, 1 loudspeaker, 2 player card), their stock down by each one bought
+			Assert.Equal(98, post(server, "/v2/club/contribution", "userId", o, "clubMarketId", "1").response.GetProperty("remainNum").GetInt32());
+			JsonElement store = post(server, "/v2/club/contributionMarket", "userId", f).response.GetProperty("contributionMarketVos");
+			Assert.Equal("4: 98, 1: 99, 2: 10", string.Join(", ", store.EnumerateArray().Select(i => i.GetProperty("itemType").GetInt32() + ": " + i.GetProperty("remainNum").GetInt32())));
 		}
 	}
 }

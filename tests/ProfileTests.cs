@@ -34,17 +34,21 @@ public class ProfileTests
 			Assert.Contains("image [Switch_On] at (280,220 100x44)", run);
 			Assert.Contains("image [Switch_Off] at (280,320 100x44)", run);
 
-			// a club member's personal info: the team's record and lineup (the member menu's Details button)
+			// a club member's personal info: the team's record, the club's requests it answered (1) and posted (2), and its
+			// lineup (the member menu's Details button)
 			GameServer.User kings = server.State.Get(1003);
 			kings.Honor = 230;
 			kings.Reports.Add(new GameServer.Report { Id = 901, Type = 2, OpponentId = 1001, MyScore = 90, OpScore = 70 });
 			server.State.Join(server.State.Clubs[1], server.State.Current);
+			server.State.Clubs[1].Chat.Add(new GameServer.ChatLine { Type = 4, Interaction = 1, UserId = server.State.Current.Id, Answered = { kings.Id } });
 			run = GameRun.Play(data, server.BaseUrl, [.. landing, "tap 477 600", "wait 5", "tap 300 50", "wait 4", "tap 700 215", "wait 2", "tap 430 215", "wait 5", "screen", "quit"]);
 			Assert.DoesNotContain("Exception", run);
 			Assert.Contains("label \"" + kings.TeamName + "\" at (40,20 500x40)", run);
 			Assert.Contains("label \"230\" at (40,70", run);
 			Assert.Contains("label \"1\" at (200,70", run);
 			Assert.Contains("label \"0\" at (360,70", run);
+			Assert.Contains("label \"1\" at (520,70", run);
+			Assert.Contains("label \"2\" at (680,70", run);
 		}
 	}
 

@@ -282,23 +282,27 @@ namespace GameServer
 			User to = S.Get(line.UserId);
 			if (to != null && line.Interaction == 1) to.Energy = Math.Min(to.MaxEnergy, to.Energy + 1);
 			if (to != null && line.Interaction == 3) to.Blessing++;
-			c.Find(r.User.Id).Contribution += 1;
+			c.Find(r.User.Id).Contribution += 1; c.Exp += 1;
 			return Ok(true);
 		}
 
+		// newest first: the chat panel puts each batch on top as it comes
 		List<object> ClubChatVos(Club c, IEnumerable<ChatLine> lines, long after)
 		{
-			return L(lines.Where(l => l.Date > after).Select(l => { User u = S.Get(l.UserId); return (object)D("messageId", l.Id, "userId", l.UserId, "teamName", l.Name,
+			return L(lines.Where(l => l.Date > after).Reverse().Select(l => { User u = S.Get(l.UserId); return (object)D("messageId", l.Id, "userId", l.UserId, "teamName", l.Name,
 				"content", l.Content, "createdDate", l.Date, "messageType", l.Type, "interactionType", l.Interaction, "teamLogo", u?.LogoId ?? 0, "vipLevel", u?.VipLv ?? 0,
 				"clubRole", c.Find(l.UserId)?.Role ?? 0); }));
 		}
 
+		// itemType as the store panel draws it: 1 loudspeaker, 2 player card (by tier), 3 gear card (by tier), 4 boost; the stock goes down as the club's members buy
 		List<Dictionary<string, object>> ClubItems(Club c)
 		{
-			return new List<Dictionary<string, object>> {
-				D("clubMarketId", 1, "clubId", c.Id, "clubLevel", 1, "contribution", 20, "itemName", "Boost", "description", "One match boost", "itemType", 1, "tier", 1, "remainNum", 99, "sellNum", 0, "locked", false),
-				D("clubMarketId", 2, "clubId", c.Id, "clubLevel", 1, "contribution", 30, "itemName", "Loudspeaker", "description", "Speak to everyone", "itemType", 2, "tier", 1, "remainNum", 99, "sellNum", 0, "locked", false),
-				D("clubMarketId", 3, "clubId", c.Id, "clubLevel", 2, "contribution", 100, "itemName", "Player card", "description", "A blue player card", "itemType", 3, "tier", 2, "remainNum", 10, "sellNum", 0, "locked", c.Level < 2) };
+			List<Dictionary<string, object>> items = new List<Dictionary<string, object>> {
+				D("clubMarketId", 1, "clubId", c.Id, "clubLevel", 1, "contribution", 20, "itemName", "Boost", "description", "One match boost", "itemType", 4, "tier", 1, "remainNum", 99, "sellNum", 0, "locked", false),
+				D("clubMarketId", 2, "clubId", c.Id, "clubLevel", 1, "contribution", 30, "itemName", "Loudspeaker", "description", "Speak to everyone", "itemType", 1, "tier", 1, "remainNum", 99, "sellNum", 0, "locked", false),
+				D("clubMarketId", 3, "clubId", c.Id, "clubLevel", 2, "contribution", 100, "itemName", "Player card", "description", "A blue player card", "itemType", 2, "tier", 2, "remainNum", 10, "sellNum", 0, "locked", c.Level < 2) };
+			foreach (Dictionary<string, object> i in items) { i["sellNum"] = c.Sold.GetValueOrDefault((int)i["clubMarketId"]); i["remainNum"] = (int)i["remainNum"] - (int)i["sellNum"]; }
+			return items;
 		}
 
 		Reply BuyClubItem(Request r)
@@ -307,14 +311,15 @@ namespace GameServer
 			Club c = S.ClubOf(u);
 			if (c == null) return Err(OUT_OF_CLUB);
 			Dictionary<string, object> item = ClubItems(c).FirstOrDefault(i => (int)i["clubMarketId"] == r.Int("clubMarketId"));
-			if (item == null || (bool)item["locked"]) return Err(NO_CLUB_ITEM);
+			if (item == null || (bool)item["locked"] || (int)item["remainNum"] <= 0) return Err(NO_CLUB_ITEM);
 			Member m = c.Find(u.Id);
 			if (m.Contribution < (int)item["contribution"]) return Err(CLUB_NOT_ENOUGH_CONTRIBUTION);
 			m.Contribution -= (int)item["contribution"];
 			List<Card> got = new List<Card>();
-			switch ((int)item["itemType"]) { case 1: u.Boosts++; break; case 2: u.Speaker++; break; default: got.Add(S.AddCard(u, S.RandomCard(false, 2), 3)); break; }
+			switch ((int)item["itemType"]) { case 1: u.Speaker++; break; case 4: u.Boosts++; break; default: got.Add(S.AddCard(u, S.RandomCard(false, 2), 3)); break; }
+			c.Sold[r.Int("clubMarketId")] = (int)item["sellNum"] + 1;
 			Dictionary<string, object> d = WalletVo(u, got);
-			d["userContribution"] = m.Contribution; d["remainNum"] = (int)item["remainNum"];
+			d["userContribution"] = m.Contribution; d["remainNum"] = (int)item["remainNum"] - 1;
 			return Ok(d);
 		}
 

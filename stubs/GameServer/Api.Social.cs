@@ -120,10 +120,12 @@ namespace GameServer
 			d["teamVo"] = TeamVo(t);
 			d["players"] = L(t.Cards.Where(c => c.Type == 4 && c.State == 1).Select(c => (object)CardVo(c, t)));
 			d["playerCardVos"] = d["players"];
-			d["clubName"] = S.ClubOf(t)?.Name ?? "";
-			// the personal info screen: the team's record, achievements and lineup
+			Club club = S.ClubOf(t);
+			d["clubName"] = club?.Name ?? "";
+			// the personal info screen: the team's record (with the club's requests it answered and those it posted), achievements and lineup
 			d["playerInfoVo"] = D("teamName", t.TeamName, "cupNum", t.Honor, "offensiveVictory", t.Reports.Count(x => x.Type == 2 && x.MyScore > x.OpScore),
-				"deffensiveVictory", t.Reports.Count(x => x.Type == 3 && x.MyScore > x.OpScore));
+				"deffensiveVictory", t.Reports.Count(x => x.Type == 3 && x.MyScore > x.OpScore),
+				"recentSupport", club?.Chat.Count(l => l.Answered.Contains(t.Id)) ?? 0, "recentForHelp", club?.Chat.Count(l => l.Type == 4 && l.UserId == t.Id) ?? 0);
 			d["achievementVos"] = L(Tasks.Select(x => (object)D("achievementName", x[1], "description", x[2], "times", Math.Min((int)x[3], TaskCount(t, (int)x[0])), "requiredTimes", x[3], "showProcess", 1)));
 			d["userCardVo"] = CardsVo(t, t.Cards.Where(c => c.Type == 4 && c.State == 1));
 			return d;

@@ -63,6 +63,7 @@ namespace GameServer
 		public List<int> JoinRequests = new List<int>();
 		public List<Gift> Gifts = new List<Gift>();
 		public List<MarketCard> Market = new List<MarketCard>();
+		public Dictionary<int, int> Sold = new Dictionary<int, int>();   // the club store's items sold, by clubMarketId
 		public Member Find(int userId) { return Members.FirstOrDefault(m => m.UserId == userId); }
 	}
 
