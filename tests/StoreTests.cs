@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using Xunit;
 using static ServiceCalls;
 
@@ -50,7 +51,8 @@ public class StoreTests
 	}
 
 	// The server's side of a purchase: what the team can't pay for answers the client's error codes and changes nothing;
-	// a paid item never succeeds, even as the payment's own confirmation; only an item with loudspeakers tells their count.
+	// a paid item never succeeds, even as the payment's own confirmation; only an item with loudspeakers tells their count;
+	// a card goes to the deck while it has space.
 	[Fact]
 	public void APurchaseTheWalletCantPayOrARealMoneyItemChangesNothing()
 	{
@@ -77,6 +79,15 @@ public class StoreTests
 			Hashtable speakers = buy(user.Id, 123, "client");
 			Assert.Equal(4, Convert.ToInt32((speakers["response"] as Hashtable)["loudSpeaker"]));
 			Assert.Equal(PayResult(200, 15, 14), PayResult(user.Coin, user.Diamond, user.Cards.Count));
+
+			// a card bought goes to the deck (where the team screens find it: lineup and deck) while the deck has space, then to storage
+			user.Coin = 2000;
+			user.DeckSpace = user.Cards.Count(c => c.State == 2) + 1;
+			foreach (int state in new[] { 2, 3 })
+			{
+				Hashtable card = ((buy(user.Id, 101, "client")["response"] as Hashtable)["playerCardVos"] as ArrayList)[0] as Hashtable;
+				Assert.Equal(state, Convert.ToInt32(card["cardState"]));
+			}
 		}
 	}
 

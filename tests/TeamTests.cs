@@ -131,6 +131,10 @@ public class TeamTests
 			Assert.Equal(ServiceLayer.SERVER_NO_COINS, status(call(cb => ServiceLayer.getService().openMysteriousCard(p, cb))));
 			Assert.Equal(2, u.Mysterious);
 			Assert.Equal(150, u.Coin);
+			// an appraised card goes to the deck, where the team screens find it, while the deck has space
+			u.Coin = 2000;
+			Hashtable appraised = call(cb => ServiceLayer.getService().openMysteriousCard(p, cb))["response"] as Hashtable;
+			Assert.Equal(2, Convert.ToInt32(((appraised["playerCardVo"] ?? appraised["gearCardVo"]) as Hashtable)["cardState"]));
 		}
 	}
 

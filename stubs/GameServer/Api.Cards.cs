@@ -67,6 +67,12 @@ namespace GameServer
 			return Ok(D("coins", pay, "coin", u.Coin, "sellCoins", pay, "storageCount", u.Cards.Count(c => c.State == 3)));
 		}
 
+		// The deck's space holds its cards, players and gear (not the lineup's, nor gear worn).
+		static bool DeckFull(User u) { return u.Cards.Count(x => x.State == 2 && x.OwnerId == 0) >= u.DeckSpace; }
+
+		// Where a new card goes: the deck while it has space (the client lists the lineup and the deck to play, train and evolve), else storage.
+		static int NewCardState(User u) { return DeckFull(u) ? 3 : 2; }
+
 		// Moves one card between lineup (1), deck (2) and storage (3).
 		Reply UseCard(Request r)
 		{
@@ -74,7 +80,7 @@ namespace GameServer
 			Card c = u?.Find(r.Int("userCardId", r.Int("cardId")));
 			if (c == null) return Err(LOST_CARD);
 			int st = r.Int("cardState", c.State == 3 ? 2 : 3);
-			if (st == 2 && c.State != 2 && u.Cards.Count(x => x.State == 2 && x.OwnerId == 0) >= u.DeckSpace) return Err(NO_CARD_SPACE);
+			if (st == 2 && c.State != 2 && DeckFull(u)) return Err(NO_CARD_SPACE);
 			if (st == 3 && c.State != 3 && u.Cards.Count(x => x.State == 3) >= u.MaxStorage) return Err(NO_CARD_SPACE);
 			c.State = st;
 			return Ok(D("exCardStates", D(c.Id.ToString(), c.State), "cardVo", CardVo(c, u)));
@@ -228,7 +234,7 @@ namespace GameServer
 			u.Coin -= 2000;
 			u.Mysterious--;
 			if (r.Bool("isBlessing") && u.Blessing > 0) u.Blessing--;
-			Card c = S.AddCard(u, S.RandomCard(S.Random.Next(3) == 0, 2), 3);
+			Card c = S.AddCard(u, S.RandomCard(S.Random.Next(3) == 0, 2), NewCardState(u));
 			Dictionary<string, object> d = D("totalMysteriousCards", u.Mysterious, "blessing", u.Blessing, "boots", 0, "coins", 0, "diamonds", 0);
 			d[c.IsGear ? "gearCardVo" : "playerCardVo"] = CardVo(c, u);
 			return Ok(d);

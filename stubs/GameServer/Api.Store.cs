@@ -69,8 +69,8 @@ namespace GameServer
 			if (i.CurrencyType == 1) u.Coin -= i.Cost; else u.Diamond -= i.Cost;
 			u.Coin += i.Coins; u.Diamond += i.Diamonds; u.Energy += i.Energy; u.Boosts += i.Boosts; u.DeckSpace += i.DeckSpace; u.Speaker += i.Speaker; u.MaxEnergy += i.MaxEnergy;
 			List<Card> got = new List<Card>();
-			for (int k = 0; k < i.PlayerCards; k++) got.Add(S.AddCard(u, S.RandomCard(false, i.MinTier), 3));
-			for (int k = 0; k < i.GearCards; k++) got.Add(S.AddCard(u, S.RandomCard(true, i.MinTier), 3));
+			for (int k = 0; k < i.PlayerCards; k++) got.Add(S.AddCard(u, S.RandomCard(false, i.MinTier), NewCardState(u)));
+			for (int k = 0; k < i.GearCards; k++) got.Add(S.AddCard(u, S.RandomCard(true, i.MinTier), NewCardState(u)));
 			u.Bought[i.Id] = (u.Bought.TryGetValue(i.Id, out int n) ? n : 0) + 1;
 			Dictionary<string, object> d = WalletVo(u, got);
 			d["totalDeckSpace"] = 0;
@@ -120,7 +120,7 @@ namespace GameServer
 			List<Card> got = new List<Card>();
 			if (r.Has("type"))
 			{
-				got.Add(S.AddCard(u, S.RandomCard(r.Str("type") == "22", 1), 3));
+				got.Add(S.AddCard(u, S.RandomCard(r.Str("type") == "22", 1), NewCardState(u)));
 			}
 			else
 			{
