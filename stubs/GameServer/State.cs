@@ -63,6 +63,7 @@ namespace GameServer
 		public List<int> JoinRequests = new List<int>();
 		public List<Gift> Gifts = new List<Gift>();
 		public List<MarketCard> Market = new List<MarketCard>();
+		public Dictionary<int, int> Sold = new Dictionary<int, int>();   // the club store's items sold, by clubMarketId
 		public Member Find(int userId) { return Members.FirstOrDefault(m => m.UserId == userId); }
 	}
 
@@ -87,6 +88,8 @@ namespace GameServer
 		public long LastEnergy;
 		public double Lat, Lng;
 		public int Mysterious = 2;
+		public int CoinScouts, DiamondScouts;   // the scout's searches on the day of LastScout
+		public long LastScout;
 		public int Wins, Losses, PvpWins, PvpLosses, LeagueId = 1, BestLeague = 1, LeagueGame, PlayoffRound;
 		public bool LeagueStarted = true;   // a new team plays in the Rookie League
 		public List<Card> Cards = new List<Card>();
