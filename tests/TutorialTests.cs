@@ -1,10 +1,16 @@
 using System;
 using Xunit;
 
-// The first-time tutorial of a new account: Introduce, Scout, ViewLineup, then FirstMatch over the landing screen; the
-// progress the client posts is kept by the server, and a second run from the saved account resumes at that scene.
+// The first-time tutorial of a new account: CreateTeam, Introduce, Scout, ViewLineup, then FirstMatch over the landing screen;
+// the progress the client posts is kept by the server, and a second run from the saved account resumes at that scene.
 public partial class TutorialTests
 {
+	// After the README's sign-in and team creation: CreateTeam (the welcome, the gift's cards on the reward screen and its
+	// dialogs, back to the stadium for the coins and diamonds), up to the Scout scene's first dialog.
+	static readonly string[] s_createTeam = {
+		"wait 2", "tap 670 595", "wait 3", "screen", "tap 670 595", "wait 5", "screen", "tap 670 595", "wait 5", "tap 670 595", "wait 6",
+		"tap 670 595", "wait 4", "tap 670 595", "wait 8", "screen", "tap 670 595", "wait 2" };
+
 	// After the README's sign-in and team creation: Introduce (stadium, scout), Scout (search, flip, sign, home) and
 	// ViewLineup (lineup, card detail, change a starter for the bench player, home), up to FirstMatch's first dialog.
 	static readonly string[] s_toFirstMatch = {
@@ -19,8 +25,11 @@ public partial class TutorialTests
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
 			string data = GameRun.NewDataFolder();
-			string first = GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), .. s_toFirstMatch, "screen", "quit"]);
+			string first = GameRun.Play(data, server.BaseUrl, [.. GameRun.signInAndCreateTeam(), .. s_createTeam, .. s_toFirstMatch, "screen", "quit"]);
 			Assert.DoesNotContain("Exception:", first);
+			Assert.Contains("label \"Welcome, coach of Owls! I am your assistant. Let me show you around.\"", first);
+			Assert.Contains("label \"Lv.1 Leo Brown\"", first);
+			Assert.Contains("label \"Your gift has been added. Let's play your first match!\"", first);
 			Assert.Contains("label \"Time for your first match!\"", first);
 			Assert.Equal((int)Tutorial.FirstMatch, server.State.Current.Fte);
 

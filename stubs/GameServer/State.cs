@@ -146,6 +146,9 @@ namespace GameServer
 				c.Rating = (int)c.Skills.Average();
 				PlayerCatalog.Add(c);
 			}
+			// two of a new team's starters (below) are the cards the welcome gift (the client's FTERewardScreen) reveals first
+			PlayerCatalog[25].BaseId = 2003;
+			PlayerCatalog[18].BaseId = 1006;
 			for (int i = 0; i < 21; i++)
 			{
 				int tier = 1 + i % 6;

@@ -109,6 +109,9 @@ public class CreateTeamScreen : UIWindow
 			teamVo.jerseyId = m_editUser.jerseyId;
 			teamVo.primaryColorId = m_editUser.primaryColorId;
 			teamVo.secondaryColorId = m_editUser.secondaryColorId;
+			// a new team's tutorial begins here
+			if (m_game.user.isFirstLogin() && !m_game.user.createTeamWhenFirstLogin)
+				TutorialController.runFTE(Tutorial.CreateTeam);
 			m_game.user.createTeamWhenFirstLogin = true;
 		}
 		else

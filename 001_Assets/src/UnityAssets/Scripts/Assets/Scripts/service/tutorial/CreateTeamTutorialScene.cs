@@ -121,5 +121,6 @@ public class CreateTeamTutorialScene : BaseTutorialScene
 		private void clearAnimation(UIButton p_button)
 		{
 			m_dialog.cleanUpWelcomeScene();
+			toNextStep(p_button);
 		}
 	}
