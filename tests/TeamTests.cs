@@ -6,8 +6,8 @@ using static ServiceCalls;
 
 public class TeamTests
 {
-	// The team screen from the landing screen, as a player: a new starter in the lineup, an evolution, a training,
-	// a sale, gear on and off, an appraisal, and once a training the coins left can't pay, which the screen refuses.
+	// The team screen from the landing screen, as a player: the team's name edited, a new starter in the lineup, an evolution,
+	// a training, a sale, gear on and off, an appraisal, and once a training the coins left can't pay, which the screen refuses.
 	[Fact]
 	public void ThePlayerManagesTheTeamFromTheLandingScreen()
 	{
@@ -23,6 +23,8 @@ public class TeamTests
 			user.Coin = 2750;
 
 			string run = GameRun.Play(data, server.BaseUrl, [.. landing, "tap 109 600", "wait 1.5",
+				// edit team: the name box shows the team's name; another name saved, back to the team screen
+				"tap 690 85", "wait 1.5", "screen", "tap 540 160", "type Bears", "tap 750 535", "wait 3",
 				// lineup: the first starter's card, change, the bench card, confirm
 				"tap 150 270", "wait 1.5", "tap 110 200", "wait 1.5", "tap 187 545", "wait 1.5", "tap 85 420", "wait 1", "tap 800 255", "wait 1.5", "screen",
 				"tap 70 605", "wait 1.5", "tap 70 605", "wait 1.5",
@@ -43,6 +45,8 @@ public class TeamTests
 				"tap 835 502", "wait 1", "screen", "quit"]);
 			Assert.DoesNotContain("Exception:", run);
 			string[] screens = run.Split("\n  image [home_bg] at (0,0 960x640)");
+			Assert.Contains("label \"Owls\" at (340,130 400x60)", run);
+			Assert.Equal("Bears", user.TeamName);
 			// Mike Chen is the new starter (team rating 245 -> 237), and so he stays on the server a restart reads
 			Assert.Contains("label \"Lv 1 Mike Chen\" at (210,20 180x36)", screens[^9]);
 			Assert.Contains("label \"237\" at (660,52 80x36)", screens[^9]);

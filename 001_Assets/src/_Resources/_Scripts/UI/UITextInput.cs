@@ -116,6 +116,7 @@ public class UITextInput : UIButton
 		} 
         set { 
 			m_rawText = value;  
+			m_label.text = value;
 		}
     }
 
