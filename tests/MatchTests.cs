@@ -3,9 +3,10 @@ using Xunit;
 
 public class MatchTests
 {
-	// A league match from the landing screen: the season screen, PLAY, the 3D match runs (clock and HUD), pause and
-	// resume through the options window, forfeit; the reward screen pays the loss, the server records it, and the
-	// landing screen shows the coins. Too little energy is left for a second match: starting it opens the energy popup.
+	// A league match from the landing screen: the league's standings (its 8 teams, the player's own row marked), the season
+	// screen, PLAY, the 3D match runs (clock and HUD), pause and resume through the options window, forfeit; the reward screen
+	// pays the loss, the server records it, and the landing screen shows the coins. Too little energy is left for a second
+	// match: starting it opens the energy popup.
 	[Fact]
 	public void ALeagueMatchPausesResumesAndEndsWithItsRewardAndWithoutEnergyTheEnergyPopupOpens()
 	{
@@ -14,11 +15,14 @@ public class MatchTests
 			string data = GameRun.NewDataFolder();
 			string[] landing = GameRun.landingPastTheTutorial(server, data);
 			server.State.Current.Energy = 3;
-			string[] toSeason = ["tap 265 600", "wait 4", "tap 315 150", "wait 4", "tap 705 485", "wait 5"];
-			string run = GameRun.Play(data, server.BaseUrl, [.. landing, .. toSeason, "tap 480 465", "wait 12", "screen",
+			string[] toLeague = ["tap 265 600", "wait 4", "tap 315 150", "wait 4"], toSeason = [.. toLeague, "tap 705 485", "wait 5"];
+			string run = GameRun.Play(data, server.BaseUrl, [.. landing, .. toLeague, "tap 480 485", "wait 3", "screen", "tap 70 605", "wait 3",
+				"tap 705 485", "wait 5", "tap 480 465", "wait 12", "screen",
 				"tap 50 45", "wait 2", "screen", "tap 610 450", "wait 4", "screen",
 				"tap 50 45", "wait 2", "tap 350 450", "wait 5", "screen", "tap 480 577", "wait 4", "tap 70 605", "wait 4", "screen",
 				.. toSeason, "screen", "quit"]);
+			Assert.Contains("image [progress_list_user]", run);
+			Assert.Contains("label \"8\" at (165,575 50x60)", run);
 			Assert.Contains("label \"OWLS\"", run);
 			Assert.Contains("label \"Paused\"", run);
 			Assert.Contains("label \"Resume\"", run);
