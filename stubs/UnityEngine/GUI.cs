@@ -190,6 +190,7 @@ namespace UnityEngine
 
 		const int DefaultFontSize = 14;
 		static readonly Regex s_tags = new Regex("</?(b|i|size|color|material|quad)(=[^>]*)?>", RegexOptions.Compiled);
+		static readonly Regex s_words = new Regex("\\s*([\u2E80-\uFFFF]|[^\\s\u2E80-\uFFFF]+)", RegexOptions.Compiled);
 
 		int EffectiveFontSize { get { return fontSize > 0 ? fontSize : (DefaultFontSize); } }
 
@@ -228,14 +229,22 @@ namespace UnityEngine
 			return new Vector2(w, h);
 		}
 
+		// As Unity wraps: at the spaces (and between wide characters), a word wider than the width on a line of its own.
 		public float CalcHeight(GUIContent content, float width)
 		{
-			float avail = Math.Max(1f, width - padding.horizontal);
+			float avail = width - padding.horizontal;
 			int lines = 0;
 			foreach (string l in PlainText(content).Split('\n'))
 			{
-				if (!wordWrap) { lines++; continue; }
-				lines += Math.Max(1, (int)Math.Ceiling(TextWidth(l) / avail));
+				lines++;
+				if (!wordWrap) continue;
+				float x = 0f;
+				foreach (Match word in s_words.Matches(l))
+				{
+					float w = TextWidth(word.Value);
+					if (x > 0f && x + w > avail) { lines++; x = 0f; w = TextWidth(word.Value.TrimStart()); }
+					x += w;
+				}
 			}
 			return lines * lineHeight + padding.vertical;
 		}
