@@ -30,12 +30,12 @@ public class AssistantTests
 			Assert.Contains("label \"Gift claimed!\"", screens[3]);
 			Assert.Contains("label \"已完成  15/15\"", screens[4]);
 			Assert.Contains("label \"Reward claimed!\"", screens[4]);
-			Assert.Contains("label \"110\" at (490,585", screens[4]);
+			Assert.Contains("label \"410\" at (490,585", screens[4]);
 			Assert.Contains("label \"You have spent 0. Spend 1 more to get First top-up gift.\"", screens[5]);
 			Assert.Contains("label \"Gear 4  <size=40>x1</size>\"", screens[6]);
 			Assert.Contains("label \"Gear 10  <size=40>x1</size>\"", screens[6]);
 			Assert.Contains("label \"3 random 橙 cards\"", screens[6]);
-			Assert.Equal(130, server.State.Current.Diamond);
+			Assert.Equal(430, server.State.Current.Diamond);
 			Assert.Equal(7000, server.State.Current.Coin);
 		}
 	}
@@ -69,7 +69,7 @@ public class AssistantTests
 			Assert.Equal(10, Convert.ToInt32((reward["response"] as Hashtable)["diamond"]));
 			Assert.Equal(0, Convert.ToInt32((reward["response"] as Hashtable)["coin"]));
 			Assert.Equal(GameServer.Api.CHAT_ALREADY_GOT, status(call(cb => service.receiveReward(post(user.Id, "taskId", 4), cb))));
-			Assert.Equal(110, user.Diamond);
+			Assert.Equal(410, user.Diamond);
 			// the daily task and the achievement of the same name are claimed apart, each once
 			user.Losses = 1;
 			Hashtable lists = call(cb => service.getActivitys(post(user.Id, null, null), cb))["response"] as Hashtable;
@@ -89,7 +89,7 @@ public class AssistantTests
 			Assert.Equal("success", call(cb => service.getGiftCode(post(user.Id, "codeString", " basketball "), cb))["response"]);
 			Assert.Equal(8104, status(call(cb => service.getGiftCode(post(user.Id, "codeString", "BASKETBALL"), cb))));
 			Assert.Equal(8000, user.Coin);
-			Assert.Equal(160, user.Diamond);
+			Assert.Equal(460, user.Diamond);
 
 			Assert.Equal(GameServer.Api.LOST_CARD, status(call(cb => service.signingCard(post(user.Id, null, null), cb))));
 			user.Coin = 999;
@@ -104,7 +104,7 @@ public class AssistantTests
 				Assert.Equal(left, next["coinSearchNum"] + " coin, " + next["diamondSearchNum"] + " diamond searches");
 			}
 			Assert.Equal(0, user.Coin);
-			Assert.Equal(150, user.Diamond);
+			Assert.Equal(450, user.Diamond);
 			Assert.Equal(3, user.Scouted.Count);
 		}
 	}

@@ -46,7 +46,7 @@ public class ChatRoomTests
 			Assert.Equal(true, ServiceCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["response"]);
 			Assert.Equal(0, me.Speaker);
 			Assert.Equal(true, ServiceCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["response"]);
-			Assert.Equal(98, me.Diamond);
+			Assert.Equal(398, me.Diamond);
 			me.Diamond = 1;
 			Assert.NotEqual(0, Convert.ToInt32(ServiceCalls.call(cb => ServiceLayer.getService().sendChatMessage(post, cb))["statusCode"]));
 			Assert.Equal(1, me.Diamond);

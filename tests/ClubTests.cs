@@ -59,7 +59,7 @@ public class ClubTests
 			Assert.Equal(15001, post(server, "/v2/club/create", "userId", owl, "clubName", " ", "logoId", "1").code);
 			Assert.Equal(13031, post(server, "/v2/club/create", "userId", owl, "clubName", "Dunkers", "logoId", "1").code);
 			Assert.True(post(server, "/v2/club/create", "userId", owl, "clubName", "Owls Club", "logoId", "2").response.GetBoolean());
-			Assert.Equal(80, server.State.Get(int.Parse(owl)).Diamond);
+			Assert.Equal(380, server.State.Get(int.Parse(owl)).Diamond);
 			Assert.Equal(13000, post(server, "/v2/club/create", "userId", owl, "clubName", "Owls Two", "logoId", "2").code);
 		}
 	}
@@ -77,7 +77,7 @@ public class ClubTests
 			Assert.Equal(13034, post(server, "/v2/club/signIn", "userId", o, "type", "1", "clubSignInId", "2").code);
 			Assert.Equal(5500, post(server, "/v2/club/signIn", "userId", o, "type", "1", "clubSignInId", "1").response.GetProperty("userCoin").GetInt32());
 			Assert.Equal(13002, post(server, "/v2/club/signIn", "userId", o, "type", "1", "clubSignInId", "2").code);
-			Assert.Equal(75, post(server, "/v2/club/signIn", "userId", o, "type", "2", "clubSignInId", "2").response.GetProperty("diamond").GetInt32());
+			Assert.Equal(375, post(server, "/v2/club/signIn", "userId", o, "type", "2", "clubSignInId", "2").response.GetProperty("diamond").GetInt32());
 
 			// three interactions of a kind a day; each one is a line in the club's chat
 			for (int i = 0; i < 3; i++) Assert.Equal(0, post(server, "/v2/club/request", "userId", o, "interactionType", "2").code);

@@ -6,7 +6,7 @@ using static ServiceCalls;
 
 public class StoreTests
 {
-	// From the landing screen of a team with 1,500 coins, 100 diamonds and 4 energy: a paid item goes to the payment page,
+	// From the landing screen of a team with 1,500 coins, 400 diamonds and 4 energy: a paid item goes to the payment page,
 	// which answers unpaid; a player card for coins and one for diamonds are bought and revealed; a gear card for more
 	// coins than are left shows the not-enough-coins popup; the energy button refills the energy for diamonds.
 	[Fact]
@@ -30,13 +30,13 @@ public class StoreTests
 			Assert.Contains("label \"500\" at (300,585", screens[1]);
 			Assert.Contains("label \"Lv.1 ", screens[1]);
 			Assert.DoesNotContain("Exception", run);
-			Assert.Contains("label \"70\" at (490,585", screens[2]);
+			Assert.Contains("label \"370\" at (490,585", screens[2]);
 			Assert.Contains("label \"Not Enough Coins\"", screens[3]);
 			Assert.Contains("label \"You do not have enough coins.\"", screens[3]);
 			Assert.Contains("label \"500\" at (300,585", screens[3]);
 			Assert.Contains("label \"20 / 20\"", screens[^1]);
-			Assert.Contains("label \"60\" at (800,10", screens[^1]);
-			Assert.Equal(60, server.State.Current.Diamond);
+			Assert.Contains("label \"360\" at (800,10", screens[^1]);
+			Assert.Equal(360, server.State.Current.Diamond);
 			Assert.Equal(500, server.State.Current.Coin);
 		}
 	}
@@ -116,7 +116,7 @@ public class StoreTests
 			for (int left = 2; left >= 0; left--)
 				Assert.Equal(left, Convert.ToInt32((call(cb => ServiceLayer.getService().buyEnergy(id, cb))["response"] as Hashtable)["canPurchaseEnergy"]));
 			Assert.Equal(ServiceLayer.SERVER_NO_BUY_ENERGY_TIME, Convert.ToInt32(call(cb => ServiceLayer.getService().buyEnergy(id, cb))["statusCode"]));
-			Assert.Equal(40, user.Diamond);
+			Assert.Equal(340, user.Diamond);
 		}
 	}
 

@@ -24,7 +24,7 @@ public partial class TutorialTests
 			Assert.DoesNotContain("fte_background", screens[^1]);
 			Assert.Contains("button [btn_benefits]", screens[^1]);
 			Assert.Equal((int)Tutorial.Finish, server.State.Current.Fte);
-			Assert.Equal(40, server.State.Current.Diamond);
+			Assert.Equal(340, server.State.Current.Diamond);
 			Assert.Equal(13, server.State.Current.Boosts);
 		}
 	}

@@ -78,8 +78,9 @@ namespace GameServer
 		public bool IsGuest, FirstLogin = true, TeamCreated;
 		public string TeamName = "";
 		public int LogoId, JerseyId, PrimaryColor, SecondaryColor, Level = 1, Exp;
+		// Coin and Diamond start as the welcome gift that the tutorial's CreateTeam scene counts up from 0 (FTEPopup: 5000 coins, 400 diamonds);
 		// MaxEnergy and DeckSpace start where the client's VIP store items 128 and 129 count their buys from (StoreScreen: maxEnergy - 20, deck.size - 70)
-		public int Coin = 5000, Diamond = 100, Energy = 20, MaxEnergy = 20, EnergyBought, Boosts = 3, ClockResets, Speaker = 1;
+		public int Coin = 5000, Diamond = 400, Energy = 20, MaxEnergy = 20, EnergyBought, Boosts = 3, ClockResets, Speaker = 1;
 		public int MaxCoins = 1000000;      // the most coins the wallet holds (the client refuses a sale above it)
 		public int VipLv, Honor, PvpGroup = 1, Fans = 100, MaxFans = 1000, Fte, Blessing;
 		public int FansSeen, BlessingSeen;   // fans and blessings when the fans screen last showed them
