@@ -43,8 +43,8 @@ public class MessageTests
 		{
 			int userId = ServiceCalls.signIn(server);
 			GameServer.User me = server.State.Get(userId);
-			me.Reports.Add(new GameServer.Report { Id = 901, Type = 2, OpponentName = "A", MyScore = 80, OpScore = 88 });
 			me.Reports.Add(new GameServer.Report { Id = 902, Type = 3, OpponentName = "B", MyScore = 75, OpScore = 71 });
+			me.Reports.Add(new GameServer.Report { Id = 903, Type = 1, OpponentName = "C", MyScore = 90, OpScore = 60 });   // a league match: in neither tab
 			Hashtable post = new Hashtable();
 			post["userId"] = userId;
 			Hashtable message = ((ServiceCalls.call(cb => ServiceLayer.getService().getMessageList(post, cb))["response"] as Hashtable)["messageList"] as ArrayList)[0] as Hashtable;
@@ -61,11 +61,18 @@ public class MessageTests
 			Assert.NotEqual(0, Convert.ToInt32(ServiceCalls.call(cb => ServiceLayer.getService().pickItem(pick, cb))["statusCode"]));
 			Assert.Equal(6000, me.Coin);
 
+			// an attack on the Hawks lost 80 to 88: it paid 50 coins, 3 fans and -5 cups, which its report shows
+			GameServer.User hawks = server.State.Get(1001);
+			Hashtable matchState = new Hashtable();
+			matchState["defenseUserId"] = hawks.Id; matchState["offenseScore"] = 80; matchState["defenseScore"] = 88;
+			post["matchState"] = matchState;
+			ServiceCalls.call(cb => ServiceLayer.getService().endPvp(post, cb));
 			post["type"] = MessageScreen.BATTLE_TYPE_OFFENSE;
 			ArrayList offence = (ServiceCalls.call(cb => ServiceLayer.getService().getBattleReportList(post, cb))["response"] as Hashtable)["matchRecordList"] as ArrayList;
 			post["type"] = MessageScreen.BATTLE_TYPE_DEFENSE;
 			ArrayList defence = (ServiceCalls.call(cb => ServiceLayer.getService().getBattleReportList(post, cb))["response"] as Hashtable)["matchRecordList"] as ArrayList;
-			Assert.Equal("A", (offence[0] as Hashtable)["opponentTeamName"]);
+			Assert.Equal(hawks.TeamName, (offence[0] as Hashtable)["opponentTeamName"]);
+			Assert.Equal((50, 3, -5), (Convert.ToInt32((offence[0] as Hashtable)["coins"]), Convert.ToInt32((offence[0] as Hashtable)["fans"]), Convert.ToInt32((offence[0] as Hashtable)["cups"])));
 			Assert.Single(offence);
 			Assert.Equal("B", (defence[0] as Hashtable)["opponentTeamName"]);
 			// the offence's result: the attack that lost, the defence that held

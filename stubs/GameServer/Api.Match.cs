@@ -314,9 +314,9 @@ namespace GameServer
 			u.PvpGroup = Math.Clamp(1 + u.Honor / 100, 1, 12);
 			int level = u.Level;
 			Pay(u, coins, win ? 30 : 10, fans);
-			Report rep = new Report { Id = S.NextId(), Type = 2, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now };
+			Report rep = new Report { Id = S.NextId(), Type = 2, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now, Coins = coins, Fans = fans, Cups = cups };
 			u.Reports.Insert(0, rep);
-			if (o != null) o.Reports.Insert(0, new Report { Id = rep.Id, Type = 3, OpponentId = u.Id, OpponentName = u.TeamName, MyScore = theirs, OpScore = mine, Date = rep.Date });
+			if (o != null) o.Reports.Insert(0, new Report { Id = rep.Id, Type = 3, OpponentId = u.Id, OpponentName = u.TeamName, MyScore = theirs, OpScore = mine, Date = rep.Date, Coins = coins, Fans = fans, Cups = cups });
 			Dictionary<string, object> d = D("coins", coins, "bonusCoins", 0, "fans", fans, "bonusFans", 0, "cups", cups, "exp", win ? 30 : 10, "pvpGroup", u.PvpGroup,
 				"honor", u.Honor, "coin", u.Coin, "isWin", win, "star", win ? 3 : 1, "opponentId", o?.Id ?? 0, "matchStatus", win ? 1 : 0);
 			if (u.Level > level) d["levelUpReward"] = D("coins", 500 * u.Level, "teamLv", u.Level, "level", u.Level);

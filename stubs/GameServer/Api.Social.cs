@@ -12,7 +12,7 @@ namespace GameServer
 			On("/v2/messageList", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("messageList", L(r.User.Messages.Select(m => (object)MessageVo(m))),
 				"fans", r.User.Fans, "cups", r.User.Honor, "pvpGroup", r.User.PvpGroup)));
 			On("/v2/messageDetail", MessageDetail);
-			On("/v2/battleReport", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("matchRecordList", L(r.User.Reports.Where(x => (x.Type == 3) == (r.Int("type") == 1))
+			On("/v2/battleReport", r => r.User == null ? Err(SERVER_ERROR) : Ok(D("matchRecordList", L(r.User.Reports.Where(x => x.Type == 2 + r.Int("type"))
 				.Select(x => (object)ReportVo(r.User, x))), "fans", r.User.Fans, "cups", r.User.Honor, "pvpGroup", r.User.PvpGroup)));
 			On("/v2/groupTeamRanking", r => Ok(D("rankings", GroupRanking(r.User), "pvpGroup", r.User?.PvpGroup ?? 1, "expiredDays", 3, "expiredHours", 12,
 				"rewardConfigs", D("items", new List<object>()), "userRankingVo", UserRank(r.User, t => t.Honor))));
@@ -59,7 +59,7 @@ namespace GameServer
 			return D("matchId", x.Id, "battleReportType", x.Type, "offenseUserId", attacker ? u.Id : x.OpponentId, "defenseUserId", attacker ? x.OpponentId : u.Id,
 				"offenseScore", attacker ? x.MyScore : x.OpScore, "defenseScore", attacker ? x.OpScore : x.MyScore, "isWin", (attacker ? x.MyScore > x.OpScore : x.OpScore > x.MyScore) ? 1 : 0, "canRevenge", x.Type == 3 && x.MyScore < x.OpScore ? 1 : 0,
 				"opponentTeamName", x.OpponentName, "opponentLogoId", o?.LogoId ?? 0, "opponentRating", o?.Rating ?? 0, "opponentTeamLevel", o?.Level ?? 1,
-				"coins", 0, "fans", 0, "bonusFans", 0, "cups", 0, "defenseCups", 0, "useBoost", 0, "createDate", x.Date);
+				"coins", x.Coins, "fans", x.Fans, "bonusFans", 0, "cups", x.Cups, "defenseCups", 0, "useBoost", 0, "createDate", x.Date);
 		}
 
 		// my pvp group's teams by cups

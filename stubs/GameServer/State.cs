@@ -31,6 +31,7 @@ namespace GameServer
 	public class Report
 	{
 		public int Id, Type, OpponentId, MyScore, OpScore;
+		public int Coins, Fans, Cups;   // what a PVP match paid its attacker
 		public string OpponentName;
 		public long Date;
 	}
