@@ -29,9 +29,10 @@ public class LeagueTests
 			u.LeagueId = 2; u.BestLeague = 2; u.LeagueStarted = true;
 			Assert.Equal(ServiceLayer.IN_OTHER_LEAGUE, status(call(server, cb => ServiceLayer.getService().startLeague(league(u, 1), cb))));
 			u.LeagueStarted = false;
-			foreach (GameServer.Card c in u.Players) c.Rating = 49;
+			// the rating the client checks, its lineup's (the five starters' skills): 45, then 50 for the City League's 50
+			foreach (GameServer.Card c in u.Players) c.Skills = new[] { 9, 0, 0, 0, 0, 0, 0 };
 			Assert.Equal(ServiceLayer.RATING_ENOUGH, status(call(server, cb => ServiceLayer.getService().startLeague(league(u, 2), cb))));
-			foreach (GameServer.Card c in u.Players) c.Rating = 60;
+			foreach (GameServer.Card c in u.Players) c.Skills = new[] { 10, 0, 0, 0, 0, 0, 0 };
 			u.Diamond = 9;
 			Assert.Equal(ServiceLayer.DIAMOND_ENOUGH, status(call(server, cb => ServiceLayer.getService().startLeague(league(u, 2), cb))));
 			u.Diamond = 15;

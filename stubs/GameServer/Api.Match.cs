@@ -80,7 +80,7 @@ namespace GameServer
 			int id = r.Int("leagueId", 1), cost = id == 1 ? 0 : 5 * id;
 			if (u.LeagueStarted && u.LeagueId != id) return Err(IN_OTHER_LEAGUE);
 			if (id < 1 || id > TopLeague(u)) return Err(CAN_NOT_JOIN);
-			if (u.Rating < 40 + 5 * id) return Err(RATING_TOO_LOW);
+			if (u.LineupRating < 40 + 5 * id) return Err(RATING_TOO_LOW);
 			if (u.Diamond < cost) return Err(LEAGUE_LACK_DIAMOND);
 			u.BestLeague = TopLeague(u);
 			u.Diamond -= cost; u.LeagueId = id; u.LeagueStarted = true; u.LeagueGame = 0;

@@ -101,6 +101,8 @@ namespace GameServer
 		public Card Find(int id) { return Cards.FirstOrDefault(c => c.Id == id); }
 		public IEnumerable<Card> Players { get { return Cards.Where(c => c.Type == 4); } }
 		public int Rating { get { List<Card> l = Cards.Where(c => c.Type == 4 && c.State == 1).ToList(); return l.Count == 0 ? 0 : (int)l.Average(c => c.Rating); } }
+		// the lineup's rating as the client counts it (Deck.lineupRating): the starters' skills with their gear's
+		public int LineupRating { get { return Cards.Where(c => c.Type == 4 && c.State == 1).Sum(c => c.Skills.Sum() + Cards.Where(g => g.IsGear && g.OwnerId == c.Id).Sum(g => g.Skills.Sum())); } }
 	}
 
 	// One of the five face-down rewards after a league match: a player card, a gear card or coins, and its price in diamonds as the second pick.
