@@ -47,6 +47,70 @@ public class LeagueTests
 		}
 	}
 
+	// one league game as the client plays it: the season screen's answer (a playoff game's opponent is the pair of the bracket the
+	// playoff standings show; the "Win reward" card is the one a win deals), then the result; the end's answer
+	static Hashtable game(GameServer.Server p_server, GameServer.User p_user, bool p_win)
+	{
+		ArrayList sets = (call(p_server, cb => ServiceLayer.getService().playOffProgress(league(p_user, p_user.LeagueId), cb))["response"] as Hashtable)["playoffStandingsVos"] as ArrayList;
+		Hashtable next = call(p_server, cb => ServiceLayer.getService().getLeagueNpcInfo(league(p_user, 0), cb))["response"] as Hashtable;
+		if (Convert.ToInt32(next["leagueType"]) == BaseLeagueInfoVo.LEAGUE_PLAYOFF)
+		{
+			Hashtable mine = null;
+			foreach (Hashtable set in sets) if (Convert.ToInt32(set["homeTeamId"]) * Convert.ToInt32(set["awayTeamId"]) == 0) mine = set;
+			Assert.Equal(Convert.ToInt32(mine["homeTeamId"]) + Convert.ToInt32(mine["awayTeamId"]), Convert.ToInt32((next["leagueTeam"] as Hashtable)["opponentId"]));
+		}
+		Hashtable param = league(p_user, 0), matchState = new Hashtable();
+		matchState["userTeamScore"] = p_win ? 90 : 70; matchState["npcTeamScore"] = 80;
+		param["matchState"] = matchState;
+		Hashtable end = call(p_server, cb => ServiceLayer.getService().endLeagueMatch(param, cb))["response"] as Hashtable;
+		Hashtable reward = end["matchReward"] as Hashtable;
+		if (p_win)
+			foreach (Hashtable vo in reward["leagueRewardVos"] as ArrayList)
+				if (Convert.ToInt32(vo["index"]) == Convert.ToInt32(reward["index"]))
+					Assert.Equal((next["gearCard"] as Hashtable)["baseCardId"], (vo["gearCardVo"] as Hashtable)["baseCardId"]);
+		return end;
+	}
+
+	static int[] starsOnTheMap(GameServer.Server p_server, GameServer.User p_user)
+	{
+		ArrayList map = (call(p_server, cb => ServiceLayer.getService().leagueMap(league(p_user, 0), cb))["response"] as Hashtable)["leagueInfoVo"] as ArrayList;
+		BaseLeagueInfoVo rookie = new BaseLeagueInfoVo(), city = new BaseLeagueInfoVo();
+		rookie.assignVo(map[0] as Hashtable); city.assignVo(map[1] as Hashtable);
+		return new[] { rookie.leagueStatus, rookie.cupStar, rookie.bestPassRecord, city.leagueStatus };
+	}
+
+	// A Rookie League season lost in the semi-final ends there: no champion reward, one star (the quarter-final won), the City League
+	// still locked. The next season won pays the champion reward, three stars, and the City League unlocks and starts. The second pick's
+	// coins answer the userCardId (with userId and matchRewardType) the client's CardReward needs to credit any pick.
+	[Fact]
+	public void ThePlayoffsFollowTheBracketALossThereEndsTheSeasonAndAWonSeasonOpensTheNextLeague()
+	{
+		using (GameServer.Server server = GameServer.Server.Start(0))
+		{
+			GameServer.User u = server.State.NewUser("league-season", "Coach", true);
+			u.TeamCreated = true; u.TeamName = "Owls"; u.Fte = (int)Tutorial.Jumped;
+			foreach (bool win in new[] { true, false, true, true }) game(server, u, win);
+			Hashtable lost = game(server, u, false);
+			Assert.Null(lost["championReward"]);
+			Assert.Equal(new[] { (int)LeagueStatus.Ready, 1, 1, (int)LeagueStatus.Lock }, starsOnTheMap(server, u));
+
+			Assert.Equal(ServiceLayer.SERVER_SUCCESS, status(call(server, cb => ServiceLayer.getService().startLeague(league(u, 1), cb))));
+			for (int i = 0; i < 5; i++) game(server, u, true);
+			int diamonds = u.Diamond;
+			Assert.Equal(1000, Convert.ToInt32((game(server, u, true)["championReward"] as Hashtable)["coins"]));
+			Assert.Equal(diamonds + 10, u.Diamond);
+			Assert.Equal(new[] { (int)LeagueStatus.Ready, 3, 3, (int)LeagueStatus.Ready }, starsOnTheMap(server, u));
+			u.SecondDraws[2] = new GameServer.Draw { Coin = 300, Cost = 5 };
+			Hashtable param = league(u, 0);
+			param["rewardType"] = 2;
+			Hashtable pick = call(server, cb => ServiceLayer.getService().matchReward(param, cb))["response"] as Hashtable;
+			Assert.Equal((u.Id, 0), (Convert.ToInt32(pick["userId"]), Convert.ToInt32(pick["matchRewardType"])));
+			Assert.NotNull(pick["userCardId"]);
+			Assert.Equal(ServiceLayer.SERVER_SUCCESS, status(call(server, cb => ServiceLayer.getService().startLeague(league(u, 2), cb))));
+			Assert.Equal(2, Convert.ToInt32(((call(server, cb => ServiceLayer.getService().getLeagueNpcInfo(league(u, 0), cb))["response"] as Hashtable)["leagueBaseInfo"] as Hashtable)["leagueLevel"]));
+		}
+	}
+
 	[Fact]
 	public void StandingsMarkThePlayersTeamAndThePlayoffBracketTakesThePlayersScores()
 	{

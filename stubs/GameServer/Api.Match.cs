@@ -22,8 +22,8 @@ namespace GameServer
 			On("/v2/leagueMap", r => Ok(D("leagueInfoVo", L(Enumerable.Range(1, LeagueNames.Length).Select(id => (object)LeagueVo(r.User, id))), "pvpGroup", r.User?.PvpGroup ?? 1)));
 			On("/v2/leagueInfo", LeagueInfo);
 			On("/v2/startLeague", StartLeague);
-			On("/v2/leagueProgress", r => Ok(Standings(r.User, r.Int("leagueId", r.User?.LeagueId ?? 1), false)));
-			On("/v2/playoffProgress", r => Ok(Standings(r.User, r.Int("leagueId", r.User?.LeagueId ?? 1), true)));
+			On("/v2/leagueProgress", r => Ok(Standings(r.User, r.Int("leagueId", r.User?.LeagueId ?? 1), false, out _)));
+			On("/v2/playoffProgress", r => Ok(Standings(r.User, r.Int("leagueId", r.User?.LeagueId ?? 1), true, out _)));
 			On("/v2/league-match", NpcInfo);
 			On("/v2/league-match/start", StartMatch);
 			On("/league-match/start", StartMatch);
@@ -42,7 +42,7 @@ namespace GameServer
 
 		// the highest league reached: the ones below it are passed
 		static int TopLeague(User u) { return Math.Max(u.LeagueId, u.BestLeague); }
-		int Stars(User u, int leagueId) { return u == null ? 0 : leagueId < TopLeague(u) ? 3 : 0; }
+		int Stars(User u, int leagueId) { return u != null && u.LeagueStars.TryGetValue(leagueId, out int stars) ? stars : 0; }
 		static bool InPlayoffs(User u, int id) { return u != null && id == u.LeagueId && u.LeagueGame >= LEAGUE_GAMES - PLAYOFF_ROUNDS; }
 
 		Dictionary<string, object> LeagueVo(User u, int id)
@@ -65,12 +65,15 @@ namespace GameServer
 			return d;
 		}
 
+		// the card a league match's win deals (its free pick), as the league popups and the season screen show it
+		Card LeagueCard(int id) { return S.GearCatalog[id % S.GearCatalog.Count]; }
+
 		Reply LeagueInfo(Request r)
 		{
 			int id = Math.Clamp(r.Int("leagueId", 1), 1, LeagueNames.Length);
 			Card reward = S.PlayerCatalog[(id * 7) % S.PlayerCatalog.Count];
 			return Ok(D("leagueInfoVo", LeagueVo(r.User, id), "openConditionVo", D("diamond", id == 1 ? 0 : 5 * id, "passLeagueName", id == 1 ? "" : LeagueNames[id - 2], "rating", 40 + 5 * id),
-				"passRewardVo", D("rewardCardVo", RewardCardVo(reward), "coins", 1000 * id), "matchRewardCardVo", RewardCardVo(S.GearCatalog[id % S.GearCatalog.Count])));
+				"passRewardVo", D("rewardCardVo", RewardCardVo(reward), "coins", 1000 * id), "matchRewardCardVo", RewardCardVo(LeagueCard(id))));
 		}
 
 		Reply StartLeague(Request r)
@@ -90,8 +93,10 @@ namespace GameServer
 		// The league's table: the player's team (teamId 0, as the client marks it) and seven other teams, by their record; the player's record
 		// and games against each team are this league's regular season games (the latest reports before the playoff games). The playoffs
 		// pair the table 1-8, 2-7, 3-6, 4-5; the player's sets take the scores of their playoff games, the others go to the better record.
-		Dictionary<string, object> Standings(User u, int id, bool playoff)
+		// opponent: the player's opponent in the bracket's next game (null in the regular season)
+		Dictionary<string, object> Standings(User u, int id, bool playoff, out User opponent)
 		{
+			opponent = null;
 			List<Report> games = u == null || id != u.LeagueId ? new List<Report>() : u.Reports.Where(x => x.Type == 1).Take(u.LeagueGame).ToList();
 			int playoffGames = u == null || id != u.LeagueId ? 0 : Math.Max(0, u.LeagueGame - (LEAGUE_GAMES - PLAYOFF_ROUNDS));
 			List<Report> played = games.Take(playoffGames).Reverse().ToList();
@@ -112,6 +117,7 @@ namespace GameServer
 					for (int i = 0; i + 1 < round.Count; i += 2)
 					{
 						User home = round[i], away = round[i + 1];
+						if (r == played.Count && (home == u || away == u)) opponent = home == u ? away : home;
 						int hs = 0, aws = 0;
 						Report mine = home == u || away == u ? (r < played.Count ? played[r] : null) : null;
 						if (mine != null) { hs = home == u ? mine.MyScore : mine.OpScore; aws = home == u ? mine.OpScore : mine.MyScore; }
@@ -152,7 +158,8 @@ namespace GameServer
 		{
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
-			User o = Opponent(u, u.LeagueGame + u.LeagueId);
+			Standings(u, u.LeagueId, InPlayoffs(u, u.LeagueId), out User paired);   // a playoff game: the bracket's pair
+			User o = paired ?? Opponent(u, u.LeagueGame + u.LeagueId);
 			if (o == null) return Err(NO_OPPONENT);
 			u.PendingOpponent = o.Id;
 			return Ok(D("leagueBaseInfo", D("leagueName", LeagueNames[u.LeagueId - 1], "leagueLevel", u.LeagueId, "leagueType", InPlayoffs(u, u.LeagueId) ? LEAGUE_PLAYOFF : LEAGUE_SEASON,
@@ -162,7 +169,7 @@ namespace GameServer
 				"userTeamStanding", 1, "userTeamWin", u.Wins, "userTeamLoss", u.Losses,
 				// what the season screen shows of the next game: its reward and both teams' records
 				"leagueType", InPlayoffs(u, u.LeagueId) ? LEAGUE_PLAYOFF : LEAGUE_SEASON, "leagueRound", u.LeagueGame + 1, "totalRound", LEAGUE_GAMES,
-				"matchCoins", 200 * u.LeagueId, "matchExp", 50, "homePlayed", u.Wins + u.Losses, "homeWin", u.Wins,
+				"matchCoins", 200 * u.LeagueId, "matchExp", 50, "gearCard", CardVo(LeagueCard(u.LeagueId), null), "homePlayed", u.Wins + u.Losses, "homeWin", u.Wins,
 				"awayPlayed", o.Wins + o.Losses, "awayWin", o.Wins));
 		}
 
@@ -177,14 +184,15 @@ namespace GameServer
 			return Ok(d);
 		}
 
-		// The result the client played: wins pay more; the league moves on a round; the last round passes the league.
+		// The result the client played: wins pay more; the league moves on a round. A playoff game lost ends the season, the final won passes
+		// the league (its champion reward, the next league unlocked); either way the season's stars are the playoff games it won.
 		Reply EndMatch(Request r)
 		{
 			User u = r.User;
 			if (u == null) return Err(SERVER_ERROR);
 			Dictionary<string, object> ms = r.Obj("matchState") ?? new Dictionary<string, object>();
 			int mine = ToInt(ms, "userTeamScore"), theirs = ToInt(ms, "npcTeamScore");
-			bool win = mine > theirs && !(ms.TryGetValue("quit", out object q) && q is bool b && b);
+			bool win = mine > theirs && !(ms.TryGetValue("quit", out object q) && q is bool b && b), playoff = InPlayoffs(u, u.LeagueId);
 			int coins = win ? 200 * u.LeagueId : 50 * u.LeagueId, exp = win ? 50 : 20, fans = win ? 10 : 2;
 			if (win) u.Wins++; else u.Losses++;
 			int level = u.Level;
@@ -202,29 +210,35 @@ namespace GameServer
 			Dictionary<string, object> d = D("matchReward", reward,
 				"star", win ? 3 : 1, "mysteriousCard", false, "coin", u.Coin, "exp", u.Exp, "level", u.Level, "isWin", win);
 			if (u.Level > level) d["levelUpReward"] = D("coins", 500 * u.Level, "teamLv", u.Level, "level", u.Level);
-			if (u.LeagueGame >= LEAGUE_GAMES)
+			if (playoff && (!win || u.LeagueGame >= LEAGUE_GAMES))
 			{
-				d["championReward"] = D("coins", 1000 * u.LeagueId, "diamond", 10 * u.LeagueId);
-				DealCards(u, (Dictionary<string, object>)d["championReward"], DRAW_CHAMPION, 10 * u.LeagueId);
-				u.Coin += 1000 * u.LeagueId; u.Diamond += 10 * u.LeagueId;
+				u.LeagueStars[u.LeagueId] = Math.Max(Stars(u, u.LeagueId), u.LeagueGame - (LEAGUE_GAMES - PLAYOFF_ROUNDS) - (win ? 0 : 1));
+				if (win)
+				{
+					d["championReward"] = D("coins", 1000 * u.LeagueId, "diamond", 10 * u.LeagueId);
+					DealCards(u, (Dictionary<string, object>)d["championReward"], DRAW_CHAMPION, 10 * u.LeagueId);
+					u.Coin += 1000 * u.LeagueId; u.Diamond += 10 * u.LeagueId;
+					if (u.LeagueId < LeagueNames.Length) u.LeagueId++;
+				}
 				u.LeagueStarted = false; u.LeagueGame = 0;
-				if (u.LeagueId < LeagueNames.Length) u.LeagueId++;
 			}
 			return Ok(d);
 		}
 
 		const int DRAW_CHAMPION = 1, DRAW_LEAGUE = 2, FTE_FINISH = 14;
 
-		// A win's (or a tutorial match's) five face-down rewards (leagueRewardVos): the one at "index" is the free pick and is given now; the one at
-		// "secondIndex" waits for a second pick paid in diamonds (league-match/reward); the others are only shown.
+		// A win's (or a tutorial match's) five face-down rewards (leagueRewardVos): the one at "index" is the free pick (a league match's: the
+		// league's card) and is given now; the one at "secondIndex" waits for a second pick paid in diamonds (league-match/reward); the others
+		// are only shown.
 		void DealCards(User u, Dictionary<string, object> reward, int type, int cost)
 		{
 			List<object> vos = new List<object>();
 			int index = 1 + S.Random.Next(5), second = 1 + (index + S.Random.Next(4)) % 5;
 			for (int i = 1; i <= 5; i++)
 			{
-				int kind = S.Random.Next(3);
-				Draw draw = new Draw { Base = kind == 2 ? null : S.RandomCard(kind == 1, 1), Coin = kind == 2 ? 100 * (1 + S.Random.Next(5)) : 0, Cost = cost };
+				Card dealt = i == index && type == DRAW_LEAGUE ? LeagueCard(u.LeagueId) : null;
+				int kind = dealt == null ? S.Random.Next(3) : dealt.IsGear ? 1 : 0;
+				Draw draw = new Draw { Base = kind == 2 ? null : dealt ?? S.RandomCard(kind == 1, 1), Coin = kind == 2 ? 100 * (1 + S.Random.Next(5)) : 0, Cost = cost };
 				Card card = draw.Base;
 				if (i == index) { if (card != null) card = S.AddCard(u, card, 3); else u.Coin += draw.Coin; }
 				if (i == second) u.SecondDraws[type] = draw;
@@ -243,7 +257,9 @@ namespace GameServer
 			u.Diamond -= draw.Cost;
 			u.SecondDraws.Remove(r.Int("rewardType"));
 			Dictionary<string, object> d = D("diamond", u.Diamond, "coin", u.Coin, "userId", u.Id, "matchRewardType", r.Int("rewardType") == DRAW_CHAMPION ? 1 : 0);
-			if (draw.Base != null) d["userCardId"] = S.AddCard(u, draw.Base, 3).Id; else u.Coin += draw.Coin;
+			// the client credits the pick (its card or coins) only when the answer has userCardId
+			d["userCardId"] = draw.Base != null ? S.AddCard(u, draw.Base, 3).Id : 0;
+			if (draw.Base == null) u.Coin += draw.Coin;
 			return Ok(d);
 		}
 

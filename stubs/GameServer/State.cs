@@ -89,6 +89,7 @@ namespace GameServer
 		public int Mysterious = 2;
 		public int Wins, Losses, PvpWins, PvpLosses, LeagueId = 1, BestLeague = 1, LeagueGame, PlayoffRound;
 		public bool LeagueStarted = true;   // a new team plays in the Rookie League
+		public Dictionary<int, int> LeagueStars = new Dictionary<int, int>();   // a league's best season: the playoff games won
 		public List<Card> Cards = new List<Card>();
 		public List<Message> Messages = new List<Message>();
 		public List<Report> Reports = new List<Report>();
