@@ -148,7 +148,7 @@ public class LeagueTests
 	}
 
 	[Fact]
-	public void WorldMapLeaguesStandingsAndJoiningWhileInAnotherLeague()
+	public void WorldMapLeaguesStandingsJoiningWhileInAnotherLeagueAndQuickStartAfterQuitting()
 	{
 		using (GameServer.Server server = GameServer.Server.Start(0))
 		{
@@ -165,6 +165,8 @@ public class LeagueTests
 				"tap 315 150", "wait 3", "screen",                           // Rookie League: passed, ready to join again
 				"tap 360 485", "wait 3", "screen",                           // join it: refused, in another league
 				"tap 480 420", "wait 1", "tap 70 605", "wait 2",             // OK, back to the map
+				"tap 567 150", "wait 3", "tap 255 485", "wait 2", "tap 360 430", "wait 4",   // quit the City League
+				"tap 735 605", "wait 2", "screen", "tap 480 420", "wait 1",   // quick start: no league in hand
 				"tap 90 65", "wait 4", "tap 90 265", "wait 3", "screen",     // PVP, championship
 				"tap 90 365", "wait 3", "screen",                            // time-limited events
 				"tap 890 605", "wait 3", "tap 400 30", "wait 4", "screen",   // landing, gold cup
@@ -179,9 +181,10 @@ public class LeagueTests
 			Assert.Contains("label \"Unlock\"", screens[4]);
 			Assert.Contains("You are playing in another league: finish or leave it first.", screens[5]);
 			Assert.Equal(2, owls.LeagueId);
-			Assert.Contains("The championship is coming soon.", screens[6]);
-			Assert.Contains("No time-limited event right now.", screens[7]);
-			Assert.Contains("image [cup]", screens[8]);
+			Assert.Contains("You have not joined a league yet.", screens[6]);
+			Assert.Contains("The championship is coming soon.", screens[7]);
+			Assert.Contains("No time-limited event right now.", screens[8]);
+			Assert.Contains("image [cup]", screens[9]);
 		}
 	}
 }

@@ -93,7 +93,17 @@ public class WorldMapScreen : UIWindowWithBar
 
 	private void quickStart(UIButton p_button)
 	{
-		if (m_game.user.currEnergy >= m_game.user.energySpend)
+		// quick start plays the league in hand: none after the player quit a league or its season ended
+		bool inLeague = false;
+		foreach (BaseLeagueInfoVo leagueInfoVo in m_leagueList)
+			inLeague = inLeague || leagueInfoVo.leagueStatus == (int)LeagueStatus.Handing;
+		if (!inLeague)
+		{
+			ErrorPopup2 screen = m_game.getUI().showScreenOver((int)UIScreen.ErrorPopup2) as ErrorPopup2;
+			screen.setContent(Localization.getString("TXT_NOT_JOIN_LEAGUE"));
+			screen.showIcon(false);
+		}
+		else if (m_game.user.currEnergy >= m_game.user.energySpend)
 		{
 			m_game.user.startMatchState = GameState.GOTO_WORLDMAP;
 			m_game.handleMessage(0, GameState.GOTO_SEASON);
