@@ -60,7 +60,7 @@ public class TeamTests
 			Assert.Contains("label \"+2\" at (455,90 80x36)", screens[^7]);
 			Assert.Contains("label \"2,050\"", screens[^7]);
 			// Leo Brown (PG) sold for 208 coins: gone from the deck
-			Assert.Contains("The player card was sold.", screens[^6]);
+			Assert.Contains("label \"The player card was sold.\" at (350,200 303x27)", screens[^6]);
 			Assert.Contains("label \"2,258\"", screens[^6]);
 			Assert.Contains("label \"Card space: 4/70\"", screens[^6]);
 			Assert.DoesNotContain("label \"PG\" at (108,59 37x19)", screens[^6]);

@@ -229,7 +229,8 @@ namespace UnityEngine
 			return new Vector2(w, h);
 		}
 
-		// As Unity wraps: at the spaces (and between wide characters), a word wider than the width on a line of its own.
+		// As Unity wraps: at the spaces (and between wide characters), a word wider than the width on a line of its own;
+		// a width of 0 (a label not yet sized) wraps nothing.
 		public float CalcHeight(GUIContent content, float width)
 		{
 			float avail = width - padding.horizontal;
@@ -237,7 +238,7 @@ namespace UnityEngine
 			foreach (string l in PlainText(content).Split('\n'))
 			{
 				lines++;
-				if (!wordWrap) continue;
+				if (!wordWrap || avail <= 0f) continue;
 				float x = 0f;
 				foreach (Match word in s_words.Matches(l))
 				{
