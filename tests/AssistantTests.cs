@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using Xunit;
 using static ServiceCalls;
 
@@ -52,7 +53,8 @@ public class AssistantTests
 
 	// The server's side of the rewards: a task's reward only once it is done and only once, answered as the reward
 	// itself (the client adds it to its wallet), a daily task's apart from the achievement of the same name; a redemption
-	// code it doesn't know or one used again; the scout's costs and the day's searches, coins first, then diamonds.
+	// code it doesn't know or one used again; the scout's costs and the day's searches, coins first, then diamonds, each with
+	// three players, and the sign of the first.
 	[Fact]
 	public void RewardsCodesAndTheScoutFollowTheServersRules()
 	{
@@ -95,17 +97,25 @@ public class AssistantTests
 			user.Coin = 999;
 			Assert.Equal(GameServer.Api.NO_COINS, status(call(cb => service.scoutSearch(post(user.Id, null, null), cb))));
 			Assert.Equal(999, user.Coin);
-			// the day's coin search, then the diamond searches: each answer holds the next search's cost (no coinNeed: diamonds) and the searches left
+			// the day's coin search, then the diamond searches: each answer holds the next search's cost (no coinNeed: diamonds) and the searches left,
+			// and three different players for the three cards, the first (the one the tapped card shows and the sign takes) marked selected
 			user.Coin = 1000;
+			ArrayList players = null;
 			foreach (string left in new[] { "0 coin, 3 diamond searches", "0 coin, 2 diamond searches" })
 			{
-				Hashtable next = (call(cb => service.scoutSearch(post(user.Id, null, null), cb))["response"] as Hashtable)["searchCostVo"] as Hashtable;
+				Hashtable answer = call(cb => service.scoutSearch(post(user.Id, null, null), cb))["response"] as Hashtable;
+				Hashtable next = answer["searchCostVo"] as Hashtable;
 				Assert.Null(next["coinNeed"]);
 				Assert.Equal(left, next["coinSearchNum"] + " coin, " + next["diamondSearchNum"] + " diamond searches");
+				players = answer["playerVos"] as ArrayList;
+				Assert.Equal(new[] { 1, 0, 0 }, players.Cast<Hashtable>().Select(p => Convert.ToInt32(p["isSelected"])));
+				Assert.Equal(3, players.Cast<Hashtable>().Select(p => (p["playerVo"] as Hashtable)["baseCardId"]).Distinct().Count());
 			}
 			Assert.Equal(0, user.Coin);
 			Assert.Equal(450, user.Diamond);
-			Assert.Equal(3, user.Scouted.Count);
+			user.Coin = 2000;
+			Hashtable signed = call(cb => service.signingCard(post(user.Id, null, null), cb))["response"] as Hashtable;
+			Assert.Equal(((players[0] as Hashtable)["playerVo"] as Hashtable)["baseCardId"], (signed["playerCardVo"] as Hashtable)["baseCardId"]);
 		}
 	}
 }

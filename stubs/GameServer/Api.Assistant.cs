@@ -81,10 +81,11 @@ namespace GameServer
 				"signDiamond", SIGN_DIAMOND, "dropDiamond", DROP_DIAMOND, "updateTimestamp", now, "nextUpdateTimestamp", now + 3600000L,
 				"remCoin", u.Coin, "remDiamond", u.Diamond);
 			if (coins > 0) cost["coinNeed"] = SCOUT_COIN;
-			return D("taskId", 1, "playerVos", L(u.Scouted.Select(c => (object)D("playerVo", CardVo(c, null), "isSelected", 0))), "searchCostVo", cost, "signCostVo", cost, "scoutCostVo", cost);
+			// the first player is the one the tapped card shows and the sign takes (SearchPlayerScreen.showStats); the other cards show the unselected ones
+			return D("taskId", 1, "playerVos", L(u.Scouted.Select((c, i) => (object)D("playerVo", CardVo(c, null), "isSelected", i == 0 ? 1 : 0))), "searchCostVo", cost, "signCostVo", cost, "scoutCostVo", cost);
 		}
 
-		// With coins (one player) while the day's coin searches last, then with diamonds (three, better ones).
+		// Three different players, one for each card: with coins while the day's coin searches last, then with diamonds (better ones).
 		Reply ScoutSearch(Request r)
 		{
 			User u = r.User;
@@ -97,9 +98,10 @@ namespace GameServer
 			if (diamonds) u.Diamond -= SCOUT_DIAMOND; else u.Coin -= SCOUT_COIN;
 			u.CoinScouts = coinsDone + (diamonds ? 0 : 1); u.DiamondScouts = diamondsDone + (diamonds ? 1 : 0); u.LastScout = State.Now;
 			u.Scouted.Clear();
-			for (int i = 0; i < (diamonds ? 3 : 1); i++)
+			for (int i = 0; i < 3; i++)
 			{
-				Card b = S.RandomCard(false, diamonds ? 3 : 1);
+				Card b;
+				do b = S.RandomCard(false, diamonds ? 3 : 1); while (u.Scouted.Any(c => c.BaseId == b.BaseId));
 				u.Scouted.Add(new Card { Id = -(i + 1), BaseId = b.BaseId, Name = b.Name, Tier = b.Tier, Type = 4, SubType = b.SubType, State = 3, Rating = b.Rating, Skills = b.Skills, Jersey = b.Jersey, Archetype = b.Archetype, MaxLevel = b.MaxLevel, CreateDate = State.Now });
 			}
 			Dictionary<string, object> d = ScoutVo(u);
