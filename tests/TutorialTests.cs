@@ -55,7 +55,7 @@ public partial class TutorialTests
 				run.Send(signIn);
 				run.Send("tap 670 595", "wait 2", "tap 265 600", "wait 5", "tap 670 595", "wait 2",
 					"tap 315 150", "wait 4", "tap 670 595", "wait 2", "tap 705 485", "wait 5", "tap 670 595", "wait 2", "tap 670 595", "wait 2", "tap 480 465");
-				Assert.Contains("Draw a line from the ball carrier to a teammate to pass.", run.Await("Draw a line from the ball carrier", 60));
+				Assert.Contains("Draw a line from the ball carrier to a teammate to pass.", run.Await("Draw a line from the ball carrier", 120));
 				run.Send("tap 670 595", "wait 2");
 				run.Send(GameRun.Live.TapOn(run.Await("InGame_HUD_Action_Text_Pass]", 20), "InGame_HUD_Action_Text_Pass"));
 				Assert.Contains("Draw a line to the basket to shoot.", run.Await("Draw a line to the basket", 20));

@@ -148,7 +148,7 @@ namespace GameServer
 		Dictionary<string, object> OpponentTeamVo(User o)
 		{
 			Dictionary<string, object> d = ShortTeam(o);
-			d["logo"] = o.LogoId; d["opponentId"] = o.Id; d["tacticOffenseId"] = o.Offense; d["tacticDefenseId"] = o.Defense;
+			d["rating"] = o.LineupRating; d["logo"] = o.LogoId; d["opponentId"] = o.Id; d["tacticOffenseId"] = o.Offense; d["tacticDefenseId"] = o.Defense;
 			d["players"] = L(o.Cards.Where(c => c.Type == 4 && c.State == 1).Select(c => (object)CardVo(c, o)));
 			d["pvpOpponentVo"] = D("pvpWin", o.PvpWins, "pvpLoss", o.PvpLosses);
 			return d;

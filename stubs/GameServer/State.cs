@@ -85,7 +85,7 @@ namespace GameServer
 		public int MaxCoins = 1000000;      // the most coins the wallet holds (the client refuses a sale above it)
 		public int VipLv, Honor, PvpGroup = 1, Fans = 100, MaxFans = 1000, Fte, Blessing;
 		public int FansSeen, BlessingSeen;   // fans and blessings when the fans screen last showed them
-		public int Offense = 1, Defense = 1;
+		public int Offense = 1, Defense = 4;   // the client's own tactics (User.cs): Basic Offense, Man To Man
 		public int MaxStorage = 50, DeckSpace = 70;
 		public long LastEnergy;
 		public double Lat, Lng;
