@@ -61,8 +61,9 @@ public class MessageTests
 			Assert.NotEqual(0, Convert.ToInt32(ServiceCalls.call(cb => ServiceLayer.getService().pickItem(pick, cb))["statusCode"]));
 			Assert.Equal(6000, me.Coin);
 
-			// an attack on the Hawks lost 80 to 88: it paid 50 coins, 3 fans and -5 cups, which its report shows
+			// an attack on the Hawks by a team of 20 cups lost 80 to 88: it paid 50 coins, 3 fans and -5 cups, which its report shows
 			GameServer.User hawks = server.State.Get(1001);
+			me.Honor = 20;
 			Hashtable matchState = new Hashtable();
 			matchState["defenseUserId"] = hawks.Id; matchState["offenseScore"] = 80; matchState["defenseScore"] = 88;
 			post["matchState"] = matchState;

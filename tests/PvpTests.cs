@@ -117,7 +117,7 @@ public class PvpTests
 	}
 
 	// A win pays 300 coins, 10 cups and 15 fans and counts on both teams; 100 cups move the team up a PVP group; the exp that
-	// crosses a level answers the level-up reward; a loss takes 5 cups, never below none.
+	// crosses a level answers the level-up reward; a loss takes 5 cups, never below none, and its report says what it took.
 	[Fact]
 	public void TheEndPaysAWinMovesTheGroupUpAnswersALevelUpAndALossNeverTakesCupsBelowNone()
 	{
@@ -142,6 +142,7 @@ public class PvpTests
 			Assert.Equal((-5, 50), (number(lost, "cups"), number(lost, "coins")));
 			Assert.False((lost["response"] as Hashtable).ContainsKey("levelUpReward"));
 			Assert.Equal((0, 1, 1), (u.Honor, u.PvpGroup, u.PvpLosses));
+			Assert.Equal(0, u.Reports[0].Cups);   // the report keeps the cups the match changed
 		}
 	}
 }

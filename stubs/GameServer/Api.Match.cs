@@ -329,11 +329,12 @@ namespace GameServer
 			User o = S.Get(ToInt(ms, "defenseUserId")) ?? S.Get(u.PendingOpponent);
 			int cups = win ? PVP_WIN_CUPS : -5, coins = win ? PVP_WIN_COINS : 50, fans = win ? PVP_WIN_FANS : 3;
 			if (win) { u.PvpWins++; if (o != null) o.PvpLosses++; } else { u.PvpLosses++; if (o != null) o.PvpWins++; }
+			int held = u.Honor;
 			u.Honor = Math.Max(0, u.Honor + cups);
 			u.PvpGroup = Math.Clamp(1 + u.Honor / 100, 1, 12);
 			int level = u.Level;
 			Pay(u, coins, win ? 30 : 10, fans);
-			Report rep = new Report { Id = S.NextId(), Type = 2, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now, Coins = coins, Fans = fans, Cups = cups };
+			Report rep = new Report { Id = S.NextId(), Type = 2, OpponentId = o?.Id ?? 0, OpponentName = o?.TeamName ?? "", MyScore = mine, OpScore = theirs, Date = State.Now, Coins = coins, Fans = fans, Cups = u.Honor - held };
 			u.Reports.Insert(0, rep);
 			if (o != null) o.Reports.Insert(0, new Report { Id = rep.Id, Type = 3, OpponentId = u.Id, OpponentName = u.TeamName, MyScore = theirs, OpScore = mine, Date = rep.Date, Coins = coins, Fans = fans, Cups = cups });
 			Dictionary<string, object> d = D("coins", coins, "bonusCoins", 0, "fans", fans, "bonusFans", 0, "cups", cups, "exp", win ? 30 : 10, "pvpGroup", u.PvpGroup,
