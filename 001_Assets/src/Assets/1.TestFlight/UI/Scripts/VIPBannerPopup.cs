@@ -284,7 +284,7 @@ public class VIPBannerPopup : UIWindow
 	{
 		System.Collections.Hashtable respTable = MiniJSON.MiniJSON.jsonDecode(p_string) as System.Collections.Hashtable;
 		System.Collections.Hashtable jsonContent = respTable["jsonResponse"] as System.Collections.Hashtable;
-		var dataArray = (jsonContent["response"] as System.Collections.ArrayList).ToArray();
+		var dataArray = (jsonContent["response"] is System.Collections.ArrayList) ? (jsonContent["response"] as System.Collections.ArrayList).ToArray() : new object[0];
 		int code = int.Parse(jsonContent["statusCode"].ToString());
 		if (code == ServiceLayer.SERVER_SUCCESS) {
 			if (null!=dataArray) {
