@@ -40,7 +40,7 @@ public class GameEntity : ScriptableObject {
 		m_entityType = UNDEFINED_VALUE;
 		m_isTagged = false;
 		position2D = new Vector2D(0f,0f);
-		m_scale = new Vector2D(0f,0f);
+		m_scale = new Vector2D(1f,1f);
 		boundingRadius = 1.0;
 		boundingRadiusSquared = 1.0;
 		isOnGround = false;
@@ -57,7 +57,7 @@ public class GameEntity : ScriptableObject {
 		m_entityType = UNDEFINED_VALUE;
 		m_isTagged = false;
 		position2D = new Vector2D(0f,0f);
-		m_scale = new Vector2D(0f,0f);
+		m_scale = new Vector2D(1f,1f);
 		boundingRadius = 1.0;
 		boundingRadiusSquared = 1.0;
 		isOnGround = false;
