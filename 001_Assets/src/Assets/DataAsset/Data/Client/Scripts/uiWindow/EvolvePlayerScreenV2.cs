@@ -163,9 +163,9 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 				UserGearCard p_headCard1 = (UserGearCard)playerCard1.headCard;		
 				UserGearCard p_shoesCard1 = (UserGearCard)playerCard1.shoesCard;
 				PlayerCard playerCard2 = m_selectSecondCard as PlayerCard;		
-				UserGearCard p_armsCard2 = (UserGearCard)playerCard2.armsCard;		
-				UserGearCard p_headCard2 = (UserGearCard)playerCard2.headCard;		
-				UserGearCard p_shoesCard2 = (UserGearCard)playerCard2.shoesCard;			
+				UserGearCard p_armsCard2 = null != playerCard2 ? (UserGearCard)playerCard2.armsCard : null;		
+				UserGearCard p_headCard2 = null != playerCard2 ? (UserGearCard)playerCard2.headCard : null;		
+				UserGearCard p_shoesCard2 = null != playerCard2 ? (UserGearCard)playerCard2.shoesCard : null;			
 				if(null !=p_armsCard1||null !=p_headCard1||null !=p_shoesCard1||null !=p_armsCard2||null !=p_headCard2||null !=p_shoesCard2){
 					ConfirmPopup popup = (ConfirmPopup)m_game.getUI().showScreenOver (8);
 					popup.setText ( Localization.getString("TXT_EVOLVE_HAVEITEMS"));
@@ -401,8 +401,8 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 			previewCard.maxLevel += 1;
 			PlayerCard card2 = m_selectSecondCard as PlayerCard;
 			float armsLift = card1.getCardEquipNumbers() / 3.0f * 0.01f;
-			float armsReduct = card2.getCardEquipNumbers() / 3.0f * 0.01f;
-			float levelLift = card2.level * 1.0f / card2.maxLevel * 0.02f;
+			float armsReduct = null != card2 ? card2.getCardEquipNumbers() / 3.0f * 0.01f : 0f;
+			float levelLift = null != card2 ? card2.level * 1.0f / card2.maxLevel * 0.02f : 0f;
 			float totalLift = 1 + armsLift + armsReduct + 0.06f + 0.02f + levelLift;	
 			previewCard.previewRating = (int)(Math.Round (card1.totalShoot * totalLift)+
 										Math.Round(card1.totalDunk * totalLift)+
