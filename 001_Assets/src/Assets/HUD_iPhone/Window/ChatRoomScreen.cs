@@ -420,7 +420,7 @@ public class ChatRoomScreen : UIWindowWithBar
 		if (totalSize > s_maxLength)
 		{
 			s_messageList.InsertRange(0, p_messageList);
-			int overflow = totalSize - s_maxLength;
+			int overflow = Math.Min(totalSize - s_maxLength, s_messageList.Count);
 			s_messageList.RemoveRange(s_messageList.Count - overflow, overflow);
 		} else
 			s_messageList.InsertRange(0, p_messageList);
@@ -465,7 +465,7 @@ public class ChatRoomScreen : UIWindowWithBar
 		if (totalSize > s_maxLength)
 		{
 			s_messageList.InsertRange(0, p_messageArray);
-			int overflow = totalSize - s_maxLength;
+			int overflow = Math.Min(totalSize - s_maxLength, s_messageList.Count);
 			s_messageList.RemoveRange(s_messageList.Count - overflow, overflow);
 		} else
 			s_messageList.InsertRange(0, p_messageArray);
