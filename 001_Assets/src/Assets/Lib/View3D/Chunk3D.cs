@@ -47,13 +47,15 @@ public class Chunk3D {
     //---------
     //***
     public static void loadAll() {
-        go();
+        s_tracking = s_chunks;
+        s_total = s_tracking.length;
         while (!completed())
             loading();
     }
     //***
     public static void unloadAll() {
-        go();
+        s_tracking = s_unchunks;
+        s_total = s_tracking.length;
         while (!completed())
             unloading();
     }
