@@ -39,7 +39,7 @@ public class UIResizeLabel : UILabel
 			
 			System.Int32 iterations = 0;
 			
-			System.Int32 high = (int)m_baseTextSize;
+			System.Int32 high = (int)m_baseTextSize + 1;
 			System.Int32 low = MIN_FONT_SIZE;
 			System.Int32 next = (int)System.Math.Floor((double)(high - (high-low)*0.5f));
 			
@@ -64,7 +64,7 @@ public class UIResizeLabel : UILabel
 					else
 					{
 						low = next;
-						next = (int)Mathf.Ceil(low + (high-low)*0.5f);
+						next = (int)Mathf.Floor(low + (high-low)*0.5f);
 						if (next == low)
 						{
 							break;
@@ -98,7 +98,7 @@ public class UIResizeLabel : UILabel
 					else
 					{
 						low = next;
-						next = (int)Mathf.Ceil(low + (high-low)*0.5f);
+						next = (int)Mathf.Floor(low + (high-low)*0.5f);
 						if (next == low)
 						{
 							break;
