@@ -133,6 +133,11 @@ public class UIShaderImage : UIImage
 				s_lastPosition = mousePoint;
 			}
 		}
+		else if (e.button == 0 && e.type == EventType.MouseUp && this.Equals(s_lastLayer))
+		{
+			s_lastLayer = null;
+			m_drag = false;
+		}
 	}
 
 	public virtual void addSwipeCallback(Boo.Lang.ICallable p_swipeCallback)
