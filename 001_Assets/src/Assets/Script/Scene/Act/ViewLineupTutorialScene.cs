@@ -109,7 +109,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
                 if (t_swipeContainer != null) {
                     m_dialog.visible = true;
                     m_dialog.showFocus();
-                    swipeContainer.removeElement(swipeContainer);
+                    changeScreen.removeElement(swipeContainer);
                     t_swipeContainer.addClickCallback(new ButtonCallable(targetCallback), true);
                     m_dialog.addFocusElement(swipeContainer);
                 }
@@ -202,8 +202,6 @@ public class ViewLineupTutorialScene: BaseTutorialScene
     {
         changeScreen.addElement(compareContainer);
         m_dialog.removeFocusElement(compareContainer);
-        changeScreen.addElement(swipeContainer);
-        m_dialog.removeFocusElement(swipeContainer);
 
         sendAE("点击确定");
         TutorialController.updateFTEProgressToNext();
