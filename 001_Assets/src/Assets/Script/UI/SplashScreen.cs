@@ -698,12 +698,15 @@ public class SplashScreen : UIContainer {
         var vc1 = ver1.Split(".".ToCharArray());
         var vc2 = ver2.Split(".".ToCharArray());
 
-        for (var i = 0; i < vc1.Length; i++)
+        for (var i = 0; i < Math.Max(vc1.Length, vc2.Length); i++)
         {
-            if (UnityBuiltins.parseInt(vc1[i]) < UnityBuiltins.parseInt(vc2[i]))
+            var n1 = i < vc1.Length ? UnityBuiltins.parseInt(vc1[i]) : 0;
+            var n2 = i < vc2.Length ? UnityBuiltins.parseInt(vc2[i]) : 0;
+
+            if (n1 < n2)
                 return -1;
 
-            if (UnityBuiltins.parseInt(vc1[i]) > UnityBuiltins.parseInt(vc2[i]))
+            if (n1 > n2)
                 return 1;
         }
 
@@ -848,7 +851,7 @@ public class SplashScreen : UIContainer {
             Environment.SERVER_SUB_URL = m_currentServerData["serverSubURL"].ToString();
 
         Environment.setHosts(m_currentServerData["serverURL"] as String);
-        this.m_game.serverId = i;
+        this.m_game.serverId = Convert.ToInt32(m_currentServerData["serverId"]);
         NativeCustomPopup.url = m_currentServerData["noticeURL"] as String;
         Debug.Log("============== NativeCustomPopup.url  " + NativeCustomPopup.url);
         this.m_serverListView.visible = false;
