@@ -41,6 +41,7 @@ public class NoticeScreen : UIWindow
 		foreach (System.Object noticeItem in p_teamList) {
 			Hashtable noticeData = (Hashtable)noticeItem;
 			float curr_item_height = 150;
+			if (noticeData["endDate"] != null && TimeUtil.SERVERTIME > System.Convert.ToInt64( noticeData["endDate"] )) continue;
 			
 			UIContainer tempContainer = UIContainer.createUI( UIContainer.loadFile( "UIData/NoticeItem" ), true );
 			tempContainer.y = curr_total_height;
