@@ -176,6 +176,7 @@ public class ClubInteractionPopUp : UIContainer
 		if (num > 0)
 		{
 			m_nextInteractionTimeleft = DateConverter.instance().convertToTimeSpanInterval(m_totalTime);
+			m_now = DateTime.Now;
 			m_start = true;
 			((UIContainer)m_timeNum).visible = true;
 			((UIContainer)m_timeLabel).visible = true;
