@@ -205,11 +205,11 @@ m_spinner.visible = false;
 {
 	if (p_num == 1)
 	{
-		showTwoCards(false);
+		showTwoButtons(false);
 	}
 	else if (p_num == 2)
 	{
-		showTwoCards(true);
+		showTwoButtons(true);
 	}
 	else if (p_num == 0)
 	{
@@ -248,6 +248,10 @@ m_spinner.visible = false;
 			{
 				base.visible = value;
 				((UIWindow)this).fadeIn(null);
+			}
+			else
+			{
+				base.visible = value;
 			}
 		}
 	}
