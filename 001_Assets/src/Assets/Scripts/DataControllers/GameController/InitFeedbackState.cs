@@ -114,7 +114,15 @@ public class InitFeedbackState : GameState
 			else
 			{
 				m_waitFrames--;
-				m_textIndex++;
+				if(pos)
+				{
+					m_currColor = NEGATIVE_COLOR;
+				}
+				else
+				{
+					m_textIndex++;
+					m_currColor = POSITIVE_COLOR;
+				}
 			}
 		}
 		else if(m_waitFrames > 4)
