@@ -278,7 +278,7 @@ public class UISwipeList : UIContainer
 				obj = RuntimeServices.Coerce(obj, typeof(UIContainer));
 			}
 			uIContainer3 = (UIContainer)obj;
-			((UIElement)uIContainer3).x = ((UIElement)uIContainer).x + m_separation;
+			((UIElement)uIContainer3).x = ((UIElement)uIContainer).x - ((Vector2)m_drawPoints[m_drawPoints.length - 1]).x + val.x + m_separation;
 			draw(uIContainer3, i, 1);
 			m_hitTargets.push((object)uIContainer3);
 		}
@@ -300,7 +300,7 @@ public class UISwipeList : UIContainer
 				obj = RuntimeServices.Coerce(obj, typeof(UIContainer));
 			}
 			uIContainer3 = (UIContainer)obj;
-			((UIElement)uIContainer3).x = ((UIElement)uIContainer2).x - m_separation;
+			((UIElement)uIContainer3).x = ((UIElement)uIContainer2).x - ((Vector2)m_drawPoints[0]).x + val.x - m_separation;
 			draw(uIContainer3, num, -1);
 			m_hitTargets.unshift((object)uIContainer3, new object[0]);
 		}
@@ -381,8 +381,10 @@ public class UISwipeList : UIContainer
 		int num = 0;
 		num = (p_direction != 1) ? ((p_direction != -1) ? 0 : (((m_drawSet - 1) * m_drawPoints.length) + p_drawPoint)) : ((m_drawSet * m_drawPoints.length) + m_hitTargets.length + p_drawPoint + 1);
 		string text = ((UIElement)p_container).name;
-		int num2 = UnityBuiltins.parseInt(text.Substring(text.Length - 3, 1));
-		int num3 = UnityBuiltins.parseInt(text.Substring(text.Length - 1));
+		int comma = text.LastIndexOf(DELIMITER2);
+		int dot = text.LastIndexOf(DELIMITER, comma);
+		int num2 = UnityBuiltins.parseInt(text.Substring(dot + 1, comma - dot - 1));
+		int num3 = UnityBuiltins.parseInt(text.Substring(comma + 1));
 		if (num < m_data.length && num >= 0)
 		{
 			p_container.visible = true;
@@ -514,7 +516,7 @@ public class UISwipeList : UIContainer
 
 	protected  virtual  void  moveLeftFinish()
 	{
-		int num = (int)Mathf.Ceil(m_data.length / m_drawPoints.length);
+		int num = (int)Mathf.Ceil((float)m_data.length / m_drawPoints.length);
 		if (m_currMoveOnePage < num - 1)
 		{
 			m_currMoveOnePage++;
