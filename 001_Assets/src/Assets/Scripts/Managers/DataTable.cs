@@ -101,8 +101,8 @@ public class DateConverter
 	{
 		// Conver to milisec.
 		DateTime lResult = new DateTime();
-		lResult = new DateTime( (long)( p_date * 10000 ) );
-		lResult = lResult.AddYears( 1969 );
+		lResult = new DateTime( 1970, 1, 1, 0, 0, 0, 0 );
+		lResult = lResult.AddMilliseconds( p_date );
 		
 		return lResult;
 	}
@@ -166,8 +166,8 @@ public class DateConverter
 	{
 		DateTime dtDateTime = DateTime.MinValue;
 		dtDateTime = new DateTime( 1970, 1, 1, 0, 0, 0, 0 );
-		dtDateTime = TimeZone.CurrentTimeZone.ToLocalTime( dtDateTime );
 		dtDateTime = dtDateTime.AddMilliseconds( p_timestamp );
+		dtDateTime = TimeZone.CurrentTimeZone.ToLocalTime( dtDateTime );
 
 		return dtDateTime;
 	}
