@@ -94,7 +94,9 @@ public class RollOnRimFail : BallState
 		}
 		else if (2 == m_ball.shotPhase) {
 			m_ball.followRail ( p_alpha );
-			m_ball.finishShot ();
+			if (( m_ball.percentageMove >= 1f ) ) {
+				m_ball.finishShot ();
+			}
 		}
 		else if (3 == m_ball.shotPhase) {
 			m_rollOnRimFail.updateRoll ( m_ball, p_alpha );
