@@ -65,8 +65,8 @@ public class PlayController
 		}
 		else
 		{
-			chooseNextOffensivePhaseCurrentPlay ();
-			enter ( m_play.name );
+			chooseNextOffensivePhase ( nextPlayName, true );
+			enter ( nextPlayName );
 		}
 	}
 	public virtual void enterNextPhase ()
