@@ -213,49 +213,49 @@ public class SteeringBehaviors {
 		// Accumulate Forces based on priority
 		
 		if ( on( BEHAVIOR_TYPE_SEEK ) ) {
-			sumOfAccumulatedForces.incrementBy( seek( m_target ) );
+			sumOfAccumulatedForces.copy( seek( m_target ) );
 			if ( !accumulateForce( m_steeringForce, sumOfAccumulatedForces ) ) {
 				return m_steeringForce;
 			}
 		}
 		if ( on( BEHAVIOR_TYPE_ARRIVE ) ) {
-			sumOfAccumulatedForces.incrementBy( arrive( m_target, DECELERATION_NORMAL ) );
+			sumOfAccumulatedForces.copy( arrive( m_target, DECELERATION_NORMAL ) );
 			if ( !accumulateForce( m_steeringForce, sumOfAccumulatedForces ) ) {
 				return m_steeringForce;
 			}
 		}
 		if ( on( BEHAVIOR_TYPE_FOLLOW_PATH ) ) {
-			sumOfAccumulatedForces.incrementBy( followPath() );
+			sumOfAccumulatedForces.copy( followPath() );
 			if ( !accumulateForce( m_steeringForce, sumOfAccumulatedForces ) ) {
 				return m_steeringForce;
 			}
 		}
 		if ( on( BEHAVIOR_TYPE_WANDER ) ) {
-			sumOfAccumulatedForces.incrementBy( wander() );
+			sumOfAccumulatedForces.copy( wander() );
 			if ( !accumulateForce( m_steeringForce, sumOfAccumulatedForces ) ) {
 				return m_steeringForce;
 			}
 		}
 		if ( on( BEHAVIOR_TYPE_PURSUIT ) ) {
-			sumOfAccumulatedForces.incrementBy( pursuit( m_targetAgent1 ) );
+			sumOfAccumulatedForces.copy( pursuit( m_targetAgent1 ) );
 			if ( !accumulateForce( m_steeringForce, sumOfAccumulatedForces ) ) {
 				return m_steeringForce;
 			}
 		}
 		if ( on( BEHAVIOR_TYPE_PURSUIT_OFFSET ) ) {
-			sumOfAccumulatedForces.incrementBy( offsetPursuit( m_targetAgent1, m_pursuitOffset ) );
+			sumOfAccumulatedForces.copy( offsetPursuit( m_targetAgent1, m_pursuitOffset ) );
 			if ( !accumulateForce( m_steeringForce, sumOfAccumulatedForces ) ) {
 				return m_steeringForce;
 			}
 		}
 		if ( on( BEHAVIOR_TYPE_FLEE ) ) {
-			sumOfAccumulatedForces.incrementBy( flee() );
+			sumOfAccumulatedForces.copy( flee() );
 			if ( !accumulateForce( m_steeringForce, sumOfAccumulatedForces ) ) {
 				return m_steeringForce;
 			}
 		}
 		if ( on( BEHAVIOR_TYPE_INTERPOSE ) ) {
-			sumOfAccumulatedForces.incrementBy( interpose( m_targetAgent1, m_target, m_interposeDistance ) );
+			sumOfAccumulatedForces.copy( interpose( m_targetAgent1, m_target, m_interposeDistance ) );
 			if ( !accumulateForce( m_steeringForce, sumOfAccumulatedForces ) ) {
 				return m_steeringForce;
 			}
@@ -324,8 +324,8 @@ public class SteeringBehaviors {
 		}
 		else {
 			// Set Ball Location
-			playerPos.x = m_target.x;
-			playerPos.y = m_target.y;
+			playerPos.x = p_target.x;
+			playerPos.y = p_target.y;
 			m_arriveCache.zero();
 			return m_arriveCache;
 		}
@@ -426,7 +426,7 @@ public class SteeringBehaviors {
 		double lookAheadTime = toOffset.length / ( m_player.maxSpeed + p_leader.getSpeed() );
 		
 		//now Arrive at the predicted future position of the offset
-		Vector2D cache = m_target;
+		Vector2D cache = new Vector2D();
 		cache.copy( p_leader.velocity );
 		cache.scaleBy( (float)lookAheadTime );
 		cache.incrementBy( worldOffsetPos );
