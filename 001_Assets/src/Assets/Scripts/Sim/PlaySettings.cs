@@ -396,12 +396,12 @@ public class PlayerPhaseData
 	
 	public virtual Vector2D positionWithBall
 	{
-		get { return m_mirror == false ? m_positionWithBallMirrored : m_positionWithBall; }
+		get { return m_mirror == false ? m_positionWithBall : m_positionWithBallMirrored; }
 	}
 	
 	public virtual Vector2D positionWithoutBall
 	{
-		get { return m_mirror == false ? m_positionWithoutBallMirrored : m_positionWithoutBall; }
+		get { return m_mirror == false ? m_positionWithoutBall : m_positionWithoutBallMirrored; }
 	}
 	
 	public virtual void loadJSON( Hashtable p_json )
