@@ -218,6 +218,7 @@ public class Drive : PlayerStateBase
             {
                 if(shoulAttemptDrivePastDefenders(player) && player.skills.canDrive(player))
                 {
+                    m_showingUI = false;
                     if(player.team.isHuman == false)
                     {
                         evaluateDriveOptions(player, p_isImmediateAction, p_useDefaultDefense);
