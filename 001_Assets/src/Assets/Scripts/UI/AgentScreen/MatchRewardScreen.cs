@@ -165,7 +165,7 @@ public class MatchRewardScreen : UIWindow
 		coinsSum.text = RuntimeServices.op_Addition(coinsTotal, string.Empty);
 		coinsText = RuntimeServices.op_Addition(coinsText, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color=#0e539d> +", Localization.getString("TXT_REWARD_PLUS")), " "), this.m_levelUpCoins + bonusCoins), "</color>"));
 		coinsLabel.text = coinsText;
-		this.user.honor = this.user.honor + cups;
+		this.user.honor = this.user.honor + cupsTotal;
 		if (!RuntimeServices.EqualityOperator(null, this.matchReward[(object)"pvpGroup"]))
 		{
 			this.user.pvpGroup = UnityBuiltins.parseInt(this.matchReward[(object)"pvpGroup"].ToString());
@@ -630,8 +630,6 @@ public class MatchRewardScreen : UIWindow
 	private void showCardRewardPopup()
 	{
 		UnityScript.Lang.Array rewardVos = new UnityScript.Lang.Array();
-		int index = UnityBuiltins.parseInt(this.matchReward[(object)"index"].ToString());
-		int secondIndex = UnityBuiltins.parseInt(this.matchReward[(object)"secondIndex"].ToString());
 		if (!RuntimeServices.EqualityOperator(this.matchReward[(object)"leagueRewardVos"], null))
 		{
 			rewardVos = (this.matchReward[(object)"leagueRewardVos"] as System.Collections.ArrayList).ToArray();
@@ -641,6 +639,8 @@ public class MatchRewardScreen : UIWindow
 			this.gotoPrev();
 			return;
 		}
+		int index = UnityBuiltins.parseInt(this.matchReward[(object)"index"].ToString());
+		int secondIndex = UnityBuiltins.parseInt(this.matchReward[(object)"secondIndex"].ToString());
 		if (index == 0 || index > 5)
 		{
 			ErrorPopup errorPopup = new ErrorPopup(this.m_game, Localization.getString("TXT_TITLE_ERROR"), Localization.getString("TXT_LABEL_SERVERERROR"));
