@@ -108,6 +108,7 @@ public class BeforeInClubScreen : UIWindowWithBar
 		if(m_isCreateClubHide == true && null != m_nearByClubPanel)
 		{
 			m_nearByClubPanel.dispose(true);
+			m_nearByClubPanel = null;
 			if(null != _detail)
 				_detail.dispose();
 			showCreateScreen();
@@ -120,6 +121,12 @@ public class BeforeInClubScreen : UIWindowWithBar
 		}
 		else
 		{
+			if(null != m_createClubPanel)
+				m_createClubPanel.dispose(true);
+			if(null != m_recommendClubPanel)
+				m_recommendClubPanel.dispose(true);
+			if(null != m_searchClubPanel)
+				m_searchClubPanel.dispose(true);
 			UIContainer _createClub = new CreateClubPanel(m_game);
 			m_createClubPanel = (CreateClubPanel)_createClub;
 			this.addContainer(_createClub);
@@ -160,6 +167,8 @@ public class BeforeInClubScreen : UIWindowWithBar
 		InfoPopup _popup = null;
 		if(GPS.status == 0)
 		{
+			if(null != m_nearByClubPanel)
+				m_nearByClubPanel.dispose(true);
 			UIContainer _nearBy = new NearByClubPanel(m_game);
 			m_nearByClubPanel = (NearByClubPanel)_nearBy;
 			this.addContainer(_nearBy);
