@@ -357,8 +357,10 @@ public class UISwipeListVertical : UIContainer
 			UIContainer target = this.m_hitTargets[i] as UIContainer;
 			int index = this.getIndex(target);
 			string name = target.name;
-			int setNum = UnityScript.Lang.UnityBuiltins.parseInt(name.Substring(name.Length - 3, 1));
-			int pointNum = UnityScript.Lang.UnityBuiltins.parseInt(name.Substring(name.Length - 1));
+			int comma = name.LastIndexOf(UISwipeListVertical.DELIMITER2);
+			int dot = name.LastIndexOf(UISwipeListVertical.DELIMITER, comma);
+			int setNum = UnityScript.Lang.UnityBuiltins.parseInt(name.Substring(dot + 1, comma - dot - 1));
+			int pointNum = UnityScript.Lang.UnityBuiltins.parseInt(name.Substring(comma + 1));
 			bool flag = index >= 0;
 			if (flag)
 			{
@@ -386,8 +388,10 @@ public class UISwipeListVertical : UIContainer
 			index = (this.m_drawSet - 1) * this.m_drawPoints.length + p_drawPoint;
 		}
 		string name = p_container.name;
-		int setNum = UnityScript.Lang.UnityBuiltins.parseInt(name.Substring(name.Length - 3, 1));
-		int drawPointNum = UnityScript.Lang.UnityBuiltins.parseInt(name.Substring(name.Length - 1));
+		int comma = name.LastIndexOf(UISwipeListVertical.DELIMITER2);
+		int dot = name.LastIndexOf(UISwipeListVertical.DELIMITER, comma);
+		int setNum = UnityScript.Lang.UnityBuiltins.parseInt(name.Substring(dot + 1, comma - dot - 1));
+		int drawPointNum = UnityScript.Lang.UnityBuiltins.parseInt(name.Substring(comma + 1));
 		if (index < this.m_data.length && index >= 0)
 		{
 			p_container.visible = true;
