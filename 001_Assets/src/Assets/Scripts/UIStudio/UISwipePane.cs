@@ -90,7 +90,7 @@ public class UISwipePane : UIContainer
 	{
 		float teleY = p_container.rect.y - this.m_pane.rect.y;
 		float rectH = p_container.rect.height + teleY;
-		if (!((double) rectH <= (double) this.m_totalHeight))
+		if (!((double) rectH <= (double) (this.m_totalHeight + this.m_viewArea.rect.height)))
 		{
 			this.m_lowerBound = rectH;
 			this.m_totalHeight = rectH - this.m_viewArea.rect.height;
