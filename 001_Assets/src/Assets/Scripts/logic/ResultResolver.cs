@@ -675,6 +675,7 @@ public class ResultResolver {
 	private ResultData chooseResult(List<ResultData> p_actionResults, double p_die) {
 		int index = 0;
 		ResultData result;
+		ResultData lastResult = null;
 		int n;
 		int i;
 		
@@ -685,6 +686,7 @@ public class ResultResolver {
 			if(result.percentage == 0 || result.normalizedPercentage == 0) {
 				continue;
 			}
+			lastResult = result;
 			if(p_die >= result.normalizedPercentage) {
 				continue;
 			}else {
@@ -692,7 +694,10 @@ public class ResultResolver {
 				return result;
 			}
 		}
-		return null;
+		if(lastResult != null) {
+			lastResult.used = false;
+		}
+		return lastResult;
 	}
 
 	private void normalizeResultsData(List<ResultData> p_actionResults, double p_successRate, Boolean p_success) {
