@@ -214,12 +214,16 @@ public class DriveTraining : PlayerStateBase
         if(object.Equals(AI_DEFENSE_ACTIONS[i], Button.STEAL))
         {
             Player targetPlayer = p_player.match.ball.owner;
-            if(targetPlayer && p_player.inStealRange(targetPlayer))
+            Player stealer = targetPlayer ? targetPlayer.team.closestStealingDefender(targetPlayer) : null;
+            if(targetPlayer && stealer != null && stealer.inStealRange(targetPlayer))
             {
                 //AI Steal - handled in resolve
             }
-            m_defenseAIDecision = 2;
-            team.activeChoice.name = Button.DEFEND;
+            else
+            {
+                m_defenseAIDecision = 2;
+                team.activeChoice.name = Button.DEFEND;
+            }
         }
     }
 
