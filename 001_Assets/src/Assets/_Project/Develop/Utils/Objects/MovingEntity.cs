@@ -197,7 +197,7 @@ public class MovingEntity : GameEntity
 		m_perpendicularAxis.copy(m_heading);
 		m_perpendicularAxis.orthogonalize();
 
-		return true;
+		return false;
 	}
 
 	public virtual double maxTurnRate
