@@ -56,6 +56,7 @@ public class Deck
 				case 1:
 					_prev = m_lineup;
 					break;
+				case 0:
 				case 2:
 					_prev = m_deck;
 					break;
@@ -68,6 +69,7 @@ public class Deck
 				case 1:
 					_next = m_lineup;
 					break;
+				case 0:
 				case 2:
 					_next = m_deck;
 					break;
