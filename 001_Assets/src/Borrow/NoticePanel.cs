@@ -48,6 +48,8 @@ public class NoticePanel : UIContainer
 		{
 			Hashtable l_tableList	= l_item as Hashtable;	
 
+			if (null != l_tableList["endDate"] && TimeUtil.SERVERTIME > System.Convert.ToInt64(l_tableList["endDate"]))	continue;
+
 			float l_height 			= 150;
 			UIContainer l_child		= UIContainer.createUI(UIContainer.loadFile("UIData/NoticeItem"), true);
 			
