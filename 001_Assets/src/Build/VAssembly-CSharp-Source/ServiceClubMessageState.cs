@@ -70,10 +70,11 @@ public class GetClubMessageState : GameState
         }
         else if(ServiceLayer.OUTOF_CLUB == statusCode)
         {
-            ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(42) as ErrorPopup2;
+            Game game = m_game;
+            ErrorPopup2 errorPopup = game.getUI().showScreenOver(42) as ErrorPopup2;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_OUTOF_CLUB"));
-            errorPopup.addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
+            errorPopup.addCallback(new ActionCallback(() => game.handleMessage(0, GameState.GOTO_STADIUM)));
         }
     }
 
