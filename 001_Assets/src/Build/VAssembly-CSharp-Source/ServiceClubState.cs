@@ -137,6 +137,7 @@ public class GetClubState : GameAPIState
       errorPopup.showIcon(false);
       errorPopup.setContent(Localization.getString("TXT_CHAT_ILLEAGALCHARACTER"));
     }
+      this.m_callFinished = true;
     }
     private void onGetUserClub(string p_string)
   {
@@ -162,6 +163,7 @@ public class GetClubState : GameAPIState
           m_gameController.connectState(GameState.SCREEN_CLUB,GameState.FADE_IN_STATE);
           this.m_callFinished = true;
       }
+      this.m_callFinished = true;
     }catch(Exception)
     {
         this.m_callFinished = true;
