@@ -8,7 +8,7 @@ public class GetLineupState : GameAPIState
   public override void enter(GameController p_gameController)
   {
     base.enter(p_gameController);
-    m_callFinished = true;
+    m_callFinished = false;
     m_game = p_gameController.game as Game;
     Hashtable parameters = new Hashtable();
     parameters["userId"] = m_game.user.userId;
