@@ -42,8 +42,8 @@ public class GetMessageState : GameAPIState
         {
             this.m_callFinished = true;
             Hashtable json = MiniJSON.MiniJSON.jsonDecode(p_data) as Hashtable;
-            Hashtable jsonResponse = json["jsonResponse"] as Hashtable;
-            int statusCode = int.Parse(jsonResponse["statusCode"].ToString());
+            Hashtable jsonResponse = null != json ? json["jsonResponse"] as Hashtable : null;
+            int statusCode = null != jsonResponse ? int.Parse(jsonResponse["statusCode"].ToString()) : 0;
             if(jsonResponse != null && statusCode == ServiceLayer.SERVER_SUCCESS)
             {
                 Hashtable response = jsonResponse["response"] as Hashtable;
