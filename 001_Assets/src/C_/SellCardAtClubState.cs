@@ -50,7 +50,13 @@ public class SellCardAtClubState : GameAPIState
 	private void onCallFinish(string p_string)
 	{
 		Hashtable decoded = MiniJSON.MiniJSON.jsonDecode(p_string) as Hashtable;
-		Hashtable jsonResponse = decoded["jsonResponse"] as Hashtable;
+		Hashtable jsonResponse = null != decoded ? decoded["jsonResponse"] as Hashtable : null;
+		if (null == jsonResponse || null == jsonResponse["statusCode"])
+		{
+			m_callFinished = true;
+			BaseService.apiData.Clear();
+			return;
+		}
 		Hashtable response = jsonResponse["response"] as Hashtable;
 		int statusCode = UnityBuiltins.parseInt(jsonResponse["statusCode"].ToString());
 
