@@ -77,7 +77,10 @@ public class SellCardState : GameAPIState
 
 		if (null != jsonResponse)
 		{
-			if (null != jsonResponse["response"])
+			if (null != jsonResponse["statusCode"])
+				status = UnityBuiltins.parseInt(jsonResponse["statusCode"].ToString());
+
+			if (null != jsonResponse["response"] && status == ServiceLayer.SERVER_SUCCESS)
 			{
 				response = jsonResponse["response"] as Hashtable;
 
@@ -103,9 +106,6 @@ public class SellCardState : GameAPIState
 				}
 
 			}
-
-			if (null != jsonResponse["statusCode"])
-				status = UnityBuiltins.parseInt(jsonResponse["statusCode"].ToString());
 		}
 
 		m_status = status;
