@@ -29,7 +29,7 @@ public class CommonLogic {
 			perpDistance = driveLine.perpendicularDistanceToPoint( defender.position2D, defender.cache );
 			coverageDistance = Mathf.Sqrt( (float) distanceSquaredBetweenPoints( defender.cache, p_player.position2D ) );
 			
-			if( closestDistance < coverageDistance || closestCoverage == null ) {
+			if( coverageDistance < closestDistance || closestCoverage == null ) {
 				//check if defender can even reach to cover
 				if( perpDistance != -1 ) { //-1 means the defender cannot reach any of the pertinent paths to cover
 					closestDistance = coverageDistance;
@@ -235,6 +235,7 @@ public class CommonLogic {
 		double postOffset = Mathf.FloorToInt(Random.value * 4)+4;
 		direction.normalize();
 		direction.scaleBy( (float)postOffset );
+		direction.incrementBy( p_player.team.opposingBasket.location );
 	
 		p_player.steeringTarget = direction;	
 	}
@@ -312,7 +313,7 @@ public class CommonLogic {
 		gameSettings = GameSettings.instance();
 		maxSettingDistance = (float) gameSettings.reboundDistance();
 		useDistance = Mathf.Min(p_player.distanceToGoal(p_player.team.teamBasket), p_player.distanceToGoal(p_player.team.opposingBasket));
-		finalDistance = Mathf.Abs(maxSettingDistance - useDistance);
+		finalDistance = maxSettingDistance - useDistance;
 		finalDistance = Mathf.Min( finalDistance, maxSettingDistance );
 		finalDistance = Mathf.Max( finalDistance, (float) 0 );
 		score = (finalDistance / maxSettingDistance);
