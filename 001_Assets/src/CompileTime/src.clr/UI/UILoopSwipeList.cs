@@ -201,7 +201,7 @@ public class UILoopSwipeList : UISwipeList
 		float tempLength = 0f;
 		float distToLeft = 0f;
 		float distToRight = 0f;
-		if (null != left)
+		if ((null != left) && (null != right))
 		{
 			distToLeft = Math.Abs((left.x - m_originalX));
 			distToRight = Math.Abs((right.x - m_originalX));
@@ -281,7 +281,7 @@ public class UILoopSwipeList : UISwipeList
 				}
 				if ((index >= m_data.length))
 				{
-					index = 0;
+					index = (index % Math.Max(1, m_data.length));
 				}
 				else
 				{
@@ -384,7 +384,7 @@ public class UILoopSwipeList : UISwipeList
 			Boo.Lang.Hash tween = new Boo.Lang.Hash();
 			tween.Add("target", TargetVar.X);
 			tween.Add("value", (item.x + move));
-			if ((i != (m_hitTargets.length - 1)))
+			if ((i == (m_hitTargets.length - 1)))
 			{
 				item.tweenTo(0.3f, 0, new Array(new Object[] { tween }), new ActionCallback(this.correctPosition));
 				p_onFinish = null;
