@@ -75,9 +75,10 @@ public class UIMeterFill : UIImage
 		else
 		{
 			m_tweening = false;
-			if (((null != m_onFinish) && (0 < m_onFinish.length) && (null != m_onFinish[0])))
+			if (((null != m_onFinish) && (0 < m_onFinish.length)))
 			{
 				Boo.Lang.ICallable onFinish = m_onFinish.shift() as Boo.Lang.ICallable;
+				if (null != onFinish)
 				onFinish.Call(new object[] {
 						});
 			}
