@@ -79,7 +79,7 @@ public class TimeUtil{
 		long longString = ( p_endTime - SERVERTIME ) * 10000;
 		TimeSpan toNow = new TimeSpan( longString );
 		
-		return toNow.Hours + ":" + toNow.Minutes + ":" + toNow.Seconds;
+		return (long)toNow.TotalHours + ":" + toNow.Minutes + ":" + toNow.Seconds;
 	}
 	public static string showLongTime( long p_endTime, string p_format )
 	{
