@@ -125,7 +125,11 @@ public class UIImage : UIWindow
                 if (url.Length > 0 && url.IndexOf("http") == 0)
                 {
                     if (!RuntimeServices.EqualityOperator(null, UIContainer.s_loadedURLImage[url]))
+                    {
                         m_image = UIContainer.s_loadedURLImage[url] as Texture2D;
+                        m_source = ((string)(RuntimeServices.Coerce(value, typeof(string))));
+                        _this.notifyLoaded();
+                    }
                     else
                     {                        
                         string cachePath = ImageCache.getCacheImage(((string)(RuntimeServices.Coerce(value, typeof(string)))), m_imageID);
@@ -210,7 +214,7 @@ public class UIImage : UIWindow
 	{
 		if (visible) {
 			Matrix4x4 identity = GUI.matrix;
-			if (m_fromCache)
+			if (m_fromCache && null != m_sprite)
 			{
 				GUIUtility.ScaleAroundPivot(new Vector2(rect.width/m_spriteWidth, rect.height/m_spriteHeight), new Vector2(rect.x, rect.y));
 				GUI.DrawTextureWithTexCoords(new Rect(this.rect.x, this.rect.y, this.width, this.height),
@@ -266,7 +270,7 @@ public class UIImage : UIWindow
 				if (m_image)
 					GUI.DrawTexture(rect, m_image, ScaleMode.StretchToFill, m_alphaBlend);
 				
-				if (this.alpha != 1) {					
+				if (this.alpha != 1 || !m_enabled) {					
 					GUI.color = Color.white;
 				}
 			}
