@@ -39,7 +39,8 @@ public class UIImageCache
 		while(true) {			
 			desplength = desps.IndexOf("\n");
 			if(desplength==-1) {
-				_this.addImage(texture, desps, prefix);
+				if(desps.Length > 0)
+					_this.addImage(texture, desps, prefix);
 				break;
 			}
 			string desp = desps.Substring(0, desplength);			
