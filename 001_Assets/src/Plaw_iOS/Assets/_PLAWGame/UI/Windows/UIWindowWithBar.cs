@@ -174,7 +174,10 @@ public class BoostButton : MatchHUD
 		}
 
 		if( m_pausedMatch && false == ok )
+		{
 			m_game.handleMessage( 0, GameState.IN_MATCH_STATE );
+			m_pausedMatch = false;
+		}
 
 		for( no = 0; no < m_calls.Count; no++)
 		{
