@@ -18,7 +18,7 @@ public class PreviewEvolveState : GameAPIState
     public override void enter(GameController p_gameController)
     {
         base.enter(p_gameController);
-        m_callFinished = true;
+        m_callFinished = false;
         m_game = p_gameController.game;
         Hashtable hashtable = BaseService.apiData;
         m_card1 = hashtable[(object)"cardOne"] as Card;
