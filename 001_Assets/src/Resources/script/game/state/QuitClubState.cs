@@ -96,5 +96,6 @@ public class QuitClubState : GameAPIState
             }));
             m_callFinished = true;
         }
+        m_callFinished = true;
     }
 }
