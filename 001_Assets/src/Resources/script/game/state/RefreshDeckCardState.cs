@@ -22,7 +22,7 @@ public class RefreshDeckCardState : GameAPIState
     {
         base.enter(p_gameController);
         m_finishRefresh = false;
-        m_callFinished = true;
+        m_callFinished = false;
         m_game = p_gameController.game;
         Hashtable hashtable = new Hashtable();
         hashtable[(object)"userId"] = (object)m_game.user.userId;
