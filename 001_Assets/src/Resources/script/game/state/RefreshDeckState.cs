@@ -19,7 +19,7 @@ public class RefreshDeckState : GameAPIState
     public override void enter(GameController p_gameController)
     {
         base.enter(p_gameController);
-        m_callFinished = true;
+        m_callFinished = false;
         m_game = p_gameController.game;
         Hashtable hashtable = new Hashtable();
         hashtable[(object)"userId"] = (object)m_game.user.userId;
