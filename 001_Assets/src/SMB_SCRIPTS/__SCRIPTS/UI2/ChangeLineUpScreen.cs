@@ -44,8 +44,10 @@ public class ChangeLineUpScreen : UIWindowWithBar {
 	void _setupLocals() {
 		addReturnCallback(new ActionCallback(toLineUp));
 
-		if (curPlayerCard == null)
+		if (curPlayerCard == null) {
 			toLineUp();
+			return;
+		}
 		
 		m_playerWrapper = getView("playerWrapper") as UIContainer;
 		m_playerWrapper.visible = false;
