@@ -468,7 +468,7 @@ public class ActionTagLayer : MatchHUD
 	{
 		ActionTagLayer self = this;
 		int num = 0;
-		while (self.isOccupied( p_pivot, p_rotation, p_location ))
+		while (Mathf.Abs( p_rotation ) <= 360f && self.isOccupied( p_pivot, p_rotation, p_location ))
 		{
 			if (num % 2 == 0)
 			{
