@@ -607,6 +607,12 @@ public class CardRewardPopUp : UIContainer
 					addCardAndCoin(rewardVo, m_exCardStates);
 				}
 			}
+			else
+			{
+				Hashtable coinVo = UnityBuiltins.parseInt(response["matchRewardType"].ToString()) != 1 ? m_mainVo : m_mainChampionVo;
+				if (UnityBuiltins.parseInt(coinVo["rewardType"].ToString()) == 3)
+					addCardAndCoin(coinVo, null);
+			}
 		}
 	}
 	
