@@ -79,6 +79,7 @@ public class UISprite : UIWindow
 	
 	public virtual object animation {
 		set {
+			m_animation = null;
 			init(value as string);
 			m_fps = (int)FRAME_RATE;
 			m_animating = true;
