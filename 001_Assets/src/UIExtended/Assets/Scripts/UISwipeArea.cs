@@ -141,6 +141,7 @@ public class UISwipeArea : UIContainer
 				if(EventType.MouseDrag == e.type && object.Equals(s_lastLayer, this))
 				{
 					m_lastTime = t;
+					m_time = t;
 					s_lastPosition = position;
 					
 					delta = m_isVertical ? deltaVec.y : deltaVec.x;
