@@ -482,7 +482,7 @@ public class UIImageLabel : UIContainer
 
 		if (m_wrap)
 		{
-			float _textHeight = m_style.CalcHeight(_content, rect.width);
+			float _textHeight = m_style.CalcHeight(_content, rect.width) / _YFactor;
 			float _newTextWidth = _width / XFactor;
 			if (!(_newTextWidth >= m_maxWidth))
 			{
@@ -492,7 +492,7 @@ public class UIImageLabel : UIContainer
 			else
 			{
 				width = m_maxWidth;
-				height = m_style.CalcHeight(_content, rect.width);
+				height = m_style.CalcHeight(_content, rect.width) / _YFactor;
 			}
 		}
 		else
