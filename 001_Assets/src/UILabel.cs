@@ -420,7 +420,7 @@ public class UILabel : UIContainer
         if (m_wrap)
         {
             float cH = m_style.CalcHeight(cont, rect.width);
-            height = cH;
+            height = cH / yFactor;
 
         }
         else
