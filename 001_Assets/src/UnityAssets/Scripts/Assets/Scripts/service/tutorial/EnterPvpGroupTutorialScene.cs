@@ -139,7 +139,7 @@ public class EnterPvpGroupTutorialScene : BaseTutorialScene
 
 		private void searchCallback(UIButton p_button)
 		{
-			navContainer.addElement(groupContainer);
+			(m_game.getUI().findScreenByName("pvpScreen") as UIContainer).addElement(groupContainer);
 			m_dialog.removeFocusElement(groupContainer);
 			hideFTEPopup();
 			sendAE("点击搜索按钮");
