@@ -163,7 +163,7 @@ public class UserV2 : User
 
         if (null != p_energyVo["lastAddEnergyTime"])
         {
-            double ticks = UnityScript.Lang.UnityBuiltins.parseFloat((p_energyVo["lastAddEnergyTime"]).ToString());
+            double ticks = double.Parse((p_energyVo["lastAddEnergyTime"]).ToString(), System.Globalization.CultureInfo.InvariantCulture);
             m_lastEnergyAdded = TimeUtil.convertLong2DateTime((long)ticks);
         }
 
