@@ -74,7 +74,7 @@ public class Fadeaway : ActionState
 	public virtual double airTime()
 	{
 		double air = 1 - ( 1f - LAND_PERCENT + LIFT_PERCENT );
-		return GameSettings.instance().alphaForAnimation( AnimationNames.HOOKSHOT ) * air;
+		return GameSettings.instance().alphaForAnimation( AnimationNames.FADEAWAY ) * air;
 	}
 
 	public virtual void execute( ActionStateMachine p_stateMachine, double p_alpha )
