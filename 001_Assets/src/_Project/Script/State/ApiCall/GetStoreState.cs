@@ -110,6 +110,7 @@ public class GetStoreState : GameAPIState
 			Hashtable data = jsonResponse[ "jsonResponse" ] as Hashtable;
 			Hashtable response = ( data[ "response" ] ) as Hashtable;
 			int statusCode = UnityBuiltins.parseInt(data[ "statusCode" ].ToString());
+			m_callFinished = true;
 			
 			
 			if ((statusCode == ServiceLayer.SERVER_SUCCESS) && (null != response[ "storeItemVos" ]))
