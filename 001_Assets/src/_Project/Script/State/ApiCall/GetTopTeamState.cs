@@ -34,9 +34,10 @@ public class GetTopTeamState : GameAPIState
 		// check if a later hour has begun.
 		var date = TimeUtil.convertLong2DateTime(TimeUtil.SERVERTIME);
 
-		if (date.Hour > s_lastCheckHour) {
+		int checkHour = (int)(date.Ticks / System.TimeSpan.TicksPerHour);
+		if (checkHour != s_lastCheckHour) {
 			s_rankingData = null;
-			s_lastCheckHour = date.Hour;
+			s_lastCheckHour = checkHour;
 		}
 		
 		if(null != s_rankingData)
