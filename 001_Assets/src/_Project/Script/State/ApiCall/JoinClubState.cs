@@ -101,7 +101,7 @@ public class JoinClubState : GameAPIState
 			m_callFinished = true;
 		}
 		
-		if (statusCode == 13001)
+		else
 		{
 			m_callFinished = true;
 		}
