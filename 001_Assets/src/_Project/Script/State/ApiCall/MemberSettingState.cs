@@ -110,5 +110,6 @@ public class MemberSettingState : GameAPIState
 			information.setContent(Localization.getString("TXT_CLUB_MAX_MAIN"));
 			m_callFinished = true;
 		}
+		m_callFinished = true;
 	}
 }
