@@ -99,12 +99,13 @@ public class UITextInput : UIButton
                         m_rawText = m_rawText.Substring(0,m_maxLength);
                     if(m_isUpperCase) 
                         m_rawText = m_rawText.ToUpper();
+                    string l_shown = m_rawText;
                     if (m_needHideText)
-                        m_rawText = l0.hidePassword(m_rawText);
+                        l_shown = l0.hidePassword(m_rawText);
                     
-                    Debug.Log("textInput: " + (m_needHideText ? m_rawText : TextInputHelper.getContent(m_token)) + ", " + m_rawText);
+                    Debug.Log("textInput: " + (m_needHideText ? l_shown : TextInputHelper.getContent(m_token)) + ", " + l_shown);
 					
-                    m_label.text = m_rawText;
+                    m_label.text = l_shown;
                 }
 			}
 		}
