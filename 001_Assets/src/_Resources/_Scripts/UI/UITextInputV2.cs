@@ -208,7 +208,8 @@ public class UITextInputV2 : UIWindow
         if (TouchScreenKeyboard.visible)
         {
 
-            m_keyboard.active = false;
+            if (null != m_keyboard)
+                m_keyboard.active = false;
         }
         else
         {
@@ -252,7 +253,7 @@ public class UITextInputV2 : UIWindow
                 int l_cnt = m_keyboard.text.Length;
                 int l_cnt2;
                 
-                l_cnt2 = (m_maxLength > l_cnt) ? l_cnt : m_maxLength;
+                l_cnt2 = (m_maxLength == 0 || m_maxLength > l_cnt) ? l_cnt : m_maxLength;
                 
                 string l_str = m_keyboard.text.Substring(0, l_cnt2);
                 if (true == m_isUpperCase)
