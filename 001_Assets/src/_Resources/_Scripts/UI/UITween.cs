@@ -288,11 +288,11 @@ public class UITween
                 case 5:
                     if (l_percentage < 0.5f)
                     {
-                        l_percentage *= l_percentage;
+                        l_percentage = 2 * l_percentage * l_percentage;
                     }
                     else
                     {
-                        l_percentage = l_percentage * (l_percentage - 2) * (-1);
+                        l_percentage = -1 + (4 - 2 * l_percentage) * l_percentage;
                     }
                     break;
 
