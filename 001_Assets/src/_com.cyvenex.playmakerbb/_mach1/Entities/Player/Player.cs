@@ -2578,8 +2578,9 @@ public class Player : MovingEntity
         var sign = m_facing.sign(targetVector);
         var c = UnityEngine.Mathf.Cos((float)(angle * sign));
         var s = UnityEngine.Mathf.Sin((float)(angle * sign));
-        m_facing.x = (float)(m_facing.x * c - m_facing.y * s);
-        m_facing.y = (float)(m_facing.x * s + m_facing.y * c);
+        var facingX = m_facing.x;
+        m_facing.x = (float)(facingX * c - m_facing.y * s);
+        m_facing.y = (float)(facingX * s + m_facing.y * c);
         m_facing.normalize();
     }
     public int getShotType()
@@ -2797,7 +2798,7 @@ public class Player : MovingEntity
 
         var perpendicularDistance = line.perpendicularDistanceToPoint(position2D);
 
-        if (perpendicularDistance == -1)
+        if (perpendicularDistance != -1)
             result = perpendicularDistance >= GameSettings.instance().getProperty(
                         "PLAYER_THREAT_RANGE")
                     ? true
@@ -3467,7 +3468,7 @@ public class Player : MovingEntity
 		
 		location.decrementBy( basketLocation );
 		
-		if( position2D.x > basketLocation.x ) { location.x = 0; if( position2D.x == basketLocation.y ) location.y = 1;}
+		if( position2D.x > basketLocation.x ) { location.x = 0; if( position2D.y == basketLocation.y ) location.y = 1;}
 		
 		threePointDistance = (int)location.length;
 		
