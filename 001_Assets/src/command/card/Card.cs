@@ -163,17 +163,17 @@ public class Card
 			switch(type)
 			{
 				case (int)CardType.PLAYER:
-					targetId = (this as UserPlayerCard).id2;
+					targetId = (this is UserPlayerCard) ? (this as UserPlayerCard).id2 : 0;
 					break;
 				case (int)CardType.GEAR:
-					targetId = (this as UserGearCard).id2;
+					targetId = (this is UserGearCard) ? (this as UserGearCard).id2 : 0;
 					break;
 				case (int)CardType.SKILLBOOST:
 				case (int)CardType.SKILLITEM:
-					targetId = (this as UserSkillBoostCard).id2;
+					targetId = (this is UserSkillBoostCard) ? (this as UserSkillBoostCard).id2 : 0;
 					break;
 				case (int)CardType.MANAGEMENT:
-					targetId = (this as UserManagementCard).id2;
+					targetId = (this is UserManagementCard) ? (this as UserManagementCard).id2 : 0;
 					break;
 				default:
 					targetId = 0;
