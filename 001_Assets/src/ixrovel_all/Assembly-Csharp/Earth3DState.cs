@@ -31,6 +31,7 @@ public class Earth3DState : GameState
 			{
 				GameMain game = p_gameController.game;
 				UILayer uI = game.getUI();
+				p_gameController.changeState(text);
 			}
 		}
 	}
