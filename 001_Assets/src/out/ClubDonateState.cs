@@ -79,7 +79,8 @@ public class ClubDonateState : GameAPIState
 			ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(42) as ErrorPopup2;
 			((BasePopup)errorPopup).showIcon(false);
 			((BasePopup)errorPopup).setContent(Localization.getString("TXT_OUTOF_CLUB"));
-			((BasePopup)errorPopup).addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
+			c game = m_game;
+			((BasePopup)errorPopup).addCallback(new ActionCallback(() => game.handleMessage(0, GameState.GOTO_STADIUM)));
 		}
 	}
 }
