@@ -180,14 +180,20 @@ public class ClubSignInState : GameAPIState
 		{
 			((User)m_game.user).wallet.addIGC(num3);
 			((User)m_game.user).wallet.sumIGC();
-			obj.updateCoins(iGC);
+			if (null != obj)
+			{
+				obj.updateCoins(iGC);
+			}
 		}
 		hashtable[RewardType.RewardCoins] = num3;
 		int num4 = num2 - diamond;
 		if (num4 > 0)
 		{
 			((User)m_game.user).wallet.addDiamond(num4);
-			obj.updateDiamond(diamond);
+			if (null != obj)
+			{
+				obj.updateDiamond(diamond);
+			}
 		}
 		hashtable[RewardType.RewardDiamond] = num4;
 		Array array = new Array();
