@@ -67,6 +67,7 @@ public class Bodysection {
 
 		if (null != m_responser && m_item == p_item) {
 			if (0 == m_items.length) {
+				m_item = null;
 				m_responser.update(null);
 			} else {
 				m_items.sort((object p_a0, object p_a1) => (((p_a0 as Bodyitem).slot <= (p_a1 as Bodyitem).slot) ? (-1) : (1)));
