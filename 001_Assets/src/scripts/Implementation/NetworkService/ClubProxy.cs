@@ -12,7 +12,7 @@ public class ClubProxy
   }
   
   public virtual HttpRequest getGeocode(Hashtable p_postData, ICallable p_callback) {
-    string _url = "http://maps.google.com/maps/api/geocode/json";
+    string _url = "https://maps.google.com/maps/api/geocode/json";
     
     HttpRequest _request = new HttpRequest(m_service, _url, p_postData, p_callback, DataLogStatus.NON_ANALYTIC);
     m_service.addCall(_request);
