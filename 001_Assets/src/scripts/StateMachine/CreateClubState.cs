@@ -106,6 +106,7 @@ public class CreateClubState : GameAPIState
             errorPopup.setContent(Localization.getString("TXT_LABEL_SAME_CLUB_NAME"));
             m_callFinished = true;
         }
+        m_callFinished = true;
 
     }
 	
