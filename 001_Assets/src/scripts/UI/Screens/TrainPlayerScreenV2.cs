@@ -495,6 +495,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
                 card = getView(name_prefix + i) as UIButton as UICardV2; 
                 addImg = getView(addImage + i) as UIImage;
                 btn.visible = true;
+                card.visible = false;
                 if(null != m_selectCard)
                     addImg.visible = true;
             }
