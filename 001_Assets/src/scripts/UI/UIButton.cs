@@ -235,6 +235,7 @@ public class UIButton : UIWindow
 					{
 						current.Use();
 						this.m_clicked = true;
+						this.m_hold = false;
 						UIButton.s_currButton = null;
 						if (!RuntimeServices.EqualityOperator(null, this.m_holdupCallback))
 						{
