@@ -8,6 +8,10 @@ public class UICardV2 : CardFlip
 {
 	private bool m_isDirty;
 
+	private float m_scaleX = 1f;
+
+	private float m_scaleY = 1f;
+
 	private Card m_card;
 
 	private UILabel m_name;
@@ -135,8 +139,10 @@ public class UICardV2 : CardFlip
 
 	private void resizeFrame()
 	{
-		float num = base.width / 245f;
-		float num2 = base.height / 349f;
+		float num = base.width / 245f / this.m_scaleX;
+		float num2 = base.height / 349f / this.m_scaleY;
+		this.m_scaleX = base.width / 245f;
+		this.m_scaleY = base.height / 349f;
 		this.m_frame.width = base.width;
 		this.m_frame.height = base.height;
 		this.m_bg.width = this.m_bg.width * num;
