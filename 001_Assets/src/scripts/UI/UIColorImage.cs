@@ -8,6 +8,10 @@ public class UIColorImage : UIImage
 {
 	private string m_color;
 
+	private Texture2D m_sourceImage;
+
+	private Texture2D m_tintedImage;
+
 	public virtual object color
 	{
 		set
@@ -50,6 +54,14 @@ public class UIColorImage : UIImage
 	private void applyColor(Color p_color)
 	{
 		Texture2D image = this.m_image;
+		if (null != image && image == this.m_tintedImage)
+		{
+			image = this.m_sourceImage;
+		}
+		else
+		{
+			this.m_sourceImage = image;
+		}
 		if (null != image)
 		{
 			this.m_image = new Texture2D(image.width, image.height, TextureFormat.ARGB32, mipChain: false);
@@ -80,5 +92,6 @@ public class UIColorImage : UIImage
 			}
 		}
 		this.m_image.Apply();
+		this.m_tintedImage = this.m_image;
 	}
 }
