@@ -416,10 +416,10 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow {
 
     public virtual void onTakeoffFinished(int p_status) {
         Hashtable apiData   = ((User)m_game.user).deck.apiData as Hashtable;
-        if ((apiData["equipCards"] as Array).length > 0) {
+        if (p_status == ServiceLayer.SERVER_SUCCESS && (apiData["equipCards"] as Array).length > 0) {
             m_game.handleMessage (0, GameState.ENHANCE_CARD_V2);
         }else {
-            onFinishEnhancePlayer (0);
+            onFinishEnhancePlayer (p_status);
         }
     }
     
