@@ -128,10 +128,12 @@ public class TrainCardState : GameAPIState
 			else if(ServiceLayer.LOST_CARD == status)
 			{
 				Debug.Log("Illegal card!");
+				Game game = m_game;
 				m_game.handleMessage(0, GameState.GET_ALLCARD);
-				ErrorPopup2 popup = m_game.getUI().showScreenOver(ERROR_POPUP_SCREEN) as ErrorPopup2;
+				ErrorPopup2 popup = game.getUI().showScreenOver(ERROR_POPUP_SCREEN) as ErrorPopup2;
 				popup.setContent(Localization.getString("TXT_CARD_ILLEGALCARD"));
 			}
+			m_callFinished = true;
    }
 
 }
