@@ -79,8 +79,8 @@ public class UpgradeClubState : GameAPIState
 					popup.fixX();
 					m_game.getUI().currentLayer.addElement(popup);
 				}
-				m_callFinished = true;
 			}
+		m_callFinished = true;
   }
   
   private void onUpgradeFinish(string p_string)
@@ -121,6 +121,7 @@ public class UpgradeClubState : GameAPIState
   	{
   		 m_callFinished = true;
   	}
+  	m_callFinished = true;
   	
   }
   
