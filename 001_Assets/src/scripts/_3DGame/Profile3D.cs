@@ -99,6 +99,7 @@ public class Profile3D : Chunk3D
         
         createTeamNameMeshes();
         SetTeamNames();
+        preRenderCourtTexture(_teamTextCamera, p_material);
    
         unloadTextMesh(m_teamNameMesh1);
         m_teamNameMesh1 = null;
