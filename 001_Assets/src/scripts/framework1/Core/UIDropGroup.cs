@@ -56,7 +56,7 @@ public class UIDropGroup : UIPageTable
 
 	public virtual object getDataByIndex(int p_index)
 	{
-		return (m_data == null || p_index >= m_data.length || p_index < 0) ? null : m_data[m_currIndex + p_index];
+		return (m_data == null || m_currIndex + p_index >= m_data.length || p_index < 0) ? null : m_data[m_currIndex + p_index];
 	}
 
 	public virtual void addData(object value)
@@ -110,7 +110,7 @@ public class UIDropGroup : UIPageTable
 
 	public virtual void reslotData(object p_data)
 	{
-		if (m_prevIndex >= 0 && m_prevIndex < m_data.length)
+		if (m_prevIndex >= 0 && m_currIndex + m_prevIndex < m_data.length)
 		{
 			m_data[m_currIndex + m_prevIndex] = p_data;
 		}
