@@ -40,7 +40,8 @@ public class UIEventDispatcher
 	public virtual void dispatchEvent(UIEvent p_event)
 	{
 		Array array = (Array)m_eventMap[p_event.type];
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(array);
+		object[] listeners = (array != null) ? (object[])array.ToBuiltin(typeof(object)) : null;
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(listeners);
 		while (enumerator.MoveNext())
 		{
 			ICallable callable = (ICallable)enumerator.Current;
