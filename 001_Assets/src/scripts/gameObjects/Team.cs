@@ -169,7 +169,7 @@ public class Team :
 		int primaryColorId = vo.primaryColorId;
 		int secondaryColorId  = vo.secondaryColorId;
 		BaseTeamVo userTeam = m_match.game.user.teamVo;
-		if(vo.primaryColorId == userTeam.primaryColorId)
+		if(userTeam != null && vo.primaryColorId == userTeam.primaryColorId)
 		{
 			if(userTeam.primaryColorId == 5)
 			{
@@ -1170,13 +1170,13 @@ public class Team :
 			int defendCount = 0;
 			int zeroIndex = System.Array.IndexOf(m_playerRankings, 0);
 			int oneIndex = System.Array.IndexOf(m_playerRankings, 1);
-			if(zeroIndex > 2 && !player.isReboundAction())
+			if(zeroIndex > 2 && !m_courtPlayers[0].isReboundAction())
 			{
 				player = m_courtPlayers[0];
 				sendToDefend(player);
 				defendCount++;
 			}
-			if(oneIndex > 2 && !player.isReboundAction())
+			if(oneIndex > 2 && !m_courtPlayers[1].isReboundAction())
 			{
 				player = m_courtPlayers[1];
 				sendToDefend(player);
@@ -1186,9 +1186,9 @@ public class Team :
 			{
 				for(i = 2; i < m_courtPlayers.Count; i++)
 				{
+					player = m_courtPlayers[m_playerRankings[i]];
 					if(!player.isReboundAction())
 					{
-						player = m_courtPlayers[m_playerRankings[i]];
 						sendToDefend(player);
 						defendCount++;
 					}
@@ -1435,7 +1435,7 @@ public class Team :
 			tv2.decrementBy(pos);
 			double checkDist = tv2.lengthSquared;
 			double angleToPlayer;
-			if(checkDist <= kickRange)
+			if(checkDist > kickRange)
 				continue;
 			else if (checkDist < interceptRange)
 				filteredOpponents.Add(player);
@@ -1749,7 +1749,7 @@ public class Team :
 				break;
 			}
 		}
-		return p;
+		return open;
 	}
 
 	public virtual void markDecisionPoint() {
