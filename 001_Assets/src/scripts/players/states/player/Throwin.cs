@@ -41,7 +41,7 @@ public class Throwin : PlayerStateBase
             m_pause += p_alpha;
             m_lastAlpha = p_alpha;
         }
-        if (RuntimeServices.EqualityOperator(p_stateMachine.player.actionController.state.isInteruptable, (object)false) && m_wait)
+        if (RuntimeServices.EqualityOperator(p_stateMachine.player.actionController.state.isInteruptable, (object)true) && m_wait)
         {
             chooseNewAction(p_stateMachine);
             m_wait = false;
