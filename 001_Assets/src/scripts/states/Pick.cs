@@ -123,7 +123,7 @@ public class Pick : PlayerStateBase {
     
     bool _phase = p_player.team.pickPhase == 0;
     
-    _pickFinished = _pick && _pickFinished && _phase;
+    _pickFinished = (_pick || _phase) && _pickFinished;
     return _pickFinished;
   } 
 
