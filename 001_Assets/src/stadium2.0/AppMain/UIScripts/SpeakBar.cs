@@ -128,8 +128,10 @@ public class SpeakBar : UIContainer {
 			// get data successfully
 			SpeakBar speakBar = m_game.getUI().getSpeakBar();
 			if (speakBar != null) speakBar.startShow();
-			m_callFinished = true;
+        } else {
+			this.startShow ();
         }
+		m_callFinished = true;
 	}
 
 	private void setSpeakerIconPos () {
