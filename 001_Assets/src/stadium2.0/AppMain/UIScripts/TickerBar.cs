@@ -64,8 +64,10 @@ public class TickerBar : UIContainer {
 		
 		m_strings.push(p_string);
 		
-		if(needStart)
+		if(needStart) {
+			m_started = true;
 			showString();	
+		}
 	} 
 
 	public virtual void addOnceString (string p_string) {
