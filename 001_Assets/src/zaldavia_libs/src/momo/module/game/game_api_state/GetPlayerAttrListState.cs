@@ -28,11 +28,12 @@ public class GetPlayerAttrListState : GameAPIState
 		m_type = _type.ToString();
 		DateTime _dateTime = TimeUtil.convertLong2DateTime(TimeUtil.SERVERTIME);
 		
-		if(_dateTime.Hour > s_lastCheckHour)
+		int _checkHour = (int)(_dateTime.Ticks / TimeSpan.TicksPerHour);
+		if(_checkHour != s_lastCheckHour)
 		{
 			s_rankingData = null;
 			s_rankingData = new Hashtable();
-			s_lastCheckHour = _dateTime.Hour;
+			s_lastCheckHour = _checkHour;
 		}
 		
 		if(s_rankingData[ m_type ] != null) 
