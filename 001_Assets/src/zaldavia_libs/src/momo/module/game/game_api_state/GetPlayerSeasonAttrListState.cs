@@ -28,11 +28,12 @@ public class GetPlayerSeasonAttrListState : GameAPIState
 		m_type = _type.ToString();
 		DateTime _dateTime = TimeUtil.convertLong2DateTime(TimeUtil.SERVERTIME);
 		
-		if(_dateTime.Hour > s_lastCheckHour)
+		int _checkHour = (int)(_dateTime.Ticks / TimeSpan.TicksPerHour);
+		if(_checkHour != s_lastCheckHour)
 		{
 			s_attrData = null;
 			s_attrData = new Hashtable();
-			s_lastCheckHour = _dateTime.Hour;
+			s_lastCheckHour = _checkHour;
 		}
 		
 		if(s_attrData[ m_type ] != null) 
