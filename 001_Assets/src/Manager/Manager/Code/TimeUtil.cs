@@ -46,18 +46,18 @@ public class TimeUtil{
 	
 	public static DateTime convertLong2DateTime( long p_timeStamp )
 	{
-		DateTime dt = TimeZone.CurrentTimeZone.ToLocalTime( new DateTime( 1970, 1, 1 ) );
+		DateTime dt = new DateTime( 1970, 1, 1 );
 		
 		string ticksString = p_timeStamp + "0000"; // WARNING: HACKING
 		long longString = long.Parse( ticksString );
 		
 		TimeSpan toNow = new TimeSpan( longString );
-		return dt.Add( toNow );
+		return TimeZone.CurrentTimeZone.ToLocalTime( dt.Add( toNow ) );
 	}
 	
 	public static long convertDateTime2long( DateTime p_time )
 	{
-		long timeStamp = ( p_time.Ticks - TimeZone.CurrentTimeZone.ToLocalTime( new DateTime( 1970, 1, 1 ) ).Ticks ) / 10000;
+		long timeStamp = ( TimeZone.CurrentTimeZone.ToUniversalTime( p_time ).Ticks - new DateTime( 1970, 1, 1 ).Ticks ) / 10000;
 		return timeStamp;
 	}
 	
