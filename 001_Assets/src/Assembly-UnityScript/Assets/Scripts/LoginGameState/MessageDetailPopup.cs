@@ -49,8 +49,8 @@ self._requestCallback(p_data);
 
 private void _requestCallback(string p_data) {
 System.Collections.Hashtable data = (MiniJSON.MiniJSON.jsonDecode(p_data) as System.Collections.Hashtable);
-System.Collections.Hashtable jsonResponse = (data["jsonResponse"] as System.Collections.Hashtable);
-int code = UnityScript.Lang.UnityBuiltins.parseInt(jsonResponse["statusCode"].ToString());
+System.Collections.Hashtable jsonResponse = null != data ? (data["jsonResponse"] as System.Collections.Hashtable) : null;
+int code = null != jsonResponse ? UnityScript.Lang.UnityBuiltins.parseInt(jsonResponse["statusCode"].ToString()) : 0;
 if (jsonResponse != null && code == ServiceLayer.SERVER_SUCCESS) {
 System.Collections.Hashtable response = (jsonResponse["response"] as System.Collections.Hashtable);
 string title = string.Empty;

@@ -82,8 +82,8 @@ public class GetPlayerAttrListState : GameAPIState
 			m_callFinished = true;
 			
 			Hashtable _p_data = MiniJSON.MiniJSON.jsonDecode( p_data ) as Hashtable;
-			Hashtable _jsonResponse = _p_data[ "jsonResponse" ] as Hashtable;
-			int _statusCode = UnityBuiltins.parseInt(_jsonResponse[ "statusCode" ].ToString());
+			Hashtable _jsonResponse = null != _p_data ? _p_data[ "jsonResponse" ] as Hashtable : null;
+			int _statusCode = null != _jsonResponse ? UnityBuiltins.parseInt(_jsonResponse[ "statusCode" ].ToString()) : 0;
 			
 			if(_jsonResponse != null && _statusCode == ServiceLayer.SERVER_SUCCESS)
 			{
