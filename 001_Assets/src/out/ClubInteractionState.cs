@@ -116,7 +116,8 @@ public class ClubInteractionState : GameAPIState
 			infoPopup = (m_game.getUI().showScreenOver(41) as InfoPopup);
 			((BasePopup)infoPopup).showIcon(false);
 			((BasePopup)infoPopup).setContent(Localization.getString("您已被踢出球会"));
-			((BasePopup)infoPopup).addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
+			c game = m_game;
+			((BasePopup)infoPopup).addCallback(new ActionCallback(() => game.handleMessage(0, GameState.GOTO_STADIUM)));
 			m_callFinished = true;
 		}
 	}

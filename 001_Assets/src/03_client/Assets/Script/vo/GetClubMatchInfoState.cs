@@ -88,7 +88,8 @@ public class GetClubMatchInfoState : GameState
                 errorPopup = m_game.getUI().showScreenOver(42) as ErrorPopup2;
                 errorPopup.showIcon(false);
                 errorPopup.setContent(Localization.getString("TXT_OUTOF_CLUB"));
-                errorPopup.addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
+                Game game = m_game;
+                errorPopup.addCallback(new ActionCallback(() => game.handleMessage(0, GameState.GOTO_STADIUM)));
             }
             else
             {

@@ -80,7 +80,8 @@ public class GetClubMemberState : GameAPIState
             ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(42) as ErrorPopup2;
             errorPopup.showIcon(false);
             errorPopup.setContent(Localization.getString("TXT_OUTOF_CLUB"));
-            errorPopup.addCallback(new ActionCallback(() => m_game.handleMessage(0, GameState.GOTO_STADIUM)));
+            Game game = m_game;
+            errorPopup.addCallback(new ActionCallback(() => game.handleMessage(0, GameState.GOTO_STADIUM)));
         }
         else
         {
