@@ -130,9 +130,9 @@ namespace GameServer
 			User u = r.User;
 			Club c = ClubById(r.Int("clubId"));
 			if (u == null) return Err(SERVER_ERROR);
-			if (c == null) return Err(CLUB_BAD_ID);
-			if (u.ClubId != 0) return Err(CLUB_ALREADY_IN);
-			if (c.Members.Count >= c.MaxMembers) return Err(CLUB_FULL);
+			if (c == null) return Err(CLUB_BAD_ID, null);   // the join state reads a response only as a bool
+			if (u.ClubId != 0) return Err(CLUB_ALREADY_IN, null);
+			if (c.Members.Count >= c.MaxMembers) return Err(CLUB_FULL, null);
 			User owner = S.Get(c.OwnerId);
 			if (owner != null && owner.SocialId.StartsWith("npc")) { S.Join(c, u); return Ok(true); }   // a club run by one of the stand-in's own teams takes the team at once
 			if (!c.JoinRequests.Contains(u.Id)) { c.JoinRequests.Add(u.Id); c.Chat.Add(new ChatLine { Id = S.NextId(), UserId = u.Id, Name = u.TeamName, Type = 3, Content = u.TeamName + " asks to join", Date = State.Now }); }
