@@ -13,8 +13,13 @@ public class ClubTests
 		{
 			string data = GameRun.NewDataFolder();
 			string[] landing = GameRun.landingPastTheTutorial(server, data);
+			GameServer.Club dunkers = server.State.Clubs.Values.Single(c => c.Name == "Dunkers");
+			dunkers.MaxMembers = dunkers.Members.Count;
+			// a club named with an illegal character is refused (15001), and the club screen takes taps again: back to the landing screen;
+			// a request to join the full Dunkers is refused (13022), and the search still answers
 			string run = GameRun.Play(data, server.BaseUrl, [.. landing,
-				"tap 477 600", "wait 3", "tap 630 345", "wait 1", "type Dunk#", "wait 1", "tap 855 345", "wait 3", "screen", "tap 480 420", "wait 1",
+				"tap 477 600", "wait 3", "tap 255 135", "wait 1", "type Dunk#", "wait 1", "tap 255 485", "wait 3", "tap 360 430", "wait 3",
+				"tap 70 605", "wait 3", "tap 477 600", "wait 3", "tap 855 155", "wait 3", "tap 630 345", "wait 1", "type Dunk#", "wait 1", "tap 855 345", "wait 3", "screen", "tap 480 420", "wait 1",
 				"tap 630 345", "wait 1", "type rock", "wait 1", "tap 855 345", "wait 3", "tap 855 415", "wait 3", "screen",
 				"tap 70 605", "wait 3", "tap 477 600", "wait 4", "screen", "quit"]);
 			Assert.Contains("label \"Your message contains characters that are not allowed.\"", run);
