@@ -221,7 +221,6 @@ public class SetupPlay : PlayerStateBase
     {
         int aggressiveness = (int)p_player.attributes.getAttribute(PlayerAttributes.ATTRIBUTE_AGGRESSIVENESS);
         double advantageRandomizer = (1 - (0.4f + aggressiveness * 0.1f));
-        var levelOfAdvantage = 0;
         if(UnityEngine.Random.value < advantageRandomizer)
         {
             p_player.actionController.changeState(DribbleWalk.instance());
