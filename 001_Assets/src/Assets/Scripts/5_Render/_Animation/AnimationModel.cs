@@ -55,7 +55,7 @@ public class AnimationModel {
 	}
 	private double alphaForAnimation(string p_name){
 		GameSettings settings = GameSettings.instance();
-		return (double)settings.alphaForAnimation(p_name);
+		return settings.alphaForAnimation(p_name);
 	}
 	
 	public virtual void update(double p_alpha) {
