@@ -378,23 +378,22 @@ public class UISwipeList : UIContainer
 
 	protected  virtual  void  draw(UIContainer p_container, int p_drawPoint, int p_direction)
 	{
-		int num = 0;
-		num = (p_direction != 1) ? ((p_direction != -1) ? 0 : (((m_drawSet - 1) * m_drawPoints.length) + p_drawPoint)) : ((m_drawSet * m_drawPoints.length) + m_hitTargets.length + p_drawPoint + 1);
-		string text = ((UIElement)p_container).name;
-		int comma = text.LastIndexOf(DELIMITER2);
-		int dot = text.LastIndexOf(DELIMITER, comma);
-		int num2 = UnityBuiltins.parseInt(text.Substring(dot + 1, comma - dot - 1));
-		int num3 = UnityBuiltins.parseInt(text.Substring(comma + 1));
-		if (num < m_data.length && num >= 0)
+		int index = (p_direction != 1) ? ((p_direction != -1) ? 0 : (((m_drawSet - 1) * m_drawPoints.length) + p_drawPoint)) : ((m_drawSet * m_drawPoints.length) + m_hitTargets.length + p_drawPoint + 1);
+		string name = p_container.name;
+		int comma = name.LastIndexOf(DELIMITER2);
+		int dot = name.LastIndexOf(DELIMITER, comma);
+		int setNum = UnityBuiltins.parseInt(name.Substring(dot + 1, comma - dot - 1));
+		int drawPointNum = UnityBuiltins.parseInt(name.Substring(comma + 1));
+		if (index < m_data.length && index >= 0)
 		{
 			p_container.visible = true;
-			m_callback.Call(new object[] { m_data[num], num2, num3 });
+			m_callback.Call(new object[] { m_data[index], setNum, drawPointNum });
 		}
 		else
 		{
 			p_container.visible = false;
 		}
-		m_dataMap[p_container] = num;
+		m_dataMap[p_container] = index;
 	}
 
 	public  virtual  int  getIndex(UIContainer p_container)
