@@ -9,10 +9,10 @@ public class AppStoreProxy
 	public static string orderId;
 	[System.NonSerialized]
 	public static string storeItemId;
-	private G m_game;
+	private GameMain m_game;
 	private int m_otoId;
 
-	public AppStoreProxy(G p_game)
+	public AppStoreProxy(GameMain p_game)
 	{
 		m_otoId = -1;
 		m_game = p_game;

@@ -45,7 +45,7 @@ namespace Assets.Scripts.Com.Talverel.Fanta.Card.UI
 		
 		private UIButton m_shareButton;
 		
-		public CardAppraiseScreen(c p_game) : base(p_game)
+		public CardAppraiseScreen(GameMain p_game) : base(p_game)
 		{
 			base.showPolish = false;
 			parseFile("UIData/CardAppraiseScreen");

@@ -30,7 +30,7 @@ namespace Assets.Scripts.Com.Talverel.Fanta.Card.UI
 		
 		private bool m_fteEquip = false;
 		
-		public CardContorlPanelScreen(c p_game) : base(p_game)
+		public CardContorlPanelScreen(GameMain p_game) : base(p_game)
 		{
 			base.showPolish = false;
 			parseFile("UIData/CardContorlPanel");

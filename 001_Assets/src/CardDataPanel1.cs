@@ -16,9 +16,9 @@ namespace Assets.Scripts.Com.Talverel.Fanta.Card.UI
 		[System.NonSerialized]
 		public static PlayerCard s_selectedPlayerCard;
 		
-		protected c m_game;
+		protected GameMain m_game;
 		
-		public CardDataPanel1(c p_game) : base()
+		public CardDataPanel1(GameMain p_game) : base()
 		{
 			m_game = p_game;
 			parseFile("UIData/CardDataPanel1");

@@ -38,7 +38,7 @@ public class MessageScreen : UIEADBarWindow
 
 	private Array m_noticeIcons;
 
-	public MessageScreen(c p_game)
+	public MessageScreen(GameMain p_game)
 		: base(p_game)
 	{
 		m_tabIndex = -1;

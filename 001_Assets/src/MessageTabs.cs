@@ -22,7 +22,7 @@ public class MessageTabs : UIContainer
 
 	public virtual int currentIndex => m_currentIndex;
 
-	public MessageTabs(c p_game)
+	public MessageTabs(GameMain p_game)
 		: base(p_game)
 	{
 		m_currentIndex = -1;

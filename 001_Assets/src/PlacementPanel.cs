@@ -3,7 +3,7 @@ using System;
 [Serializable]
 public class PlacementPanel : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 
 	private UILabel m_contentLbl;
 
@@ -11,7 +11,7 @@ public class PlacementPanel : UIContainer
 
 	private UILabel m_contentLbl3;
 
-	public PlacementPanel(c p_game)
+	public PlacementPanel(GameMain p_game)
 		: base(true)
 	{
 		m_game = p_game;

@@ -5,7 +5,7 @@ using UnityScript.Lang;
 [Serializable]
 public class PvpMatchRecordPopup : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 
 	private UIButton m_shareBtn;
 
@@ -53,7 +53,7 @@ public class PvpMatchRecordPopup : UIContainer
 
 	private string m_shareText;
 
-	public PvpMatchRecordPopup(c p_game)
+	public PvpMatchRecordPopup(GameMain p_game)
 		: base(true)
 	{
 		COLOR_R = "0xE34D63";

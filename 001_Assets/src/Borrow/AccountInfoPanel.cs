@@ -5,7 +5,7 @@ using UnityEngine;
 [System.Serializable]
 public class AccountInfoPanel : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 	private string userId;
 	private string userName;
 
@@ -18,7 +18,7 @@ public class AccountInfoPanel : UIContainer
 	private UILabel m_qyhLbl;
 	private UILabel m_accounthLbl;
 
-	public AccountInfoPanel( c p_game ) : base( true )
+	public AccountInfoPanel( GameMain p_game ) : base( true )
 	{
 		m_game = p_game;
 		this.parseFile( "UIData/AccountInfoPanel" );

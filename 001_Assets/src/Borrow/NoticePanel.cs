@@ -5,9 +5,9 @@ using Array = UnityScript.Lang.Array;
 [System.Serializable]
 public class NoticePanel : UIContainer
 { 
-	private c m_game;
+	private GameMain m_game;
 
-	public NoticePanel( c p_game ) : base( true )
+	public NoticePanel( GameMain p_game ) : base( true )
 	{
 		m_game = p_game;
 		this.parseFile( "UIData/NoticePanel" );

@@ -169,9 +169,9 @@ public class FTEPopup : UIWindow
 
     private UILabel m_focusTipsLabel;
 
-    private c m_game;
+    private GameMain m_game;
 
-    public FTEPopup(c p_game)
+    public FTEPopup(GameMain p_game)
     {
         m_isShow = true;
         m_richTag = new string[]

@@ -17,7 +17,7 @@ public class PlayoffLeaguePopup : UIWindowWithBar
 	private Array						m_playoff4 = new	Array();	
 	private Array						m_playoff8 = new Array();
 	
-	public PlayoffLeaguePopup(c p_game) : base(p_game)
+	public PlayoffLeaguePopup(GameMain p_game) : base(p_game)
 	{
 		m_leagueData = BaseService.apiData["playoffLeague"] as Hashtable;
 		m_leagueInfoVo = new BaseLeagueInfoVo();

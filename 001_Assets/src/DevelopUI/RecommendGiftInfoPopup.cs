@@ -14,8 +14,8 @@ public class RecommendGiftInfoPopup : UIWindow
     protected UIColorImage m_BGColor;
     protected UILabel m_disLabel;
     protected UIButton m_screenBG;
-    protected c m_game;
-    public RecommendGiftInfoPopup( c p_game)
+    protected GameMain m_game;
+    public RecommendGiftInfoPopup( GameMain p_game)
     {
         m_game = p_game;
         parseFile("UIData/RecommendGiftInfoPopup");

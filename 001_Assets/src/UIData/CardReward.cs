@@ -8,11 +8,11 @@ using ScriptArray = UnityScript.Lang.Array;
 [Serializable]
 public class CardRewardPopUp : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 
 	private int MAX_COUNT = 5;
 		
-	public CardRewardPopUp(c p_game, bool p_isChampion) : base(true)
+	public CardRewardPopUp(GameMain p_game, bool p_isChampion) : base(true)
 	{
 		m_game = p_game;
 		m_isChampion = p_isChampion;

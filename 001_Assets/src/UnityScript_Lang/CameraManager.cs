@@ -6,7 +6,7 @@ using UnityScript.Lang;
 [System.Serializable()]
 public class CameraManager
 {
-    public virtual  void init(c p_game)
+    public virtual  void init(GameMain p_game)
     {
         this.m_game = p_game;
         this.m_cameras = new UnityScript.Lang.Array();
@@ -56,6 +56,6 @@ public class CameraManager
     }
 
     private SimCamera m_currentCamera;
-    private c m_game;
+    private GameMain m_game;
     private UnityScript.Lang.Array m_cameras;
 }

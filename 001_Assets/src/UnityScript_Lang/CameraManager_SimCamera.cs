@@ -39,7 +39,7 @@ public class SimCamera
         set { this.m_enumerative = value; }
     }
 
-    public virtual  void init(c p_game)
+    public virtual  void init(GameMain p_game)
     {
         this.m_game = p_game;
         this.m_match = p_game.getMatch();
@@ -56,7 +56,7 @@ public class SimCamera
     }
 
     public GameObject m_camera;
-    public c m_game;
+    public GameMain m_game;
     protected Match m_match;
     protected bool m_enumerative;
 }

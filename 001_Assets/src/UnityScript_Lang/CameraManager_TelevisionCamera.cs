@@ -11,7 +11,7 @@ public class TelevisionCamera : SimCamera
         this.m_curPos = new Vector2D();
     }
 
-    public override  void init(c p_game)
+    public override  void init(GameMain p_game)
     {
         base.init(p_game);
         this.m_ball = GameObject.FindGameObjectWithTag("Basketball");

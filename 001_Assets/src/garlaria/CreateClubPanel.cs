@@ -45,7 +45,7 @@ public class CreateClubPanel : UIContainer
 
 	private UIButton m_saveBtn;
 
-	private c m_game;
+	private GameMain m_game;
 
 	private bool m_isSelected;
 
@@ -53,7 +53,7 @@ public class CreateClubPanel : UIContainer
 
 	private int m_checkedBtn;
 
-	public CreateClubPanel(c p_game)
+	public CreateClubPanel(GameMain p_game)
 		: base(true)
 	{
 		m_game = p_game;

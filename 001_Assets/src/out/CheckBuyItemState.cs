@@ -7,7 +7,7 @@ using UnityScript.Lang;
 [Serializable]
 public class CheckBuyItemState : GameAPIState
 {
-	private c m_game;
+	private GameMain m_game;
 	
 	private int m_status;
 	

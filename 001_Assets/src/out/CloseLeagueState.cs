@@ -8,7 +8,7 @@ using UnityScript.Lang;
 [Serializable]
 public class CloseLeagueState : GameAPIState
 {
-	private c m_game;
+	private GameMain m_game;
 	
 	private bool m_callFinished;
 	

@@ -9,7 +9,7 @@ using Array = UnityScript.Lang.Array;
 [Serializable]
 public class ClubDetailState : GameAPIState
 {
-	private c m_game;
+	private GameMain m_game;
 	
 	private bool m_callFinished;
 	

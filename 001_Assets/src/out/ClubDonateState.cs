@@ -7,7 +7,7 @@ using UnityScript.Lang;
 [Serializable]
 public class ClubDonateState : GameAPIState
 {
-	private c m_game;
+	private GameMain m_game;
 	
 	private bool m_callFinished;
 	
@@ -79,7 +79,7 @@ public class ClubDonateState : GameAPIState
 			ErrorPopup2 errorPopup = m_game.getUI().showScreenOver(42) as ErrorPopup2;
 			((BasePopup)errorPopup).showIcon(false);
 			((BasePopup)errorPopup).setContent(Localization.getString("TXT_OUTOF_CLUB"));
-			c game = m_game;
+			GameMain game = m_game;
 			((BasePopup)errorPopup).addCallback(new ActionCallback(() => game.handleMessage(0, GameState.GOTO_STADIUM)));
 		}
 	}

@@ -8,7 +8,7 @@ using UnityScript.Lang;
 [Serializable]
 public class ClubInteractionState : GameAPIState
 {
-	private c m_game;
+	private GameMain m_game;
 	
 	private bool m_callFinished;
 	
@@ -116,7 +116,7 @@ public class ClubInteractionState : GameAPIState
 			infoPopup = (m_game.getUI().showScreenOver(41) as InfoPopup);
 			((BasePopup)infoPopup).showIcon(false);
 			((BasePopup)infoPopup).setContent(Localization.getString("您已被踢出球会"));
-			c game = m_game;
+			GameMain game = m_game;
 			((BasePopup)infoPopup).addCallback(new ActionCallback(() => game.handleMessage(0, GameState.GOTO_STADIUM)));
 			m_callFinished = true;
 		}

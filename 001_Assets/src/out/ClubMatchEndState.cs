@@ -11,7 +11,7 @@ public class ClubMatchEndState : GameAPIState
 {
 	private Array m_cards;
 	
-	private c m_game;
+	private GameMain m_game;
 	
 	private int m_status;
 	

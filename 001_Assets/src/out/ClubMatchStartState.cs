@@ -7,7 +7,7 @@ using UnityScript.Lang;
 [Serializable]
 public class ClubMatchStartState : GameAPIState
 {
-	private c m_game;
+	private GameMain m_game;
 	
 	private bool m_callFinished;
 	

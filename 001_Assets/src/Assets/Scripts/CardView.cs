@@ -527,7 +527,7 @@ m_spinner.visible = false;
 		}
 	}
 
-	public CardView(c p_game)
+	public CardView(GameMain p_game)
 {
 	CardView cardView = this;
 	((UIContainer)this).parseFile("UIData/CardView");

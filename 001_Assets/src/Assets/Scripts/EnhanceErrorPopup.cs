@@ -7,7 +7,7 @@ public class EnhanceErrorPopup : UIWindow
 {
 	private int m_storeCategory;
 
-	private c m_game;
+	private GameMain m_game;
 
 	private UILabel m_mainText;
 
@@ -69,7 +69,7 @@ public class EnhanceErrorPopup : UIWindow
 		}
 	}
 
-	public EnhanceErrorPopup(c p_game)
+	public EnhanceErrorPopup(GameMain p_game)
 {
 	EnhanceErrorPopup enhanceErrorPopup = this;
 	m_storeCategory = 11;

@@ -125,9 +125,9 @@ public class DiscountOfferScreen : UIContainer
 
 	private StoreRevealAnimation m_rewardScreen;
 
-	private c m_game;
+	private GameMain m_game;
 
-	public DiscountOfferScreen(c p_game) : base(true)
+	public DiscountOfferScreen(GameMain p_game) : base(true)
 	{
 		this.m_game = p_game;
 		this.parseFile("UIData/DiscountOfferScreen");

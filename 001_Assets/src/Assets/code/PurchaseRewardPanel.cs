@@ -17,7 +17,7 @@ public class PurchaseRewardPanel : UIContainer
 
 	private Array m_listData;
 
-	private c m_game;
+	private GameMain m_game;
 
 	protected UIButton m_toStoreButton;
 
@@ -25,7 +25,7 @@ public class PurchaseRewardPanel : UIContainer
 
 	protected UISwipeList m_pageTable;
 
-	public PurchaseRewardPanel(c p_game) : base(true)
+	public PurchaseRewardPanel(GameMain p_game) : base(true)
 	{
 		this.m_game = p_game;
 		this.parseFile("UIData/PurchaseRewardPanel");

@@ -16,7 +16,7 @@ public class ScoutTutorialScene : BaseTutorialScene
 
     private UIContainer returnContainer;
 
-    public ScoutTutorialScene(c p_game)
+    public ScoutTutorialScene(GameMain p_game)
         : base(p_game)
     {
         m_tutorial = Tutorial.Scout;

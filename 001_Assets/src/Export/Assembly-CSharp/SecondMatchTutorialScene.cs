@@ -16,7 +16,7 @@ public class SecondMatchTutorialScene : BaseTutorialScene
 
     private UIContainer rewardContainer;
 
-    public SecondMatchTutorialScene(c p_game)
+    public SecondMatchTutorialScene(GameMain p_game)
         : base(p_game)
     {
         m_tutorial = Tutorial.FirstMatch;

@@ -20,7 +20,7 @@ public class ShoppingTutorialScene : BaseTutorialScene
 
     private UILabel despLabel;
 
-    public ShoppingTutorialScene(c p_game)
+    public ShoppingTutorialScene(GameMain p_game)
         : base(p_game)
     {
         m_tutorial = Tutorial.BuyCards;

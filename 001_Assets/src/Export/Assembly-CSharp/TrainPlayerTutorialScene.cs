@@ -20,7 +20,7 @@ public class TrainPlayerTutorialScene : BaseTutorialScene
 
     private UIContainer barContainer;
 
-    public TrainPlayerTutorialScene(c p_game)
+    public TrainPlayerTutorialScene(GameMain p_game)
         : base(p_game)
     {
         m_tutorial = Tutorial.TrainPlayer;

@@ -29,7 +29,7 @@ public class AllCardScreen : UIEADBarWindow
 	
 	private   UISwipeList m_pageTable ;
 	
-	public AllCardScreen(c p_game) : base(p_game)
+	public AllCardScreen(GameMain p_game) : base(p_game)
 	{
 		parseFile( "UIData/AllCardScreen" );
 		name = ("AllCardScreen");

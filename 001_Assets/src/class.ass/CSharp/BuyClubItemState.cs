@@ -6,7 +6,7 @@ using Boo.Lang.Runtime;
 [System.Serializable]
 public class BuyClubItemState : GameAPIState
 {
-	private c m_game;
+	private GameMain m_game;
 	private UnityScript.Lang.Array m_cards;
 	private bool m_callFinished;
 	private StoreRevealAnimation m_rewardScreen;

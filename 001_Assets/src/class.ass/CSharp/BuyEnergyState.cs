@@ -7,7 +7,7 @@ using Boo.Lang.Runtime;
 public class BuyEnergyState : GameAPIState
 {
 	private bool m_callFinished;
-	private c m_game;
+	private GameMain m_game;
 	private int m_status;
 	public BuyEnergyState()
 	{

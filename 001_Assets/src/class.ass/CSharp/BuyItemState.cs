@@ -9,7 +9,7 @@ public class BuyItemState : GameAPIState
 	private int m_itemId;
 	private UnityScript.Lang.Array m_cards;
 	private StoreRevealAnimation m_rewardScreen;
-	private c m_game;
+	private GameMain m_game;
 	private int m_status = 0;
 	private bool m_callFinished;
 	private bool m_fteBuyCard;

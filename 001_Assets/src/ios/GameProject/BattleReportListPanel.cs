@@ -7,13 +7,13 @@ using UnityScript.Lang;
 [Serializable]
 public class BattleReportListPanel : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 
 	private UISwipeListVertical m_swipeList;
 
 	private int m_type;
 
-	public BattleReportListPanel(c p_game, UnityScript.Lang.Array p_reports) : base(true)
+	public BattleReportListPanel(GameMain p_game, UnityScript.Lang.Array p_reports) : base(true)
 	{
 		BattleReportListPanel battleReportListPanel = this;
 		this.m_game = p_game;

@@ -7,11 +7,11 @@ using UnityScript.Lang;
 [Serializable]
 public class MessageListPanel : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 
 	private UISwipeListVertical m_swipeList;
 
-	public MessageListPanel(c p_game, UnityScript.Lang.Array p_messages) : base(true)
+	public MessageListPanel(GameMain p_game, UnityScript.Lang.Array p_messages) : base(true)
 	{
 		MessageListPanel messageListPanel = this;
 		this.m_game = p_game;

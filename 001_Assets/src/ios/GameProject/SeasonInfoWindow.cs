@@ -6,9 +6,9 @@ using UnityScript.Lang;
 [Serializable]
 public class SeasonInfoWindow : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 
-	public SeasonInfoWindow(c p_game) : base(true)
+	public SeasonInfoWindow(GameMain p_game) : base(true)
 	{
 		SeasonInfoWindow seasonInfoWindow = this;
 		this.m_game = p_game;

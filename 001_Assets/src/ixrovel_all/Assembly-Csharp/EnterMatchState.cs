@@ -6,7 +6,7 @@ public class EnterMatchState : GameState
 	public override void enter(GameController p_gameController)
 	{
 		base.enter(p_gameController);
-		c game = p_gameController.game;
+		GameMain game = p_gameController.game;
 		UILayer uI = game.getUI();
 		uI.fadeInMatchUI();
 		uI.showScreenOver(63);
@@ -41,7 +41,7 @@ public class EnterMatchState : GameState
 		string text = p_gameController.takeState(GameState.ENTER_MATCH_STATE);
 		if (null != text)
 		{
-			c game = p_gameController.game;
+			GameMain game = p_gameController.game;
 			UILayer uI = game.getUI();
 
 			if (game.getMatch().isPvp)

@@ -23,7 +23,7 @@ public class InMatchState : GameState
 	public override void update(GameController p_gameController, int p_time)
 	{
 		base.update(p_gameController, p_time);
-		c game = p_gameController.game;
+		GameMain game = p_gameController.game;
 		Match match = game.getMatch();
 		MessageDispatcher instance = MessageDispatcher.getInstance();
 		double num = p_time * s_timeStepReciprocal;
@@ -52,7 +52,7 @@ public class InMatchState : GameState
 		return;
 	}
 
-	public virtual void updateUI(double p_delta, bool p_isSimulating, c p_game)
+	public virtual void updateUI(double p_delta, bool p_isSimulating, GameMain p_game)
 	{
 		p_game.getMatch().timeBar.update(p_delta);
 		return;

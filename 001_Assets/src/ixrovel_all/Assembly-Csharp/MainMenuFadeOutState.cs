@@ -7,7 +7,7 @@ public class MainMenuFadeOutState : GameState
 	public override void enter(GameController p_gameController)
 	{
 		base.enter(p_gameController);
-		c game = p_gameController.game;
+		GameMain game = p_gameController.game;
 		UILayer uI = game.getUI();
 		uI.fadeOut();
 		m_time = 0;

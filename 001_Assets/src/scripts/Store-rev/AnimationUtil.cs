@@ -4,7 +4,7 @@ using UnityScript.Lang;
 [System.Serializable]
 public class AnimationUtil
 {
-	public static void showRewardPopup(c p_game, bool p_revealCards, Boo.Lang.ICallable p_callback, Hashtable p_rewards)
+	public static void showRewardPopup(GameMain p_game, bool p_revealCards, Boo.Lang.ICallable p_callback, Hashtable p_rewards)
 	{
 		Array cards = p_rewards[RewardType.Cards] as Array;
 		if (p_revealCards && cards.length > 0)

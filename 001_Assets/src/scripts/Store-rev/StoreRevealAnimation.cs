@@ -22,7 +22,7 @@ public class StoreRevealAnimation : UIContainer
     private UISprite m_sprite;
     private Array m_array;
     private UICardV2 m_uiCard;
-    private c m_game;
+    private GameMain m_game;
     private Hashtable m_timingData;
     private bool m_hasBoosts;
     private int m_boostNum;
@@ -33,7 +33,7 @@ public class StoreRevealAnimation : UIContainer
     private int m_energyNum;
     private bool m_disposed;
 
-    public StoreRevealAnimation(c p_game)
+    public StoreRevealAnimation(GameMain p_game)
         : base(true)
     {
         this.m_game = p_game;

@@ -13,7 +13,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
     private UIContainer barContainer;
 
     // Constructor
-    public EvolvePlayerTutorialScene(c p_game) : base(p_game)
+    public EvolvePlayerTutorialScene(GameMain p_game) : base(p_game)
     {
         this.m_tutorial = Tutorial.EvolvePlayer;
         this.m_cata = "C9";
@@ -232,7 +232,7 @@ public class EvolvePlayerTutorialScene : BaseTutorialScene
 public class FinishTutorialScene : BaseTutorialScene
 {
     // Constructor
-    public FinishTutorialScene(c p_game) : base(p_game)
+    public FinishTutorialScene(GameMain p_game) : base(p_game)
     {
         this.m_tutorial = Tutorial.Finish;
         this.m_cata = "C14";
@@ -287,7 +287,7 @@ public class FirstMatchTutorialScene : BaseTutorialScene
     private float m_angle;
 
     // Constructor
-    public FirstMatchTutorialScene(c p_game) : base(p_game)
+    public FirstMatchTutorialScene(GameMain p_game) : base(p_game)
     {
         this.m_tutorial = Tutorial.FirstMatch;
         this.m_cata = "C5";
@@ -740,7 +740,7 @@ public class GiftPackTutorialScene : BaseTutorialScene
     private UIContainer bottomContainer;
 
     // Constructor
-    public GiftPackTutorialScene(c p_game) : base(p_game)
+    public GiftPackTutorialScene(GameMain p_game) : base(p_game)
     {
         this.m_tutorial = Tutorial.GiftPack;
         this.m_cata = "C13";

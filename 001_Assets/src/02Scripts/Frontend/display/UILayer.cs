@@ -11,7 +11,7 @@ public class UILayer : UIContainer
 {
 	private int m_orientation = 0;
 	// refer
-	private c m_game;
+	private GameMain m_game;
 	private UIContainer m_underLayer = null;
 	private UIContainer m_currentLayer = null;
 	private UIContainer m_overLayer = null;
@@ -23,7 +23,7 @@ public class UILayer : UIContainer
 
 	private bool m_withWish = false;
 	private UIImage m_checkBoxYes = null;
-    public UILayer(c p_game)
+    public UILayer(GameMain p_game)
             : base(true) // strict on
     {
         name = "uilayer";

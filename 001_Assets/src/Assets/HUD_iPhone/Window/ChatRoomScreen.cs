@@ -36,7 +36,7 @@ public class ChatRoomScreen : UIWindowWithBar
 	private UISwipeListVertical m_pageTable;
 	private UIContainer m_contentWrap;
 
-	public ChatRoomScreen(c p_game) : base(p_game)
+	public ChatRoomScreen(GameMain p_game) : base(p_game)
 	{
 		BGAlpha = 0.6f;
 		parseFile("UIData/ChatRoomScreen");

@@ -41,7 +41,7 @@ public class ChooseCardPopup : UIEADBarWindow
         }
     }
 
-    public ChooseCardPopup(c p_game) : base(p_game)
+    public ChooseCardPopup(GameMain p_game) : base(p_game)
     {
         ChooseCardPopup r = this;
         m_selected = new Hashtable();

@@ -62,7 +62,7 @@ public class ChooseClubSellCardPopup : UIWindowWithBar
         }
     }
 
-    public ChooseClubSellCardPopup(c p_game) : base(p_game)
+    public ChooseClubSellCardPopup(GameMain p_game) : base(p_game)
     {
         ChooseClubSellCardPopup c = this;
         m_minPrice = 100000;

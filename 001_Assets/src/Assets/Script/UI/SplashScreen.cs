@@ -14,7 +14,7 @@ public class SplashScreen : UIContainer {
     private int m_hintIndex;
     private System.Collections.Hashtable m_hintLevels;
     private UILabel m_hints;
-    private c m_game;
+    private GameMain m_game;
     private UIMeterFill m_meter;
     private UIImage m_touch;
     private UIImage m_meterOut;
@@ -53,7 +53,7 @@ public class SplashScreen : UIContainer {
     private bool m_AE_tsts = true;
     private string BMTEST_PATH = "Data/bmTestServer";
 
-	public SplashScreen(c p_game) : base(true)
+	public SplashScreen(GameMain p_game) : base(true)
     {
 		this.m_game = p_game;
 		

@@ -1,7 +1,7 @@
 [System.Serializable]
 public class UpgradeConditionPopUp : UIContainer
 {
-    private c m_game;
+    private GameMain m_game;
     private UIButton m_levelUpBtn;
     private UILabel m_oldClubLevel;
     private UILabel m_oldTeamNum;
@@ -21,7 +21,7 @@ public class UpgradeConditionPopUp : UIContainer
     private int m_upgradePopularityNum;
     private int m_addTeamMum;
 
-    public UpgradeConditionPopUp(c p_game) : base(true)
+    public UpgradeConditionPopUp(GameMain p_game) : base(true)
     {
         m_game = p_game;
         this.parseFile("UIData/UpgradeConditionPopUp");

@@ -7,7 +7,7 @@ using UnityScript.Lang;
 [Serializable]
 public class ClubInteractionPopUp : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 
 	private UIButton m_resetBtn;
 
@@ -43,7 +43,7 @@ public class ClubInteractionPopUp : UIContainer
 
 	private long m_totalTime;
 
-	public ClubInteractionPopUp(c p_game)
+	public ClubInteractionPopUp(GameMain p_game)
 		: base(true)
 	{
 		ClubInteractionPopUp clubInteractionPopUp = this;

@@ -25,7 +25,7 @@ public class UserRewardScreen : UIEADBarWindow {
 	protected float m_taskOrgHeight;
 	protected UISwipeArea m_taskSwipArea;
 	protected bool m_fte;
-	public UserRewardScreen(c p_game) : base(p_game) {
+	public UserRewardScreen(GameMain p_game) : base(p_game) {
 		parseFile("UIData/UserRewardScreen");
 		name = "UserRewardScreen";
 		_setupLocal();

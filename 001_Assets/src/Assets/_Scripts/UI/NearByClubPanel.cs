@@ -8,7 +8,7 @@ public class NearByClubPanel:UIContainer
 {	
 	UISwipeListVertical m_pageTable;
 	
-	c m_game;
+	GameMain m_game;
 	
 	float m_orgWidth;
 	float m_orgHeight;
@@ -20,7 +20,7 @@ public class NearByClubPanel:UIContainer
 	
 		
 	
-	public NearByClubPanel(c p_game):base(true)
+	public NearByClubPanel(GameMain p_game):base(true)
 	{
 		m_game = p_game;
 		parseFile("UIData/NearByClubPanel");

@@ -10,14 +10,14 @@ public class PushClubCoinPanel:UIContainer
 	UILabel m_myContributionlbl;
 	UIPageTable m_pageTable;
 	
-	c m_game;
+	GameMain m_game;
 	
 	Array m_donates;
 	int m_maxDonatestimes;
 	int m_remainDonatestimes;
 	
 	
-	public PushClubCoinPanel(c p_game):base(true)
+	public PushClubCoinPanel(GameMain p_game):base(true)
 	{
 		m_game = p_game;
 		parseFile("UIData/PushClubCoinPanel");

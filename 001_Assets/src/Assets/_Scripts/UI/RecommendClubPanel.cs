@@ -13,7 +13,7 @@ public class RecommendClubPanel:UIContainer
 {		
 	UISwipeListVertical m_pageTable;
 	
-	c m_game;
+	GameMain m_game;
 	
 	float m_orgWidth;
 	float m_orgHeight;
@@ -37,7 +37,7 @@ public class RecommendClubPanel:UIContainer
 	long m_totalTime;
 	
 	
-	public RecommendClubPanel(c p_game):base(true)
+	public RecommendClubPanel(GameMain p_game):base(true)
 	{
 		m_game = p_game;
 		parseFile("UIData/RecommendClubPanel");

@@ -71,9 +71,9 @@ public class Match : UnityEngine.ScriptableObject
 
     private bool m_isPvp = false;
     private bool m_isPControl = true;
-    private c m_game;
+    private GameMain m_game;
 
-    public void construct(c p_game)
+    public void construct(GameMain p_game)
     {
         m_game = p_game;
         m_phase = STATE_IDLE;
@@ -890,7 +890,7 @@ public class Match : UnityEngine.ScriptableObject
         }
     }
    
-    public c game
+    public GameMain game
     {
         get { return m_game; }
     }

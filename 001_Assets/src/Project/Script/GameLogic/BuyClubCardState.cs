@@ -13,7 +13,7 @@ public class BuyClubCardState : GameAPIState
 	public BuyClubCardState ()
 	{
 	}
-	private c m_game;
+	private GameMain m_game;
     private UnityScript.Lang.Array m_cards;
     private bool m_callFinished;
     private StoreRevealAnimation m_rewardScreen;

@@ -12,7 +12,7 @@ public class WorldMapScreen : UIWindowWithBar
 	private UIContainer m_seasonContainer;
 	private bool m_fte;
 
-	public WorldMapScreen(c p_game) : base(p_game)
+	public WorldMapScreen(GameMain p_game) : base(p_game)
 	{
 		m_leagueList = BaseService.apiData["leagueList"] as ArrayList;
 		showPolish = false;

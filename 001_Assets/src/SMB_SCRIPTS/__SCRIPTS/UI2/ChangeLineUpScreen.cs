@@ -33,7 +33,7 @@ public class ChangeLineUpScreen : UIWindowWithBar {
 	private bool m_fteTrain = false;
 
 	//-------------------------------------------------------------------------
-	public ChangeLineUpScreen( c p_game ):base( p_game ) {
+	public ChangeLineUpScreen( GameMain p_game ):base( p_game ) {
 		parseFile("UIData/ChangeLineUpScreen");
 		name = "ChangeLineUpScreen";
 		

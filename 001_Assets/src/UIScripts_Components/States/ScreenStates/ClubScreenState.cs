@@ -3,7 +3,7 @@ using System;
 [Serializable]
 public class ClubScreenState : GameState
 {
-    private c m_game;
+    private GameMain m_game;
 
     public ClubScreenState()
     {

@@ -5,7 +5,7 @@ using UnityScript.Lang;
 [Serializable]
 public class NotEnoughCoinsState : GameState
 {
-    private c m_game;
+    private GameMain m_game;
 
     private EnhanceErrorPopup m_screen;
 

@@ -6,7 +6,7 @@ using UnityScript.Lang;
 [Serializable]
 public class NotEnoughDiamondsState : GameState
 {
-    private c m_game;
+    private GameMain m_game;
 
     private EnhanceErrorPopup m_screen;
 

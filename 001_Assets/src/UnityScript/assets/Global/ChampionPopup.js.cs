@@ -3,14 +3,14 @@ using Boo.Lang;
 public class ChampionPopup : UIWindow {
     protected ICallable m_callback;
     
-    protected c m_game;
+    protected GameMain m_game;
     protected UILabel m_contentLabel;
     
 //==============================================================================
 // LIFECYCLE
 //==============================================================================
 
-    public ChampionPopup(c p_game) {
+    public ChampionPopup(GameMain p_game) {
         m_game = p_game;
 
         parseFile("UIData/ChampionPopup");        

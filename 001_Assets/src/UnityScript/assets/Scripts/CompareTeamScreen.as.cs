@@ -2,7 +2,7 @@ using System.Collections;
 using Array = UnityScript.Lang.Array;
 
 public class CompareTeamScreen : UIWindow {
-    private c m_game;
+    private GameMain m_game;
     private Match m_match;
 
     private BaseTeamVo2 homeTeam;
@@ -11,7 +11,7 @@ public class CompareTeamScreen : UIWindow {
     private Array homeCards;
     private Array awayCards;
     
-    public CompareTeamScreen (c p_game) {
+    public CompareTeamScreen (GameMain p_game) {
         m_game = p_game;
         m_match = m_game.getMatch();
 

@@ -8,7 +8,7 @@ public class MatchBuyBoostScreen : UIContainer {
 	
 	protected int m_currentDiamond;
 	
-	protected c m_game;
+	protected GameMain m_game;
 
 	protected UIButton m_diamondConfirm;
 	protected UIButton m_cancel;
@@ -16,7 +16,7 @@ public class MatchBuyBoostScreen : UIContainer {
 	protected UILabel m_bootsNumLabel;
 	protected UILabel m_diamondConfirmLabel;
 	
-	public MatchBuyBoostScreen(c p_game) : base(true) {
+	public MatchBuyBoostScreen(GameMain p_game) : base(true) {
 		m_game = p_game;
 
 		parseFile("UIData/MatchBuyBoostScreen");

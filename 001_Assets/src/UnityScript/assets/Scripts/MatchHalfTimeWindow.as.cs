@@ -11,9 +11,9 @@ public class MatchHalfTimeWindow : UIWindow {
 	
 	protected UISwipeList m_pageTable;
 	
-	protected c m_game;
+	protected GameMain m_game;
 	
-	public MatchHalfTimeWindow (c p_game) {
+	public MatchHalfTimeWindow (GameMain p_game) {
 		m_game = p_game;
 		
 		parseFile("UIData/MatchHalftimeWindow");

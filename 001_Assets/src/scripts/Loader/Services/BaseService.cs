@@ -8,7 +8,7 @@ public class BaseService : IService
      * 变量只是作为工具的
      */
     public static Hashtable apiData = new Hashtable();
-    public c game = null;
+    public GameMain game = null;
 
     /*state variable
      * 变量作为状态，在系统运行状态中进行切换

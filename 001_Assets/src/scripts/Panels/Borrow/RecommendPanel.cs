@@ -11,13 +11,13 @@ public class RecommendPanel : UIContainer
 
 	private Array m_listData;
 
-	private c m_game;
+	private GameMain m_game;
 
 	protected UIButton m_toStoreButton;
 	protected UILabel m_currentLbl;
 	protected UISwipeList m_pageTable;
 
-	public RecommendPanel( c p_game ) : base( true )
+	public RecommendPanel( GameMain p_game ) : base( true )
 	{
 		m_game = p_game;
 		this.parseFile( "UIData/RecommendPanel" );

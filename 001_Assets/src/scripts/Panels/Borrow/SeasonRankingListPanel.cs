@@ -4,7 +4,7 @@ using Array = UnityScript.Lang.Array;
 [System.Serializable]
 public class SeasonRankingListPanel : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 	private int m_tabIndex = -1; 
 	private UILayer m_uiLayer;
 	
@@ -15,7 +15,7 @@ public class SeasonRankingListPanel : UIContainer
 
 	private int m_paramType = -1;
 
-	public SeasonRankingListPanel( c p_game ) : base( true )
+	public SeasonRankingListPanel( GameMain p_game ) : base( true )
 	{
 		m_game = p_game;
 		this.parseFile("UIData/TopPlayerListPanel");

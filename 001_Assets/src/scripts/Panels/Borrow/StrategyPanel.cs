@@ -5,9 +5,9 @@ public class StrategyPanel : UIContainer
 {
 	private UIButton m_strategyBtn;
 	private UIButton m_helpBtn;
-	private c m_game;
+	private GameMain m_game;
 
-	public StrategyPanel( c p_game ) : base( true )
+	public StrategyPanel( GameMain p_game ) : base( true )
 	{
 		m_game = p_game;
 		this.parseFile( "UIData/StrategyPanel" );

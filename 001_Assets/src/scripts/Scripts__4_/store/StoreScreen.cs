@@ -191,7 +191,7 @@ public class StoreScreen : UIEADBarWindow
         }
     }
 
-    public StoreScreen(c p_game) : base(p_game)
+    public StoreScreen(GameMain p_game) : base(p_game)
     {
         parseFile("UIData/StoreMain");
         name = "storeScreen";

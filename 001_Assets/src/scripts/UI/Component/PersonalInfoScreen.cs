@@ -13,7 +13,7 @@ public class PersonalInfoScreen : UIWindowWithBar
 {
 	private float m_originalY;
 	private UIPageTable m_achievementTable;
-	public PersonalInfoScreen (c p_game) : base(p_game)
+	public PersonalInfoScreen (GameMain p_game) : base(p_game)
 	{
 		PersonalInfoScreen self = this;
 		this.parseFile("UIData/PersonalInfoScreen");
@@ -261,7 +261,7 @@ public class PersonalInfoScreen : UIWindowWithBar
 [System.Serializable]
 public class AnimationWordsPopup : UIWindow
 {
-	private c m_game;
+	private GameMain m_game;
 	private UIButton m_screenBG;
 	private ICallable m_closeCallback;
 	private UIButton m_startBtn;
@@ -270,7 +270,7 @@ public class AnimationWordsPopup : UIWindow
 	[NonSerialized]
 	public static bool s_textStopAtMiddle = false;
 
-	public AnimationWordsPopup (c p_game)
+	public AnimationWordsPopup (GameMain p_game)
 	{
 		AnimationWordsPopup self = this;
 		this.m_game = p_game;
@@ -351,12 +351,12 @@ public class AnimationWordsPopup : UIWindow
 [System.Serializable]
 public class BasePopup : UIWindow
 {
-	protected c m_game;
+	protected GameMain m_game;
 	protected UIButton m_closeButton;
 	protected UILabel m_closeLabel;
 	protected UIImageLabel m_contentLabel;
 	protected bool m_showIcon = true;
-	public BasePopup (c p_game)
+	public BasePopup (GameMain p_game)
 	{
 		this.m_game = p_game;
 		this.parseFile("UIData/BasePopup");
@@ -419,7 +419,7 @@ public class BuyEnergyPopup : UIEADBarWindow
 	public bool isToLanding = false;
 	private UnityScript.Lang.Array m_vipCanBuy;
 	private bool m_clickable = true;
-	public BuyEnergyPopup (c p_game) : base(p_game)
+	public BuyEnergyPopup (GameMain p_game) : base(p_game)
 	{
 		BuyEnergyPopup self = this;
 		this.m_vipCanBuy = new UnityScript.Lang.Array(2, 3, 4, 5, 6, 7, 8, 9);

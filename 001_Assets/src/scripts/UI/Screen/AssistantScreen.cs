@@ -82,7 +82,7 @@ public class AssistantScreen : UIEADBarWindow
 
 	private bool m_fte2 = false;
 
-	public AssistantScreen (c p_game) : base(p_game)
+	public AssistantScreen (GameMain p_game) : base(p_game)
 	{
 		parseFile("UIData/AssistantScreen");
 		name = "AssistantScreen";

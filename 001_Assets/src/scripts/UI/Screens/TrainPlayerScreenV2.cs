@@ -67,7 +67,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
     private bool m_fte;
     private bool m_fteTrain;
     
-    public TrainPlayerScreenV2(c p_game) : base(p_game)
+    public TrainPlayerScreenV2(GameMain p_game) : base(p_game)
     {
         showPolish = false;
         parseFile("UIData/TrainPlayerScreenV2");
@@ -188,9 +188,9 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
     private void toCardContorl()
     {
         if(prevScreen != string.Empty)
-            m_game.handleMessage((int)c.eInternalMessages.STATE, prevScreen);
+            m_game.handleMessage((int)GameMain.eInternalMessages.STATE, prevScreen);
         else
-            m_game.handleMessage((int)c.eInternalMessages.STATE, GameState.GOTO_CARDCONTROL);
+            m_game.handleMessage((int)GameMain.eInternalMessages.STATE, GameState.GOTO_CARDCONTROL);
         dispose();
     }
 
@@ -401,7 +401,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
             apiData["cardOne"] = m_selectCard;
             apiData["feedCardMap"] = m_selectFeedCardMap;
             apiData["withWish"] = m_withWish;
-            m_game.handleMessage((int)c.eInternalMessages.STATE, GameState.TRAIN_CARD);
+            m_game.handleMessage((int)GameMain.eInternalMessages.STATE, GameState.TRAIN_CARD);
             m_clickable = false;
         }
     }
@@ -760,7 +760,7 @@ public class TrainPlayerScreenV2 : UIEADBarWindow
         BaseService.apiData.Clear();
         BaseService.apiData["storeCategory"] = Convert.ToInt32(eStoreCategories.TRAINING);
         UIWindowWithBar.s_backState = GameState.GOTO_TRAINPLAYER;
-        m_game.handleMessage((int)c.eInternalMessages.STATE, GameState.GOTO_STORE);
+        m_game.handleMessage((int)GameMain.eInternalMessages.STATE, GameState.GOTO_STORE);
     }
     
     public virtual void refreshCards()

@@ -14,7 +14,7 @@ public class LineupScreen : UIWindowWithBar  {
 	private bool m_fte = false;
 	private bool m_fteTrain = false;
 	
-	public LineupScreen (c p_game) : base(p_game) {
+	public LineupScreen (GameMain p_game) : base(p_game) {
 		LineupScreen t = this;
 
 		((UIContainer)t).parseFile ("UIData/LineupScreen");

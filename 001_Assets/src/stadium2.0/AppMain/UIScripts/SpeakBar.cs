@@ -3,7 +3,7 @@ using Boo.Lang;
 
 [System.Serializable]
 public class SpeakBar : UIContainer {
-	c m_game; // game main method
+	GameMain m_game; // game main method
 
 	UILabel m_contentLabel;	
 	UIImage m_speaker;
@@ -38,7 +38,7 @@ public class SpeakBar : UIContainer {
 	private UnityScript.Lang.Array m_proMessage;
 	private int m_proMessageFetch = 0;
 
-	public SpeakBar (c p_game, bool p_first) : base(true){
+	public SpeakBar (GameMain p_game, bool p_first) : base(true){
 		m_game = p_game;
 		this.name = "speakBar";
 		this.parseFile("UIData/SpeakBar");

@@ -6,12 +6,12 @@ using UnityEngine;
 [System.Serializable]
 public class TrainingBalls : UIContainer {
 	UISprite m_lastAnimation;
-	c m_game;
+	GameMain m_game;
 	int m_ballTotal;
 	UIPageTable m_table;
 	List<bool> m_activeList;
 	
-	public TrainingBalls (c p_game): base(true){
+	public TrainingBalls (GameMain p_game): base(true){
 		m_game = p_game;
 		this.parseFile("UIData/TrainingBalls");
 

@@ -4,9 +4,9 @@ using UnityEngine;
 
 [System.Serializable]
 public class TrainingFooter : UIContainer {
-	c m_game;
+	GameMain m_game;
 	
-	public TrainingFooter (c p_game): base(true){
+	public TrainingFooter (GameMain p_game): base(true){
 		m_game = p_game;
 		
 		this.parseFile("UIData/TrainingFooter");

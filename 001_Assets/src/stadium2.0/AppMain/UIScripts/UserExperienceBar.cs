@@ -12,14 +12,14 @@ public class UserExperienceBar : UIContainer {
 	int m_currentExp;
 	
 	bool m_tweening = false;
-	c m_game;
+	GameMain m_game;
 	UIMeterFill m_expectMeter;
 	UIImage m_meterOut;
 	UIMeterFill m_meter;
 	UILabel m_levelMax;
 	bool m_fteTrain = false;
 		
-	public UserExperienceBar (UIMeterFill p_expectMeter, UIImage p_levelOut , UIMeterFill p_levelBar, c p_game, UILabel p_levelMax): base(true){
+	public UserExperienceBar (UIMeterFill p_expectMeter, UIImage p_levelOut , UIMeterFill p_levelBar, GameMain p_game, UILabel p_levelMax): base(true){
 		m_expectMeter = p_expectMeter;
 		m_meterOut = p_levelOut;
 		m_meter = p_levelBar;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class UserLevelBar : UIContainer {
-	c m_game;		
+	GameMain m_game;		
 	UILabel m_label;
 	UIImage m_meterOut;
 	UIMeterFill m_meter;
@@ -18,7 +18,7 @@ public class UserLevelBar : UIContainer {
 	
 	UserV2 m_user;	
 
-	public UserLevelBar (UILabel p_levelCount, UIImage p_levelOut , UIMeterFill p_levelBar, UserV2 p_user, c p_game, UILabel p_levelMax): base(true){		
+	public UserLevelBar (UILabel p_levelCount, UIImage p_levelOut , UIMeterFill p_levelBar, UserV2 p_user, GameMain p_game, UILabel p_levelMax): base(true){		
 		m_label = p_levelCount;
 		m_meterOut = p_levelOut;
 		m_meter = p_levelBar;

@@ -5,7 +5,7 @@ using UnityEngine;
 [Serializable]
 public class StadiumScreen : UIWindow
 {
-	c m_game;
+	GameMain m_game;
 	PhotoFlash m_flash;
 	
 	[NonSerialized]
@@ -29,7 +29,7 @@ public class StadiumScreen : UIWindow
 	bool m_fteFinish;
 	#endregion
 	
-	public StadiumScreen( c p_game ) : base()
+	public StadiumScreen( GameMain p_game ) : base()
 	{
 		m_game = p_game;
 		

@@ -15,7 +15,7 @@ public class GestureLayer : UIContainer
     private GestureParser m_gesture = null;
     private bool m_mouseDown;
     private Vector2 m_cache = new Vector2();
-    public GestureLayer(c p_game)
+    public GestureLayer(GameMain p_game)
             : base(true) // strict on
     {
         m_rootView = p_game.getRoot3D();

@@ -5,11 +5,11 @@ using Object=UnityEngine.Object;
 [System.Serializable]
 public class CircleTagLayer : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 	private Texture2D m_buttonTexture;
 	private Texture2D m_completeTexture;
 	
-	public CircleTagLayer(c p_game) : base(true)
+	public CircleTagLayer(GameMain p_game) : base(true)
 	{
 		m_game = p_game;
 		m_buttonTexture = Resources.Load("UIData/dummy") as Texture2D;

@@ -16,7 +16,7 @@ private static int s_leagueId = 0;
 [System.NonSerialized]
 private static int s_rating = 0;
 
-public LeagueInfoPopup(c p_game) : base (p_game) {
+public LeagueInfoPopup(GameMain p_game) : base (p_game) {
 m_leagueData = ((System.Collections.Hashtable)BaseService.apiData["leagueInfo"]);
 m_leagueInfoVo = new BaseLeagueInfoVo();
 showPolish = false;

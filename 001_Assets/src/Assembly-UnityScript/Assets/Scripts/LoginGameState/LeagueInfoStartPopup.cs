@@ -9,7 +9,7 @@ private Boo.Lang.ICallable m_onWindowClose;
 private System.Collections.Hashtable m_leagueData;
 private bool m_fteFristMatch = false;
 
-public LeagueInfoStartPopup(c p_game) : base (p_game) {
+public LeagueInfoStartPopup(GameMain p_game) : base (p_game) {
 m_leagueData = ((System.Collections.Hashtable)BaseService.apiData["leagueInfo"]);
 m_leagueInfoVo = new BaseLeagueInfoVo();
 showPolish = false;

@@ -9,7 +9,7 @@ private float m_nextTime;
 private UILabel m_loadTips;
 private UIColorImage m_BGColor;
 
-public LoadingPopupV2(c p_game) {
+public LoadingPopupV2(GameMain p_game) {
 m_speed = 0.2f;
 parseFile("UIData/LoadingPopupV2");
 name = "LoadSpinner";

@@ -8,7 +8,7 @@ private UILabel m_contentLbl;
 private UILabel m_senderLbl;
 private UILabel m_dateLbl;
 
-public MessageDetailPopup(c p_game) : base (p_game) {
+public MessageDetailPopup(GameMain p_game) : base (p_game) {
 m_message = new System.Collections.Hashtable();
 showPolish = false;
 parseFile("UIData/MessageDetailPopup");

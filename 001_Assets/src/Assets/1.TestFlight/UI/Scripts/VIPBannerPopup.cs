@@ -10,7 +10,7 @@ public class VIPBannerPopup : UIWindow
     [NonSerialized]
     public static  long s_vipBannerLeftTime = 172800L;
 	private UISwipeList m_pageTable;
-	private c m_game;
+	private GameMain m_game;
 	private UIButton m_point1;
 	private UIButton m_point2;
 	private string HOVER;
@@ -34,7 +34,7 @@ public class VIPBannerPopup : UIWindow
 	private float m_autoSildeCount;
 	private int m_currPage;
 	private bool m_fte;
-	public VIPBannerPopup(c p_game)
+	public VIPBannerPopup(GameMain p_game)
     {
         HOVER = "Reward/point_hover";
         NORMAL = "Reward/point";

@@ -4,13 +4,13 @@ using UnityEngine;
 [Serializable()]
 public class BaseTutorialScene
 {
-	protected c m_game;
+	protected GameMain m_game;
 	protected Tutorial m_tutorial;
 	protected int m_step;
 	protected FTEPopup m_dialog;
 	protected string m_cata;
 
-	public BaseTutorialScene(c p_game)
+	public BaseTutorialScene(GameMain p_game)
 	{
 		m_cata = "C0";
 		m_game = p_game;

@@ -19,7 +19,7 @@ public class TutorialController
     [NonSerialized] static public bool 		showSkip=false;
     [NonSerialized] static public int 		skipFlag		=0;
 	[NonSerialized] static private TutorialController	instance	=null;
-    private c m_game = null;
+    private GameMain m_game = null;
     private bool m_enable = true;
     private Tutorial m_status = Tutorial.None;
     private int m_savedStatus = 0;
@@ -29,7 +29,7 @@ public class TutorialController
     
 	public TutorialController(){}
 	
-	static public void init(c p_game)
+	static public void init(GameMain p_game)
     {
 		if(instance==null)
         {

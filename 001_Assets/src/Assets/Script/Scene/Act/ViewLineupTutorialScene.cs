@@ -15,7 +15,7 @@ public class ViewLineupTutorialScene: BaseTutorialScene
     private UIContainer barContainer = null;
     private UIContainer compareContainer = null;
     
-    public ViewLineupTutorialScene(c p_game): base(p_game)
+    public ViewLineupTutorialScene(GameMain p_game): base(p_game)
     {
         m_tutorial = Tutorial.ViewLineup;
         

@@ -11,14 +11,14 @@ public class DebugDataView : MatchHUD {
     [NonSerialized]
     private static int TEXT_SIZE = 12;
     // Delegate to the controller for all logic
-    public c                 m_game;
+    public GameMain                 m_game;
     public GUIStyle     m_style;
 
     public GUIStyle m_styleO;
     public GUIStyle m_style2;
     public GUIStyle m_styleO2;
 
-    public DebugDataView(c p_game):base(true) {
+    public DebugDataView(GameMain p_game):base(true) {
         m_game = p_game;
 
         m_style = createStyle(TextAnchor.MiddleCenter, Color.black);

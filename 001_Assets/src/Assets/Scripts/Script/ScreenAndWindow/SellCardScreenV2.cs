@@ -35,7 +35,7 @@ public class SellCardScreenV2 : UIEADBarWindow
 	private Array m_cards;
 	private bool exsistPlayerCard;
 	
-	public SellCardScreenV2(c p_game) : base(p_game)
+	public SellCardScreenV2(GameMain p_game) : base(p_game)
 	{
 		m_flipped = new Hashtable();
 		m_selected = new Hashtable();

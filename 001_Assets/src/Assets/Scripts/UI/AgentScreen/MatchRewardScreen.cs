@@ -7,7 +7,7 @@ using UnityScript.Lang;
 [Serializable]
 public class MatchRewardScreen : UIWindow
 {
-	private c m_game;
+	private GameMain m_game;
 	private Match match;
 	private UserV2 user;
 	private Wallet wallet;
@@ -35,7 +35,7 @@ public class MatchRewardScreen : UIWindow
 	[NonSerialized]
 	public static int s_opponentId;
 
-	public MatchRewardScreen(c p_game) : base()
+	public MatchRewardScreen(GameMain p_game) : base()
 	{
 		this.m_game = p_game;
 		((UIContainer)this).parseFile("UIData/MatchRewardScreen");

@@ -6,7 +6,7 @@ using Boo.Lang;
 [System.Serializable]
 public class BeforeInClubScreen : UIWindowWithBar
 {
-	public	BeforeInClubScreen ( c p_game ) : base( p_game ) 
+	public	BeforeInClubScreen ( GameMain p_game ) : base( p_game ) 
 	{
 		this.parseFile("UIData/BeforeInClubScreen");
 		this.name = "beforeInClubScreen";

@@ -7,7 +7,7 @@ using UnityScript.Lang;
 [System.Serializable]
 public class ChampionshipScreen : UIWindowWithBar
 {
-	public	ChampionshipScreen( c p_game ) : base( p_game )
+	public	ChampionshipScreen( GameMain p_game ) : base( p_game )
 	{
 		this.parseFile( "UIData/ChampionshipScreen" );
 		this.name = "championshipScreen";

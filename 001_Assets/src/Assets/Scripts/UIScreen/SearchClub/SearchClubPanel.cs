@@ -8,7 +8,7 @@ public class SearchClubPanel : UIContainer
 	private UIButton m_searchBtn;
 	private UITextInput m_clubNameInput;
 	private UISwipeListVertical m_pageTable;
-	private c m_game;	
+	private GameMain m_game;	
 	private float m_orgWidth;
 	private float m_orgHeight;
 	private UISwipeArea m_swipArea;
@@ -17,7 +17,7 @@ public class SearchClubPanel : UIContainer
 	private UIContainer m_notice;
 	private bool m_noResult;
 
-	public SearchClubPanel(c p_game) : base(true)
+	public SearchClubPanel(GameMain p_game) : base(true)
 	{
 		m_game = p_game;		
 		parseFile("UIData/searchClubPanel");

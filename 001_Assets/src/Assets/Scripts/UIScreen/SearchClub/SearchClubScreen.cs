@@ -8,7 +8,7 @@ public class SearchClubScreen : UIContainer
 	private UIButton m_searchBtn;
 	private UITextInput m_clubNameInput;
 	private UISwipeListVertical m_pageTable;
-	private c m_game;	
+	private GameMain m_game;	
 	private float m_orgWidth;
 	private float m_orgHeight;
 	private UISwipeArea m_swipArea;
@@ -16,7 +16,7 @@ public class SearchClubScreen : UIContainer
 	private HttpRequest m_call;
 	private UIContainer m_notice;
 
-	public SearchClubScreen(c p_game) : base(true)
+	public SearchClubScreen(GameMain p_game) : base(true)
 	{
 		m_game = p_game;		
 		parseFile("UIData/SearchClubScreen");

@@ -18,7 +18,7 @@ public class SystemMessageScreen : UIWindowWithBar
 	[NonSerialized]
 	private static ArrayList s_messageList = new ArrayList(s_maxLength);
 
-	public SystemMessageScreen(c p_game) : base(p_game)
+	public SystemMessageScreen(GameMain p_game) : base(p_game)
 	{
 		BGAlpha = 0.6f;
 		parseFile("UIData/SystemMessageScreen");

@@ -16,7 +16,7 @@ public class MatchHeader : MatchHUD
 //=================================
 #pragma warning disable 0414, 0649, 0169
 
-	protected	c		m_game;
+	protected	GameMain		m_game;
 
 	protected	UILabel	m_homeScore1;
 	protected	UILabel	m_awayScore1;
@@ -52,7 +52,7 @@ public class MatchHeader : MatchHUD
 //==============================
 //  Constructor
 //==============================
-	public MatchHeader(c p_game) : base(true) { m_game = p_game; return; }
+	public MatchHeader(GameMain p_game) : base(true) { m_game = p_game; return; }
 	public virtual void init(string p_file)
 	{
 		parseFile(p_file);

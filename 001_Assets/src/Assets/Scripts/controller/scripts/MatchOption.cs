@@ -17,7 +17,7 @@ public class MatchOption : MatchHUD
 #pragma warning disable 0414, 0649, 0169
 
 	private		UIButton	m_optionButton;
-	private		c			m_game;
+	private		GameMain			m_game;
 
 	private sealed class CallableAction : Boo.Lang.ICallable
 	{
@@ -40,7 +40,7 @@ public class MatchOption : MatchHUD
 //==============================
 //  Constructor
 //==============================
-	public MatchOption(c p_game) : base(true) { m_game = p_game; return; }
+	public MatchOption(GameMain p_game) : base(true) { m_game = p_game; return; }
 	public override void init()
 	{
 		var z = this;

@@ -7,9 +7,9 @@ public class MatchOptionWindow : UIWindow
 {
     private bool m_doNotUnpause;
 
-    private c m_game;
+    private GameMain m_game;
 
-    public MatchOptionWindow(c p_game) : base()
+    public MatchOptionWindow(GameMain p_game) : base()
     {
         MatchOptionWindow matchOptionWindow;
         matchOptionWindow = this;

@@ -3,7 +3,7 @@ using System;
     [System.Serializable]
     public class MatchOvertimeWindow : MatchHalfTimeWindow
     {
-        public MatchOvertimeWindow(c p_game) : base(p_game)
+        public MatchOvertimeWindow(GameMain p_game) : base(p_game)
         {
             MatchOvertimeWindow matchOvertimeWindow;
             matchOvertimeWindow = this;

@@ -12,7 +12,7 @@ public class MatchResultsWindow : MatchHalfTimeWindow
 
     private bool m_fte;
 
-    public MatchResultsWindow(c p_game)
+    public MatchResultsWindow(GameMain p_game)
         : base(p_game)
     {
         MatchResultsWindow matchResultsWindow;

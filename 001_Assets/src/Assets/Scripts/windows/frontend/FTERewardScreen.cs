@@ -15,7 +15,7 @@ public class FTERewardScreen : UIWindow
 	private Hashtable m_indexTable;
 	private StoreRevealAnimation m_rewardScreen;
 	private UIPageTable m_otherDeckTable;
-	private c m_game;
+	private GameMain m_game;
 	private int m_animated;
 	private int m_cardAmount;
 	private int m_rating;
@@ -35,7 +35,7 @@ public class FTERewardScreen : UIWindow
 	private bool m_fte;
 	private bool m_animateDone;
 
-	public FTERewardScreen(c p_game)
+	public FTERewardScreen(GameMain p_game)
 	{
 		m_indexTable = new Hashtable();
 

@@ -9,7 +9,7 @@ public class FansInfoScreen : UIWindowWithBar
 {
 	[NonSerialized]
 	public static Hashtable s_fansInfo;
-	public FansInfoScreen(c p_game) : base( p_game )
+	public FansInfoScreen(GameMain p_game) : base( p_game )
 	{
 		showPolish = false;
 

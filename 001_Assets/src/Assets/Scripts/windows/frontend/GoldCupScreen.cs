@@ -3,7 +3,7 @@ using System;
 [Serializable]
 public class GoldCupScreen : UIWindowWithBar
 {
-	public GoldCupScreen(c p_game) : base( p_game )
+	public GoldCupScreen(GameMain p_game) : base( p_game )
 	{
 		showPolish = false;
 

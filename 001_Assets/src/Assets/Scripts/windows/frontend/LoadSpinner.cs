@@ -3,7 +3,7 @@ using System;
 [Serializable]
 public class LoadSpinner : UIWindow
 {
-	public LoadSpinner(c p_game)
+	public LoadSpinner(GameMain p_game)
 	{
 		parseFile("UIData/LoadSpinner");
 		name = "LoadSpinner";

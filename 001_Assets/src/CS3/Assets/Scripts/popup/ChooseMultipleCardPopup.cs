@@ -188,7 +188,7 @@ public class ChooseMultipleCardPopup : UIEADBarWindow
 	private UIButton m_sortDiamondButton;
 	private UIButton m_sortArrowButton;
 	
-	public ChooseMultipleCardPopup(c p_game) : base(p_game)
+	public ChooseMultipleCardPopup(GameMain p_game) : base(p_game)
 	{
 		m_selected = new System.Collections.Hashtable();
 		m_sortDirection = 1;

@@ -2,7 +2,7 @@ using System;
 [Serializable]
 public class ComingSoonPopup : FullScreenPopup
 {
-	public ComingSoonPopup(c p_game) : base(p_game)
+	public ComingSoonPopup(GameMain p_game) : base(p_game)
 	{
 		this.parseFile("UIData/ComingSoonPopup");
 	}

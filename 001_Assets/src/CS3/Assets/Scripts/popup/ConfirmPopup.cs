@@ -6,7 +6,7 @@ public class ConfirmPopup : UIWindow, BasePopupBase
 	{
 	}
 
-	private c m_game;
+	private GameMain m_game;
 	private UILabel m_title;
 	private UIImageLabel m_content;
 	private UIButton m_cancel;
@@ -14,7 +14,7 @@ public class ConfirmPopup : UIWindow, BasePopupBase
 	private UIImage m_image;
 	private bool m_fteReturn;
 
-	public ConfirmPopup(c p_game)
+	public ConfirmPopup(GameMain p_game)
 	{
 		m_game = p_game;
 		this.parseFile("UIData/ConfirmPopup");

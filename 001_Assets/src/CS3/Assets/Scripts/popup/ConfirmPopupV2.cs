@@ -6,14 +6,14 @@ public class ConfirmPopupV2 : UIWindow
 	{
 	}
 
-	private c m_game;
+	private GameMain m_game;
 	private bool m_isDiamondConfirm;
 	private UIButton m_cancel;
 	private UIButton m_confirm;
 	private UIButton m_diamondConfirm;
 	private UILabel m_content;
 	
-	public ConfirmPopupV2(c p_game)
+	public ConfirmPopupV2(GameMain p_game)
 	{
 		m_game = p_game;
 		this.parseFile("UIData/ConfirmPopupV2");

@@ -51,17 +51,17 @@ public class ErrorPopup : BasePopup
 
 	private bool m_isRemoved;
 	
-	public ErrorPopup(c p_game) : base(p_game)
+	public ErrorPopup(GameMain p_game) : base(p_game)
 	{
 		this.name = "errorPopup";
 	}
 
-	public ErrorPopup(c p_game, string p_errorTitle, string p_errorMessage) : this(p_game)
+	public ErrorPopup(GameMain p_game, string p_errorTitle, string p_errorMessage) : this(p_game)
 	{
 		setContent(p_errorMessage);
 	}
 
-	public ErrorPopup(c p_game, string p_errorTitle, string p_errorMessage, bool p_canRemove) : this(p_game, p_errorTitle, p_errorMessage)
+	public ErrorPopup(GameMain p_game, string p_errorTitle, string p_errorMessage, bool p_canRemove) : this(p_game, p_errorTitle, p_errorMessage)
 	{
 		if (!p_canRemove)
 		{
@@ -69,7 +69,7 @@ public class ErrorPopup : BasePopup
 		}
 	}
 
-	public ErrorPopup(c p_game, string p_errorTitle, string p_errorMessage, bool p_canRemove, string p_btnDock) : this(p_game, p_errorTitle, p_errorMessage, p_canRemove)
+	public ErrorPopup(GameMain p_game, string p_errorTitle, string p_errorMessage, bool p_canRemove, string p_btnDock) : this(p_game, p_errorTitle, p_errorMessage, p_canRemove)
 	{
 	}
 }

@@ -13,7 +13,7 @@ public class ErrorPopup2 : BasePopup
 		base.dispose();
 	}
 
-	public ErrorPopup2(c p_game) : base(p_game)
+	public ErrorPopup2(GameMain p_game) : base(p_game)
 	{
 	}
 }

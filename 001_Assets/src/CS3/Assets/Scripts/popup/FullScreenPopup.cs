@@ -17,7 +17,7 @@ public class FullScreenPopup : UIWindowWithBar
 		base.dispose();
 	}
 
-	public FullScreenPopup(c p_game) : base(p_game)
+	public FullScreenPopup(GameMain p_game) : base(p_game)
 	{
 	}
 }

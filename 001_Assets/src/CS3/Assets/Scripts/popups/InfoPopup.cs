@@ -13,7 +13,7 @@ public class InfoPopup : BasePopup
 		base.dispose();
 	}
 
-	public InfoPopup(c p_game) : base(p_game)
+	public InfoPopup(GameMain p_game) : base(p_game)
 	{
 	}
 }

@@ -18,7 +18,7 @@ public class CardDataPanel2 : UIWindow //球员数据
 							Instance
 	----------------------------------------------*/
 	
-	protected c m_game;
+	protected GameMain m_game;
 	private PlayerStatsVo m_statVo;
 	
 	
@@ -27,7 +27,7 @@ public class CardDataPanel2 : UIWindow //球员数据
 	----------------------------------------------*/
 	
 	
-	public CardDataPanel2( c p_game )
+	public CardDataPanel2( GameMain p_game )
 	{
 		m_game = p_game;
 		parseFile( "UIData/CardDataPanel2" );

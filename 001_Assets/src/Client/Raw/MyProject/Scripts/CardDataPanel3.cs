@@ -16,14 +16,14 @@ public class CardDataPanel3 : UIWindow //球员数据
 	
 	protected UnityScript.Lang.Array m_actionReqs;
 	
-	protected c m_game;
+	protected GameMain m_game;
 	
 	protected CardDetailPopup m_detailPopup;
 	
 	/*----------------------------------------------
 						Init Method
 	----------------------------------------------*/
-	public CardDataPanel3( c p_game )
+	public CardDataPanel3( GameMain p_game )
 	{
 		m_game = p_game;
 		parseFile( "UIData/CardDataPanel3" );

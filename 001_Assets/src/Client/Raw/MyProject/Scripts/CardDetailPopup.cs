@@ -27,7 +27,7 @@ public class CardDetailPopup : UIWindow
 	private UIButton m_equipButton;
 	private UIContainer m_infoPanel;
 	
-	protected c m_game;
+	protected GameMain m_game;
 	
 	private bool m_fte = false;
 	private bool m_fteTrain = false;
@@ -36,7 +36,7 @@ public class CardDetailPopup : UIWindow
 						Init Method
 	----------------------------------------------*/
 	
-	public CardDetailPopup( c p_game )
+	public CardDetailPopup( GameMain p_game )
 	{
 		m_game = p_game;
 		parseFile( "UIData/CardDetailPopup" );

@@ -194,7 +194,7 @@ public class PromotionUtil
 	{
 	}
 
-	public static void refreshTickers(c p_game)
+	public static void refreshTickers(GameMain p_game)
 	{
 		Hashtable data = new Hashtable();
 		data["userId"] = ((BaseUser)p_game.user).userId;

@@ -5,7 +5,7 @@ using MiniJSON;
 [System.SerializableAttribute]
 public class AddEnergyState : GameState
 {
-	private c m_game;
+	private GameMain m_game;
 	private int m_status;
 
 	public AddEnergyState()

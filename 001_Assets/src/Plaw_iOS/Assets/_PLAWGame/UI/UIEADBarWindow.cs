@@ -9,7 +9,7 @@ public class UIEADBarWindow : UIWindowWithBar
 	protected UIContainer m_barWrap;
 
 	// Constructor
-	public UIEADBarWindow (c p_game) : base(p_game)
+	public UIEADBarWindow (GameMain p_game) : base(p_game)
 	{
 		m_container = this;	// the window's own views, until the bar's container is added
 	}

@@ -2,7 +2,7 @@
 public class UIHonorBarWindow : UIWindowWithBar
 {
 	// Constructor
-	public UIHonorBarWindow (c p_game) : base(p_game)
+	public UIHonorBarWindow (GameMain p_game) : base(p_game)
 	{
 	}
 }

@@ -26,10 +26,10 @@ public class UIWindowWithBar : UIWindow
 	private UIButton m_overLayer;
 	private UIButton m_returnBtn;
 	private UIButton m_closeBtn;
-	protected c m_game;
+	protected GameMain m_game;
 
 	// Constructor
-	public UIWindowWithBar (c p_game) : base()
+	public UIWindowWithBar (GameMain p_game) : base()
 	{
 		m_BGAlpha = 0.4f;
 		m_showPolish = true;

@@ -1,7 +1,7 @@
 [System.Serializable]
 public class ChooseTeamLogoPopup : UIWindow
 {
-    private c m_game;
+    private GameMain m_game;
     private UISwipeList m_pageTable;
     private UIButton m_screenBG;
     private Boo.Lang.ICallable m_closeCallback;
@@ -11,7 +11,7 @@ public class ChooseTeamLogoPopup : UIWindow
     public static int m_selectedLogo;
     private UIRadioButton m_preLogoBtn;
 
-    public ChooseTeamLogoPopup(c p_game)
+    public ChooseTeamLogoPopup(GameMain p_game)
     {
         m_game = p_game;
         this.parseFile("UIData/ChooseTeamLogoPopup");

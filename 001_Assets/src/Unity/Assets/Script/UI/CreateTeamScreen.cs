@@ -5,13 +5,13 @@ public class CreateTeamScreen : UIWindow
 	[System.NonSerialized]
 	public static int JERSEY_COUNT = 6;
 
-	private c m_game;
+	private GameMain m_game;
 	private UITextInput m_nameInput;
 	private UIImage m_logoImage;
 	private UIImage m_jerseyImage;
 	private EditUser m_editUser;
 
-	public CreateTeamScreen(c p_game)
+	public CreateTeamScreen(GameMain p_game)
 	{
 		m_game = p_game;
 		this.parseFile("UIData/CreateTeamScreen");

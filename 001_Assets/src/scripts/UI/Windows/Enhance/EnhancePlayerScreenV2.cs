@@ -25,7 +25,7 @@ public class EnhancePlayerScreenV2 : UIEADBarWindow {
     private Array m_copySelectedEquipments = new Array();
     public static string prevEquipScreen = string.Empty;
     
-    public EnhancePlayerScreenV2(c p_game) : base(p_game) {
+    public EnhancePlayerScreenV2(GameMain p_game) : base(p_game) {
         ((UIContainer)this).parseFile ("UIData/EnhancePlayerScreenV2");
         ((UIElement)this).name = "enhancePlayerScreenV2";
 

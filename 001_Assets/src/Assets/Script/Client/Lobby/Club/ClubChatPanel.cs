@@ -21,13 +21,13 @@ public class ClubChatPanel : UIContainer
 	private  ChatMessageVo m_clickedRequestVo;
 	private  bool m_agree;
 	private  long m_updateFrequence = 30000L;
-	protected  c m_game;
+	protected  GameMain m_game;
 	private  UISwipeListVertical m_pageTable;
 	private  UIContainer m_noItemWrap;
 	private  UITextInputV2 m_noticeInput;
 	private  UIButton m_noticeBtn;
 	private  UILabel m_noticeLbl;
-	public  ClubChatPanel( c p_game ) : base( true )
+	public  ClubChatPanel( GameMain p_game ) : base( true )
 	{
 		m_game = p_game;
 		parseFile( "UIData/ClubChatPanel" );

@@ -6,12 +6,12 @@ using UnityScript.Lang;
 public class ClubDetailScreen : UIContainer
 {
 	private  UISwipeListVertical m_pageTable;
-	private  c m_game;
+	private  GameMain m_game;
 	private  UnityScript.Lang.Array m_clubMember;
 	private  Hashtable m_clubDetail;
 	private  UIButton m_joinBtn;
 	private  bool m_hasRequest;
-	public  ClubDetailScreen( c p_game ) : base( true )
+	public  ClubDetailScreen( GameMain p_game ) : base( true )
 	{
 		m_game = p_game;
 		parseFile( "UIData/ClubDetailScreen" );

@@ -4,7 +4,7 @@ using UnityScript.Lang;
 [System.Serializable]
 public class ClubSignInPopUp : UIContainer
 {
-    private c m_game;
+    private GameMain m_game;
 
     private UIButton m_reSignInBtn;
 
@@ -40,7 +40,7 @@ public class ClubSignInPopUp : UIContainer
 
     private int MAX_RESIGNIN_TIMES = 3;
 
-    public ClubSignInPopUp(c p_game) : base(true)
+    public ClubSignInPopUp(GameMain p_game) : base(true)
     {
         ClubSignInPopUp self = this;
         this.m_game = p_game;

@@ -6,16 +6,16 @@ public class PurchaseUtil
 {
 	private Boo.Lang.ICallable  m_callback;
 
-	private c m_game;
+	private GameMain m_game;
 
 	private LoadingScreen m_loadScreen;
 
-	public PurchaseUtil(c p_game)
+	public PurchaseUtil(GameMain p_game)
 	{
 		m_game = p_game;
 	}
 
-	public PurchaseUtil(c p_game, Boo.Lang.ICallable   p_callback)
+	public PurchaseUtil(GameMain p_game, Boo.Lang.ICallable   p_callback)
 	{
 		m_game = p_game;
 		m_callback = p_callback;

@@ -18,7 +18,7 @@ public class LoadingScreen : UIWindow
 	}
 
 	// Constructor
-	public LoadingScreen ( c p_game ) : this()
+	public LoadingScreen ( GameMain p_game ) : this()
 	{
 		
 	}

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class BoostButton : MatchHUD
 {
 	// Private attributes
-	private c m_game;
+	private GameMain m_game;
 	private UIButton m_boostButton;
 	private Match m_match;
 	private bool m_bulletTime;
@@ -25,7 +25,7 @@ public class BoostButton : MatchHUD
 	private bool progressing;
 	
 	// Constructor
-	public BoostButton (c p_game) : base(true)
+	public BoostButton (GameMain p_game) : base(true)
 	{
 		m_game = p_game;
 		m_match = m_game.getMatch();

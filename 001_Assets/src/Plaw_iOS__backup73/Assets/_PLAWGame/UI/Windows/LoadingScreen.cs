@@ -8,13 +8,13 @@ using UnityScript.Lang;
 public class MatchFooter : MatchHUD
 {
 	// Private attributes
-	private c m_game;
+	private GameMain m_game;
 	private UILabel m_playCaption;
 	private UILabel m_playInfo;
 	private bool m_isOffense;
 	
 	// Constructor
-	public MatchFooter ( c p_game ) : base(true)
+	public MatchFooter ( GameMain p_game ) : base(true)
 	{
 		m_game = p_game;
 	}

@@ -14,7 +14,7 @@ public class ClubMemberPanel : UIContainer
 	
 	UIImage m_menu;
 	
-	c m_game;
+	GameMain m_game;
 	
 	int OFFSET_X = 320;
 
@@ -36,7 +36,7 @@ public class ClubMemberPanel : UIContainer
 
 	int TYPE_FIRE = 5;
 
-	public ClubMemberPanel  (c p_game) : base (true)
+	public ClubMemberPanel  (GameMain p_game) : base (true)
 	{
 		m_game = p_game;
 		parseFile ("UIData/ClubMemberPanel");

@@ -1,9 +1,9 @@
 [System.Serializable]
 public class AboutUsPanel : UIContainer
 {
-	private c m_game;
+	private GameMain m_game;
 
-	public AboutUsPanel( c p_game ) : base( true )
+	public AboutUsPanel( GameMain p_game ) : base( true )
 	{
 		m_game = p_game;
 		this.parseFile( "UIData/AboutUsPanel" );

@@ -80,7 +80,7 @@ public class EvolvePlayerScreenV2 : UIEADBarWindow
 	private bool m_fte = false;	
 	private bool m_fte2 = false;	
 	private bool m_fte3 = false;	
-	public EvolvePlayerScreenV2(c p_game) : base(p_game)
+	public EvolvePlayerScreenV2(GameMain p_game) : base(p_game)
 	{
 		showPolish = false;
 		parseFile("UIData/EvolvePlayerScreenV2");

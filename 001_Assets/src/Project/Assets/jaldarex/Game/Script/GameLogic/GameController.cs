@@ -10,8 +10,8 @@ public class GameController
 	public string m_stateName;
 	public Hashtable m_states;
 	public Hashtable m_connectStates;
-	public c m_game;
-	public GameController (c p_game)
+	public GameMain m_game;
+	public GameController (GameMain p_game)
 	{
 		m_game=p_game;
 		m_connectStates = new Hashtable();
@@ -263,7 +263,7 @@ m_states[GameState.CREATE_TEAM] = new CreateTeamState();
 		get{return m_stateName;}
 	}
 	
-	public virtual c game 
+	public virtual GameMain game 
 	{
 		get{ return m_game; }
 	}

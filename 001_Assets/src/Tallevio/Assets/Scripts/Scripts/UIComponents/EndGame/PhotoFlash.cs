@@ -26,7 +26,7 @@ public class PhotoFlash : UIWindow
 
 	private bool m_singleFinish;
 
-	private c m_game;
+	private GameMain m_game;
 
 	private UIImage m_rect1;
 
@@ -38,7 +38,7 @@ public class PhotoFlash : UIWindow
 
 	private Rect[] m_rects;
 
-	public PhotoFlash(c p_game)
+	public PhotoFlash(GameMain p_game)
 	{
 		m_texture = "HUD/V2/home_new_light";
 		m_singleFinish = true;
@@ -292,7 +292,7 @@ public class PhotoFlash : UIWindow
 		m_flashPanel.addElement(flash);
 	}
 
-	public static PhotoFlash active(c p_game)
+	public static PhotoFlash active(GameMain p_game)
 	{
 		PhotoFlash photoFlash = default(PhotoFlash);
 		if ((bool)p_game)
@@ -304,7 +304,7 @@ public class PhotoFlash : UIWindow
 		return photoFlash;
 	}
 
-	public static void disable(c p_game)
+	public static void disable(GameMain p_game)
 	{
 		if ((bool)p_game)
 		{

@@ -5,7 +5,7 @@ using System.Collections;
 public class EnergyRefillPopup : InlinePurchaseScreen
 {
 	
-	public EnergyRefillPopup( c p_game ) : base( p_game )
+	public EnergyRefillPopup( GameMain p_game ) : base( p_game )
 	{
 		parseFile("UIData/EnergyRefillPopup");
 		name = "energyRefillRoot";

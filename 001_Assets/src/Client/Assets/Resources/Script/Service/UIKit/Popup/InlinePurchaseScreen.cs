@@ -6,12 +6,12 @@ using UnityEngine;
 public class InlinePurchaseScreen : UIWindow
 {
 	protected int m_storeItemId;
-	protected c m_game;
+	protected GameMain m_game;
 	protected bool m_canCall;
 	protected LoadingScreen m_loadScreen;
 	protected bool m_disposed;
 	
-	public InlinePurchaseScreen( c p_game )
+	public InlinePurchaseScreen( GameMain p_game )
 	{
 		m_game = p_game;
 		m_canCall = true;

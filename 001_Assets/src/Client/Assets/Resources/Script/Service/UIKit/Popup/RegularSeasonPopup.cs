@@ -10,7 +10,7 @@ public class RegularSeasonPopup : UIWindowWithBar
 	
 	private Hashtable m_uiTable;
 	
-	public RegularSeasonPopup( c p_game ) : base( p_game ){
+	public RegularSeasonPopup( GameMain p_game ) : base( p_game ){
 		
 		m_leagueData = (Hashtable)BaseService.apiData["regularLeague"];		
 		m_leagueInfoVo = new BaseLeagueInfoVo();

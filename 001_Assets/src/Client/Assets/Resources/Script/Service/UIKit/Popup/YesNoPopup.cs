@@ -5,10 +5,10 @@ using UnityEngine;
 public class YesNoPopup : UIWindow 
 {
 
-	private c m_game;
+	private GameMain m_game;
 	private string m_errorMessage;
 	
-	public YesNoPopup( c p_game, string p_errorMessage )
+	public YesNoPopup( GameMain p_game, string p_errorMessage )
 	{
 		parseFile("UIData/YesNoPopup");
 		

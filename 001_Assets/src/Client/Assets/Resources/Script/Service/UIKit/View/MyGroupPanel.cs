@@ -4,7 +4,7 @@ using System.Collections;
 [Serializable]
 public class MyGroupPanel : UIContainer{
 
-	private c m_game;
+	private GameMain m_game;
 	
 	private UISwipeListVertical m_swipeList;
 	
@@ -12,7 +12,7 @@ public class MyGroupPanel : UIContainer{
 	private UIContainer m_aroundGroupContainer;
 	
 	
-	private MyGroupPanel( c p_game, int p_pvpGroup ) : base( true )
+	private MyGroupPanel( GameMain p_game, int p_pvpGroup ) : base( true )
 	{
 		m_game 	= p_game;
 		
@@ -24,7 +24,7 @@ public class MyGroupPanel : UIContainer{
 		m_myGroupContainer 		= getView("myGroupContainer") as UIContainer;
 	}
 	
-	public static UIContainer formatPanelWithResponse( c p_game, MyGroup p_myGroup )
+	public static UIContainer formatPanelWithResponse( GameMain p_game, MyGroup p_myGroup )
 	{	
 		UIContainer l_container = null;
 		
