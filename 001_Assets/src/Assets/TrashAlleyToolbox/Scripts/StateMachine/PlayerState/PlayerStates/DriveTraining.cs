@@ -215,7 +215,7 @@ public class DriveTraining : PlayerStateBase
         {
             Player targetPlayer = p_player.match.ball.owner;
             Player stealer = targetPlayer ? targetPlayer.team.closestStealingDefender(targetPlayer) : null;
-            if(targetPlayer && stealer != null && stealer.inStealRange(targetPlayer))
+            if(stealer != null && stealer.inStealRange(targetPlayer))
             {
                 //AI Steal - handled in resolve
             }
