@@ -45,8 +45,8 @@ public class GetMyGroupState : GameAPIState
             this.m_callFinished = true;
             Hashtable json = MiniJSON.MiniJSON.jsonDecode(p_string) as Hashtable;
              
-            Hashtable jsonResponse = json == null ? null : json["jsonResponse"] as Hashtable;
-            int? statusCode = jsonResponse == null ? (int?)null : int.Parse(jsonResponse["statusCode"].ToString());
+            Hashtable jsonResponse = null != json ? json["jsonResponse"] as Hashtable : null;
+            int statusCode = null != jsonResponse ? int.Parse(jsonResponse["statusCode"].ToString()) : 0;
             if(jsonResponse != null && statusCode == ServiceLayer.SERVER_SUCCESS)
             {
                 Hashtable response = jsonResponse["response"] as Hashtable;
