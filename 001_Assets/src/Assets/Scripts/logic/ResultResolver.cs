@@ -57,8 +57,10 @@ public class ResultResolver {
 		
 		if (defense.isHuman) {
 			resetProbability(p_match.ball.owner);
-			successRate = offense.activeChoice.successRate;
-			successRate = instance().modifySuccessRate(m_match, successRate, defenseType);
+			if (!offense.activeChoice.forceSuccess) {
+				successRate = offense.activeChoice.successRate;
+				successRate = instance().modifySuccessRate(m_match, successRate, defenseType);
+			}
 			m_boosts = defense.match.boostPercentage * .01f;
 			m_boosts = Mathf.Min(1, (float)m_boosts);
 			if (defense.activeChoice.forceSuccess) {
