@@ -63,6 +63,7 @@ public class UIListView : UIContainer
     {
         set
         {
+            if ( null != m_data ) for (int i = 0; i < m_data.length; i++) getChildAt(numChildren - 1).dispose(true);
             m_data = RuntimeServices.Coerce( value, typeof(UnityScript.Lang.Array) ) as UnityScript.Lang.Array;
             spawnContainers();
             draw();
