@@ -46,7 +46,7 @@ public class SellCardState : GameAPIState
 	public override void update(GameController p_gameController, int p_time)
 	{
 		base.update(p_gameController, p_time);
-		if (m_status == ServiceLayer.SERVER_SUCCESS)
+		if (m_status != -1)
 		{
 			string state = p_gameController.takeState(GameState.SELL_CARD);
 			if (null != state)

@@ -44,7 +44,7 @@ public class GetFansInfoState : GameAPIState
       if(statusCode == ServiceLayer.SERVER_SUCCESS)
       {
           FansInfoScreen.s_fansInfo = response;
-          m_callFinished = true;
       }
+      m_callFinished = true;
   }
 }

@@ -21,7 +21,7 @@ public class FansInfoScreen : UIWindowWithBar
 
 	private void _setupLocal()
 	{
-		Hashtable l_fansInfo = s_fansInfo;
+		Hashtable l_fansInfo = null != s_fansInfo ? s_fansInfo : new Hashtable();
 		UILabel r_fansCount = getView("winFansLabel") as UILabel;
 		
 		UILabel r_selfFansCount = getView("yourFansLabel") as UILabel;

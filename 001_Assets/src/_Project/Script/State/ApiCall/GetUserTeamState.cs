@@ -97,8 +97,7 @@ public class GetUserTeamState : GameAPIState
 
 				personalInfo.refreshPosition();
 			}
-
-			m_callFinished = true;
 		}
+		m_callFinished = true;
 	}
 }

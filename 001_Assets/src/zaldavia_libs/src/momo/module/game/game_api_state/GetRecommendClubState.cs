@@ -69,8 +69,7 @@ public class GetRecommendClubState : GameAPIState
 			_beforeInClubScreen = m_game.getUI().findScreenByName("beforeInClubScreen") as BeforeInClubScreen;
 			if(_beforeInClubScreen != null)
 				_beforeInClubScreen.showRecommendPanel((UnityScript.Lang.Array)(_response[ "clubVos" ] as ArrayList).ToArray());
-			
-			m_callFinished = true;
 		}
+		m_callFinished = true;
 	}	
 }

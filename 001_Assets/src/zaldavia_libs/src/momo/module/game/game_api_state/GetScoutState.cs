@@ -54,7 +54,7 @@ public class GetScoutState : GameAPIState
 			_scoutData["scoutsSearchVo"] = _response;
 			
 			m_game.user.assistant.assignVo(_scoutData);
-			m_callFinished = true;
 		}
+		m_callFinished = true;
 	}	
 }
