@@ -135,6 +135,14 @@ public class UISwipeArea : UIContainer
 							function.Call(new object[] { deltaVec });
 						}
 					}
+					else
+					{
+						for(i = 0; i < m_callbacks.length; ++i)
+						{
+							function = m_callbacks[i] as ICallable;
+							function.Call(new object[] { position - s_startPosition });
+						}
+					}
 					m_sliding = true;
 				}
 				
